@@ -1,0 +1,10 @@
+using UnityEngine;
+using com.quavovel.util;
+namespace com.quavovel.bball.manager
+{
+	public class M2GDataManager : BMonoBehaviour {
+
+		public M2GDataManager() {
+		}
+	}
+}

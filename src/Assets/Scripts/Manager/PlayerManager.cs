@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.manager {
+    public class PlayerManager : MonoBehaviour {
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.api
+{
+	public enum RequestType
+	{
+		LOGIN,
+		REGISTER,
+		FORGOTPASSWORD,
+		RESENDACTIVATION,
+		SAVE_ORDER,
+		GET_BUNDLE,
+		STORE_CLAIMED,
+		RECORD_APP_LAUNCH,
+		RECORD_SHOOT_MODE,
+		SYNC_DATA,
+		PUT,
+		GET,
+		USERINFO,
+		PUT_DEVICE_KEY,
+		COMPLETE_TRANSACTION,
+		SAVE_GIFT,
+		REMOVE_GIFT,
+		GET_GIFT
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.listener
+{
+	public interface IBagAnimationEventListener
+	{
+		void stashBagClaimAnimationStarted ();
+
+		void stashBagClaimAnimationEnded ();
+	}
+}

@@ -1,0 +1,9 @@
+namespace com.quavovel.bball.listener
+{
+	public interface IBrandingStatus
+	{
+		void enableBranding ();
+
+		void disableBranding ();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.listener
+{
+	public interface IChangeCourtTextures
+	{
+		void changeCourtTextures (AssetBundle bundle);
+
+		void setTutorialMaterialVisibility ();
+	}
+}

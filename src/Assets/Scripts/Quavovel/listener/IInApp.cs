@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.listener
+{
+	public interface IInApp
+	{
+		void onPurchaseClick (string id);
+
+		void onCredItemClick (int id);
+
+		void onCredBarClick ();
+
+		void onInAppClick ();
+
+		void onConvertCoin (int coinCount);
+	}
+}

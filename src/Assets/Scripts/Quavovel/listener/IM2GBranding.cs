@@ -1,0 +1,9 @@
+namespace com.quavovel.bball.listener
+{
+	public interface IM2GBranding
+	{
+		void enableM2GBranding ();
+
+		void disableM2GBranding ();
+	}
+}

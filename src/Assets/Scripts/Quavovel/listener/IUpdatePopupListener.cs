@@ -1,0 +1,7 @@
+namespace com.quavovel.bball.listener
+{
+	public interface IUpdatePopupListener
+	{
+		void onUpdatePopupDisplay ();
+	}
+}

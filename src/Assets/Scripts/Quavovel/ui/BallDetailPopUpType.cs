@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.ui
+{
+	public enum BallDetailPopUpType
+	{
+		EQUIPPED,
+		UPGRADE,
+		COMPARE
+	}
+}

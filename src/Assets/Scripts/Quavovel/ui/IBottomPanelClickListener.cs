@@ -1,0 +1,9 @@
+using com.quavovel.bball.util;
+
+namespace com.quavovel.bball.ui
+{
+	public interface IBottomPanelClickListener : IUIListener
+	{
+		void onClickListener (ToggleBottom btn);
+	}
+}

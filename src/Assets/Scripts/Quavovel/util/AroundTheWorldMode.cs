@@ -1,0 +1,7 @@
+namespace com.quavovel.bball.util
+{
+	public enum AroundTheWorldMode
+	{
+		NORMAL, MARCH_TO_GLORY,THREE_POINTER_CHALLENGE,PLAY_WITH_FRNDS
+	}
+}

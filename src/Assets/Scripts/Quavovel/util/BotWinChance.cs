@@ -1,0 +1,7 @@
+namespace com.quavovel.bball.util
+{
+	public enum BotWinChance
+	{
+		SURE_WIN, SURE_LOSE, TENTATIVE
+	}
+}

@@ -1,0 +1,7 @@
+namespace com.quavovel.bball.util
+{
+	public enum GameMode
+	{
+		BUCKET_CHLNG, HEAD_TO_HEAD, PRACTICE,TUTORIAL,NONE   
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.util
+{
+	public enum GameType
+	{
+		SINGLE_PLAYER,
+		MULTIPLAYER,
+		BOT	
+	}
+}

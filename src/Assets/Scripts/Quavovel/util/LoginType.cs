@@ -1,0 +1,9 @@
+namespace com.quavovel.bball.util
+{
+    public enum LoginType
+    {
+        Guest,
+        Quavovel,
+        FB
+    }
+}

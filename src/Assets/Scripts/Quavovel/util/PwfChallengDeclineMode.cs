@@ -1,0 +1,7 @@
+namespace com.quavovel.bball.util
+{
+	public enum PwfChallengeDeclineMode
+	{
+		AUTO, MANUAL, NONE
+	}
+}

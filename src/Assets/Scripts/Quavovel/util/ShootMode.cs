@@ -1,0 +1,9 @@
+namespace com.quavovel.bball.util
+{
+	
+	public enum ShootMode
+	{
+		Swipe,
+		Gesture
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.util
+{
+	public enum ShopItemType
+	{
+		PACKS,BAGS,CREDS,DIAMONDS,None
+	}
+}

@@ -1,0 +1,17 @@
+namespace com.quavovel.bball.util
+{
+	public enum TutEvents
+	{
+		DISP_TOPBANNER_1,
+		REM_TOPBANNER_1,
+		DISP_TOPBANNER_2,
+		REM_TOPBANNER_2,
+		DISP_BOTTOMBAR_1,
+		REM_BOTTOMBAR_1,
+		DISP_UNIVSCREEN,
+		REM_UNIVSCREEN,
+		MAKE_3_BASKETS,
+		DISP_HAND_TUT,
+		DISP_FTR
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.util
+{
+    public enum achDataRetType
+    {
+        dataInfoContainer,
+        achievementLength,
+        achievementCompletePrefab,
+        achievementPanelPrefab,
+		asterik,
+		requirementForStar
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.util
+{
+    public enum arenaDataRetType
+    {
+        dataInfoContainer,
+        arenaCount
+    }
+}

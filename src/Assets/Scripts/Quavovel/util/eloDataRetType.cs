@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.util
+{
+    public enum eloDataRetType
+    {
+        eloGroupInfoContainer,
+        eloScoreInfoContainer,
+        eloGroupCount
+    }
+}

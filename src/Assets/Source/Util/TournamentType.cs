@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace com.quavovel.bball.util {
+	public enum TournamentType {
+		League,
+		School,
+		World,
+		Friends,
+		Season,
+		Championship
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FloorBonusZone : MonoBehaviour {
+	public Animator floorBonusAnimator;
+	public GameObject[] floorBonusArray;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using com.quavovel.util;
+
+public class NetVfxZone : BZone {
+	public ParticleSystem netParticleSystem;
+	public Animator netAnimator;
+	public override void resetZoneState ()
+	{
+	}
+}

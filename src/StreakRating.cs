@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class StreakRating
+{
+    public int tier;
+    public int toFlame;
+    public int onMiss;
+}
