@@ -83,7 +83,7 @@ namespace com.quavovel.bball.data
 
       }
 
-      public T ReturnUniversityData<T>(univDataRetType typeUniv, string id, int index)
+      public T ReturnUniversityData<T>(univDataRetType typeUniv, string id, int index = -1)
       {
         T returnType = default(T);
 

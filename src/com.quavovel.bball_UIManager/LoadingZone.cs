@@ -5,6 +5,7 @@ using com.quavovel.bball.manager;
 using UnityEngine.SceneManagement;
 using com.quavovel.bball;
 using UnityEngine.UI;
+using com.quavovel.util;
 using com.quavovel.api.dashboard.model;
 
 namespace com.quavovel.bball.ui

@@ -8,6 +8,7 @@ using com.quavovel.bball.data;
 
 using com.quavovel.bball.listener;
 using com.quavovel.bball.manager;
+using com.quavovel.bball.util;
 using com.quavovel.bball.play.component;
 using com.quavovel.util;
 using com.quavovel.bball.support;
@@ -62,7 +63,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 	public void changeCourtTextures(AssetBundle bundle)
 	{
 		try{
-			if(DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.selectedUniversityId.Trim().Length <= 0 && BManager<GameManager>.Instance.tutorialType != GameType.TUTORIAL)
+			if(DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.selectedUniversityId.Trim().Length <= 0 && BManager<GameManager>.Instance.tutorialType != Tutorial.ENABLED)
 				return;
 
 			Color color1;
@@ -187,7 +188,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 		{
 
 			if(item.name.Contains("lambert5")){	
-				if(BManager<GameManager>.Instance.tutorialType == GameType.TUTORIAL)
+				if(BManager<GameManager>.Instance.tutorialType == Tutorial.ENABLED)
 				{
 
 					item.color = new Color(item.color.r, item.color.g, item.color.b, 0f);
@@ -212,7 +213,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 
             if (item.name.Contains("lambert5"))
             {
-                if (BManager<GameManager>.Instance.tutorialType == GameType.TUTORIAL)
+                if (BManager<GameManager>.Instance.tutorialType == Tutorial.ENABLED)
                 {
 
                     item.color = new Color(item.color.r, item.color.g, item.color.b, 0f);
@@ -236,7 +237,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 			item.mainTexture = tempUniversityCommon;
 
 			if(item.name.Contains("lambert5")){	
-				if(BManager<GameManager>.Instance.tutorialType == GameType.TUTORIAL)
+				if(BManager<GameManager>.Instance.tutorialType == Tutorial.ENABLED)
 				{
 						
 					item.color = new Color(item.color.r, item.color.g, item.color.b, 0f);
@@ -263,7 +264,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 		foreach (Material item in commonMaterals) 
 		{				
 			if(item.name.Contains("lambert5")){	
-				if(BManager<GameManager>.Instance.tutorialType == GameType.TUTORIAL)
+				if(BManager<GameManager>.Instance.tutorialType == Tutorial.ENABLED)
 				{
 					
 					item.color = new Color(item.color.r, item.color.g, item.color.b, 0f);
@@ -280,7 +281,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 
 	public void onChangedArenaLoadingCompleted()
 	{
-		if(BManager<GameManager>.Instance.tutorialType == GameType.TUTORIAL)
+		if(BManager<GameManager>.Instance.tutorialType == Tutorial.ENABLED)
 		{
 			changeCourtTextures(null);
 		}

@@ -220,7 +220,7 @@ public class M2GTicketManager : BMonoBehaviour, IDashboard
         pZone.destroyMe();
     }
 
-    public void StartTicketGenerate(Text m_timer, Image m_progressBar) {
+    public void StartTicketGenerate(Text m_timer = null, Image m_progressBar = null) {
         if (userStats.IsM2GUnlimitedPeriodOn) {
             m_progressBar = mZone.fullDayProgress;
             progressBar = m_progressBar;

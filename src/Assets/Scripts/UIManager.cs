@@ -256,7 +256,7 @@ namespace com.quavovel.bball.manager
         }
 
 
-        public void askForNotificationPermission(string msg, bool isfirstAttempt, bool iscalledFromCredBoost, bool isCalledFromTournament)
+        public void askForNotificationPermission(string msg, bool isfirstAttempt = false, bool iscalledFromCredBoost = false, bool isCalledFromTournament = false)
         {
             if (isfirstAttempt || iscalledFromCredBoost || isCalledFromTournament)
             {
@@ -826,7 +826,7 @@ namespace com.quavovel.bball.manager
             mZone.backDropSliderCanvas.SetActive (show);
         }
 
-        public void LoadArenaBackgroundImages(UnityEngine.Events.UnityAction onComplete, bool loadingInProgress = false)
+        public void LoadArenaBackgroundImages(UnityEngine.Events.UnityAction onComplete = null, bool loadingInProgress = false)
         {
             StartCoroutine (loadArenaBg (onComplete, loadingInProgress));
         }

@@ -1253,7 +1253,7 @@ namespace com.quavovel.bball.manager
             });
         }
         #region Shop Bag
-        public void SwitchToShop(bool show)
+        public void SwitchToShop(bool show = true)
         {
             mZone.blurUI.BlurImg.GetComponent<Image>().sprite = Resources.Load<Sprite>("blackpixel");
             mZone.blurUI.BlurImg.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0.88f);

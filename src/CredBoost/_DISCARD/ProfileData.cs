@@ -36,6 +36,12 @@ namespace com.quavovel.bball.api
 		
 		}
 
+		// Ball card states as the bag rules name them.
+		public static class CardStatus{
+			// a ball whose court is not reached yet
+			public const CardState IRRELEVANT = CardState.LOCKED;
+		}
+
 		/// <summary>
 		/// myStash is the class which contains all the collected college and bags.
 		/// </summary>

@@ -6,7 +6,7 @@ using com.quavovel.bball.play.manager;
 using com.quavovel.bball.manager;
 using UnityEngine.UI;
 using com.quavovel.bball.util;
-using com.quavovel.bball.api.achievementStatusData;
+using static com.quavovel.bball.api.achievementStatusData;
 using com.quavovel.bball.api;
 
 namespace com.quavovel.bball.achievement

@@ -9,7 +9,7 @@ using com.quavovel.bball.data;
 using com.quavovel.bball.api;
 using com.quavovel.bball.util;
 using com.quavovel.bball.listener;
-using com.quavovel.bball.api.ProfileData;
+using static com.quavovel.bball.api.ProfileData;
 using com.quavovel.bball.vfx;
 using com.quavovel.bball.ui;
 using com.quavovel.bball.play.manager;

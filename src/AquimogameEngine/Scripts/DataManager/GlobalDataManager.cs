@@ -10,7 +10,8 @@ namespace com.quavovel.bball.util {
     public enum rewardPromotionRetType
     {
         dataInfoContainer,
-        offerMultiplier
+        offerMultiplier,
+        rewardPromoContainer = dataInfoContainer
     }
     public enum rewardedBagDataRetType
     {
@@ -22,7 +23,8 @@ namespace com.quavovel.bball.util {
         univPackCount,
         credBoostConstString,
         bagRarityPrediction,
-        packRarityPrediction
+        packRarityPrediction,
+        lockerBagRewardWithAllTier = lockerRewardBagWithAllTier
     }
 
     public enum shopDataRetType
@@ -41,7 +43,8 @@ namespace com.quavovel.bball.util {
         tournamentLeagueWholeData,
         tournamentLeagueLimits,
         m2gFinishTimer,
-        leagueFinishTimer
+        leagueFinishTimer,
+        tournamentItemsData = NoOfProfile
     }
 
     public enum universityDataRetType
@@ -59,6 +62,7 @@ namespace com.quavovel.bball.util {
         univCount,
         univBundleId,
         univGearCardType,
-        univTutChampArena
+        univTutChampArena,
+        univInfoContainer = univInfoContainer_ID
     }
 }

@@ -360,7 +360,7 @@ public class GameAudioManager : Singleton<GameAudioManager>, ScoreChangeListener
     {
     }
 
-    public void playSFXSound(AudioClip clip, float volume)
+    public void playSFXSound(AudioClip clip, float volume = 1f)
     {
         AudioClip rs = clip;
         if (rs != null && !isMuteSoundOn) {
@@ -383,7 +383,7 @@ public class GameAudioManager : Singleton<GameAudioManager>, ScoreChangeListener
         }
     }
 
-    public void playBonuEarnedSound(AudioClip clip, float volume)
+    public void playBonuEarnedSound(AudioClip clip, float volume = 1f)
     {
         AudioClip rs = clip;
         if (rs != null && !isMuteSoundOn) {

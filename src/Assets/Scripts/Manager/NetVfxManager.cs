@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using com.quavovel.bball.listener;
+using com.quavovel.bball.manager;
 using com.quavovel.bball.ui;
 using com.quavovel.bball.util;
 using com.quavovel.util;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using com.quavovel.bball.api;
-using com.quavovel.bball.api.ProfileData;
+using static com.quavovel.bball.api.ProfileData;
 using com.quavovel.bball.info;
 using com.quavovel.bball.listener;
 using com.quavovel.bball.play.manager;

@@ -120,7 +120,7 @@ namespace com.quavovel.bball.api
 		{
 			get
 			{
-				string IV_str64 = "";
+				string IV_str64 = "Q0JNVlAtU3RhbmRJbi1JVg==";
 				_IV = _IV ?? Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(Convert.FromBase64String(IV_str64)));
 				return _IV;
 			}
@@ -131,7 +131,7 @@ namespace com.quavovel.bball.api
 		{
 			get
 			{
-				string KEY_str64 = "";
+				string KEY_str64 = "Q29sbGVnZUJhc2tldGJhbGxNVlAtU3RhbmRJbktleTE=";
 				_KEY = _KEY ?? Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(Convert.FromBase64String(KEY_str64)));
 				return _KEY;
 			}

@@ -382,7 +382,7 @@ namespace com.quavovel.bball.manager
 			Destroy(gameObject);
 		}
 
-		public void askUserToClaimReward(UnityAction onComplete)
+		public void askUserToClaimReward(UnityAction onComplete = null)
 		{
 			mZone.playSpecialRewardMatch.matchInfoObj.SetActive(false);
 			mZone.playSpecialRewardMatch.rewardInfoObj.SetActive(true);

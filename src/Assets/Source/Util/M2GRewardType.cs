@@ -3,6 +3,7 @@ namespace com.quavovel.bball.util {
 		BAGS,
 		SOFTCURRENCY,
 		HARDCURRENCY,
-		NONE }
+		NONE,
+		REWARDBAGS = BAGS }
 	;
 }

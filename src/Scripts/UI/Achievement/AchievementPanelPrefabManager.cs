@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.quavovel.bball.api.achievementStatusData;
+using static com.quavovel.bball.api.achievementStatusData;
 using com.quavovel.bball.data;
 using com.quavovel.util;
 using com.quavovel.bball.play.zone;

@@ -6,7 +6,7 @@ using com.quavovel.bball.achievement;
 using com.quavovel.bball.manager;
 using com.quavovel.bball.data;
 using com.quavovel.bball.api;
-using com.quavovel.bball.api.achievementStatusData;
+using static com.quavovel.bball.api.achievementStatusData;
 using com.quavovel.bball.util;
 
 namespace com.quavovel.bball.ui.achievement

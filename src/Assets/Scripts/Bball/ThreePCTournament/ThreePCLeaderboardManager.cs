@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using com.quavovel.bball.api;
 using com.quavovel.bball.data;
+using com.quavovel.bball.manager;
 using com.quavovel.bball.play.manager;
 using com.quavovel.bball.tournament;
 using com.quavovel.bball.util;
@@ -104,7 +105,7 @@ public class ThreePCLeaderboardManager : com.quavovel.bball.manager.BManager, IT
     /// </summary>
     /// <param name="onCloseLeaderboard"></param>
     /// <param name="fromGameEnd"></param>
-    public void showThreePCleaderboard(UnityEngine.Events.UnityAction onCloseLeaderboard, bool fromGameEnd = false)
+    public void showThreePCleaderboard(UnityEngine.Events.UnityAction onCloseLeaderboard = null, bool fromGameEnd = false)
     {
         isFromGameEnd = fromGameEnd;
 

@@ -9,7 +9,7 @@ using com.quavovel.bball.data;
 using com.quavovel.bball.api;
 using com.quavovel.bball.util;
 using UnityEngine.UI;
-using com.quavovel.bball.data.ItemsData;
+using static com.quavovel.bball.data.ItemsData;
 
 namespace com.quavovel.bball.manager
 {
@@ -524,7 +524,7 @@ namespace com.quavovel.bball.manager
         public void moveMapToActiveBracket(Transform target)
         {
 
-            StartCoroutine(mZone.m2GMapScroller.autoScroll(target, mZone.m2GContent, true, 30f, null, true));
+            StartCoroutine(mZone.m2GMapScroller.autoScroll(target, mZone.m2GContent, true, 30, null, true));
         }
 
         public void onGameWin()

@@ -964,7 +964,7 @@ public class GameEndManager : BMonoBehaviour ,IGameResultStatus, ILevelChangeLis
 	}
 
 	UnityAction onComplete;
-	public void exitResultScreen(UnityAction onExit){
+	public void exitResultScreen(UnityAction onExit = null){
 		onComplete = onExit;
 		StartCoroutine (startCurtainExitAnimation ());
 	}

@@ -4,6 +4,6 @@ namespace com.quavovel.bball.util
 {
 	public enum CardType
 	{
-        COMMON, RARE,EPIC
+        COMMON, RARE,EPIC,UNDEFINED
 	}
 }

@@ -4,5 +4,6 @@ namespace com.quavovel.bball.util
 	{
         GAME_END
        ,LEAGUE_COMPLETED
+       ,SHOW_LEAGUE_OVERVIEW = GAME_END
 	}
 }

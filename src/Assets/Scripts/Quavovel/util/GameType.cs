@@ -6,6 +6,7 @@ namespace com.quavovel.bball.util
 	{
 		SINGLE_PLAYER,
 		MULTIPLAYER,
-		BOT	
+		BOT,
+		NONE
 	}
 }

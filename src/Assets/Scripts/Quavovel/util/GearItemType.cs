@@ -8,6 +8,7 @@ namespace com.quavovel.bball.util
 		BALLS,
 		SOFTCURRENCY,
  		HARDCURRENCY,
-		NULL
+		NULL,
+		UNDEFINED = NULL
 	}
 }

@@ -4,6 +4,7 @@ namespace com.quavovel.bball.util
 {
 	public enum GearType
 	{
-		University,Casual
+		University,Casual,
+		JERSEYS = University
 	}
 }

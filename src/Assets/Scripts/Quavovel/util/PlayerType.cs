@@ -4,6 +4,7 @@ namespace com.quavovel.bball.util
 {
 	public enum PlayerType
 	{
-		USER, RIVAL
+		USER, RIVAL,
+		PLAYER = USER
 	}
 }

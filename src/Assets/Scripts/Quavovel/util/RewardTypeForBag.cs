@@ -2,6 +2,7 @@ namespace com.quavovel.bball.util
 {
 	public enum RewardTypeForBag
 	{
-		SoftCurrency,BallPower,GearSet,HardCurrency,WeightageValue
+		SoftCurrency,BallPower,GearSet,HardCurrency,WeightageValue,UnDefined,
+		Default = SoftCurrency
 	}
 }

@@ -4,6 +4,7 @@ namespace com.quavovel.bball.util
 	public enum ShootMode
 	{
 		Swipe,
-		Gesture
+		Gesture,
+		Flick = Gesture
 	}
 }

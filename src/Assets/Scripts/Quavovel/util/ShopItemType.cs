@@ -4,6 +4,6 @@ namespace com.quavovel.bball.util
 {
 	public enum ShopItemType
 	{
-		PACKS,BAGS,CREDS,DIAMONDS,None
+		PACKS,BAGS,CREDS,DIAMONDS,None,SPECIAL_BAGS
 	}
 }

@@ -4,6 +4,6 @@ namespace com.quavovel.bball.util
 {
 	public enum Tutorial
 	{
-		ENABLED, DISABLED
+		ENABLED, DISABLED, GENERIC
 	}
 }

@@ -9,6 +9,7 @@ namespace com.quavovel.bball.util
         achievementCompletePrefab,
         achievementPanelPrefab,
 		asterik,
-		requirementForStar
+		requirementForStar,
+		achievementInfoContainer = dataInfoContainer
     }
 }

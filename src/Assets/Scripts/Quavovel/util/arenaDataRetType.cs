@@ -5,6 +5,7 @@ namespace com.quavovel.bball.util
     public enum arenaDataRetType
     {
         dataInfoContainer,
-        arenaCount
+        arenaCount,
+        arenaInfoContainer = dataInfoContainer
     }
 }

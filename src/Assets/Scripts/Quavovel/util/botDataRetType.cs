@@ -23,6 +23,7 @@ namespace com.quavovel.bball.util
         quitNoReasonProbability,
         quickMatchProbability,
         rematchProbability,
-        chatProbability
+        chatProbability,
+        botPerGameData = botEloPerGameInfoContainer
     }
 }

@@ -6,6 +6,7 @@ namespace com.quavovel.bball.util
     {
         noOfSets,
         casualSet,
-        allData
+        allData,
+        casualCount = noOfSets
     }
 }

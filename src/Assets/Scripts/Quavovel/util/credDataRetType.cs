@@ -4,6 +4,7 @@ namespace com.quavovel.bball.util
 {
     public enum credDataRetType
     {
-		dataInfoContainer        
+		dataInfoContainer,
+		credInfoContainer = dataInfoContainer
     }
 }

@@ -6,6 +6,7 @@ namespace com.quavovel.bball.util
     {
         eloGroupInfoContainer,
         eloScoreInfoContainer,
-        eloGroupCount
+        eloGroupCount,
+        eloGroupDataInfoContainer = eloGroupInfoContainer
     }
 }

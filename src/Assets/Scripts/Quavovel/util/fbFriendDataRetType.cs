@@ -5,6 +5,7 @@ namespace com.quavovel.bball.util
     public enum fbFriendDataRetType
     {
         dataInfoContainer,
-        fbGift
+        fbGift,
+        fbFriendAskGiftData = dataInfoContainer
     }
 }

@@ -6,6 +6,7 @@ namespace com.quavovel.bball.util
     {
         promotionOnCard,
         promotionOnType,
-        promotionImageCount
+        promotionImageCount,
+        promotionDataForType = promotionOnCard
     }
 }

@@ -240,7 +240,7 @@ namespace com.quavovel.bball.api {
         /// <param name="socket">the socket object</param>
         /// <param name="action">the event action to be made</param>
         /// <param name="data">the original data to be sent</param>
-        public void sendMessage(SocketIOComponent socket, string action, string data) {
+        public void sendMessage(SocketIOComponent socket, string action, string data = "") {
             JSONObject newObject = new JSONObject(data);
             socket.Emit(action, newObject);
         }
@@ -260,7 +260,7 @@ namespace com.quavovel.bball.api {
         /// Generate and returns the json data for the server request.
         /// </summary>
 		/// <param name="challengeID">Challenge ID is the private challenge to be send to the friend </param>
-        public string getSocketInfoData(string challengeID, string friendFbID) {
+        public string getSocketInfoData(string challengeID, string friendFbID = "") {
             int Level = GetLevel();
             DashboardInfo info = Singleton<DashboardManager>.Instance.dashboardInfo;
             int viewType = info.isSwipeModeEnabled() ? 0 : 1;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using com.quavovel.util;
 using com.quavovel.bball.api;
 using com.quavovel.bball.data;
-using com.quavovel.bball.data.ItemsData;
+using static com.quavovel.bball.data.ItemsData;
 using com.quavovel.bball.manager;
 using com.quavovel.bball.util;
 using UnityEngine.Events;

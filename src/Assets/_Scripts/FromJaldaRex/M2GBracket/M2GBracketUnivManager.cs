@@ -3,7 +3,7 @@ using com.quavovel.bball.zone;
 using UnityEngine.UI;
 using com.quavovel.bball.data;
 using com.quavovel.util;
-using com.quavovel.bball.data.ItemsData;
+using static com.quavovel.bball.data.ItemsData;
 
 namespace com.quavovel.bball.manager
 {

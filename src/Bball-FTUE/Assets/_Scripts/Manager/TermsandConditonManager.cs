@@ -1,4 +1,5 @@
 using com.quavovel.bball.play.manager;
+using com.quavovel.bball.data;
 using com.quavovel.bball.util;
 using com.quavovel.util;
 using System.Diagnostics;

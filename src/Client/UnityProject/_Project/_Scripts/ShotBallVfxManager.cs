@@ -1,4 +1,5 @@
 using com.quavovel.bball.play.manager;
+using com.quavovel.bball.manager;
 using com.quavovel.bball.play.model;
 using UnityEngine;
 

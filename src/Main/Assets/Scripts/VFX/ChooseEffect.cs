@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace com.quavovel.bball.VFX
 {
-    [SerializeField]
+    [System.Serializable]
     public class ChooseEffect
     {        
         public bool effect1;

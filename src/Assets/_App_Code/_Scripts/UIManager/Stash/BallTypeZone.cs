@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using com.quavovel.util;
 
 namespace com.quavovel.bball.ui
 {

@@ -3,7 +3,7 @@ using com.quavovel.util;
 using com.quavovel.bball.play.manager;
 using com.quavovel.bball.manager;
 using UnityEngine.UI;
-using leaderboardData=com.quavovel.bball.api.LeaderboardDashboard.leaderboard;
+using leaderboardData=com.quavovel.bball.tournament.allTournaments;
 
 [RequireComponent(typeof(LeagueInfoPanelZone))]
 public class LeagueInfoPanelManager : BManager<LeagueInfoPanelManager> {

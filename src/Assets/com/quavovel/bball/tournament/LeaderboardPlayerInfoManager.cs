@@ -218,7 +218,7 @@ namespace com.quavovel.bball.tournament {
 			panelRef.xpProgressBar.fillAmount = Singleton<LevelManager>.Instance.getXPRatio (_level, myTournamentInfo.xp);
 		}
 
-		public void ResetBackgroundImages(bool show){
+		public void ResetBackgroundImages(bool show = false){
 			mZone.promotionHolder.SetActive(false);
 			mZone.demotionHolder.SetActive(false);
 			mZone.playerInfoRow.mObj.SetActive (false);

@@ -4,6 +4,7 @@ namespace com.quavovel.bball.util
 {
 	public enum BagPackType
 	{
-        BAG, PACK, OTHERS
+        BAG, PACK, OTHERS,
+        Bag = BAG
 	}
 }

@@ -7,6 +7,7 @@ namespace com.quavovel.bball.util
 		CAN_START,
 		CANNOT_START,
 		IN_PROG,
-		OVER
+		OVER,
+		NOT_STARTED = CAN_START, NEW_GAME = CAN_START
 	}
 }

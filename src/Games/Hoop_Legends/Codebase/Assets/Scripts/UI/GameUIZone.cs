@@ -58,7 +58,7 @@ namespace com.quavovel.bball.ui
             ExtensionMethods.SetActive(bZone, true);            
         }
 
-        public void setGameUI(bool info, bool top, bool bottom)
+        public void setGameUI(bool info, bool top = false, bool bottom = false)
         {
             ExtensionMethods.SetActive(infoPanel.Home, info);
             Singleton<UIManager>.Instance.enableNewHomeScreenPanel(info);

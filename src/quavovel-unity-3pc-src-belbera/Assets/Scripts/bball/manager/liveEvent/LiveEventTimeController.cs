@@ -52,7 +52,7 @@ namespace com.quavovel.bball.manager
 			
 			DateTime serverTime = getCurrentTimeStamp (); 
 			
-			int serverDate = GameConstants.day [(int)serverTime.DayOfWeek];
+			int serverDate = GameConstants.day [serverTime.DayOfWeek];
 			
 			for (int i = 0; i < numOfEvents; i++) {
 				int numOfRounds = events [i].roundTimeData.Length;
@@ -570,7 +570,7 @@ namespace com.quavovel.bball.manager
 
 		DateTime getRelativeTimeStamp(int dayNumber, DateTime currentTimeStamp, string timeFormatted) {
 			
-			int currentDayOfWeek = GameConstants.day [(int)currentTimeStamp.DayOfWeek]; 
+			int currentDayOfWeek = GameConstants.day [currentTimeStamp.DayOfWeek]; 
 			int dayRelavtiveToCurrentDay = dayNumber - currentDayOfWeek;
 
 			DateTime currentDateTimeAccordingToday = currentTimeStamp.AddDays(dayRelavtiveToCurrentDay);
@@ -586,7 +586,7 @@ namespace com.quavovel.bball.manager
 
 		DateTime getRelativeTimeStampNextEvent(int dayNumber, DateTime currentTimeStamp, string timeFormatted) {
 			
-			int currentDayOfWeek = GameConstants.day [(int)currentTimeStamp.DayOfWeek]; 
+			int currentDayOfWeek = GameConstants.day [currentTimeStamp.DayOfWeek]; 
 
 			if(currentDayOfWeek>dayNumber) dayNumber += 7;
 			
@@ -663,7 +663,7 @@ namespace com.quavovel.bball.manager
 			
 			string curDateStr	= cmonth+"/"+cday +"/"+cyear +" ";
 			
-			int currentDayOfWeek = GameConstants.day [(int)serverTime.DayOfWeek]-1; 
+			int currentDayOfWeek = GameConstants.day [serverTime.DayOfWeek]-1; 
 			
 			
 			string startTime = Singleton<ItemsDataManager>.Instance.threePCParamsClass.getThreePCHappyHourStartTime(currentDayOfWeek).Trim();
@@ -694,7 +694,7 @@ namespace com.quavovel.bball.manager
 			
 			DateTime serverTime = getCurrentTimeStamp (); 
 			
-			int currentDayOfWeek = GameConstants.day [(int)serverTime.DayOfWeek]-1; 
+			int currentDayOfWeek = GameConstants.day [serverTime.DayOfWeek]-1; 
 			int cmonth = serverTime.Month;
 			int cyear = serverTime.Year;
 			int cday = serverTime.Day;

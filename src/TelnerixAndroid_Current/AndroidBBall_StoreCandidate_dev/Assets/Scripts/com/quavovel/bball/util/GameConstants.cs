@@ -6,6 +6,7 @@ namespace com.quavovel.bball.util
 	public class GameConstants
 	{
 
+		public const MP_PlayerID PLAYER_1_ID = MP_PlayerID.P1;
 		public const float EXTRA_DRAW_TIME = 15.0f;
 		public const float SHOT_COOLDOWN_TIME = 2.0f;
 		public const float RIM_IMPULSE_THRESHOLD = 60f;

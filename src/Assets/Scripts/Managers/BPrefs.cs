@@ -1,0 +1,7 @@
+namespace com.quavovel.bball.api
+{
+	// Base of the classes that name PlayerPrefs keys.
+	public class BPrefs
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using com.quavovel.util;
+
+namespace com.quavovel.bball.api
+{
+	// Marks the manager that talks to the game server.
+	public interface IAPIManager : IManager
+	{
+	}
+}

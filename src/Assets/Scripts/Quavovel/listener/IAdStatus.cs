@@ -1,0 +1,11 @@
+namespace com.quavovel.util
+{
+	public interface IAdStatus
+	{
+		void OnAdStart ();
+
+		void OnAdEnd ();
+
+		void OnAdQuit ();
+	}
+}

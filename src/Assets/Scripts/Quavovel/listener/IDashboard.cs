@@ -1,0 +1,9 @@
+namespace com.quavovel.util
+{
+	public interface IDashboard
+	{
+		void OnDashboardDownloadCompleted ();
+
+		void OnFocusAPICompleted ();
+	}
+}

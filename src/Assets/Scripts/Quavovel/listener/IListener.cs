@@ -1,0 +1,6 @@
+namespace com.quavovel.bball.listener
+{
+	public interface IListener
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace com.quavovel.util
+{
+	public interface IShopCard
+	{
+		void OnCardClaimFinish ();
+	}
+}

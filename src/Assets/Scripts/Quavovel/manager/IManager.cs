@@ -1,0 +1,7 @@
+namespace com.quavovel.util
+{
+	// Marks the game's managers.
+	public interface IManager
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.quavovel.bball.util
+{
+	public enum RivalType
+	{
+		BOT,
+		REAL
+	}
+}

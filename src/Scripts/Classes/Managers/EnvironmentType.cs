@@ -1,0 +1,9 @@
+namespace com.quavovel.bball.manager
+{
+	// Court (EnvironmentZone.courtArray index) loaded for a kind of play.
+	public static class EnvironmentType
+	{
+		public const int CHALLENGE = 0;
+		public const int TUTORIAL = 4;
+	}
+}

@@ -1,0 +1,5 @@
+
+// Marks the components that drive a player's Animator.
+public interface IAnimatorController
+{
+}

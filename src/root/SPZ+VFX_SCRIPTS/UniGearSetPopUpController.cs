@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using com.quavovel.util;
+
+namespace com.quavovel.bball.vfx
+{
+	// The popup of a completed university gear set, with its "put it on" button.
+	public class UniGearSetPopUpController : BMonoBehaviour
+	{
+		public Text title;
+		public Button putItOnButton;
+
+		[HideInInspector]
+		public string gearSetId;
+
+		public void setData(string setId, string titleText, Action onPutItOn)
+		{
+			gearSetId = setId;
+			title.text = titleText;
+			putItOnButton.onClick.RemoveAllListeners();
+			putItOnButton.onClick.AddListener(() => onPutItOn());
+		}
+
+		public void destroyMe()
+		{
+			putItOnButton.onClick.RemoveAllListeners();
+			Destroy(gameObject);
+		}
+	}
+}

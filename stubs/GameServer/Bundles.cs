@@ -1,0 +1,168 @@
+// Stand-in game server: the asset bundles (in the engine stand-in's bundle format, a UTF-8 JSON document
+// {"name":"<bundle>","assets":[{"name":"ArenaBg_1"},{"name":"AssetBundleInfoAndroid","text":"..."}]}: an asset with
+// "text" loads as a TextAsset, any other as blank art) and the catalog of the game's data they are drawn from.
+// The URL list is the bundle AssetBundle/aburl_list_and with the TextAsset AssetBundleInfoAndroid (DashboardInfo.AssetData
+// JSON: each value "relative/path/bundle_Ver:N"); every bundle it names is served under the asset prefix path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServerStub
+{
+	/// <summary>What the server knows of the game's data (its ItemsData, read from the game's Resources folder next to
+	/// the program): university ids and bundle ids, leagues and the league / M2G period lengths, ball and achievement counts,
+	/// casual gear ids, arena count.</summary>
+	public class Catalog
+	{
+		public readonly List<string> UniversityIds = new List<string>();
+		public readonly Dictionary<string, int> UniversityBundle = new Dictionary<string, int>();
+		public readonly Dictionary<string, List<string>> UniversityGear = new Dictionary<string, List<string>>();
+		public readonly List<string> Leagues = new List<string>();
+		public readonly List<string> CasualGear = new List<string>();
+		public int BallCount = 10, AchievementCount = 0, ArenaCount = 5, FirstBallIndex = 0;
+		/// <summary>Length in days of a league (tournament) period and of an M2G period.</summary>
+		public double LeagueDays = 7, M2GDays = 7;
+		public string ItemsDataName = "ItemsDataProd2", ItemsDataText, PromotionsDataText;
+
+		public string FirstLeague { get { return Leagues.Count > 0 ? Leagues[0] : " "; } }
+
+		public string NextLeague(string league)
+		{
+			int i = Leagues.IndexOf(league);
+			return i >= 0 && i + 1 < Leagues.Count ? Leagues[i + 1] : league;
+		}
+
+		public static Catalog Load(string resources)
+		{
+			Catalog c = new Catalog();
+			if (!Directory.Exists(resources)) return c;
+			string items = FindText(resources, "ItemsDataProd2") ?? FindText(resources, "ItemsData");
+			c.PromotionsDataText = FindText(resources, "PromotionsData");
+			if (items == null) return c;
+			c.ItemsDataText = items;
+			JObject d = JObject.Parse(items);
+			foreach (JObject u in (d.SelectToken("university.universityArray") as JArray ?? new JArray()).OfType<JObject>())
+			{
+				string id = (string)(u["_Id"] ?? u["id"]);
+				if (string.IsNullOrEmpty(id)) continue;
+				c.UniversityIds.Add(id);
+				c.UniversityBundle[id] = (int?)u["assetBundleArrayId"] ?? 0;
+				c.UniversityGear[id] = (u["gearId"] as JArray ?? new JArray()).Select(x => (string)x).ToList();
+			}
+			foreach (JToken l in d.SelectToken("tournamentData.leagueInfo") as JArray ?? new JArray())
+				if (!string.IsNullOrEmpty((string)l["nameFromServer"])) c.Leagues.Add((string)l["nameFromServer"]);
+			foreach (JToken g in d.SelectToken("casulGearsData") as JArray ?? new JArray())
+				if (!string.IsNullOrEmpty((string)g["id"])) c.CasualGear.Add((string)g["id"]);
+			JArray balls = d.SelectToken("ballData.ballType") as JArray;
+			if (balls != null && balls.Count > 0) c.BallCount = balls.Count;
+			c.AchievementCount = (d.SelectToken("achievementData.achievements") as JArray)?.Count ?? 0;
+			double days = (double?)d.SelectToken("tournamentData.leagueEndsInDays") ?? 0;
+			if (days > 0) c.LeagueDays = days;
+			days = (double?)d.SelectToken("tournamentData.m2gEndsInDays") ?? 0;
+			if (days > 0) c.M2GDays = days;
+			JArray arenas = d.SelectToken("gameArena.arenaSelection") as JArray;
+			if (arenas != null && arenas.Count > 0) c.ArenaCount = arenas.Count;
+			return c;
+		}
+
+		static string FindText(string dir, string name)
+		{
+			foreach (string ext in new[] { ".json", ".txt", "" })
+			{
+				string f = Path.Combine(dir, name + ext);
+				if (File.Exists(f)) return File.ReadAllText(f);
+			}
+			return null;
+		}
+	}
+
+	class Bundles
+	{
+		public const string ListPath = "AssetBundle/aburl_list_and";
+		const string Version = "/bundle_Ver:1";
+		readonly Dictionary<string, JObject> bundles = new Dictionary<string, JObject>(StringComparer.OrdinalIgnoreCase);
+
+		/// <summary>The URL list's text (AssetBundleInfoAndroid).</summary>
+		public readonly string ListText;
+
+		public Bundles(Catalog c)
+		{
+			Add("Promotions/promotions", c.PromotionsDataText != null ? Text("PromotionsData", c.PromotionsDataText) : new JArray());
+			Add("ScriptableObjects/itemsdata", c.ItemsDataText != null ? Text(c.ItemsDataName, c.ItemsDataText) : new JArray());
+			Add("Avatars/player_male", Art(Enumerable.Range(0, 4).Select(i => "PM_" + i)));
+			Add("Avatars/player_female", Art(Enumerable.Range(0, 4).Select(i => "PF_" + i)));
+			Add("Universities/logos", Art(c.UniversityIds));
+			Add("Arenas/arena_bg", Art(Enumerable.Range(0, c.ArenaCount + 2).SelectMany(i => new[] { "ArenaBg_" + i, "ArenaPrev_" + i })));
+			Add("Backgrounds/bg", Art(new[] { "ShopBackdrop", "StashBackdrop", "HomeBackdrop" }));
+			Add("Balls/balls", Art(Enumerable.Range(1, c.BallCount).SelectMany(i => new[] { "T" + i, "T" + i + "s" })));
+			List<string> casual = c.CasualGear.Count > 0 ? c.CasualGear : new List<string> { "0C", "1000C", "2C" };
+			Add("Gears/casual_gears", Art(casual.SelectMany(g => new[] { "J" + g, "P" + g, "S" + g })));
+			int univBundles = c.UniversityBundle.Count > 0 ? c.UniversityBundle.Values.Max() + 1 : 1;
+			JArray univUrls = new JArray();
+			for (int b = 0; b < univBundles; b++)
+			{
+				string path = "Universities/univ_" + b;
+				IEnumerable<string> names = new[] { "champ_common" };
+				foreach (string u in c.UniversityIds.Where(u => c.UniversityBundle[u] == b))
+				{
+					names = names.Concat(new[] { u + "_COMMON", u + "_COMMON2", u + "_common", u.ToUpperInvariant() + "_COMMON" });
+					names = names.Concat(c.UniversityGear[u].SelectMany(g => new[] { u + "_J" + g, u + "_P" + g, u + "_S" + g }));
+				}
+				Add(path, Art(names.Distinct()));
+				univUrls.Add(path + Version);
+			}
+			JObject list = new JObject
+			{
+				["PromotionsUrl"] = "Promotions/promotions" + Version,
+				["PlayerAvatarURL"] = "Avatars/player_male" + Version,
+				["PlayerFemaleAvatarURL"] = "Avatars/player_female" + Version,
+				["UniversityLogos"] = "Universities/logos" + Version,
+				["ArenaBgURL"] = "Arenas/arena_bg" + Version,
+				["BgURL"] = "Backgrounds/bg" + Version,
+				["BallsUrl"] = "Balls/balls" + Version,
+				["gearsURL"] = new JObject { ["CasualGearsURL"] = "Gears/casual_gears" + Version },
+				["scriptableObjectsURL"] = new JObject { ["ItemsDataURL"] = "ScriptableObjects/itemsdata" + Version },
+				["UniversityURLs"] = univUrls,
+			};
+			ListText = list.ToString(Formatting.None);
+			Add(ListPath, Text("AssetBundleInfoAndroid", ListText));
+		}
+
+		static JArray Art(IEnumerable<string> names)
+		{
+			return new JArray(names.Select(n => new JObject { ["name"] = n }));
+		}
+
+		static JArray Text(string name, string text)
+		{
+			return new JArray(new JObject { ["name"] = name, ["text"] = text });
+		}
+
+		void Add(string path, JArray assets)
+		{
+			bundles[path] = new JObject { ["name"] = path, ["assets"] = assets };
+		}
+
+		/// <summary>Serves a bundle when the path (after the asset prefix folder, version stripped) names one.</summary>
+		public async Task<bool> TryServe(HttpContext ctx, string path)
+		{
+			int v = path.IndexOf("/bundle_Ver:", StringComparison.OrdinalIgnoreCase);
+			if (v >= 0) path = path.Substring(0, v);
+			foreach (KeyValuePair<string, JObject> b in bundles)
+			{
+				if (path.Equals(b.Key, StringComparison.OrdinalIgnoreCase) || path.EndsWith("/" + b.Key, StringComparison.OrdinalIgnoreCase))
+				{
+					ctx.Response.ContentType = "application/json; charset=utf-8";
+					await ctx.Response.WriteAsync(b.Value.ToString(Formatting.None));
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+}

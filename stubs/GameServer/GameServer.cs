@@ -1,0 +1,119 @@
+// Stands in for the game's server ("College Basketball MVP" backend): the encrypted HTTP API (login, sync,
+// leaderboards, tournaments, 3PC, M2G, gifts, orders), the asset bundles, and the hub / play / monitor
+// Socket.IO sockets. Plain but real: every answer is computed from what is sent and from what is stored per
+// user under the data folder. It binds to 127.0.0.1 only.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+
+namespace GameServerStub
+{
+	public class GameServer
+	{
+		WebApplication app;
+
+		/// <summary>Base address, e.g. http://127.0.0.1:5080 (what GAME_SERVER is set to).</summary>
+		public string Url { get; private set; }
+		public int Port { get; private set; }
+		public string DataDir { get; private set; }
+		/// <summary>The per-user store (one JSON file per user under DataDir/users).</summary>
+		public Store Store { get; private set; }
+		/// <summary>Added to the real clock: lets a caller move the server into another day or week.</summary>
+		public TimeSpan ClockOffset { get; set; }
+		public DateTime UtcNow { get { return DateTime.UtcNow + ClockOffset; } }
+		/// <summary>How long the hub waits for a second finder before answering with a bot.</summary>
+		public double BotWaitSeconds { get; set; } = 5;
+		/// <summary>The play-server URL the hub hands out (its own socket endpoint).</summary>
+		public string SocketUrl { get { return "ws://127.0.0.1:" + Port + "/socket.io/?EIO=4&transport=websocket"; } }
+
+		/// <summary>The game's data the server draws on (university ids, leagues, counts).</summary>
+		public Catalog Catalog { get { return catalog; } }
+		/// <summary>The bundle list's text (the TextAsset AssetBundleInfoAndroid of AssetBundle/aburl_list_and).</summary>
+		public string BundleListText { get { return bundles.ListText; } }
+
+		internal Catalog catalog;
+		internal Api api;
+		internal Sockets sockets;
+		internal Bundles bundles;
+
+		/// <summary>Starts the server on 127.0.0.1 (port 0: a free port; see Url), storing users under dataDir and reading the
+		/// game's data from the Resources folder next to this program.</summary>
+		public static GameServer Start(int port, string dataDir)
+		{
+			return Start(port, dataDir, Path.Combine(AppContext.BaseDirectory, "Resources"));
+		}
+
+		public static GameServer Start(int port, string dataDir, string resourcesDir)
+		{
+			GameServer s = new GameServer();
+			s.DataDir = Path.GetFullPath(dataDir);
+			Directory.CreateDirectory(s.DataDir);
+			s.Store = new Store(Path.Combine(s.DataDir, "users"));
+			s.catalog = Catalog.Load(resourcesDir);
+			s.bundles = new Bundles(s.catalog);
+			s.api = new Api(s);
+			s.sockets = new Sockets(s);
+
+			WebApplicationBuilder builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
+			builder.Logging.ClearProviders();
+			builder.WebHost.UseKestrel(o => o.Listen(IPAddress.Loopback, port));
+			s.app = builder.Build();
+			s.app.UseWebSockets();
+			s.app.Run(s.Handle);
+			s.app.StartAsync().GetAwaiter().GetResult();
+			string address = s.app.Services.GetRequiredService<Microsoft.AspNetCore.Hosting.Server.IServer>()
+				.Features.Get<IServerAddressesFeature>().Addresses.First();
+			s.Port = new Uri(address).Port;
+			s.Url = "http://127.0.0.1:" + s.Port;
+			return s;
+		}
+
+		public void Stop()
+		{
+			if (app == null) return;
+			sockets.CloseAll();
+			app.StopAsync().GetAwaiter().GetResult();
+			((IDisposable)app).Dispose();
+			app = null;
+		}
+
+		async Task Handle(HttpContext ctx)
+		{
+			string path = Api.NormalizePath(ctx.Request.Path.Value);
+			if (path.EndsWith("socket.io", StringComparison.OrdinalIgnoreCase))
+			{
+				if (ctx.WebSockets.IsWebSocketRequest) await sockets.Accept(ctx);
+				else ctx.Response.StatusCode = 400;
+				return;
+			}
+			if (await bundles.TryServe(ctx, path)) return;
+			await api.Handle(ctx, path);
+		}
+
+		/// <summary>Runs the server on 127.0.0.1: port from the first argument or GAME_SERVER_PORT (default 5080),
+		/// data folder from the second argument or GAME_SERVER_DATA (default ./server-data).</summary>
+		public static void Main(string[] args)
+		{
+			int port = 5080;
+			string portText = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+			if (!string.IsNullOrEmpty(portText)) port = int.Parse(portText);
+			string data = args.Length > 1 ? args[1] : (Environment.GetEnvironmentVariable("GAME_SERVER_DATA") ?? "server-data");
+			GameServer server = Start(port, data);
+			Console.WriteLine("game server stand-in on " + server.Url + " (data in " + server.DataDir + ")");
+			ManualResetEventSlim done = new ManualResetEventSlim();
+			Console.CancelKeyPress += (o, e) => { e.Cancel = true; done.Set(); };
+			AppDomain.CurrentDomain.ProcessExit += (o, e) => done.Set();
+			done.Wait();
+			server.Stop();
+		}
+	}
+}

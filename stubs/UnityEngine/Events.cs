@@ -1,0 +1,58 @@
+// Stands in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent (listeners added in code; no persistent/inspector calls).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		// Runtime listeners only: like Unity, they are not serialized, so Instantiate does not copy them.
+		[NonSerialized] List<Delegate> m_Calls;
+		List<Delegate> Calls => m_Calls ??= new List<Delegate>();
+		public void RemoveAllListeners() { Calls.Clear(); }
+		public int GetListenerCount() => Calls.Count;
+		protected void Add(Delegate d) { if (d != null) Calls.Add(d); }
+		protected void Remove(Delegate d) { int i = Calls.LastIndexOf(d); if (i >= 0) Calls.RemoveAt(i); }
+		// Like Unity, listeners added or removed during Invoke take effect from the next Invoke.
+		protected Delegate[] Snapshot() => Calls.ToArray();
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public void AddListener(UnityAction call) => Add(call);
+		public void RemoveListener(UnityAction call) => Remove(call);
+		public void Invoke() { foreach (UnityAction c in Snapshot()) c(); }
+	}
+
+	[Serializable]
+	public abstract class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call) => Add(call);
+		public void RemoveListener(UnityAction<T0> call) => Remove(call);
+		public void Invoke(T0 a) { foreach (UnityAction<T0> c in Snapshot()) c(a); }
+	}
+
+	[Serializable]
+	public abstract class UnityEvent<T0, T1> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0, T1> call) => Add(call);
+		public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
+		public void Invoke(T0 a, T1 b) { foreach (UnityAction<T0, T1> c in Snapshot()) c(a, b); }
+	}
+
+	[Serializable]
+	public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
+		public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
+		public void Invoke(T0 a, T1 b, T2 c2) { foreach (UnityAction<T0, T1, T2> c in Snapshot()) c(a, b, c2); }
+	}
+}
