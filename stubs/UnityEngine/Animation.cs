@@ -7,10 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class RuntimeAnimatorController : Object
-	{
-		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-	}
+	public class RuntimeAnimatorController : Object { }
 
 	public class AnimationClip : Object
 	{
@@ -72,10 +69,6 @@ namespace UnityEngine
 		float m_StateStart, m_StateOffset;
 		bool m_Stopped;
 
-		[SerializeField] RuntimeAnimatorController m_RuntimeAnimatorController;
-		public RuntimeAnimatorController runtimeAnimatorController { get => m_RuntimeAnimatorController; set => m_RuntimeAnimatorController = value; }
-		[SerializeField] Avatar m_Avatar;
-		public Avatar avatar { get => m_Avatar; set => m_Avatar = value; }
 		[SerializeField] bool m_ApplyRootMotion;
 		public bool applyRootMotion { get => m_ApplyRootMotion; set => m_ApplyRootMotion = value; }
 		public float speed { get; set; } = 1f;
@@ -145,8 +138,6 @@ namespace UnityEngine
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
 		public bool IsInTransition(int layerIndex) => false;
 	}
-
-	public class Avatar : Object { }
 
 	public class Animation : Behaviour, System.Collections.IEnumerable
 	{

@@ -1,5 +1,5 @@
 // Stands in for Unity's audio: AudioSource keeps its clip/volume/pitch/loop/mute state and knows whether it is playing
-// (a non-looping clip ends after clip.length / pitch seconds of unscaled time; nothing is heard), AudioClip, AudioListener.
+// (a non-looping clip ends after clip.length / pitch seconds of unscaled time; nothing is heard), and AudioClip.
 using System;
 
 namespace UnityEngine
@@ -93,11 +93,4 @@ namespace UnityEngine
 		void OnDisable() { Stop(); }
 	}
 
-	public class AudioListener : Behaviour
-	{
-		static float s_Volume = 1f;
-		public static float volume { get => s_Volume; set => s_Volume = Mathf.Clamp01(value); }
-		public static bool pause { get; set; }
-		internal static void EngineReset() { s_Volume = 1f; pause = false; }
-	}
 }

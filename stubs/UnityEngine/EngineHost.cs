@@ -63,7 +63,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Engine.EngineReset();
-			foreach (var t in typeof(EngineHost).Assembly.GetTypes())
+			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+			if (asm == typeof(EngineHost).Assembly || StandInAssemblies.Contains(asm.GetName().Name))
+			foreach (var t in asm.GetTypes())
 			{
 				if (t == typeof(Engine) || t.IsGenericTypeDefinition) continue;
 				var m = t.GetMethod("EngineReset", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);

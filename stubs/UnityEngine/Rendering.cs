@@ -196,22 +196,6 @@ namespace UnityEngine
 		public string[] fontNames { get => m_FontNames; set => m_FontNames = value; }
 	}
 
-	public class Mesh : Object
-	{
-		[SerializeField] Vector3[] m_Vertices = new Vector3[0];
-		public Vector3[] vertices { get => m_Vertices; set => m_Vertices = value; }
-		public int vertexCount => vertices.Length;
-		[SerializeField] Bounds m_Bounds;
-		public Bounds bounds { get => m_Bounds; set => m_Bounds = value; }
-	}
-
-	public class MeshFilter : Component
-	{
-		public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
-		[SerializeField] Mesh m_SharedMesh;
-		public Mesh sharedMesh { get => m_SharedMesh; set => m_SharedMesh = value; }
-	}
-
 	public class Renderer : Component
 	{
 		[SerializeField] Material[] m_Shared = new Material[0];
@@ -241,18 +225,7 @@ namespace UnityEngine
 		internal static Vector3 WorldScale(Transform t) { var s = Vector3.one; for (; t != null; t = t.parent) s = Vector3.Scale(s, t.localScale); return s; }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer
-	{
-		[SerializeField] Mesh m_SharedMesh;
-		public Mesh sharedMesh { get => m_SharedMesh; set => m_SharedMesh = value; }
-		[SerializeField] Transform m_RootBone;
-		public Transform rootBone { get => m_RootBone; set => m_RootBone = value; }
-		[SerializeField] Transform[] m_Bones = new Transform[0];
-		public Transform[] bones { get => m_Bones; set => m_Bones = value; }
-		public float GetBlendShapeWeight(int index) => m_Blend.TryGetValue(index, out var w) ? w : 0f;
-		public void SetBlendShapeWeight(int index, float value) => m_Blend[index] = value;
-		readonly Dictionary<int, float> m_Blend = new Dictionary<int, float>();
-	}
+	public class SkinnedMeshRenderer : Renderer { }
 	public sealed class SpriteRenderer : Renderer
 	{
 		[SerializeField] Sprite m_Sprite;

@@ -438,24 +438,6 @@ namespace UnityEngine.UI
 	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
-	public class LayoutElement : UIBehaviour, ILayoutElement
-	{
-		[SerializeField] bool m_IgnoreLayout;
-		public bool ignoreLayout { get => m_IgnoreLayout; set => m_IgnoreLayout = value; }
-		[SerializeField] float m_MinWidth = -1f;
-		public float minWidth { get => m_MinWidth; set => m_MinWidth = value; }
-		[SerializeField] float m_MinHeight = -1f;
-		public float minHeight { get => m_MinHeight; set => m_MinHeight = value; }
-		[SerializeField] float m_PreferredWidth = -1f;
-		public float preferredWidth { get => m_PreferredWidth; set => m_PreferredWidth = value; }
-		[SerializeField] float m_PreferredHeight = -1f;
-		public float preferredHeight { get => m_PreferredHeight; set => m_PreferredHeight = value; }
-		[SerializeField] float m_FlexibleWidth = -1f;
-		public float flexibleWidth { get => m_FlexibleWidth; set => m_FlexibleWidth = value; }
-		[SerializeField] float m_FlexibleHeight = -1f;
-		public float flexibleHeight { get => m_FlexibleHeight; set => m_FlexibleHeight = value; }
-	}
-
 	[RequireComponent(typeof(RectTransform))]
 	public class ContentSizeFitter : UIBehaviour, ILayoutController
 	{
@@ -468,19 +450,12 @@ namespace UnityEngine.UI
 		public virtual void SetLayoutVertical() { }
 	}
 
-	public static class LayoutRebuilder
-	{
-		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-		public static void MarkLayoutForRebuild(RectTransform rect) { }
-	}
-
 	public class Mask : UIBehaviour
 	{
 		[SerializeField] bool m_ShowMaskGraphic = true;
 		public bool showMaskGraphic { get => m_ShowMaskGraphic; set => m_ShowMaskGraphic = value; }
 		public Graphic graphic => GetComponent<Graphic>();
 	}
-	public class RectMask2D : UIBehaviour { }
 
 	public abstract class BaseMeshEffect : UIBehaviour
 	{

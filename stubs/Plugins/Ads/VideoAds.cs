@@ -48,7 +48,7 @@ namespace AdNetwork
 			if (done != null) done(watchedToTheEnd);
 		}
 
-		public static void Reset()
+		public static void EngineReset()
 		{
 			AppId = null;
 			Started = false;

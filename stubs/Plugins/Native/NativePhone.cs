@@ -124,7 +124,7 @@ namespace NativePlugin
 		}
 
 		// Back to a fresh phone (between tests).
-		public static void Reset()
+		public static void EngineReset()
 		{
 			lock (s_Lock)
 			{

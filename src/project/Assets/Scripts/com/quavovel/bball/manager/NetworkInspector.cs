@@ -14,6 +14,10 @@ namespace com.quavovel.bball.manager {
 		public bool isInternetAvailable = true;
 		bool noInternetToastShown = false;
 
+		public override void onInstanceCreated() {
+			isInternetAvailable = Application.internetReachability != NetworkReachability.NotReachable;
+		}
+
 		// "1": connected, "0": no connection
 		public void onNetworkStatusChanged(string status) {
 			bool available = status == "1";
