@@ -6,6 +6,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -13,6 +14,7 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace GameServerStub
@@ -46,10 +48,12 @@ namespace GameServerStub
 		internal Bundles bundles;
 
 		/// <summary>Starts the server on 127.0.0.1 (port 0: a free port; see Url), storing users under dataDir and reading the
-		/// game's data from the Resources folder next to this program.</summary>
+		/// game's data from the Resources folder next to this program (Resources, else Assets/Resources).</summary>
 		public static GameServer Start(int port, string dataDir)
 		{
-			return Start(port, dataDir, Path.Combine(AppContext.BaseDirectory, "Resources"));
+			string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
+			if (!Directory.Exists(resources)) resources = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
+			return Start(port, dataDir, resources);
 		}
 
 		public static GameServer Start(int port, string dataDir, string resourcesDir)
@@ -65,6 +69,7 @@ namespace GameServerStub
 
 			WebApplicationBuilder builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
 			builder.Logging.ClearProviders();
+			builder.Services.AddSingleton<IHostLifetime, QuietLifetime>();   // the caller decides when to stop, not the console
 			builder.WebHost.UseKestrel(o => o.Listen(IPAddress.Loopback, port));
 			s.app = builder.Build();
 			s.app.UseWebSockets();
@@ -111,9 +116,15 @@ namespace GameServerStub
 			Console.WriteLine("game server stand-in on " + server.Url + " (data in " + server.DataDir + ")");
 			ManualResetEventSlim done = new ManualResetEventSlim();
 			Console.CancelKeyPress += (o, e) => { e.Cancel = true; done.Set(); };
-			AppDomain.CurrentDomain.ProcessExit += (o, e) => done.Set();
-			done.Wait();
+			using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; done.Set(); }))
+				done.Wait();
 			server.Stop();
+		}
+
+		class QuietLifetime : IHostLifetime
+		{
+			public Task WaitForStartAsync(CancellationToken cancellationToken) { return Task.CompletedTask; }
+			public Task StopAsync(CancellationToken cancellationToken) { return Task.CompletedTask; }
 		}
 	}
 }

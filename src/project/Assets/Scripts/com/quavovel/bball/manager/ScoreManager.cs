@@ -285,7 +285,7 @@ namespace com.quavovel.bball.manager {
 				if(userBall != null) {
 					boostStat = (int)userBall.availableStreak;
 				}
-			} else {
+			} else if(!string.IsNullOrEmpty(ballId)) {
 				BallType ballType = Singleton<BallArchitectureManager>.Instance.getBallData(Singleton<BallArchitectureManager>.Instance.getBallId(ballId) - 1);
 				if(ballType != null && ballType.ballTier.Length > 0) {
 					int tier = Mathf.Clamp(Singleton<RivalData>.Instance.BL - 1, 0, ballType.ballTier.Length - 1);
@@ -302,6 +302,7 @@ namespace com.quavovel.bball.manager {
 		// A new game: empty score boards, no boost, no bonus.
 		public void clearScores() {
 			Singleton<AllListeners>.Instance.Add<IGameStatus>(Singleton<AllListeners>.Instance.gameStatusListeners, this);
+			Singleton<AllListeners>.Instance.Add<IGameResultCheat>(Singleton<AllListeners>.Instance.cheatResultListener, this);
 
 			CancelInvoke("endBooster");
 			CancelInvoke("rivalEndBooster");
@@ -340,7 +341,7 @@ namespace com.quavovel.bball.manager {
 					if(BManager<GameManager>.Instance.getGameType() == GameType.BOT) {
 						BManager<ChallengeManager>.Instance.teamManager.mZone.aiAvatar.GetComponent<PlayerBotController>().handleDrawMatchShots();
 					}
-					BManager<ChallengeManager>.Instance.timerController.setAndStartTimer(GameConstants.EXTRA_DRAW_TIME);
+					Singleton<TimerController>.Instance.setAndStartTimer(GameConstants.EXTRA_DRAW_TIME);
 					return;
 				}
 			}
