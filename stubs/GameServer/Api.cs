@@ -259,7 +259,6 @@ namespace GameServerStub
 
 		JObject Dashboard(JObject u, bool weekReset)
 		{
-			DateTime now = server.UtcNow;
 			JObject d = ServerTime(new JObject { ["userID"] = u["userID"] }, null);
 			JObject tour = (JObject)u["tour"];
 			d["status"] = "1";

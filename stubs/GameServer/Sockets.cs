@@ -6,6 +6,7 @@
 // monitor (I_AM_ONLINE, online friends, friend challenges).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net.WebSockets;
 using System.Security.Cryptography;
@@ -76,15 +77,15 @@ namespace GameServerStub
 				using (Timer ping = new Timer(_ => Send(c, "2"), null, PingInterval, PingInterval))
 				{
 					byte[] buffer = new byte[64 * 1024];
-					StringBuilder text = new StringBuilder();
+					MemoryStream message = new MemoryStream();
 					while (c.Ws.State == WebSocketState.Open)
 					{
 						WebSocketReceiveResult res = await c.Ws.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
 						if (res.MessageType == WebSocketMessageType.Close) break;
-						text.Append(Encoding.UTF8.GetString(buffer, 0, res.Count));
+						message.Write(buffer, 0, res.Count);
 						if (!res.EndOfMessage) continue;
-						string packet = text.ToString();
-						text.Clear();
+						string packet = Encoding.UTF8.GetString(message.GetBuffer(), 0, (int)message.Length);
+						message.SetLength(0);
 						if (!OnPacket(c, packet)) break;
 					}
 				}

@@ -1,0 +1,81 @@
+// The player: Unity's part around the game's scripts. Builds the scenes, runs frames in real time on the main thread and
+// runs the commands read from standard input between frames:
+//   show | call <Component>.<method> [args] | click <object path> | swipe x1 y1 x2 y2 [ms] | wait <s> | quit   (EOF = quit)
+// Settings: PLAYER_DATA (Application.persistentDataPath, default ./playerdata), GAME_SERVER (where all traffic goes).
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Program
+	{
+		const float FrameSeconds = 1f / 60f;
+
+		public static int Main(string[] args)
+		{
+			EngineHost.PersistentDataPath = Path.GetFullPath(Environment.GetEnvironmentVariable("PLAYER_DATA") ?? "playerdata");
+			Directory.CreateDirectory(EngineHost.PersistentDataPath);
+
+			var lines = new BlockingCollection<string>();
+			var reader = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.In.ReadLine()) != null) lines.Add(line);
+				lines.Add("quit");
+			}) { IsBackground = true };
+
+			Scenes.Boot();
+			reader.Start();
+
+			var clock = Stopwatch.StartNew();
+			double last = 0, waitUntil = 0;
+			Commands.Swipe swipe = null;
+			while (true)
+			{
+				double now = clock.Elapsed.TotalSeconds;
+				if (swipe == null && now >= waitUntil && lines.TryTake(out var line))
+				{
+					var w = Commands.Words(line);
+					if (w.Count == 0) continue;
+					try
+					{
+						switch (w[0])
+						{
+							case "quit": return 0;
+							case "show": Console.Write(Commands.Show()); break;
+							case "wait": waitUntil = now + double.Parse(w[1], CultureInfo.InvariantCulture); break;
+							case "click": if (!Commands.Click(string.Join(" ", w.GetRange(1, w.Count - 1)))) Console.WriteLine("no active button at " + w[1]); break;
+							case "swipe":
+								swipe = new Commands.Swipe(F(w[1]), F(w[2]), F(w[3]), F(w[4]), w.Count > 5 ? F(w[5]) : 200f);
+								break;
+							case "call":
+								int dot = w[1].LastIndexOf('.');
+								var result = Commands.Call(w[1].Substring(0, dot), w[1].Substring(dot + 1), w.GetRange(2, w.Count - 2).ToArray());
+								if (result != null) Console.WriteLine(result);
+								break;
+							default: Console.WriteLine("commands: show | call <Component>.<method> [args] | click <path> | swipe x1 y1 x2 y2 [ms] | wait <s> | quit"); break;
+						}
+					}
+					catch (Exception e) { Console.WriteLine(w[0] + ": " + e.GetType().Name + ": " + e.Message); }
+					Console.Out.Flush();
+					continue;
+				}
+
+				float dt = (float)Math.Min(now - last, Time.maximumDeltaTime);
+				last = now;
+				if (swipe != null && !swipe.Frame(dt)) swipe = null;
+				EngineHost.Step(dt);
+				if (EngineHost.QuitRequested) return 0;
+				double spare = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
+				if (spare > 0) Thread.Sleep(TimeSpan.FromSeconds(spare));
+			}
+		}
+
+		static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+	}
+}

@@ -1,0 +1,506 @@
+// The host's scene code: what the game's Unity scenes would hold. No .unity files came with the game, so this builds the
+// main scene (the managers and zones of shared/notes/jobs.md §1), the splash scene the code unloads and the five court
+// scenes EnvironmentManager loads additively. Components are added by type name, so a class still out of the build is
+// skipped with a note on stderr. EngineHost fills the serialized references left unset (see EngineHost.cs); this file
+// sets only what a job needs from the scene (court names, prefabs, the court's colliders, runtime-only slots left empty).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+	public static class Scenes
+	{
+		public const string Splash = "QuavovelLogoVideoLauncher";
+		public const string Main = "Gameplay";
+		// EnvironmentZone.courtArray: 0 street, 1 tryout, 2 gym, 3 scrimmage, 4 arena (also practice and tutorial).
+		public static readonly string[] Courts = { "Court_Street", "Court_Tryout", "Court_Gym", "Court_Scrimmage", "Court_Arena" };
+
+		static Assembly s_Game;
+		static Assembly Game => s_Game ??= Assembly.Load("Assembly-CSharp");
+
+		// Registers every scene and loads the splash and main scenes, as the player does at launch (GameManager.OnEnable
+		// and the other managers' Awake/OnEnable run here; their Start on the first EngineHost.Step).
+		public static void Boot()
+		{
+			Register();
+			EngineHost.LoadScene(Splash);
+			EngineHost.LoadScene(Main, LoadSceneMode.Additive);
+			SceneManager.SetActiveScene(SceneManager.GetSceneByName(Main));
+			AfterMainBuilt();
+		}
+
+		public static void Register()
+		{
+			string assets = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
+			if (!System.IO.Directory.Exists(EngineHost.ResourcesPath) && System.IO.Directory.Exists(assets)) EngineHost.ResourcesPath = assets;
+			EngineHost.ResourceTypes["ItemsDataProd2"] = Type("ItemsData") ?? typeof(ScriptableObject);
+			EngineHost.ResourceTypes["ItemsData"] = Type("ItemsData") ?? typeof(ScriptableObject);
+			foreach (var spec in ResourcePrefabs) ResourcePrefab(spec[0], spec.Skip(1).ToArray());
+			EngineHost.RegisterScene(Splash, () => new GameObject("VideoLauncher"), 0);
+			EngineHost.RegisterScene(Main, BuildMain, 1);
+			for (int i = 0; i < Courts.Length; i++) EngineHost.RegisterScene(Courts[i], BuildCourt, 2 + i);
+		}
+
+		// ---- the main scene ----
+		// SocketManager is left to Singleton<SocketManager>.Instance (made on first use): its Awake reads the AI avatar, which
+		// exists only after login.
+		// In creation order, which is the order of Awake/OnEnable (the project's script execution order: services first,
+		// GameManager, whose OnEnable starts the boot, last).
+		static readonly string[][] MainObjects =
+		{
+			new[] { "Managers", "AllListeners", "BagManager", "ItemsDataManager", "FacebookManager", "FBLoginManager",
+				"FBFriendManager", "FirebaseManager", "LocalPushNotification", "TournamentRewardManager", "LeaguePromotionPopUpController",
+				"BallShopPurchaseManager", "BallArchitectureManager", "GearArchitectureController", "GameResultDataManager",
+				"BotIDManager", "EloCalculatorManager", "AchievementController", "PromotionsManager", "AppStatusManager",
+				"Touch3DManager", "CheatButtons" },
+			new[] { "DashboardManager", "DashboardManager" },
+			new[] { "AssetBundleManager", "AssetBundleManager" },
+			new[] { "GameAudioManager", "GameAudioManager" },
+			new[] { "ChallengeManager", "ChallengeManager", "UiAvatarRuleManager", "AroundTheWorldRuleManager", "PracticeRuleManager",
+				"TutorialRuleManager", "DribbleShootOutRuleManager", "ThreePCRuleManager", "TimerController" },
+			new[] { "TeamManager", "TeamManager", "TeamZone" },
+			new[] { "EnvironmentManager", "EnvironmentManager", "EnvironmentZone" },
+			new[] { "SocketIO", "PublicServerSocket", "MPHubSocket", "OnlineMonitorSocket" },
+			new[] { "UIManager", "UIManager", "UIZone" },
+			new[] { "Canvas/Game", "GameUIManager" },
+			new[] { "Canvas/LoadingManager", "LoadingManager", "LoadingZone" },
+			new[] { "Canvas/HomeScreenDisplayManager", "HomeScreenDisplayManager" },
+			new[] { "Canvas/TournamentManager", "TournamentManager" },
+			new[] { "Canvas/M2GLeaderboardManager", "M2GLeaderboardManager" },
+			new[] { "Canvas/M2GManager", "M2GManager" },
+			new[] { "Canvas/ThreePCManager", "ThreePCManager" },
+			new[] { "Canvas/CoachMsgManager", "CoachMsgManager" },
+			new[] { "Canvas/FBPWFuiManager", "FBPWFuiManager" },
+			new[] { "Canvas/LevelUpManager", "LevelUpManager" },
+			new[] { "Canvas/UIStashBallManager", "UIStashBallManager" },
+			new[] { "GameManager", "GameManager", "GameZone", "LiveEventTimeController" },
+		};
+
+
+		// Screens that show and hide their own object (gameObject.SetActive in their code): they start hidden.
+		static readonly string[] StartInactive =
+		{
+			"GameUIManager", "TournamentManager", "M2GMapManager", "ProfileManager", "StashManager", "GameEndManager",
+			"LevelUpManager", "SettingsManager", "TutorialManager", "FBPWFuiManager", "ArenaManager", "M2GBracketManager",
+		};
+
+		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
+		static readonly string[][] ResourcePrefabs =
+		{
+			new[] { "GoogleAnalyticsManager", "GoogleAnalyticsManager" },
+			new[] { "ArenaImgPrefab_ChampArena", "Image" }, new[] { "ArenaImgPrefab_1", "Image" }, new[] { "ArenaImgPrefab_2", "Image" },
+			new[] { "ArenaImgPrefab_3", "Image" }, new[] { "ArenaImgPrefab_4", "Image" }, new[] { "ArenaImgPrefab_5", "Image" },
+			new[] { "Bag_Prize_Text", "Text" },
+			new[] { "UniGearSetPopUp", "UniGearSetPopUpController" },
+			new[] { "BagClaimPopUp" }, new[] { "VFX_NetBonus" },
+		};
+
+		// The avatar prefabs TeamManager instantiates: every part on the avatar's own object, as the code's GetComponent calls expect.
+		static readonly string[] AvatarParts =
+		{
+			"PlayerAvatarZone", "PlayerTransformController", "PlayerInputController", "PlayerAnimatorController",
+			"PlayerAnimationEventListener", "PlayerShotCalculator", "BallDribble", "DribbleBallAudioController", "PlayerBotController",
+		};
+
+		static void BuildMain()
+		{
+			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+			camera.AddComponent<Camera>();
+			Add(camera, "CameraController");
+			var uiCamera = new GameObject("UICamera");
+			var uiCam = uiCamera.AddComponent<Camera>();
+			new GameObject("EventSystem").AddComponent<EventSystem>();
+			s_Roots.Clear();
+
+			foreach (var spec in MainObjects)
+			{
+				var go = Path(spec[0]);
+				foreach (var name in spec.Skip(1)) Add(go, name);
+			}
+			var canvas = Canvas(Path("Canvas"), uiCam);
+			var topCanvas = Canvas(Path("UIManager/TopPanelCanvas"), uiCam);
+
+			var prefabs = s_Prefabs = new GameObject("Prefabs");
+			prefabs.SetActive(false);
+			var avatars = new[] { "playerMalePrefab", "playerFemalePrefab", "playerMaleAiPrefab", "playerFemaleAiPrefab" }
+				.ToDictionary(n => n, n => Prefab(prefabs, n, AvatarParts));
+
+			WireAll();
+
+			Set(Comp("UIZone"), "UICanvas", canvas);
+			Set(Comp("UIZone"), "UICanvas_Back", topCanvas);
+			Set(Comp("UIZone"), "uiCamera", uiCamera);
+			Set(Comp("GameUIZone"), "canvas", canvas.transform);
+			Set(Comp("GameUIZone"), "gamePanel", canvas.transform.Find("Game"));
+			Set(Comp("EnvironmentZone"), "courtArray", (string[])Courts.Clone());
+			foreach (var kv in avatars) Set(Comp("TeamZone"), kv.Key, kv.Value);
+			foreach (var go in EngineHost.GameObjects)
+				foreach (var c in go.GetComponents<Component>())
+					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
+		}
+
+		// Slots the code fills at run time must start empty (a scene leaves them unset; the filler would not).
+		static readonly string[] RuntimeSlots = { "userAvatar", "aiAvatar", "userZone", "aiZone" };
+		static void AfterMainBuilt()
+		{
+			var team = Comp("TeamZone");
+			foreach (var f in RuntimeSlots)
+			{
+				var v = Get(team, f) as Object;
+				if (v != null && !(v is Component c && c.transform.IsChildOf(s_Prefabs.transform)) && !(v is GameObject g && g.transform.IsChildOf(s_Prefabs.transform)))
+					Object.DestroyImmediate(v is Component k ? k.gameObject : v);
+				Set(team, f, null);
+			}
+			// popups, panels and screens the filler made for GameObject fields start hidden, as a scene keeps them until shown
+			var main = SceneManager.GetSceneByName(Main);
+			foreach (var go in EngineHost.GameObjects)
+			{
+				string n = go.name.ToLowerInvariant();
+				if (go.scene == main && go.transform.childCount == 0 && go.GetComponents(typeof(Component)).Length == 1
+					&& (n.EndsWith("popup") || n.EndsWith("panel") || n.EndsWith("screen")))
+					go.SetActive(false);
+			}
+			// the loader overlay is an image (UIManager.hideLoader tints it)
+			(Get(Comp("UIZone"), "loadingScreen") as GameObject)?.AddComponent<UnityEngine.UI.Image>();
+		}
+
+
+		// ---- a court scene: the court's scripts, and the hoop's colliders tagged as ShotBallController reads them ----
+		static void BuildCourt()
+		{
+			var court = new GameObject("Court");
+			foreach (var n in new[] { "SceneLoadedEvent", "ArenaUniversityHandler", "FloorBonusManager", "FloorBonusZone" }) Add(court, n);
+
+			var floor = Child(court, "FloorBonus", new Vector3(0f, 0.01f, 12f), new Vector3(2f, 0.1f, 2f));
+			floor.AddComponent<BoxCollider>().isTrigger = true;
+			floor.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+			Add(floor, "FloorBonusTriggerManager");
+
+			Vector3 hoop = new Vector3(0.0087f, 3.089f, 18.0972f); // GameConstants.HOOP_POSITION
+			const float r = 0.24f, t = 0.02f;
+			var net = Child(court, "Net", hoop + new Vector3(0f, -0.25f, 0f), Vector3.one);
+			net.tag = "Net";
+			net.AddComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[4];
+			Add(net, "NetColliderController");
+
+			Box(court, "Ground", "Collider-Ground", new Vector3(0f, -0.5f, 14f), new Vector3(30f, 1f, 30f), false);
+			Box(court, "Backboard", "Collider-Backboard", hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
+			Box(court, "RimLeft", "Collider-Rim", hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
+			Box(court, "RimRight", "Collider-Rim", hoop + new Vector3(r, 0f, 0f), new Vector3(t, t, 2 * r), false);
+			Box(court, "RimFront", "Collider-Rim", hoop + new Vector3(0f, 0f, -r), new Vector3(2 * r, t, t), false);
+			Box(court, "RimBack", "Collider-Rim", hoop + new Vector3(0f, 0f, r), new Vector3(2 * r, t, t), false);
+			Box(court, "NetTop", "Collider-NetTop", hoop + new Vector3(0f, -0.05f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
+			Box(court, "NetSlower", "Collider-NetSlower", hoop + new Vector3(0f, -0.25f, 0f), new Vector3(2 * r - t, 0.1f, 2 * r - t), true);
+			Box(court, "NetBottom", "Collider-NetBottom", hoop + new Vector3(0f, -0.45f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
+
+			var vfx = new GameObject("BackboardVfx");
+			Add(vfx, "BackboardVfxManager");
+			Child(vfx, "BackBoard_ScoreVfx", hoop + new Vector3(0f, 0.6f, r + 0.1f), Vector3.one);
+			Child(vfx, "DrawVfx", hoop + new Vector3(0f, 0.6f, r + 0.1f), Vector3.one);
+
+			WireAll();
+		}
+
+		// ---- building blocks ----
+		static readonly List<Component> s_Built = new List<Component>();
+		static readonly List<Transform> s_Roots = new List<Transform>();
+		static GameObject s_Prefabs;
+
+		static Canvas Canvas(GameObject go, Camera cam)
+		{
+			var c = go.AddComponent<Canvas>();
+			c.worldCamera = cam;
+			return c;
+		}
+
+		// GameObject at a path of names ("Canvas/Game"), made as needed.
+		static GameObject Path(string path)
+		{
+			GameObject go = null;
+			foreach (var part in path.Split('/'))
+			{
+				var t = go == null ? s_Roots.Find(r => r != null && r.name == part && r.parent == null) : go.transform.Find(part);
+				var next = t != null ? t.gameObject : new GameObject(part);
+				if (t == null && go != null) next.transform.SetParent(go.transform, false);
+				if (t == null && go == null) s_Roots.Add(next.transform);
+				go = next;
+			}
+			return go;
+		}
+
+		static GameObject Child(GameObject parent, string name, Vector3 position, Vector3 scale)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent.transform, false);
+			go.transform.position = position;
+			go.transform.localScale = scale;
+			return go;
+		}
+
+		static void Box(GameObject parent, string name, string tag, Vector3 center, Vector3 size, bool trigger)
+		{
+			var go = Child(parent, name, center, Vector3.one);
+			go.tag = tag;
+			var box = go.AddComponent<BoxCollider>();
+			box.size = size;
+			box.isTrigger = trigger;
+		}
+
+		// An inactive-parented object the code instantiates (a prefab of the scene's project), with its parts.
+		static GameObject Prefab(GameObject holder, string name, string[] parts)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(holder.transform, false);
+			foreach (var p in parts) Add(go, p);
+			return go;
+		}
+
+		// Resources.Load(name), typed or not, gives a prefab carrying these components (types of the game or the engine).
+		static void ResourcePrefab(string name, string[] components)
+		{
+			EngineHost.ResourceTypes[name] = typeof(GameObject);
+			foreach (var go in new[] { Resources.Load(name) as GameObject, Resources.Load<GameObject>(name) })
+				foreach (var n in components)
+				{
+					var t = Type(n) ?? typeof(Object).Assembly.GetTypes().FirstOrDefault(x => x.Name == n && typeof(Component).IsAssignableFrom(x));
+					if (t == null) { Console.Error.WriteLine("scene: no component class " + n + "; prefab " + name + " left without it"); continue; }
+					var c = go.GetComponent(t) ?? go.AddComponent(t);
+					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+						if (f.FieldType == typeof(GameObject) && f.GetValue(c) == null) f.SetValue(c, Resources.Load<GameObject>(name + "/" + f.Name));
+				}
+		}
+
+		public static Type Type(string name)
+		{
+			var found = Game.GetTypes().Where(t => t.Name == name && !t.IsAbstract && !t.IsGenericTypeDefinition).ToList();
+			if (found.Count > 1) found = found.Where(t => typeof(Component).IsAssignableFrom(t)).ToList();
+			return found.FirstOrDefault();
+		}
+
+		static Component Add(GameObject go, string typeName)
+		{
+			var t = Type(typeName);
+			if (t == null || !typeof(Component).IsAssignableFrom(t))
+			{
+				Console.Error.WriteLine("scene: no component class " + typeName + " in the game; skipped");
+				return null;
+			}
+			var c = go.GetComponent(t) ?? go.AddComponent(t);
+			if (c != null) s_Built.Add(c);
+			return c;
+		}
+
+		// The first component of that type name made by this scene code (or the filler) in the loaded scenes.
+		public static Component Comp(string typeName)
+		{
+			var t = Type(typeName);
+			if (t == null) return null;
+			foreach (var go in EngineHost.GameObjects)
+			{
+				var c = go.GetComponent(t);
+				if (c != null) return c;
+			}
+			return null;
+		}
+
+		// Each manager's zone on its own object (the `mZone` getters read GetComponent<XZone>()), and each unset field of a
+		// game component type pointed at the same object's, else the scene's, else a new child's component (with its zone).
+		static void WireAll()
+		{
+			var done = new HashSet<Component>();
+			// the home screen's manager first: the screens it holds become its children (hidden with it until home)
+			var first = s_Built.Where(c => c != null && c.GetType().Name == "GameUIManager").ToList();
+			s_Built.RemoveAll(first.Contains);
+			s_Built.InsertRange(0, first);
+			for (int i = 0; i < s_Built.Count; i++)
+				if (s_Built[i] != null && done.Add(s_Built[i])) Wire(s_Built[i], s_Built[i].gameObject, s_Built[i], 0);
+			s_Built.Clear();
+		}
+
+		static void AddZones(Component c)
+		{
+			for (var t = c.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
+				foreach (var p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (p.PropertyType.Name.EndsWith("Zone") && p.PropertyType.Assembly == Game && typeof(Component).IsAssignableFrom(p.PropertyType)
+						&& !p.PropertyType.IsAbstract && p.GetMethod != null && c.GetComponent(p.PropertyType) == null
+						&& t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(f => f.FieldType == p.PropertyType))
+						s_Built.Add(c.gameObject.AddComponent(p.PropertyType));
+		}
+
+		// Engine components a script reads off its own object (`GetComponent<Animator>()`, `gameObject.GetComponent<Image>()`,
+		// also from its coroutines and lambdas): the scene had them on that object.
+		static readonly Dictionary<Type, List<Type>> s_SelfNeeds = new Dictionary<Type, List<Type>>();
+		static List<Type> SelfNeeds(Type type)
+		{
+			if (s_SelfNeeds.TryGetValue(type, out var list)) return list;
+			list = new List<Type>();
+			var types = new List<Type>();
+			for (var t = type; t != null && t.Assembly == Game; t = t.BaseType) { types.Add(t); types.AddRange(t.GetNestedTypes(BindingFlags.NonPublic)); }
+			foreach (var t in types)
+				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					byte[] il;
+					try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
+					if (il == null) continue;
+					for (int i = 0; i + 5 < il.Length; i++)
+					{
+						// ldarg.0 [ldfld <>4__this] [call get_gameObject] call(virt) GetComponent<T>
+						if (il[i] != 0x02) continue;
+						int j = i + 1;
+						if (il[j] == 0x7B && j + 5 < il.Length && (Member(m, il, j + 1) as FieldInfo)?.Name.EndsWith("__this") == true) j += 5;
+						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && (Member(m, il, j + 1) as MethodInfo)?.Name == "get_gameObject") j += 5;
+						if (j + 4 >= il.Length || (il[j] != 0x28 && il[j] != 0x6F)) continue;
+						if (Member(m, il, j + 1) is MethodInfo gc && gc.Name == "GetComponent" && gc.IsGenericMethod)
+						{
+							var want = gc.GetGenericArguments()[0];
+							if (want.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(want) && !want.IsAbstract
+								&& !typeof(Transform).IsAssignableFrom(want) && !list.Contains(want)) list.Add(want);
+						}
+					}
+				}
+			return s_SelfNeeds[type] = list;
+		}
+
+		// Slot counts: an array field of scene objects gets as many slots as the code's constant indexes reach
+		// (`mZone.buttonType[1]` means two slots), found once over the game's code.
+		static Dictionary<FieldInfo, int> s_Slots;
+		static int Slots(FieldInfo f)
+		{
+			if (s_Slots == null)
+			{
+				s_Slots = new Dictionary<FieldInfo, int>();
+				foreach (var t in Game.GetTypes())
+					foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						byte[] il;
+						try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
+						if (il == null) continue;
+						for (int i = 0; i + 7 < il.Length; i++)
+						{
+							if (il[i] != 0x7B) continue; // ldfld
+							int j = i + 5, n;
+							byte op = il[j];
+							if (op >= 0x16 && op <= 0x1E) { n = op - 0x16; j += 1; }
+							else if (op == 0x1F && j + 2 < il.Length) { n = il[j + 1]; j += 2; }
+							else continue;
+							if (j >= il.Length || (il[j] != 0x9A && il[j] != 0xA3 && il[j] != 0x8F)) continue; // ldelem.ref, ldelem, ldelema
+							if (!(Member(m, il, i + 1) is FieldInfo arr) || !arr.FieldType.IsArray) continue;
+							s_Slots.TryGetValue(arr, out int had);
+							if (n + 1 > had) s_Slots[arr] = n + 1;
+						}
+					}
+			}
+			return s_Slots.TryGetValue(f, out int c) ? c : 0;
+		}
+
+		static Object SlotObject(Type et, string name, GameObject owner)
+		{
+			if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
+			{
+				var child = new GameObject(name);
+				child.transform.SetParent(owner.transform, false);
+				if (et == typeof(GameObject)) return child;
+				if (typeof(Transform).IsAssignableFrom(et)) return child.transform;
+				var c = et.IsAbstract ? null : child.AddComponent(et);
+				if (c != null && et.Assembly == Game) s_Built.Add(c);
+				return c;
+			}
+			return Resources.Load(name, et) ?? (et.IsAbstract ? null : Activator.CreateInstance(et, true) as Object);
+		}
+
+		static MemberInfo Member(MethodInfo m, byte[] il, int at)
+		{
+			try
+			{
+				var generic = m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null;
+				return m.Module.ResolveMember(BitConverter.ToInt32(il, at), generic, m.IsGenericMethod ? m.GetGenericArguments() : null);
+			}
+			catch (Exception) { return null; }
+		}
+
+		static void Wire(object target, GameObject owner, Component self, int depth)
+		{
+			if (depth > 6 || target == null) return;
+			if (target is Component comp)
+			{
+				AddZones(comp);
+				foreach (var need in SelfNeeds(comp.GetType())) if (comp.GetComponent(need) == null) comp.gameObject.AddComponent(need);
+			}
+			for (var t = target.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || RuntimeSlots.Contains(f.Name)) continue;
+					var ft = f.FieldType;
+					if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()) && Slots(f) > 0)
+					{
+						var had = f.GetValue(target) as Array;
+						int count = Math.Max(Slots(f), had?.Length ?? 0);
+						var arr = Array.CreateInstance(ft.GetElementType(), count);
+						had?.CopyTo(arr, 0);
+						for (int i = 0; i < count; i++)
+							if (arr.GetValue(i) as Object == null) arr.SetValue(SlotObject(ft.GetElementType(), f.Name + i, owner), i);
+						f.SetValue(target, arr);
+					}
+					else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == Game)
+					{
+						if (f.GetValue(target) as Object != null) continue;
+						Component v = owner.GetComponent(ft);
+						if (v == null && !IsUnder(owner, "Prefabs")) v = SceneInstance(ft, owner.scene);
+						if (v == null && !ft.IsAbstract)
+						{
+							var child = new GameObject(f.Name);
+							child.transform.SetParent(owner.transform, false);
+							v = child.AddComponent(ft);
+							if (v != null) s_Built.Add(v);
+						}
+						if (v != null) f.SetValue(target, v);
+					}
+					else if (ft.Assembly == Game && ft.IsDefined(typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsEnum)
+					{
+						object v = f.GetValue(target);
+						if (v == null && ft.IsClass)
+						{
+							try { v = Activator.CreateInstance(ft, true); }
+							catch (Exception) { continue; } // its constructor needs the running game: left to the filler
+						}
+						if (v == null) continue;
+						Wire(v, owner, self, depth + 1);
+						f.SetValue(target, v);
+					}
+				}
+		}
+
+		static bool IsUnder(GameObject go, string rootName)
+		{
+			for (var t = go.transform; t != null; t = t.parent) if (t.parent == null && t.name == rootName) return true;
+			return false;
+		}
+
+		static Component SceneInstance(Type t, Scene scene)
+		{
+			foreach (var go in EngineHost.GameObjects)
+			{
+				if (IsUnder(go, "Prefabs")) continue;
+				var c = go.GetComponent(t);
+				if (c != null && go.scene == scene) return c;
+			}
+			return null;
+		}
+
+		static object Get(object target, string field) =>
+			target?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target);
+
+		static void Set(object target, string field, object value)
+		{
+			var f = target?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f == null) { Console.Error.WriteLine("scene: no field " + field + " on " + target?.GetType().Name); return; }
+			f.SetValue(target, value);
+		}
+	}
+}
