@@ -40,7 +40,8 @@ namespace Player
 			return list;
 		}
 
-		// Active objects whose names end in Panel/Screen/PopUp/Popup/Canvas (with or without "(Clone)").
+		// Active objects whose names end in Panel/Screen/PopUp/Popup/Canvas (with or without "(Clone)"), and the copies
+		// (popups) the code placed on a canvas.
 		public static List<string> Panels()
 		{
 			var list = new List<string>();
@@ -48,7 +49,9 @@ namespace Player
 			{
 				if (!go.activeInHierarchy) continue;
 				string n = go.name.Replace("(Clone)", "").Trim().ToLowerInvariant();
-				if (PanelEndings.Any(e => n.EndsWith(e))) list.Add(PathOf(go));
+				var parent = go.transform.parent;
+				if (PanelEndings.Any(e => n.EndsWith(e)) || (go.name.EndsWith("(Clone)") && parent != null && parent.GetComponent<Canvas>() != null))
+					list.Add(PathOf(go));
 			}
 			return list;
 		}

@@ -25,7 +25,8 @@ namespace Player
 		static Assembly Game => s_Game ??= Assembly.Load("Assembly-CSharp");
 
 		// Registers every scene and loads the splash and main scenes, as the player does at launch (GameManager.OnEnable
-		// and the other managers' Awake/OnEnable run here; their Start on the first EngineHost.Step).
+		// and the other managers' Awake/OnEnable run here; their Start on the first EngineHost.Step). Set
+		// EngineHost.PersistentDataPath first; to boot again in one process, call EngineHost.Reset() before.
 		public static void Boot()
 		{
 			Register();
@@ -88,6 +89,13 @@ namespace Player
 		{
 			"GameUIManager", "TournamentManager", "M2GMapManager", "ProfileManager", "StashManager", "GameEndManager",
 			"LevelUpManager", "SettingsManager", "TutorialManager", "FBPWFuiManager", "ArenaManager", "M2GBracketManager",
+			"FindTheRivalManager",
+		};
+
+		// GameObject fields that are a manager's own object (the code shows the panel through the field): zone, field path, manager.
+		static readonly string[][] SameObject =
+		{
+			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "FindTheRivalManager" },
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -126,10 +134,9 @@ namespace Player
 			var canvas = Canvas(Path("Canvas"), uiCam);
 			var topCanvas = Canvas(Path("UIManager/TopPanelCanvas"), uiCam);
 
-			var prefabs = s_Prefabs = new GameObject("Prefabs");
-			prefabs.SetActive(false);
+			var prefabs = Holder(camera);
 			var avatars = new[] { "playerMalePrefab", "playerFemalePrefab", "playerMaleAiPrefab", "playerFemaleAiPrefab" }
-				.ToDictionary(n => n, n => Prefab(prefabs, n, AvatarParts));
+				.ToDictionary(n => n, n => Avatar(prefabs, n));
 
 			WireAll();
 
@@ -140,6 +147,11 @@ namespace Player
 			Set(Comp("GameUIZone"), "gamePanel", canvas.transform.Find("Game"));
 			Set(Comp("EnvironmentZone"), "courtArray", (string[])Courts.Clone());
 			foreach (var kv in avatars) Set(Comp("TeamZone"), kv.Key, kv.Value);
+			foreach (var same in SameObject)
+			{
+				var m = Comp(same[2]);
+				if (m != null) SetPath(Comp(same[0]), same[1].Split('.'), 0, m.gameObject);
+			}
 			foreach (var go in EngineHost.GameObjects)
 				foreach (var c in go.GetComponents<Component>())
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
@@ -153,21 +165,23 @@ namespace Player
 			foreach (var f in RuntimeSlots)
 			{
 				var v = Get(team, f) as Object;
-				if (v != null && !(v is Component c && c.transform.IsChildOf(s_Prefabs.transform)) && !(v is GameObject g && g.transform.IsChildOf(s_Prefabs.transform)))
-					Object.DestroyImmediate(v is Component k ? k.gameObject : v);
+				var go = v is Component k ? k.gameObject : v as GameObject;
+				if (go != null && !IsUnder(go, "Prefabs")) Object.DestroyImmediate(go);
 				Set(team, f, null);
 			}
-			// popups, panels and screens the filler made for GameObject fields start hidden, as a scene keeps them until shown
+			// popups (and empty panels and screens) made for fields start hidden, as a scene keeps them until shown
 			var main = SceneManager.GetSceneByName(Main);
 			foreach (var go in EngineHost.GameObjects)
 			{
 				string n = go.name.ToLowerInvariant();
-				if (go.scene == main && go.transform.childCount == 0 && go.GetComponents(typeof(Component)).Length == 1
-					&& (n.EndsWith("popup") || n.EndsWith("panel") || n.EndsWith("screen")))
+				bool empty = go.transform.childCount == 0 && go.GetComponents<MonoBehaviour>().All(c => c.GetType().Assembly != Game);
+				if (go.scene == main && go.transform.parent != null && !IsUnder(go, "Prefabs") && (n.EndsWith("popup") || (empty && (n.EndsWith("panel") || n.EndsWith("screen")))))
 					go.SetActive(false);
 			}
-			// the loader overlay is an image (UIManager.hideLoader tints it)
-			(Get(Comp("UIZone"), "loadingScreen") as GameObject)?.AddComponent<UnityEngine.UI.Image>();
+			// renderers are drawn with a material
+			foreach (var go in EngineHost.GameObjects)
+				foreach (Renderer r in go.GetComponents(typeof(Renderer)))
+					if (r.sharedMaterial == null) r.sharedMaterial = new Material(Shader.Find("Standard")) { name = go.name };
 		}
 
 
@@ -252,12 +266,20 @@ namespace Player
 			box.isTrigger = trigger;
 		}
 
-		// An inactive-parented object the code instantiates (a prefab of the scene's project), with its parts.
-		static GameObject Prefab(GameObject holder, string name, string[] parts)
+		// An avatar prefab: its parts on the avatar's object; children as the code indexes them (1 the ball, 3 the body
+		// whose materials the gear code retextures by name).
+		static GameObject Avatar(GameObject holder, string name)
 		{
 			var go = new GameObject(name);
 			go.transform.SetParent(holder.transform, false);
-			foreach (var p in parts) Add(go, p);
+			foreach (var p in AvatarParts) Add(go, p);
+			var parts = new[] { "Armature", "Ball", "Eyes", "Body", "EyesBottom" }.Select(n => Child(go, n, Vector3.zero, Vector3.one)).ToArray();
+			parts[1].AddComponent<MeshRenderer>();
+			var zone = go.GetComponent(Type("PlayerAvatarZone"));
+			Set(zone, "myEyes", parts[2].AddComponent<SkinnedMeshRenderer>());
+			Set(zone, "myRenderer", parts[3].AddComponent<SkinnedMeshRenderer>());
+			Set(zone, "myEyesBottomForFemale", parts[4].AddComponent<SkinnedMeshRenderer>());
+			parts[3].GetComponent<Renderer>().sharedMaterials = new[] { "Body", "Top", "Shorts", "shoes" }.Select(n => new Material(Shader.Find("Standard")) { name = n }).ToArray();
 			return go;
 		}
 
@@ -319,7 +341,7 @@ namespace Player
 			s_Built.RemoveAll(first.Contains);
 			s_Built.InsertRange(0, first);
 			for (int i = 0; i < s_Built.Count; i++)
-				if (s_Built[i] != null && done.Add(s_Built[i])) Wire(s_Built[i], s_Built[i].gameObject, s_Built[i], 0);
+				if (s_Built[i] != null && done.Add(s_Built[i])) Wire(s_Built[i], s_Built[i].gameObject, 0);
 			s_Built.Clear();
 		}
 
@@ -367,36 +389,132 @@ namespace Player
 			return s_SelfNeeds[type] = list;
 		}
 
-		// Slot counts: an array field of scene objects gets as many slots as the code's constant indexes reach
-		// (`mZone.buttonType[1]` means two slots), found once over the game's code.
+		// What the game's code reads off scene objects, found once over its IL:
+		// - slot counts: an array field gets as many slots as its constant indexes reach (`mZone.buttonType[1]`: two);
+		// - field needs: `field.GetComponent<T>()` (also `field.gameObject.GetComponent<T>()`) means the object in that
+		//   field carries a T (`playPanel.ArenaSelection.GetComponent<ArenaBgController>()`).
 		static Dictionary<FieldInfo, int> s_Slots;
-		static int Slots(FieldInfo f)
+		static Dictionary<FieldInfo, List<Type>> s_Needs;
+		static HashSet<FieldInfo> s_Templates; // fields the code Instantiates: prefabs, kept out of the live scene
+		static Dictionary<FieldInfo, int> s_Children; // `field.transform.GetChild(n)`: the object has n + 1 children
+		static HashSet<FieldInfo> s_OwnParent; // `field.transform.parent` is used (shown, hidden, moved): the object sits in its own holder
+		static void ScanCode()
 		{
-			if (s_Slots == null)
-			{
-				s_Slots = new Dictionary<FieldInfo, int>();
-				foreach (var t in Game.GetTypes())
-					foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			if (s_Slots != null) return;
+			s_Slots = new Dictionary<FieldInfo, int>();
+			s_Needs = new Dictionary<FieldInfo, List<Type>>();
+			s_Templates = new HashSet<FieldInfo>();
+			s_OwnParent = new HashSet<FieldInfo>();
+			s_Children = new Dictionary<FieldInfo, int>();
+			foreach (var t in Game.GetTypes())
+				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					byte[] il;
+					try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
+					if (il == null) continue;
+					for (int i = 0; i + 7 < il.Length; i++)
 					{
-						byte[] il;
-						try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
-						if (il == null) continue;
-						for (int i = 0; i + 7 < il.Length; i++)
+						if (il[i] != 0x7B) continue; // ldfld
+						int j = i + 5, n;
+						byte op = il[j];
+						if (Instantiated(m, il, j, out int local) && Member(m, il, i + 1) is FieldInfo source && !source.IsStatic)
 						{
-							if (il[i] != 0x7B) continue; // ldfld
-							int j = i + 5, n;
-							byte op = il[j];
-							if (op >= 0x16 && op <= 0x1E) { n = op - 0x16; j += 1; }
-							else if (op == 0x1F && j + 2 < il.Length) { n = il[j + 1]; j += 2; }
-							else continue;
-							if (j >= il.Length || (il[j] != 0x9A && il[j] != 0xA3 && il[j] != 0x8F)) continue; // ldelem.ref, ldelem, ldelema
-							if (!(Member(m, il, i + 1) is FieldInfo arr) || !arr.FieldType.IsArray) continue;
-							s_Slots.TryGetValue(arr, out int had);
-							if (n + 1 > had) s_Slots[arr] = n + 1;
+							// `var x = Instantiate(field) [as T]; ... x.GetComponent<C>()`: the prefab in that field carries a C
+							s_Templates.Add(source);
+							for (int k = j; local >= 0 && k + 6 < il.Length; k++)
+							{
+								int at = il[k] >= 0x06 && il[k] <= 0x09 && il[k] - 0x06 == local ? k + 1 : il[k] == 0x11 && il[k + 1] == local ? k + 2 : -1;
+								if (at < 0 || (il[at] != 0x28 && il[at] != 0x6F)) continue;
+								var get = Member(m, il, at + 1) as MethodInfo;
+								if (get?.Name == "get_gameObject" && at + 10 < il.Length) get = Member(m, il, at + 6) as MethodInfo;
+								if (get?.Name == "GetComponent" && get.IsGenericMethod) Need(source, get.GetGenericArguments()[0]);
+							}
 						}
+						if ((op == 0x28 || op == 0x6F) && Member(m, il, i + 1) is FieldInfo field && !field.IsStatic)
+						{
+							// field [.gameObject | .transform] then .GetComponent<T>() / .parent / .GetChild(n)
+							var call = Member(m, il, j + 1) as MethodInfo;
+							int k = j + 5;
+							if ((call?.Name == "get_gameObject" || call?.Name == "get_transform") && k + 5 < il.Length && (il[k] == 0x28 || il[k] == 0x6F))
+							{
+								call = Member(m, il, k + 1) as MethodInfo;
+								k += 5;
+							}
+							if (call?.Name == "GetComponent" && call.IsGenericMethod) Need(field, call.GetGenericArguments()[0]);
+							else if (call?.Name == "get_parent") s_OwnParent.Add(field);
+							else if (call?.Name == "get_transform" && k + 6 < il.Length && il[k] >= 0x16 && il[k] <= 0x1E
+								&& (il[k + 1] == 0x6F || il[k + 1] == 0x28) && (Member(m, il, k + 2) as MethodInfo)?.Name == "GetChild")
+								s_Children[field] = Math.Max(s_Children.TryGetValue(field, out int was) ? was : 0, il[k] - 0x16 + 1);
+							continue;
+						}
+						if (op >= 0x16 && op <= 0x1E) { n = op - 0x16; j += 1; }
+						else if (op == 0x1F && j + 2 < il.Length) { n = il[j + 1]; j += 2; }
+						else continue;
+						if (j + 5 < il.Length && (il[j] == 0x6F || il[j] == 0x28) && (Member(m, il, j + 1) as MethodInfo)?.Name == "GetChild"
+							&& Member(m, il, i + 1) is FieldInfo transform && !transform.IsStatic)
+							s_Children[transform] = Math.Max(s_Children.TryGetValue(transform, out int was) ? was : 0, n + 1); // transformField.GetChild(n)
+						if (j >= il.Length || (il[j] != 0x9A && il[j] != 0xA3 && il[j] != 0x8F)) continue; // ldelem.ref, ldelem, ldelema
+						if (!(Member(m, il, i + 1) is FieldInfo arr) || !arr.FieldType.IsArray) continue;
+						s_Slots.TryGetValue(arr, out int had);
+						if (n + 1 > had) s_Slots[arr] = n + 1;
 					}
+				}
+			foreach (var more in MoreNeeds)
+			{
+				var f = Type(more[0])?.GetField(more[1]);
+				var t = Type(more[2]);
+				if (f != null && t != null) { s_Templates.Add(f); Need(f, t); }
 			}
-			return s_Slots.TryGetValue(f, out int c) ? c : 0;
+		}
+		static void Need(FieldInfo f, Type want)
+		{
+			if (!typeof(Component).IsAssignableFrom(want) || want.IsAbstract || typeof(Transform).IsAssignableFrom(want)) return;
+			if (!s_Needs.TryGetValue(f, out var list)) s_Needs[f] = list = new List<Type>();
+			if (!list.Contains(want)) list.Add(want);
+		}
+
+		// An Instantiate call within a few instructions of `at` whose result goes to a local (its index in `local`, else -1).
+		static bool Instantiated(MethodInfo m, byte[] il, int at, out int local)
+		{
+			local = -1;
+			for (int k = at; k < at + 40 && k + 5 < il.Length; k++)
+			{
+				if (il[k] == 0x7B) return false; // another field read: the field is not what is instantiated
+				if (il[k] != 0x28 && il[k] != 0x6F) continue;
+				var call = Member(m, il, k + 1) as MethodBase;
+				if (call == null) continue;
+				if (call.Name != "Instantiate") { if (call.DeclaringType?.Assembly == Game) return false; continue; }
+				int n = k + 5;
+				if (n + 5 < il.Length && (il[n] == 0x74 || il[n] == 0x75)) n += 5; // castclass / isinst
+				if (n < il.Length && il[n] >= 0x0A && il[n] <= 0x0D) local = il[n] - 0x0A;
+				else if (n + 1 < il.Length && il[n] == 0x13) local = il[n + 1];
+				return true;
+			}
+			return false;
+		}
+		static bool IsTemplate(FieldInfo f) { ScanCode(); return s_Templates.Contains(f); }
+		static bool OwnParent(FieldInfo f) { ScanCode(); return s_OwnParent.Contains(f); }
+		static int Children(FieldInfo f) { ScanCode(); return s_Children.TryGetValue(f, out int n) ? n : 0; }
+		// What the scan cannot follow (the copy handed to another method before GetComponent): zone, field, component.
+		static readonly string[][] MoreNeeds =
+		{
+			new[] { "ArenaZone", "ArenaPrefab", "ArenaPrefabManager" },
+			new[] { "GameZone", "termsAndCondition", "TermsandConditonManager" },
+		};
+
+		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }
+		static List<Type> Needs(FieldInfo f) { ScanCode(); return s_Needs.TryGetValue(f, out var l) ? l : new List<Type>(); }
+
+		// Gives the object in a field what the code reads off it (a game type: the scene's instance's object when one exists).
+		static GameObject Provide(GameObject go, List<Type> needs)
+		{
+			foreach (var need in needs)
+				if (go.GetComponent(need) == null)
+				{
+					var c = go.AddComponent(need);
+					if (c != null && need.Assembly == Game) s_Built.Add(c);
+				}
+			return go;
 		}
 
 		static Object SlotObject(Type et, string name, GameObject owner)
@@ -424,12 +542,13 @@ namespace Player
 			catch (Exception) { return null; }
 		}
 
-		static void Wire(object target, GameObject owner, Component self, int depth)
+		static void Wire(object target, GameObject owner, int depth)
 		{
 			if (depth > 6 || target == null) return;
 			if (target is Component comp)
 			{
 				AddZones(comp);
+				foreach (var other in comp.GetComponents<MonoBehaviour>()) if (other.GetType().Assembly == Game) s_Built.Add(other); // RequireComponent's too
 				foreach (var need in SelfNeeds(comp.GetType())) if (comp.GetComponent(need) == null) comp.gameObject.AddComponent(need);
 			}
 			for (var t = target.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
@@ -450,16 +569,33 @@ namespace Player
 					else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == Game)
 					{
 						if (f.GetValue(target) as Object != null) continue;
-						Component v = owner.GetComponent(ft);
-						if (v == null && !IsUnder(owner, "Prefabs")) v = SceneInstance(ft, owner.scene);
-						if (v == null && !ft.IsAbstract)
+						bool template = IsTemplate(f);
+						Component v = template ? Template(f, owner).GetComponent(ft) : owner.GetComponent(ft);
+						if (v == null && !template && !IsUnder(owner, "Prefabs")) v = SceneInstance(ft, owner.scene);
+						if (v == null && !ft.IsAbstract && Depth(owner) < 12)
 						{
-							var child = new GameObject(f.Name);
-							child.transform.SetParent(owner.transform, false);
+							var child = template ? Template(f, owner) : new GameObject(f.Name);
+							if (!template) child.transform.SetParent(owner.transform, false);
 							v = child.AddComponent(ft);
 							if (v != null) s_Built.Add(v);
 						}
-						if (v != null) f.SetValue(target, v);
+						if (v != null) { f.SetValue(target, v); Provide(v.gameObject, Needs(f)); }
+					}
+					else if ((ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Object).Assembly)) && (Needs(f).Count > 0 || IsTemplate(f) || OwnParent(f) || Children(f) > 0))
+					{
+						var had = f.GetValue(target) as Object;
+						GameObject go = had is GameObject g0 ? g0 : (had as Component)?.gameObject;
+						if (go == null && IsTemplate(f)) go = Template(f, owner).gameObject;
+						if (go == null)
+						{
+							var game = Needs(f).FirstOrDefault(x => x.Assembly == Game);
+							var inScene = game != null && !IsUnder(owner, "Prefabs") ? SceneInstance(game, owner.scene) : null;
+							go = inScene != null ? inScene.gameObject : new GameObject(f.Name);
+							if (inScene == null) go.transform.SetParent(OwnParent(f) ? Child(owner, f.Name + "Holder", owner.transform.position, Vector3.one).transform : owner.transform, false);
+						}
+						Provide(go, Needs(f));
+						for (int n = go.transform.childCount; n < Children(f); n++) Child(go, f.Name + n, go.transform.position, Vector3.one);
+						if (had == null) f.SetValue(target, ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? go.transform : (object)(go.GetComponent(ft) ?? go.AddComponent(ft)));
 					}
 					else if (ft.Assembly == Game && ft.IsDefined(typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsEnum)
 					{
@@ -470,10 +606,31 @@ namespace Player
 							catch (Exception) { continue; } // its constructor needs the running game: left to the filler
 						}
 						if (v == null) continue;
-						Wire(v, owner, self, depth + 1);
+						Wire(v, owner, depth + 1);
 						f.SetValue(target, v);
 					}
 				}
+		}
+
+		// One prefab per field the code instantiates (a prefab that names its own prefab gets itself, as in Unity).
+		static readonly Dictionary<FieldInfo, GameObject> s_TemplateOf = new Dictionary<FieldInfo, GameObject>();
+		static GameObject Template(FieldInfo f, GameObject owner)
+		{
+			if (s_TemplateOf.TryGetValue(f, out var go) && go != null && go.scene == owner.scene) return go;
+			go = s_TemplateOf[f] = new GameObject(f.Name);
+			go.transform.SetParent(Holder(owner).transform, false);
+			return go;
+		}
+
+		static int Depth(GameObject go) { int d = 0; for (var t = go.transform; t != null; t = t.parent) d++; return d; }
+
+		// The scene's inactive holder of prefabs (what Instantiate copies; not live in the scene).
+		static GameObject Holder(GameObject inScene)
+		{
+			if (s_Prefabs != null && s_Prefabs.scene == inScene.scene) return s_Prefabs;
+			s_Prefabs = new GameObject("Prefabs");
+			s_Prefabs.SetActive(false);
+			return s_Prefabs;
 		}
 
 		static bool IsUnder(GameObject go, string rootName)
@@ -491,6 +648,16 @@ namespace Player
 				if (c != null && go.scene == scene) return c;
 			}
 			return null;
+		}
+
+		// Sets a field through nested fields (structs written back).
+		static void SetPath(object target, string[] path, int at, object value)
+		{
+			if (target == null) return;
+			if (at == path.Length - 1) { Set(target, path[at], value); return; }
+			object inner = Get(target, path[at]);
+			SetPath(inner, path, at + 1, value);
+			Set(target, path[at], inner);
 		}
 
 		static object Get(object target, string field) =>

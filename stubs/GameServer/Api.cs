@@ -76,7 +76,8 @@ namespace GameServerStub
 			string field;
 			if (form.TryGetValue(Cipher.Encrypt("AppRequest"), out field) || form.Count == 1) request = DecryptJson(field ?? form.Values.First());
 			string mask = Decrypt(ctx.Request.Headers["mask"].ToString());
-			if (request == null || mask == null || Decrypt(ctx.Request.Headers["payload"].ToString()) == null)
+			string payload = Decrypt(ctx.Request.Headers["payload"].ToString());
+			if (request == null || mask == null || payload == null || (server.catalog.PayLoadKey != null && payload != server.catalog.PayLoadKey))
 			{
 				await ctx.Response.WriteAsync("Unauthorised request");
 				return;
@@ -190,7 +191,10 @@ namespace GameServerStub
 			u["lastUpdated"] = server.UtcNow.ToString("MM-dd-yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 			u["seenWeek"] = LeagueWeek(server.UtcNow);
 			u["profile"] = Defaults.Profile(id, device, server.catalog, DateText(server.UtcNow));
-			u["courts"] = new JArray();
+			u["courts"] = new JArray(Enumerable.Range(0, server.catalog.ArenaCount).Select(a => new JObject
+			{
+				["arenaID"] = a.ToString(), ["bestScore"] = "0", ["totalLosses"] = "0", ["totalWins"] = "0", ["cumulativeWins"] = "0",
+			}));
 			store.SetIdentity(u, "ac", RandomNumberGenerator.GetHexString(32, true));
 			store.SetIdentity(u, "device", device);
 			return u;
@@ -593,10 +597,13 @@ namespace GameServerStub
 
 		#region march to glory
 
-		/// <summary>This week's fifteen M2G universities: the catalog's universities in an order drawn from the week number.</summary>
+		/// <summary>This week's fifteen M2G universities: the catalog's universities but the player's own, in an order drawn
+		/// from the M2G week number.</summary>
 		JObject M2GList(JObject r, string device)
 		{
-			List<string> ids = server.catalog.UniversityIds.ToList();
+			JObject u = Caller(r, device);
+			string own = u == null ? string.Empty : S(Stats(u), "selectedUniversityId");
+			List<string> ids = server.catalog.UniversityIds.Where(id => !id.Equals(own, StringComparison.OrdinalIgnoreCase)).ToList();
 			Random rnd = new Random(M2GWeek(server.UtcNow));
 			ids = ids.OrderBy(x => rnd.Next()).Take(15).ToList();
 			return new JObject { ["status"] = "1", ["statusMsg"] = string.Empty, ["m2gUnivList"] = new JArray(ids) };

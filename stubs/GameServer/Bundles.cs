@@ -27,7 +27,9 @@ namespace GameServerStub
 		public int BallCount = 10, AchievementCount = 0, ArenaCount = 5, FirstBallIndex = 0;
 		/// <summary>Length in days of a league (tournament) period and of an M2G period.</summary>
 		public double LeagueDays = 7, M2GDays = 7;
-		public string ItemsDataName = "ItemsDataProd2", ItemsDataText, PromotionsDataText;
+		public string ItemsDataName = "ItemsDataProd2", ItemsDataText, PromotionsDataText, BundleListText;
+		/// <summary>The client's API key (APIData.payLoadKey), which every request carries in the "payload" header.</summary>
+		public string PayLoadKey;
 
 		public string FirstLeague { get { return Leagues.Count > 0 ? Leagues[0] : " "; } }
 
@@ -43,6 +45,9 @@ namespace GameServerStub
 			if (!Directory.Exists(resources)) return c;
 			string items = FindText(resources, "ItemsDataProd2") ?? FindText(resources, "ItemsData");
 			c.PromotionsDataText = FindText(resources, "PromotionsData");
+			c.BundleListText = FindText(resources, "AssetBundleInfoAndroid");
+			string api = FindText(resources, "APIData");
+			if (api != null) c.PayLoadKey = (string)JObject.Parse(api)["payLoadKey"];
 			if (items == null) return c;
 			c.ItemsDataText = items;
 			JObject d = JObject.Parse(items);
@@ -84,39 +89,50 @@ namespace GameServerStub
 	class Bundles
 	{
 		public const string ListPath = "AssetBundle/aburl_list_and";
-		const string Version = "/bundle_Ver:1";
+		const string VersionKey = "/bundle_Ver:", Version = VersionKey + "1";
 		readonly Dictionary<string, JObject> bundles = new Dictionary<string, JObject>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>The URL list's text (AssetBundleInfoAndroid).</summary>
 		public readonly string ListText;
 
+		/// <summary>Builds every bundle the URL list names. The list is the game's own Resources/AssetBundleInfoAndroid text
+		/// when there is one (so the client's local copy and the server's list agree), else one made here with the same keys.
+		/// Art names are the ones the client asks for, drawn from the catalog: textures and their "s" sprites.</summary>
 		public Bundles(Catalog c)
 		{
-			Add("Promotions/promotions", c.PromotionsDataText != null ? Text("PromotionsData", c.PromotionsDataText) : new JArray());
-			Add("ScriptableObjects/itemsdata", c.ItemsDataText != null ? Text(c.ItemsDataName, c.ItemsDataText) : new JArray());
-			Add("Avatars/player_male", Art(Enumerable.Range(0, 4).Select(i => "PM_" + i)));
-			Add("Avatars/player_female", Art(Enumerable.Range(0, 4).Select(i => "PF_" + i)));
-			Add("Universities/logos", Art(c.UniversityIds));
-			Add("Arenas/arena_bg", Art(Enumerable.Range(0, c.ArenaCount + 2).SelectMany(i => new[] { "ArenaBg_" + i, "ArenaPrev_" + i })));
-			Add("Backgrounds/bg", Art(new[] { "ShopBackdrop", "StashBackdrop", "HomeBackdrop" }));
-			Add("Balls/balls", Art(Enumerable.Range(1, c.BallCount).SelectMany(i => new[] { "T" + i, "T" + i + "s" })));
-			List<string> casual = c.CasualGear.Count > 0 ? c.CasualGear : new List<string> { "0C", "1000C", "2C" };
-			Add("Gears/casual_gears", Art(casual.SelectMany(g => new[] { "J" + g, "P" + g, "S" + g })));
-			int univBundles = c.UniversityBundle.Count > 0 ? c.UniversityBundle.Values.Max() + 1 : 1;
-			JArray univUrls = new JArray();
-			for (int b = 0; b < univBundles; b++)
+			JObject list = c.BundleListText != null ? JObject.Parse(c.BundleListText) : DefaultList(c);
+			Func<string, string> path = key => Strip((string)list.SelectToken(key));
+			Add(path("PromotionsUrl"), c.PromotionsDataText != null ? Text("PromotionsData", c.PromotionsDataText) : new JArray());
+			Add(path("scriptableObjectsURL.ItemsDataURL"), c.ItemsDataText != null ? Text(c.ItemsDataName, c.ItemsDataText) : new JArray());
+			Add(path("PlayerAvatarURL"), Art(Enumerable.Range(0, 4).Select(i => "PM_" + i), "Texture2D"));
+			Add(path("PlayerFemaleAvatarURL"), Art(Enumerable.Range(0, 4).Select(i => "PF_" + i), "Texture2D"));
+			Add(path("UniversityLogos"), Art(c.UniversityIds, "Sprite"));
+			Add(path("ArenaBgURL"), Art(Enumerable.Range(0, c.ArenaCount + 2).SelectMany(i => new[] { "ArenaBg_" + i, "ArenaPrev_" + i }), "Sprite"));
+			Add(path("BgURL"), Art(new[] { "ShopBackdrop", "StashBackdrop" }, "Sprite"));
+			IEnumerable<string> balls = Enumerable.Range(1, c.BallCount).SelectMany(i => new[] { "T" + i, "T" + i + "_golden" });
+			Add(path("BallsUrl"), Gear(balls, true));
+			List<string> casual = c.CasualGear.Count > 0 ? c.CasualGear : new List<string> { "0C", "1000C" };
+			Add(path("gearsURL.CasualGearsURL"), Gear(casual.SelectMany(g => new[] { "J" + g, "P" + g, "S" + g }), false));
+			JArray univ = list["UniversityURLs"] as JArray ?? new JArray();
+			for (int b = 0; b < univ.Count; b++)
 			{
-				string path = "Universities/univ_" + b;
-				IEnumerable<string> names = new[] { "champ_common" };
+				List<string> names = new List<string>();
 				foreach (string u in c.UniversityIds.Where(u => c.UniversityBundle[u] == b))
 				{
-					names = names.Concat(new[] { u + "_COMMON", u + "_COMMON2", u + "_common", u.ToUpperInvariant() + "_COMMON" });
-					names = names.Concat(c.UniversityGear[u].SelectMany(g => new[] { u + "_J" + g, u + "_P" + g, u + "_S" + g }));
+					names.AddRange(new[] { u + "_COMMON", u + "_COMMON2", u + "_common" });
+					names.AddRange(c.UniversityGear[u].SelectMany(g => new[] { u + "_J" + g, u + "_P" + g, u + "_S" + g }));
 				}
-				Add(path, Art(names.Distinct()));
-				univUrls.Add(path + Version);
+				if (b == 0) names.Add("champ_common");
+				Add(Strip((string)univ[b]), Gear(names.Distinct(), false));
 			}
-			JObject list = new JObject
+			ListText = c.BundleListText ?? list.ToString(Formatting.None);
+			Add(ListPath, Text("AssetBundleInfoAndroid", ListText));
+		}
+
+		static JObject DefaultList(Catalog c)
+		{
+			int univBundles = c.UniversityBundle.Count > 0 ? c.UniversityBundle.Values.Max() + 1 : 1;
+			return new JObject
 			{
 				["PromotionsUrl"] = "Promotions/promotions" + Version,
 				["PlayerAvatarURL"] = "Avatars/player_male" + Version,
@@ -127,15 +143,34 @@ namespace GameServerStub
 				["BallsUrl"] = "Balls/balls" + Version,
 				["gearsURL"] = new JObject { ["CasualGearsURL"] = "Gears/casual_gears" + Version },
 				["scriptableObjectsURL"] = new JObject { ["ItemsDataURL"] = "ScriptableObjects/itemsdata" + Version },
-				["UniversityURLs"] = univUrls,
+				["UniversityURLs"] = new JArray(Enumerable.Range(0, univBundles).Select(b => "Universities/univ_" + b + Version)),
 			};
-			ListText = list.ToString(Formatting.None);
-			Add(ListPath, Text("AssetBundleInfoAndroid", ListText));
 		}
 
-		static JArray Art(IEnumerable<string> names)
+		static string Strip(string url)
 		{
-			return new JArray(names.Select(n => new JObject { ["name"] = n }));
+			url = url ?? string.Empty;
+			int v = url.IndexOf(VersionKey, StringComparison.Ordinal);
+			return v >= 0 ? url.Substring(0, v) : url;
+		}
+
+		static JArray Art(IEnumerable<string> names, string type)
+		{
+			return new JArray(names.Select(n => new JObject { ["name"] = n, ["type"] = type }));
+		}
+
+		/// <summary>Textures, each with its sprite "<name>s" (a ball's golden look is "T<n>s_golden").</summary>
+		static JArray Gear(IEnumerable<string> textures, bool balls)
+		{
+			JArray a = new JArray();
+			foreach (string t in textures)
+			{
+				a.Add(new JObject { ["name"] = t, ["type"] = "Texture2D" });
+				if (t.EndsWith("_common", StringComparison.OrdinalIgnoreCase) || t.EndsWith("_COMMON2")) continue;
+				string sprite = balls && t.EndsWith("_golden") ? t.Replace("_golden", "s_golden") : t + "s";
+				a.Add(new JObject { ["name"] = sprite, ["type"] = "Sprite" });
+			}
+			return a;
 		}
 
 		static JArray Text(string name, string text)
@@ -151,7 +186,7 @@ namespace GameServerStub
 		/// <summary>Serves a bundle when the path (after the asset prefix folder, version stripped) names one.</summary>
 		public async Task<bool> TryServe(HttpContext ctx, string path)
 		{
-			int v = path.IndexOf("/bundle_Ver:", StringComparison.OrdinalIgnoreCase);
+			int v = path.IndexOf(VersionKey, StringComparison.OrdinalIgnoreCase);
 			if (v >= 0) path = path.Substring(0, v);
 			foreach (KeyValuePair<string, JObject> b in bundles)
 			{

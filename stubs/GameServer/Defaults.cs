@@ -9,9 +9,11 @@ namespace GameServerStub
 {
 	static class Defaults
 	{
-		/// <summary>Starting values of a new player, as the client's code expects them of a new player:
-		/// ftue "1" (new user), shoot mode "NA" (the client draws swipe or flick), the common gear "1000C" equipped and
-		/// owned, ball "T1" (the first ball, level 1), avatar PM_0, arena 0, 3 M2G tickets, no university yet.</summary>
+		/// <summary>Starting values of a new player, as the client's code expects them of a new player (and as the game's own
+		/// DashboardInfoProd seed has them): ftue "1" (new user), shoot mode "NA" (the client draws swipe or flick), the
+		/// common gear "1000C" equipped and owned, ball "T1" (the first ball, level 1), avatar PM_0, arena 0, 3 M2G tickets,
+		/// four empty reward-bag slots, the lowest league, no university yet. One BallData per ball and one achievement
+		/// status per achievement of the catalog.</summary>
 		public const int SoftCurrency = 500, HardCurrency = 20, EloRating = 1000, M2GTickets = 3;
 
 		public static readonly string[] BotNames =
@@ -56,7 +58,8 @@ namespace GameServerStub
 				});
 			JObject stash = new JObject
 			{
-				["currentBagsInStash"] = new JArray(), ["currentNewBagsInStash"] = new JArray(), ["currentSlotRewardedBags"] = new JArray(),
+				["currentBagsInStash"] = new JArray(), ["currentNewBagsInStash"] = new JArray(),
+				["currentSlotRewardedBags"] = new JArray(Enumerable.Range(0, 4).Select(i => new JObject { ["rewardBagType"] = 0, ["receivedOnArena"] = 0, ["unlockStartTimer"] = string.Empty })),
 				["ballShopDataDB"] = new JArray(), ["ballCardLastGeneratedTime"] = string.Empty, ["timestamp"] = " ",
 				["SwishBagTimerStarted"] = " ", ["SwishBagSlotStatus"] = new JArray(" ", " "),
 				["FreeBagTimerStarted"] = " ", ["FreeBagSlotStatus"] = new JArray(" ", " "),

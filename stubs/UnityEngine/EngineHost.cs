@@ -12,6 +12,8 @@
 //   EngineHost.RegisterScene(name, build, buildIndex = -1)   a scene: `build` creates its objects (new GameObject, AddComponent,
 //                                            field values). SceneManager.LoadScene/LoadSceneAsync run it.
 //   EngineHost.LoadScene(name, mode = Single) loads a registered scene now (Unity's LoadScene waits for the next frame).
+//   EngineHost.SceneLoadSeconds              unscaled seconds a LoadSceneAsync takes before it activates (default 1, as a
+//                                            device; 0: the next frame).
 //   EngineHost.Build(build)                  runs a builder into the active scene the same way.
 //     A builder runs with Awake/OnEnable held back. When it returns, every serialized field (public or [SerializeField]) of
 //     the new game components that is still unset is filled as a scene would have it: a UnityEngine.Object field gets the
@@ -59,6 +61,7 @@ namespace UnityEngine
 		public static string LastOpenedUrl { get; set; }
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested { get; set; }
+		public static float SceneLoadSeconds { get; set; } = 1f;
 
 		public static void Reset()
 		{

@@ -641,8 +641,20 @@ namespace UnityEngine
 		{
 			s_Defer = 0; s_Building = 0;
 			s_Created.Clear();
-			foreach (var go in s_Objects.ToArray())
-				if (!go.m_Destroyed && go.transform.m_Parent == null) DestroyNow(go);
+			// OnDisable/OnDestroy may make new objects (a singleton's Instance): destroy those too, until none is left.
+			for (int round = 0; round < 16; round++)
+			{
+				var live = s_Objects.FindAll(go => !go.m_Destroyed);
+				if (live.Count == 0) break;
+				foreach (var go in live)
+					if (!go.m_Destroyed && (go.transform.m_Parent == null || go.transform.m_Parent.m_GameObject.m_Destroyed)) DestroyNow(go);
+			}
+			foreach (var go in s_Objects)
+				if (!go.m_Destroyed)
+				{
+					foreach (var c in go.m_Components) Kill(c);
+					go.m_Destroyed = true;
+				}
 			s_Objects.Clear(); s_Updaters.Clear(); s_Bodies.Clear(); s_Colliders.Clear();
 			s_StartQueue.Clear(); s_PendingDestroy.Clear();
 		}

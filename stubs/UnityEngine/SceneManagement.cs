@@ -1,7 +1,9 @@
 // Stands in for Unity's UnityEngine.SceneManagement: scenes are registered by the host (EngineHost.RegisterScene) by name
 // and build index with a builder that creates the scene's objects. LoadScene (Single: the other scenes' objects go, except
-// DontDestroyOnLoad ones) happens at the start of the next frame as in Unity; LoadSceneAsync completes on the next frame
-// (held at progress 0.9 while allowSceneActivation is false); UnloadScene destroys the scene's objects at once.
+// DontDestroyOnLoad ones) happens at the start of the next frame as in Unity; LoadSceneAsync loads as on a device: one
+// load at a time, taking EngineHost.SceneLoadSeconds of unscaled time (progress rising to 0.9, held there while
+// allowSceneActivation is false), then activates; a LoadScene queued behind it makes it finish at once, as Unity does.
+// UnloadScene destroys the scene's objects at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -53,7 +55,8 @@ namespace UnityEngine.SceneManagement
 		internal static readonly List<Registered> s_Registered = new List<Registered>();
 		internal static readonly List<SceneData> s_Loaded = new List<SceneData>();
 		internal static SceneData s_Active, s_Ddol, s_Loading;
-		static readonly List<KeyValuePair<AsyncOperation, Action>> s_Queue = new List<KeyValuePair<AsyncOperation, Action>>();
+		sealed class Pending { public AsyncOperation Op; public Action Run; public bool Async, Sync; public float Elapsed; }
+		static readonly List<Pending> s_Queue = new List<Pending>();
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
@@ -124,7 +127,7 @@ namespace UnityEngine.SceneManagement
 		{
 			if (s == null || !s.m_Loaded) return null;
 			var op = new AsyncOperation();
-			s_Queue.Add(new KeyValuePair<AsyncOperation, Action>(op, () => Unload(s)));
+			s_Queue.Add(new Pending { Op = op, Run = () => Unload(s) });
 			return op;
 		}
 
@@ -168,20 +171,28 @@ namespace UnityEngine.SceneManagement
 		static AsyncOperation Queue(Registered r, LoadSceneMode mode, bool async)
 		{
 			if (r == null) return null;
-			var op = new AsyncOperation { m_Progress = 0.9f };
-			s_Queue.Add(new KeyValuePair<AsyncOperation, Action>(op, () => LoadNow(r, mode)));
+			var op = new AsyncOperation();
+			s_Queue.Add(new Pending { Op = op, Run = () => LoadNow(r, mode), Async = async, Sync = !async });
 			return async ? op : null;
 		}
 		internal static void ProcessQueue()
 		{
-			if (s_Queue.Count == 0) return;
-			var q = s_Queue.ToArray();
-			foreach (var p in q)
+			bool first = true;
+			while (s_Queue.Count > 0)
 			{
-				if (!p.Key.allowSceneActivation) break;
-				s_Queue.Remove(p);
-				p.Value();
-				p.Key.Complete();
+				var p = s_Queue[0];
+				if (p.Async)
+				{
+					if (first) p.Elapsed += Time.unscaledDeltaTime;
+					float total = EngineHost.SceneLoadSeconds;
+					bool loaded = total <= 0f || p.Elapsed >= total || s_Queue.Exists(x => x.Sync);
+					p.Op.m_Progress = loaded ? 0.9f : 0.9f * p.Elapsed / total;
+					if (!loaded || !p.Op.allowSceneActivation) return;
+				}
+				s_Queue.RemoveAt(0);
+				p.Run();
+				p.Op.Complete();
+				first = false;
 			}
 		}
 

@@ -2,7 +2,8 @@
 // yields the WWW) on the frame loop. THE SETTING: when the environment variable GAME_SERVER (e.g. http://127.0.0.1:5080)
 // is set, every request goes to that address keeping the URL's path and query, with the original URL's host in the Host
 // header (WWW.MapToGameServer, shared with the SocketIO stand-in). Errors read as Unity 5's ("404 Not Found",
-// "Cannot connect to destination host", ...). LoadFromCacheOrDownload keeps downloaded bundles in memory per URL+version.
+// "Cannot connect to destination host", ...). LoadFromCacheOrDownload keeps downloaded bundles in memory; as Unity's
+// Caching, a cached bundle is known by the URL's file name (last path segment; domain, path and query ignored) + version.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -302,18 +303,27 @@ namespace UnityEngine
 	public sealed class Caching
 	{
 		Caching() { }
-		static readonly Dictionary<string, KeyValuePair<int, byte[]>> s_Store = new Dictionary<string, KeyValuePair<int, byte[]>>();
+		static readonly Dictionary<string, byte[]> s_Store = new Dictionary<string, byte[]>();
+		// Unity: "Cached bundles are identified solely by filename and version number".
+		static string Key(string url, int version)
+		{
+			string s = url ?? "";
+			int q = s.IndexOfAny(new[] { '?', '#' });
+			if (q >= 0) s = s.Substring(0, q);
+			s = s.TrimEnd('/');
+			return s.Substring(s.LastIndexOfAny(new[] { '/', '\\' }) + 1) + "\n" + version;
+		}
 		public static bool ready => true;
 		public static bool enabled { get; set; } = true;
 		public static bool compressionEnabled { get; set; } = true;
 		public static long maximumAvailableDiskSpace { get; set; } = long.MaxValue;
 		public static int expirationDelay { get; set; } = 12960000;
-		public static long spaceOccupied { get { lock (s_Store) { long n = 0; foreach (var v in s_Store.Values) n += v.Value.Length; return n; } } }
-		public static bool IsVersionCached(string url, int version) { lock (s_Store) return s_Store.TryGetValue(url, out var v) && v.Key == version; }
+		public static long spaceOccupied { get { lock (s_Store) { long n = 0; foreach (var v in s_Store.Values) n += v.Length; return n; } } }
+		public static bool IsVersionCached(string url, int version) { lock (s_Store) return s_Store.ContainsKey(Key(url, version)); }
 		public static bool CleanCache() { lock (s_Store) s_Store.Clear(); return true; }
 		public static bool MarkAsUsed(string url, int version) => IsVersionCached(url, version);
-		internal static byte[] Get(string url, int version) { lock (s_Store) return s_Store.TryGetValue(url, out var v) && v.Key == version ? v.Value : null; }
-		internal static void Store(string url, int version, byte[] data) { lock (s_Store) s_Store[url] = new KeyValuePair<int, byte[]>(version, data); }
+		internal static byte[] Get(string url, int version) { lock (s_Store) return s_Store.TryGetValue(Key(url, version), out var v) ? v : null; }
+		internal static void Store(string url, int version, byte[] data) { lock (s_Store) s_Store[Key(url, version)] = data; }
 		internal static void EngineReset() => CleanCache();
 	}
 }

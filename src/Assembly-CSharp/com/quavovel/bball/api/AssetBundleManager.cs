@@ -203,7 +203,7 @@ namespace com.quavovel.bball.api
                 }
                 if (notifyDownloadEvents)
                 {
-                    Singleton<AllListeners>.Instance.univDownloadListener.ForEach(delegate(IDownloadListener x) {
+                    new List<IDownloadListener>(Singleton<AllListeners>.Instance.univDownloadListener).ForEach(delegate(IDownloadListener x) {
                         x.downloadingComplete(_url);
                     });
                 }

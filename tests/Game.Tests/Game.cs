@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServerStub;
+using Player;
+using UnityEngine;
+
+namespace Game.Tests
+{
+	// Boots the game as the player does, against the stand-in server started in-process on a free loopback port.
+	public sealed class Game : IDisposable
+	{
+		public GameServer Server;
+		public string PlayerData;
+		readonly string root = Path.Combine(Path.GetTempPath(), "bball-tests", Guid.NewGuid().ToString("N"));
+
+		public static Game Start(bool withServer = true)
+		{
+			var game = new Game();
+			if (withServer) game.Server = GameServer.Start(0, Path.Combine(game.root, "server"));
+			// no server: an address on this machine where nothing listens
+			Environment.SetEnvironmentVariable("GAME_SERVER", withServer ? game.Server.Url : "http://127.0.0.1:9");
+			game.PlayerData = Path.Combine(game.root, "player");
+			game.Launch();
+			return game;
+		}
+
+		// (Re)starts the program: a fresh engine over the same player data, as a second launch on the phone.
+		public void Launch()
+		{
+			EngineHost.Reset();
+			Directory.CreateDirectory(PlayerData);
+			EngineHost.PersistentDataPath = PlayerData;
+			Scenes.Boot();
+		}
+
+		public bool RunUntil(Func<bool> done, float seconds = 60f)
+		{
+			for (float t = 0; t < seconds; t += 1f / 30f)
+			{
+				EngineHost.Step(1f / 30f);
+				if (done()) return true;
+				Thread.Sleep(2);
+			}
+			return false;
+		}
+
+		public void Run(float seconds) => RunUntil(() => false, seconds);
+
+		public static string Text(string pathEnd) =>
+			Commands.Texts().Where(t => t.Key.EndsWith(pathEnd)).Select(t => t.Value).FirstOrDefault();
+
+		public void Dispose()
+		{
+			EngineHost.Reset();
+			Server?.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER", null);
+			try { Directory.Delete(root, true); } catch (IOException) { }
+		}
+	}
+}
