@@ -67,6 +67,7 @@ namespace Player
 				"TutorialRuleManager", "DribbleShootOutRuleManager", "ThreePCRuleManager", "TimerController" },
 			new[] { "TeamManager", "TeamManager", "TeamZone" },
 			new[] { "EnvironmentManager", "EnvironmentManager", "EnvironmentZone" },
+			new[] { "BackboardVfx", "BackboardVfxManager", "BackboardVfxZone" },
 			new[] { "SocketIO", "PublicServerSocket", "MPHubSocket", "OnlineMonitorSocket" },
 			new[] { "UIManager", "UIManager", "UIZone" },
 			new[] { "Canvas/Game", "GameUIManager" },
@@ -135,6 +136,12 @@ namespace Player
 			var topCanvas = Canvas(Path("UIManager/TopPanelCanvas"), uiCam);
 
 			var prefabs = Holder(camera);
+			// the shared hoop's backboard effects (the main scene's VfxZone holds their manager): where the score and draw
+			// prefabs play, each an animation, a mesh and a "Text" mesh over its shadow
+			var vfx = Path("BackboardVfx");
+			Child(vfx, "BackBoard_ScoreVfx", Hoop + new Vector3(0f, 0.6f, 0.34f), Vector3.one);
+			Child(vfx, "DrawVfx", Hoop + new Vector3(0f, 0.6f, 0.34f), Vector3.one);
+			Set(vfx.GetComponent(Type("BackboardVfxZone")), "scoreAnimation", new[] { "ScoreVfx", "DrawVfx" }.Select(n => VfxPrefab(prefabs, n)).ToArray());
 			var avatars = new[] { "playerMalePrefab", "playerFemalePrefab", "playerMaleAiPrefab", "playerFemaleAiPrefab" }
 				.ToDictionary(n => n, n => Avatar(prefabs, n));
 
@@ -186,6 +193,7 @@ namespace Player
 
 
 		// ---- a court scene: the court's scripts, and the hoop's colliders tagged as ShotBallController reads them ----
+		static readonly Vector3 Hoop = new Vector3(0.0087f, 3.089f, 18.0972f); // GameConstants.HOOP_POSITION
 		static void BuildCourt()
 		{
 			var court = new GameObject("Court");
@@ -196,7 +204,7 @@ namespace Player
 			floor.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 			Add(floor, "FloorBonusTriggerManager");
 
-			Vector3 hoop = new Vector3(0.0087f, 3.089f, 18.0972f); // GameConstants.HOOP_POSITION
+			Vector3 hoop = Hoop;
 			const float r = 0.24f, t = 0.02f;
 			var net = Child(court, "Net", hoop + new Vector3(0f, -0.25f, 0f), Vector3.one);
 			net.tag = "Net";
@@ -212,11 +220,6 @@ namespace Player
 			Box(court, "NetTop", "Collider-NetTop", hoop + new Vector3(0f, -0.05f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
 			Box(court, "NetSlower", "Collider-NetSlower", hoop + new Vector3(0f, -0.25f, 0f), new Vector3(2 * r - t, 0.1f, 2 * r - t), true);
 			Box(court, "NetBottom", "Collider-NetBottom", hoop + new Vector3(0f, -0.45f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
-
-			var vfx = new GameObject("BackboardVfx");
-			Add(vfx, "BackboardVfxManager");
-			Child(vfx, "BackBoard_ScoreVfx", hoop + new Vector3(0f, 0.6f, r + 0.1f), Vector3.one);
-			Child(vfx, "DrawVfx", hoop + new Vector3(0f, 0.6f, r + 0.1f), Vector3.one);
 
 			WireAll();
 		}
@@ -281,6 +284,18 @@ namespace Player
 			Set(zone, "myEyesBottomForFemale", parts[4].AddComponent<SkinnedMeshRenderer>());
 			parts[3].GetComponent<Renderer>().sharedMaterials = new[] { "Body", "Top", "Shorts", "shoes" }.Select(n => new Material(Shader.Find("Standard")) { name = n }).ToArray();
 			return go;
+		}
+
+		static Transform VfxPrefab(GameObject holder, string name)
+		{
+			var go = Child(holder, name, Vector3.zero, Vector3.one);
+			Add(go, "BackBoardZone");
+			go.AddComponent<Animation>();
+			go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+			var text = Child(go, "Text", Vector3.zero, Vector3.one);
+			text.AddComponent<TextMesh>();
+			Child(text, "Shadow", Vector3.zero, Vector3.one).AddComponent<TextMesh>();
+			return go.transform;
 		}
 
 		// Resources.Load(name), typed or not, gives a prefab carrying these components (types of the game or the engine).
