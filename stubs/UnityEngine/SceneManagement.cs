@@ -178,7 +178,8 @@ namespace UnityEngine.SceneManagement
 		internal static void ProcessQueue()
 		{
 			bool first = true;
-			while (s_Queue.Count > 0)
+			// loads queued by the scenes loaded here (their Awake) wait for the next frame
+			for (int n = s_Queue.Count; n > 0 && s_Queue.Count > 0; n--)
 			{
 				var p = s_Queue[0];
 				if (p.Async)
