@@ -90,13 +90,14 @@ namespace Player
 		{
 			"GameUIManager", "TournamentManager", "M2GMapManager", "ProfileManager", "StashManager", "GameEndManager",
 			"LevelUpManager", "SettingsManager", "TutorialManager", "FBPWFuiManager", "ArenaManager", "M2GBracketManager",
-			"FindTheRivalManager",
+			"FindTheRivalManager", "ThreePCScoreHudManager",
 		};
 
 		// GameObject fields that are a manager's own object (the code shows the panel through the field): zone, field path, manager.
 		static readonly string[][] SameObject =
 		{
 			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "FindTheRivalManager" },
+			new[] { "ThreePCScoreHudZone", "mObj", "ThreePCScoreHudManager" },
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -480,6 +481,11 @@ namespace Player
 				var t = Type(more[2]);
 				if (f != null && t != null) { s_Templates.Add(f); Need(f, t); }
 			}
+			foreach (var more in MoreSlots)
+			{
+				var f = Type(more[0])?.GetField(more[1]);
+				if (f != null) s_Slots[f] = int.Parse(more[2]);
+			}
 		}
 		static void Need(FieldInfo f, Type want)
 		{
@@ -515,6 +521,14 @@ namespace Player
 		{
 			new[] { "ArenaZone", "ArenaPrefab", "ArenaPrefabManager" },
 			new[] { "GameZone", "termsAndCondition", "TermsandConditonManager" },
+		};
+
+		// Slot counts indexed by a variable: zone, array field, count (one claim effect per backboard effect: points, boost,
+		// diamond; the 3 point contest's rack of 25 balls).
+		static readonly string[][] MoreSlots =
+		{
+			new[] { "BackboardVfxZone", "backBoardClaimVFX", "3" },
+			new[] { "ThreePCScoreHudZone", "totalBalls", "25" },
 		};
 
 		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }

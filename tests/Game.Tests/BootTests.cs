@@ -14,21 +14,12 @@ namespace Game.Tests
 	// J1: the program's start, as the player runs it, against the stand-in server.
 	public class BootTests
 	{
-		static bool Home() => !string.IsNullOrEmpty(Game.Text("Game/playerName"));
-
-		static void AcceptTermsAndReachHome(Game game)
-		{
-			Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("termsAndCondition(Clone)")) || Home()));
-			if (!Home()) Commands.Call("TermsandConditonManager", "OnAcceptClicked");
-			Assert.True(game.RunUntil(Home), string.Join("\n", Commands.Panels()));
-		}
-
 		[Fact]
 		public void NewGuestReachesHomeWithTheProfileTheServerMadeAndGetsItBackOnANewInstall()
 		{
 			using (var game = Game.Start())
 			{
-				AcceptTermsAndReachHome(game);
+				Assert.True(game.ReachHome());
 				var user = game.Server.Store.Users.Single();
 				string nick = (string)user.SelectTokens("$..nickName").First();
 				Assert.Equal(nick, Game.Text("Game/playerName"));
@@ -41,7 +32,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => game.Server.Store.Users.Single().SelectTokens("$..softCurrency").Any(t => (string)t == "750")));
 				Directory.Delete(game.PlayerData, true);
 				game.Launch();
-				AcceptTermsAndReachHome(game);
+				Assert.True(game.ReachHome());
 				Assert.Single(game.Server.Store.Users);
 				Assert.Equal(nick, Game.Text("Game/playerName"));
 				Assert.Equal("750", Game.Text("totalCreds"));

@@ -46,6 +46,14 @@ namespace Game.Tests
 			return false;
 		}
 
+		// the home screen, past the terms-and-conditions popup of a first launch (it pauses the game until accepted)
+		public bool ReachHome()
+		{
+			if (RunUntil(() => Commands.Panels().Any(p => p.EndsWith("termsAndCondition(Clone)"))))
+				Commands.Call("TermsandConditonManager", "OnAcceptClicked");
+			return RunUntil(() => !string.IsNullOrEmpty(Text("Game/playerName")) && Time.timeScale == 1f);
+		}
+
 		public void Run(float seconds) => RunUntil(() => false, seconds);
 
 		public static string Text(string pathEnd) =>
