@@ -35,12 +35,12 @@ namespace Game.Tests
 				Assert.Equal(0, board.currentStreak);
 				Assert.Equal(3, board.shotsTaken);
 
-				// the court's backboard bonuses open one after another while the game runs
+				// the court's backboard bonuses open one after another while the game runs; a new player's first is +3 points
 				Singleton<BankShotsManager>.Instance.bankShotListGenerator(0);
 				Assert.True(game.RunUntil(() => { score.scoreRuleManager.checkForAllShotRules(); return score.scoreRuleManager.isBankShotOpen; }, 120));
-				int bonus = score.scoreRuleManager.activeBackBoardBonus.bankShotType == BackBoardBonuses.P3 ? 3 : 0;
+				Assert.Equal(BackBoardBonuses.P3, score.scoreRuleManager.activeBackBoardBonus.bankShotType);
 				score.onBankShot(PlayerType.USER, 2, updated);
-				Assert.Equal(5 + 2 + bonus, board.score);
+				Assert.Equal(5 + 2 + 3, board.score);
 				Assert.False(score.scoreRuleManager.isBankShotOpen);
 				Assert.Equal(1, board.bankshots);
 
