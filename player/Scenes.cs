@@ -40,8 +40,6 @@ namespace Player
 		{
 			string assets = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 			if (!System.IO.Directory.Exists(EngineHost.ResourcesPath) && System.IO.Directory.Exists(assets)) EngineHost.ResourcesPath = assets;
-			EngineHost.ResourceTypes["ItemsDataProd2"] = Type("ItemsData") ?? typeof(ScriptableObject);
-			EngineHost.ResourceTypes["ItemsData"] = Type("ItemsData") ?? typeof(ScriptableObject);
 			foreach (var spec in ResourcePrefabs) ResourcePrefab(spec[0], spec.Skip(1).ToArray());
 			EngineHost.RegisterScene(Splash, () => new GameObject("VideoLauncher"), 0);
 			EngineHost.RegisterScene(Main, BuildMain, 1);
@@ -148,6 +146,13 @@ namespace Player
 
 			WireAll();
 
+			// where shots fly (PlayerShotCalculator): the hoop's centre (0.1 above it: a ball under fixed-step gravity falls
+			// about that much below its exact arc), and for a bank shot the backboard's square
+			var challenge = Comp("ChallengeManager");
+			Set(challenge, "hoopShotTarget", Child(challenge.gameObject, "HoopShotTarget", Hoop + new Vector3(0f, 0.1f, 0f), Vector3.one).transform);
+			Set(challenge, "bankShotTarget", Child(challenge.gameObject, "BankShotTarget", Hoop + new Vector3(0f, 0.3f, Rim + 0.12f), Vector3.one).transform);
+			var shooter = avatars["playerMalePrefab"].GetComponent(Type("PlayerShotCalculator"));
+			foreach (var ball in new[] { "shotBallPrefab", "aiShotBallPrefab" }) ((GameObject)Get(shooter, ball)).GetComponent<SphereCollider>().radius = 0.12f; // a basketball
 			Set(Comp("UIZone"), "UICanvas", canvas);
 			Set(Comp("UIZone"), "UICanvas_Back", topCanvas);
 			Set(Comp("UIZone"), "uiCamera", uiCamera);
@@ -195,6 +200,9 @@ namespace Player
 
 		// ---- a court scene: the court's scripts, and the hoop's colliders tagged as ShotBallController reads them ----
 		static readonly Vector3 Hoop = new Vector3(0.0087f, 3.089f, 18.0972f); // GameConstants.HOOP_POSITION
+		// The rim's radius: wide enough for the ball (0.12) on the code's perfect shot (PlayerShotCalculator: 0.045 s a metre
+		// + 0.7 s to the hoop shot target, so it comes in at about 30 degrees) to pass clean.
+		const float Rim = 0.3f;
 		static void BuildCourt()
 		{
 			var court = new GameObject("Court");
@@ -206,7 +214,7 @@ namespace Player
 			Add(floor, "FloorBonusTriggerManager");
 
 			Vector3 hoop = Hoop;
-			const float r = 0.24f, t = 0.02f;
+			const float r = Rim, t = 0.02f;
 			var net = Child(court, "Net", hoop + new Vector3(0f, -0.25f, 0f), Vector3.one);
 			net.tag = "Net";
 			net.AddComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[4];
@@ -516,11 +524,14 @@ namespace Player
 		static bool IsTemplate(FieldInfo f) { ScanCode(); return s_Templates.Contains(f); }
 		static bool OwnParent(FieldInfo f) { ScanCode(); return s_OwnParent.Contains(f); }
 		static int Children(FieldInfo f) { ScanCode(); return s_Children.TryGetValue(f, out int n) ? n : 0; }
-		// What the scan cannot follow (the copy handed to another method before GetComponent): zone, field, component.
+		// What the scan cannot follow (the copy handed to another method before GetComponent; the shot ball's parts, which
+		// read their zone off the ball itself): class, field, component.
 		static readonly string[][] MoreNeeds =
 		{
 			new[] { "ArenaZone", "ArenaPrefab", "ArenaPrefabManager" },
 			new[] { "GameZone", "termsAndCondition", "TermsandConditonManager" },
+			new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallVfxManager" },
+			new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallVfxManager" },
 		};
 
 		// Slot counts indexed by a variable: zone, array field, count (one claim effect per backboard effect: points, boost,
