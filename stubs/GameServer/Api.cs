@@ -272,7 +272,7 @@ namespace GameServerStub
 			d["Division"] = tour["leagueName"];
 			d["OldDivision"] = u["tourPrev"] is JObject prev ? prev["leagueName"] : tour["leagueName"];
 			d["previousLeagueID"] = Math.Max(0, server.catalog.Leagues.IndexOf((string)d["OldDivision"]));
-			d["isOldFBuser"] = false;
+			d["isOldFBuser"] = u["identities"]["fb"] != null;
 			d["UserCourtData"] = new JObject { ["courtData"] = u["courts"].DeepClone() };
 			d["UserProfileData"] = u["profile"].DeepClone();
 			return d;
@@ -490,7 +490,7 @@ namespace GameServerStub
 			if (action == "GET")
 			{
 				HashSet<string> friends = FriendIds(S(r, "fbdata"));
-				string me = (string)u["userID"], fb = (string)u["identities"]["fb"];
+				string me = (string)u["userID"];
 				Func<JObject, bool> played = e => I(e["score"]) > 0 || (string)e["userID"] == me;
 				string school = S(tour, "schoolID"), league = S(tour, "leagueName");
 				store.Save(u);
@@ -553,8 +553,8 @@ namespace GameServerStub
 				if (e != null && I(e["score"]) > 0)
 				{
 					Func<JObject, bool> played = x => I(x["score"]) > 0;
-					AddStanding(pending, "school", Ranked("tour", week - 1, x => played(x) && S(x, "schoolID") == S(e, "schoolID"), x => I(x["score"])), me, null);
-					AddStanding(pending, "conference", Ranked("tour", week - 1, played, x => I(x["score"])), me, null);
+					AddStanding(pending, "school", Ranked("tour", week - 1, x => played(x) && S(x, "schoolID") == S(e, "schoolID"), x => I(x["score"])), me);
+					AddStanding(pending, "conference", Ranked("tour", week - 1, played, x => I(x["score"])), me);
 					List<JObject> league = Ranked("tour", week - 1, x => played(x) && S(x, "leagueName") == S(e, "leagueName"), x => I(x["score"]));
 					int rank = league.FindIndex(x => (string)x["userID"] == me) + 1;
 					if (rank >= 1 && rank <= 3) pending.Add(new JObject { ["rewardType"] = "division", ["userRank"] = rank.ToString(), ["winGroup"] = S(e, "leagueName") });
@@ -563,8 +563,7 @@ namespace GameServerStub
 				JObject m = EntryFor(u, "m2g", m2gWeek);
 				if (m != null && I(m["nodeLevel"]) > 0)
 				{
-					List<JObject> board = Ranked("m2g", m2gWeek, x => I(x["nodeLevel"]) > 0, M2GScore);
-					pending.Add(new JObject { ["rewardType"] = "m2g", ["userRank"] = (board.FindIndex(x => (string)x["userID"] == me) + 1).ToString(), ["winGroup"] = "first" });
+					AddStanding(pending, "m2g", Ranked("m2g", m2gWeek, x => I(x["nodeLevel"]) > 0, M2GScore), me);
 				}
 				rec = new JObject { ["weekNo"] = week, ["pending"] = pending };
 				u["rewards"] = rec;
@@ -572,13 +571,13 @@ namespace GameServerStub
 			return (JArray)rec["pending"].DeepClone();
 		}
 
-		static void AddStanding(JArray pending, string type, List<JObject> ranked, string me, string group)
+		static void AddStanding(JArray pending, string type, List<JObject> ranked, string me)
 		{
 			int rank = ranked.FindIndex(x => (string)x["userID"] == me) + 1;
 			if (rank == 0) return;
 			string[] quartiles = { "first", "second", "third", "fourth" };
 			int q = Math.Min(3, (rank - 1) * 4 / ranked.Count);
-			pending.Add(new JObject { ["rewardType"] = type, ["userRank"] = rank.ToString(), ["winGroup"] = group ?? quartiles[q] });
+			pending.Add(new JObject { ["rewardType"] = type, ["userRank"] = rank.ToString(), ["winGroup"] = quartiles[q] });
 		}
 
 		JObject UserInfo(JObject r, string device)
@@ -779,20 +778,12 @@ namespace GameServerStub
 
 		/// <summary>Checks a purchase receipt: it must name a product and a transaction, and the transaction must not have
 		/// been redeemed before (by anyone). The stand-in store gives no real receipts, so an ordinary purchase fails.</summary>
+		// The store's receipt check: the stand-in holds no store key and cannot verify a receipt, so every order is kept
+		// and answered invalid, as a purchase check that cannot be passed.
 		JObject SaveInAppOrder(JObject r, string device)
 		{
-			JObject u = Caller(r, device);
-			string transaction = S(r, "transactionID"), product = S(r, "productID");
-			bool valid = u != null && transaction.Length > 0 && product.Length > 0
-				&& !store.Users.Any(x => (x["inAppOrders"] as JArray ?? new JArray()).Any(o => S((JObject)o, "transactionID") == transaction));
-			if (valid)
-			{
-				JArray orders = u["inAppOrders"] as JArray ?? new JArray();
-				u["inAppOrders"] = orders;
-				orders.Add(new JObject { ["transactionID"] = transaction, ["productID"] = product, ["amount"] = S(r, "amount"), ["currency"] = S(r, "currency"), ["at"] = DateText(server.UtcNow) });
-				store.Save(u);
-			}
-			return new JObject { ["status"] = "1", ["inAppValid"] = valid ? "1" : "0" };
+			Record(r, device, "inAppOrders");
+			return new JObject { ["status"] = "1", ["inAppValid"] = "0" };
 		}
 
 		/// <summary>Requests whose answer the client ignores (analytics, match details, pushes, orders): kept in the user's

@@ -89,18 +89,15 @@ namespace GameServerStub
 	class Bundles
 	{
 		public const string ListPath = "AssetBundle/aburl_list_and";
-		const string VersionKey = "/bundle_Ver:", Version = VersionKey + "1";
+		const string VersionKey = "/bundle_Ver:";
 		readonly Dictionary<string, JObject> bundles = new Dictionary<string, JObject>(StringComparer.OrdinalIgnoreCase);
 
-		/// <summary>The URL list's text (AssetBundleInfoAndroid).</summary>
-		public readonly string ListText;
-
 		/// <summary>Builds every bundle the URL list names. The list is the game's own Resources/AssetBundleInfoAndroid text
-		/// when there is one (so the client's local copy and the server's list agree), else one made here with the same keys.
+		/// (so the client's local copy and the server's list agree).
 		/// Art names are the ones the client asks for, drawn from the catalog: textures and their "s" sprites.</summary>
 		public Bundles(Catalog c)
 		{
-			JObject list = c.BundleListText != null ? JObject.Parse(c.BundleListText) : DefaultList(c);
+			JObject list = JObject.Parse(c.BundleListText);
 			Func<string, string> path = key => Strip((string)list.SelectToken(key));
 			Add(path("PromotionsUrl"), c.PromotionsDataText != null ? Text("PromotionsData", c.PromotionsDataText) : new JArray());
 			Add(path("scriptableObjectsURL.ItemsDataURL"), c.ItemsDataText != null ? Text(c.ItemsDataName, c.ItemsDataText) : new JArray());
@@ -125,26 +122,7 @@ namespace GameServerStub
 				if (b == 0) names.Add("champ_common");
 				Add(Strip((string)univ[b]), Gear(names.Distinct(), false));
 			}
-			ListText = c.BundleListText ?? list.ToString(Formatting.None);
-			Add(ListPath, Text("AssetBundleInfoAndroid", ListText));
-		}
-
-		static JObject DefaultList(Catalog c)
-		{
-			int univBundles = c.UniversityBundle.Count > 0 ? c.UniversityBundle.Values.Max() + 1 : 1;
-			return new JObject
-			{
-				["PromotionsUrl"] = "Promotions/promotions" + Version,
-				["PlayerAvatarURL"] = "Avatars/player_male" + Version,
-				["PlayerFemaleAvatarURL"] = "Avatars/player_female" + Version,
-				["UniversityLogos"] = "Universities/logos" + Version,
-				["ArenaBgURL"] = "Arenas/arena_bg" + Version,
-				["BgURL"] = "Backgrounds/bg" + Version,
-				["BallsUrl"] = "Balls/balls" + Version,
-				["gearsURL"] = new JObject { ["CasualGearsURL"] = "Gears/casual_gears" + Version },
-				["scriptableObjectsURL"] = new JObject { ["ItemsDataURL"] = "ScriptableObjects/itemsdata" + Version },
-				["UniversityURLs"] = new JArray(Enumerable.Range(0, univBundles).Select(b => "Universities/univ_" + b + Version)),
-			};
+			Add(ListPath, Text("AssetBundleInfoAndroid", c.BundleListText));
 		}
 
 		static string Strip(string url)

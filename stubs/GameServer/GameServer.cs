@@ -37,11 +37,6 @@ namespace GameServerStub
 		/// <summary>The play-server URL the hub hands out (its own socket endpoint).</summary>
 		public string SocketUrl { get { return "ws://127.0.0.1:" + Port + "/socket.io/?EIO=4&transport=websocket"; } }
 
-		/// <summary>The game's data the server draws on (university ids, leagues, counts).</summary>
-		public Catalog Catalog { get { return catalog; } }
-		/// <summary>The bundle list's text (the TextAsset AssetBundleInfoAndroid of AssetBundle/aburl_list_and).</summary>
-		public string BundleListText { get { return bundles.ListText; } }
-
 		internal Catalog catalog;
 		internal Api api;
 		internal Sockets sockets;

@@ -13,7 +13,6 @@ namespace WebSocketSharp
 	public class MessageEventArgs : EventArgs
 	{
 		public string Data { get; private set; }
-		public bool IsText { get { return true; } }
 		internal MessageEventArgs(string data) { Data = data; }
 	}
 

@@ -13,18 +13,11 @@ namespace UnityEngine
 	{
 		[SerializeField] float m_Length;
 		public float length { get => m_Length; set => m_Length = value; }
-		[SerializeField] float m_FrameRate = 60f;
-		public float frameRate { get => m_FrameRate; set => m_FrameRate = value; }
-		[SerializeField] bool m_Legacy;
-		public bool legacy { get => m_Legacy; set => m_Legacy = value; }
 		[SerializeField] WrapMode m_WrapMode;
 		public WrapMode wrapMode { get => m_WrapMode; set => m_WrapMode = value; }
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-	public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
-	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
-	public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
 
 	public struct AnimatorStateInfo
 	{
@@ -32,14 +25,10 @@ namespace UnityEngine
 		internal float m_NormalizedTime, m_Length, m_Speed;
 		internal bool m_Loop;
 		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == m_FullPath || h == m_Name || h == m_Path; }
-		public int fullPathHash => m_FullPath;
-		public int shortNameHash => m_Name;
-		public int nameHash => m_Path;
 		public float normalizedTime => m_NormalizedTime;
 		public float length => m_Length;
 		public float speed => m_Speed;
 		public bool loop => m_Loop;
-		public bool IsTag(string tag) => false;
 	}
 
 	public class Animator : Behaviour
@@ -72,16 +61,8 @@ namespace UnityEngine
 		[SerializeField] bool m_ApplyRootMotion;
 		public bool applyRootMotion { get => m_ApplyRootMotion; set => m_ApplyRootMotion = value; }
 		public float speed { get; set; } = 1f;
-		[SerializeField] AnimatorCullingMode m_CullingMode;
-		public AnimatorCullingMode cullingMode { get => m_CullingMode; set => m_CullingMode = value; }
-		[SerializeField] AnimatorUpdateMode m_UpdateMode;
-		public AnimatorUpdateMode updateMode { get => m_UpdateMode; set => m_UpdateMode = value; }
-		public bool isInitialized => true;
-		public int layerCount => 1;
 		public Vector3 velocity => Vector3.zero;
 		public Vector3 angularVelocity => Vector3.zero;
-		public Vector3 deltaPosition => Vector3.zero;
-		public Quaternion deltaRotation => Quaternion.identity;
 
 		public void SetTrigger(string name) => m_Params[StringToHash(name)] = true;
 		public void SetTrigger(int id) => m_Params[id] = true;
@@ -89,12 +70,8 @@ namespace UnityEngine
 		public void ResetTrigger(int id) => m_Params[id] = false;
 		public void SetBool(string name, bool value) => m_Params[StringToHash(name)] = value;
 		public void SetBool(int id, bool value) => m_Params[id] = value;
-		public bool GetBool(string name) => GetBool(StringToHash(name));
-		public bool GetBool(int id) => m_Params.TryGetValue(id, out var v) && v is bool b && b;
 		public void SetInteger(string name, int value) => m_Params[StringToHash(name)] = value;
 		public void SetInteger(int id, int value) => m_Params[id] = value;
-		public int GetInteger(string name) => GetInteger(StringToHash(name));
-		public int GetInteger(int id) => m_Params.TryGetValue(id, out var v) && v is int i ? i : 0;
 		public void SetFloat(string name, float value) => m_Params[StringToHash(name)] = value;
 		public void SetFloat(int id, float value) => m_Params[id] = value;
 		public void SetFloat(string name, float value, float dampTime, float deltaTime) => SetFloat(StringToHash(name), value, dampTime, deltaTime);
@@ -104,10 +81,8 @@ namespace UnityEngine
 			float cur = GetFloat(id);
 			m_Params[id] = cur + (value - cur) * Mathf.Clamp01(deltaTime / (dampTime + deltaTime));
 		}
-		public float GetFloat(string name) => GetFloat(StringToHash(name));
 		public float GetFloat(int id) => m_Params.TryGetValue(id, out var v) && v is float f ? f : 0f;
 		// A trigger stays set until reset (no transitions consume it here).
-		public bool IsTriggerSet(string name) => GetBool(name);
 
 		public void Play(string stateName) => Play(StringToHash(stateName), -1, float.NegativeInfinity);
 		public void Play(string stateName, int layer) => Play(StringToHash(stateName), layer, float.NegativeInfinity);
@@ -122,21 +97,13 @@ namespace UnityEngine
 			m_StateStart = Time.time;
 			m_Stopped = false;
 		}
-		public void CrossFade(string stateName, float transitionDuration) => Play(stateName);
-		public void CrossFade(string stateName, float transitionDuration, int layer) => Play(stateName, layer);
 		public void Stop() { m_Stopped = true; m_StateOffset = CurrentNormalizedTime(); }
-		public void StartPlayback() { m_Stopped = false; m_StateStart = Time.time; }
-		public void StopPlayback() => Stop();
-		public void Rebind() { m_Params.Clear(); m_State = null; m_StateHash = 0; m_StateOffset = 0f; }
-		public string currentStateName => m_State;
 		float CurrentNormalizedTime() => m_Stopped || !enabled ? m_StateOffset : m_StateOffset + (Time.time - m_StateStart) * speed;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			if (m_StateHash == 0) return default;
 			return new AnimatorStateInfo { m_Name = m_StateHash, m_Path = m_StateHash, m_FullPath = StringToHash("Base Layer." + m_State), m_NormalizedTime = CurrentNormalizedTime(), m_Length = 1f, m_Speed = speed };
 		}
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
-		public bool IsInTransition(int layerIndex) => false;
 	}
 
 	public class Animation : Behaviour, System.Collections.IEnumerable
@@ -146,21 +113,15 @@ namespace UnityEngine
 		AnimationClip m_Playing;
 		float m_Start;
 		public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
-		[SerializeField] bool m_PlayAutomatically = true;
-		public bool playAutomatically { get => m_PlayAutomatically; set => m_PlayAutomatically = value; }
 		[SerializeField] WrapMode m_WrapMode;
 		public WrapMode wrapMode { get => m_WrapMode; set => m_WrapMode = value; }
-		public void AddClip(AnimationClip clip, string newName) { if (clip != null) { clip.name = newName; m_Clips.Add(clip); } }
 		public AnimationClip GetClip(string name) => m_Clip != null && m_Clip.name == name ? m_Clip : m_Clips.Find(c => c != null && c.name == name);
-		public int GetClipCount() => m_Clips.Count + (m_Clip != null && !m_Clips.Contains(m_Clip) ? 1 : 0);
 		public bool Play() => PlayClip(m_Clip);
 		public bool Play(string animation) => PlayClip(GetClip(animation));
 		bool PlayClip(AnimationClip c) { if (c == null) return false; m_Playing = c; m_Start = Time.time; return true; }
 		public void Stop() { m_Playing = null; }
 		public void Stop(string name) { if (m_Playing != null && m_Playing.name == name) m_Playing = null; }
-		public void Rewind() { m_Start = Time.time; }
 		public bool isPlaying => m_Playing != null && (IsLooping(m_Playing) || Time.time - m_Start < m_Playing.length);
-		public bool IsPlaying(string name) => isPlaying && m_Playing.name == name;
 		bool IsLooping(AnimationClip c) { var w = wrapMode != WrapMode.Default ? wrapMode : c.wrapMode; return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever; }
 		public System.Collections.IEnumerator GetEnumerator() => m_Clips.GetEnumerator();
 	}

@@ -28,14 +28,10 @@ namespace UnityEngine
 		public string componentMenu { get; }
 		public int componentOrder { get; }
 	}
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class SelectionBaseAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { menuItem = itemName; } public string menuItem { get; } }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public sealed class ContextMenuItemAttribute : Attribute { public ContextMenuItemAttribute(string name, string function) { this.name = name; this.function = function; } public string name { get; } public string function { get; } }
-	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 
 	public abstract class PropertyAttribute : Attribute { public int order { get; set; } }
 	[AttributeUsage(AttributeTargets.Field, Inherited = true)]
@@ -59,6 +55,4 @@ namespace UnityEngine
 		public TextAreaAttribute() { minLines = 3; maxLines = 3; }
 		public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
 	}
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
 }

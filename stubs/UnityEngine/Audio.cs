@@ -4,9 +4,6 @@ using System;
 
 namespace UnityEngine
 {
-	public enum AudioClipLoadType { DecompressOnLoad, CompressedInMemory, Streaming }
-	public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
-
 	public class AudioClip : Object
 	{
 		[SerializeField] float m_Length;
@@ -17,11 +14,6 @@ namespace UnityEngine
 		public int channels { get => m_Channels; set => m_Channels = value; }
 		[SerializeField] int m_Frequency = 44100;
 		public int frequency { get => m_Frequency; set => m_Frequency = value; }
-		[SerializeField] AudioClipLoadType m_LoadType;
-		public AudioClipLoadType loadType { get => m_LoadType; set => m_LoadType = value; }
-		public AudioDataLoadState loadState => AudioDataLoadState.Loaded;
-		public bool LoadAudioData() => true;
-		public bool UnloadAudioData() => true;
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 			=> new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
 	}
@@ -41,21 +33,6 @@ namespace UnityEngine
 		public bool loop { get => m_Loop; set => m_Loop = value; }
 		[SerializeField] bool m_Mute;
 		public bool mute { get => m_Mute; set => m_Mute = value; }
-		public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
-		[SerializeField] float m_PanStereo;
-		public float panStereo { get => m_PanStereo; set => m_PanStereo = value; }
-		[SerializeField] float m_SpatialBlend;
-		public float spatialBlend { get => m_SpatialBlend; set => m_SpatialBlend = value; }
-		[SerializeField] int m_Priority = 128;
-		public int priority { get => m_Priority; set => m_Priority = value; }
-		[SerializeField] bool m_IgnoreListenerPause;
-		public bool ignoreListenerPause { get => m_IgnoreListenerPause; set => m_IgnoreListenerPause = value; }
-		[SerializeField] bool m_IgnoreListenerVolume;
-		public bool ignoreListenerVolume { get => m_IgnoreListenerVolume; set => m_IgnoreListenerVolume = value; }
-		[SerializeField] float m_MinDistance = 1f;
-		public float minDistance { get => m_MinDistance; set => m_MinDistance = value; }
-		[SerializeField] float m_MaxDistance = 500f;
-		public float maxDistance { get => m_MaxDistance; set => m_MaxDistance = value; }
 
 		static double Now => Time.unscaledTime;
 		double Length => m_Clip == null ? 0 : m_Clip.length / Math.Max(Math.Abs(m_Pitch), 0.0001f);
@@ -82,8 +59,6 @@ namespace UnityEngine
 		public void Play(ulong delaySamples) { PlayDelayed(m_Clip != null && m_Clip.frequency > 0 ? (float)delaySamples / m_Clip.frequency : 0f); }
 		public void PlayDelayed(float delay) { if (m_Clip == null) return; m_Playing = true; m_Paused = false; m_DelayUntil = Now + delay; m_Start = m_DelayUntil; }
 		public void Stop() { m_Playing = false; m_Paused = false; }
-		public void Pause() { if (!m_Playing || m_Paused) return; m_Paused = true; m_PausedAt = Now; }
-		public void UnPause() { if (!m_Paused) return; m_Start += Now - m_PausedAt; m_Paused = false; }
 		// One-shots mix over the source's clip and do not change isPlaying/clip; nothing is heard here.
 		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }

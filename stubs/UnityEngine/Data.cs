@@ -61,13 +61,10 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Data[key] = new JValue(value ?? ""); Write(); }
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var t) && t.Type == JTokenType.Integer ? (int)(long)t : defaultValue;
-		public static float GetFloat(string key) => GetFloat(key, 0f);
-		public static float GetFloat(string key, float defaultValue) => Data.TryGetValue(key, out var t) && t.Type == JTokenType.Float ? (float)(double)t : defaultValue;
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var t) && t.Type == JTokenType.String ? (string)t : defaultValue;
 		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
-		public static void DeleteAll() { Data.RemoveAll(); Write(); }
 		public static void Save() { if (s_Data != null) Write(); }
 
 		internal static void EngineReset() { s_Data = null; s_File = null; }

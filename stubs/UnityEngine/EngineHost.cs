@@ -49,11 +49,7 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Type> ResourceTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 		public static string BundleIdentifier { get; set; } = "com.Company.ProductName";
 		public static string Version { get; set; } = "1.0";
-		public static string ProductName { get; set; } = "ProductName";
-		public static string CompanyName { get; set; } = "Company";
-		public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
 		public static NetworkReachability InternetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static bool IsDebugBuild { get; set; }
 
 		public static readonly HashSet<string> StandInAssemblies = new HashSet<string> { "Plugins" };
 		public static bool LogToConsole { get; set; } = true;
@@ -166,13 +162,6 @@ namespace UnityEngine
 		}
 
 		public static IReadOnlyList<GameObject> GameObjects => new List<GameObject>(Engine.Objects());
-
-		public static void SendApplicationPause(bool paused) => Engine.Broadcast("OnApplicationPause", paused);
-		public static void SendApplicationFocus(bool focused)
-		{
-			Application.isFocused = focused;
-			Engine.Broadcast("OnApplicationFocus", focused);
-		}
 	}
 
 	// Fills unset serialized references of the components a build made (see EngineHost).

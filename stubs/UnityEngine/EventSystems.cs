@@ -13,7 +13,6 @@ namespace UnityEngine.EventSystems
 		protected virtual void OnDisable() { }
 		protected virtual void OnDestroy() { }
 		public virtual bool IsActive() => isActiveAndEnabled;
-		public bool IsDestroyed() => this == null;
 	}
 
 	public interface IEventSystemHandler { }
@@ -25,7 +24,6 @@ namespace UnityEngine.EventSystems
 	{
 		protected readonly EventSystem m_EventSystem;
 		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-		public GameObject selectedObject { get => m_EventSystem?.currentSelectedGameObject; set => m_EventSystem?.SetSelectedGameObject(value); }
 		public bool used { get; private set; }
 		public void Use() { used = true; }
 	}
@@ -34,18 +32,12 @@ namespace UnityEngine.EventSystems
 	{
 		public enum InputButton { Left, Right, Middle }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
 		public int clickCount { get; set; } = 1;
-		public float clickTime { get; set; }
 		public InputButton button { get; set; }
 		public GameObject pointerPress { get; set; }
-		public GameObject pointerEnter { get; set; }
 	}
-
-	public abstract class BaseRaycaster : UIBehaviour { }
 
 	public class EventSystem : UIBehaviour
 	{
@@ -54,9 +46,6 @@ namespace UnityEngine.EventSystems
 		readonly Dictionary<int, GameObject> m_PointerOver = new Dictionary<int, GameObject>();
 		GameObject m_Selected;
 		public static EventSystem current { get => s_Current != null ? s_Current : null; set => s_Current = value; }
-		public GameObject firstSelectedGameObject { get; set; }
-		public bool sendNavigationEvents { get; set; } = true;
-		public int pixelDragThreshold { get; set; } = 5;
 		public GameObject currentSelectedGameObject => m_Selected != null ? m_Selected : null;
 		public bool alreadySelecting { get; private set; }
 		public void SetSelectedGameObject(GameObject selected)
@@ -70,7 +59,6 @@ namespace UnityEngine.EventSystems
 		public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
 		public bool IsPointerOverGameObject(int pointerId) => m_PointerOver.TryGetValue(pointerId, out var go) && go != null;
 		// host side
-		public void SetPointerOver(int pointerId, GameObject over) { if (over == null) m_PointerOver.Remove(pointerId); else m_PointerOver[pointerId] = over; }
 		protected override void OnEnable() { base.OnEnable(); if (s_Current == null) s_Current = this; }
 		protected override void OnDisable() { if (s_Current == this) s_Current = null; base.OnDisable(); }
 	}

@@ -17,7 +17,6 @@ namespace UnityEngine.Events
 		[NonSerialized] List<Delegate> m_Calls;
 		List<Delegate> Calls => m_Calls ??= new List<Delegate>();
 		public void RemoveAllListeners() { Calls.Clear(); }
-		public int GetListenerCount() => Calls.Count;
 		protected void Add(Delegate d) { if (d != null) Calls.Add(d); }
 		protected void Remove(Delegate d) { int i = Calls.LastIndexOf(d); if (i >= 0) Calls.RemoveAt(i); }
 		// Like Unity, listeners added or removed during Invoke take effect from the next Invoke.
@@ -28,7 +27,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) => Add(call);
-		public void RemoveListener(UnityAction call) => Remove(call);
 		public void Invoke() { foreach (UnityAction c in Snapshot()) c(); }
 	}
 
@@ -36,7 +34,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) => Add(call);
-		public void RemoveListener(UnityAction<T0> call) => Remove(call);
 		public void Invoke(T0 a) { foreach (UnityAction<T0> c in Snapshot()) c(a); }
 	}
 
@@ -44,7 +41,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0, T1> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0, T1> call) => Add(call);
-		public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
 		public void Invoke(T0 a, T1 b) { foreach (UnityAction<T0, T1> c in Snapshot()) c(a, b); }
 	}
 
@@ -52,7 +48,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
-		public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
 		public void Invoke(T0 a, T1 b, T2 c2) { foreach (UnityAction<T0, T1, T2> c in Snapshot()) c(a, b, c2); }
 	}
 }

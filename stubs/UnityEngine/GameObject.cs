@@ -10,7 +10,6 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
 
 	public sealed class GameObject : Object
 	{
@@ -51,7 +50,6 @@ namespace UnityEngine
 			}
 		}
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
-		public bool isStatic { get; set; }
 		public SceneManagement.Scene scene => m_Scene != null ? new SceneManagement.Scene(m_Scene) : default;
 
 		public void SetActive(bool value)
@@ -166,14 +164,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				if (includeInactive || t.m_GameObject.activeInHierarchy)
-					foreach (var c in t.m_GameObject.m_Components) if (c is T x) list.Add(x);
-			return list.ToArray();
-		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type componentType)
@@ -219,7 +209,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (var go in Engine.Objects()) if (go.m_Tag == tag && go.activeInHierarchy) return go;
@@ -230,18 +219,6 @@ namespace UnityEngine
 			var list = new List<GameObject>();
 			foreach (var go in Engine.Objects()) if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
 			return list.ToArray();
-		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			var go = new GameObject(type.ToString());
-			switch (type)
-			{
-				case PrimitiveType.Sphere: go.AddComponent<SphereCollider>(); break;
-				case PrimitiveType.Capsule: go.AddComponent<CapsuleCollider>(); break;
-				default: go.AddComponent<BoxCollider>(); break;
-			}
-			return go;
 		}
 
 		// ---- messages ----
@@ -267,12 +244,6 @@ namespace UnityEngine
 			bool any = Messages.SendToObject(go, methodName, parameter);
 			foreach (var child in go.m_Transform.m_Children.ToArray()) any |= Broadcast(child.m_GameObject, methodName, parameter);
 			return any;
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = m_Transform; t != null && activeInHierarchy; t = t.m_Parent) any |= Messages.SendToObject(t.m_GameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 
@@ -302,7 +273,6 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => m_GameObject.GetComponentsInChildren(t, includeInactive);
 		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 		public Component GetComponentInParent(Type t) => m_GameObject.GetComponentInParent(t);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
 
 		public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
@@ -312,7 +282,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, object parameter) => m_GameObject.BroadcastMessage(methodName, parameter);
 		public void BroadcastMessage(string methodName, SendMessageOptions options) => m_GameObject.BroadcastMessage(methodName, options);
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => m_GameObject.BroadcastMessage(methodName, parameter, options);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_GameObject.SendMessageUpwards(methodName, value, options);
 	}
 
 	public class Behaviour : Component
@@ -335,8 +304,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
-		public bool useGUILayout { get; set; } = true;
-		public static void print(object message) => Debug.Log(message);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -354,7 +321,6 @@ namespace UnityEngine
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); return null; }
 			return Coroutines.Start(this, e, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => ReferenceEquals(c.m_Root, routine));
 		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => ReferenceEquals(c, routine));
 		public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_Method == methodName);

@@ -23,8 +23,6 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum TouchType { Direct, Indirect, Stylus }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
 	public enum KeyCode
@@ -53,12 +51,8 @@ namespace UnityEngine
 	public class Gyroscope
 	{
 		public bool enabled { get; set; }
-		public Vector3 rotationRate { get; internal set; }
 		public Vector3 rotationRateUnbiased { get; internal set; }
 		public Vector3 gravity { get; internal set; } = new Vector3(0f, -1f, 0f);
-		public Vector3 userAcceleration { get; internal set; }
-		public Quaternion attitude { get; internal set; } = Quaternion.identity;
-		public float updateInterval { get; set; } = 0.1f;
 	}
 
 	public class Input
@@ -77,17 +71,11 @@ namespace UnityEngine
 		const int MouseBase = 1000;
 
 		public static bool simulateMouseWithTouches { get; set; } = true;
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool touchSupported => true;
-		public static bool mousePresent => true;
-		public static bool compensateSensors { get; set; } = true;
-		public static DeviceOrientation deviceOrientation => Screen.height >= Screen.width ? DeviceOrientation.Portrait : DeviceOrientation.LandscapeLeft;
 
 		// ---- host side ----
 		public static void SetMousePosition(Vector3 pos) { lock (s_Lock) s_PendingMousePos = pos; }
 		public static void SetMouseButton(int button, bool down) => SetCode(MouseBase + button, down);
 		public static void SetMouse(Vector3 pos, bool down) { SetMousePosition(pos); SetMouseButton(0, down); }
-		public static void SetKey(KeyCode key, bool down) => SetCode((int)key, down);
 		public static void SetFinger(int fingerId, Vector2 pos, bool down)
 		{
 			lock (s_Lock)
@@ -99,9 +87,6 @@ namespace UnityEngine
 			}
 			if (fingerId == 0 && simulateMouseWithTouches) SetMouse(pos, down);
 		}
-		public static void SetTouches(params Touch[] touches) { lock (s_Lock) s_RawTouches = touches ?? new Touch[0]; }
-		public static void SetAcceleration(Vector3 a) { lock (s_Lock) s_Accel = a; }
-		public static void SetGyro(Vector3 rotationRateUnbiased, Quaternion attitude) { lock (s_Lock) { s_Gyro.rotationRateUnbiased = rotationRateUnbiased; s_Gyro.rotationRate = rotationRateUnbiased; s_Gyro.attitude = attitude; } }
 		internal static void EngineReset() => ResetAll();
 		public static void ResetAll()
 		{
@@ -152,11 +137,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { lock (s_Lock) return s_HeldNow.Contains(MouseBase + button) || s_Down.Contains(MouseBase + button); }
 		public static bool GetMouseButtonDown(int button) { lock (s_Lock) return s_Down.Contains(MouseBase + button); }
 		public static bool GetMouseButtonUp(int button) { lock (s_Lock) return s_Up.Contains(MouseBase + button); }
-		public static bool GetKey(KeyCode key) { lock (s_Lock) return s_HeldNow.Contains((int)key) || s_Down.Contains((int)key); }
 		public static bool GetKeyDown(KeyCode key) { lock (s_Lock) return s_Down.Contains((int)key); }
-		public static bool GetKeyUp(KeyCode key) { lock (s_Lock) return s_Up.Contains((int)key); }
-		public static bool anyKey { get { lock (s_Lock) return s_HeldNow.Count > 0 || s_Down.Count > 0; } }
-		public static bool anyKeyDown { get { lock (s_Lock) return s_Down.Count > 0; } }
 		public static int touchCount { get { lock (s_Lock) return s_Touches.Length; } }
 		public static Touch[] touches { get { lock (s_Lock) return (Touch[])s_Touches.Clone(); } }
 		public static Touch GetTouch(int index) { lock (s_Lock) { if (index < 0 || index >= s_Touches.Length) throw new ArgumentException("Index out of bounds."); return s_Touches[index]; } }
@@ -172,44 +153,15 @@ namespace UnityEngine
 		public static int height => s_H;
 		public static float dpi => s_Dpi;
 		public static bool fullScreen { get; set; } = true;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static bool autorotateToPortrait { get; set; } = true;
-		public static bool autorotateToPortraitUpsideDown { get; set; } = true;
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static Resolution currentResolution => new Resolution { width = s_W, height = s_H, refreshRate = 60 };
 		public static void SetResolution(int width, int height, bool fullscreen) { s_W = width; s_H = height; fullScreen = fullscreen; }
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) => SetResolution(width, height, fullscreen);
 		// host side
-		public static void SetDpi(float dpi) { s_Dpi = dpi; }
-	}
-
-	public struct Resolution
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
-	}
-
-	public sealed class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public sealed class SystemInfo
 	{
 		static string s_Id;
 		public static string deviceModel => RuntimeInformation.OSDescription + " (" + RuntimeInformation.ProcessArchitecture + ")";
-		public static string deviceName => Environment.MachineName;
-		public static DeviceType deviceType => DeviceType.Handheld;
-		public static string operatingSystem => RuntimeInformation.OSDescription;
-		public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
-		public static int processorCount => Environment.ProcessorCount;
-		public static bool supportsGyroscope => true;
-		public static bool supportsAccelerometer => true;
-		public static bool supportsVibration => true;
 		// Stable per machine: a hash of the machine id (or host name) and user, unless the host sets one.
 		public static string deviceUniqueIdentifier
 		{
@@ -223,7 +175,6 @@ namespace UnityEngine
 			}
 		}
 		// host side
-		public static void SetDeviceUniqueIdentifier(string id) { s_Id = id; }
 	}
 
 }

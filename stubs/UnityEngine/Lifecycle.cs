@@ -21,13 +21,10 @@ namespace UnityEngine
 		public static float fixedUnscaledTime { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-		public static float smoothDeltaTime => deltaTime;
 		public static float realtimeSinceStartup { get; internal set; }
 		public static float timeSinceLevelLoad => time - levelLoadTime;
 		internal static float levelLoadTime;
 		public static int frameCount { get; internal set; }
-		public static int renderedFrameCount => frameCount;
-		public static int captureFramerate { get; set; }
 		public static bool inFixedTimeStep { get; internal set; }
 		static float s_TimeScale = 1f;
 		public static float timeScale
@@ -53,34 +50,13 @@ namespace UnityEngine
 		public bool MoveNext() => keepWaiting;
 		public virtual void Reset() { }
 	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_Until;
-		public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting => Time.realtimeSinceStartup < m_Until;
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_P;
-		public WaitUntil(Func<bool> predicate) { m_P = predicate; }
-		public override bool keepWaiting => !m_P();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_P;
-		public WaitWhile(Func<bool> predicate) { m_P = predicate; }
-		public override bool keepWaiting => m_P();
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_Done;
 		internal float m_Progress;
-		internal Action m_OnActivate;
 		bool m_Allow = true;
 		public bool isDone => m_Done;
 		public float progress => m_Done ? 1f : m_Progress;
-		public int priority { get; set; }
 		public bool allowSceneActivation { get => m_Allow; set => m_Allow = value; }
 		public event Action<AsyncOperation> completed;
 		internal void Complete() { if (m_Done) return; m_Done = true; m_Progress = 1f; completed?.Invoke(this); }

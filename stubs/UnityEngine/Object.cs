@@ -10,9 +10,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int s_NextId;
@@ -23,9 +20,7 @@ namespace UnityEngine
 		public string name { get => GetName(); set => SetName(value); }
 		internal virtual string GetName() => m_Name;
 		internal virtual void SetName(string value) => m_Name = value ?? "";
-		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() => m_InstanceID;
 		public override int GetHashCode() => m_InstanceID;
 		public override bool Equals(object other)
 		{
@@ -67,8 +62,6 @@ namespace UnityEngine
 		}
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
-		public static void DestroyObject(Object obj) => Destroy(obj);
-		public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -84,18 +77,6 @@ namespace UnityEngine
 		{
 			foreach (var o in Engine.FindObjects(type, true)) return o;
 			return null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			var list = new List<T>();
-			foreach (var o in Engine.FindObjects(typeof(T), false)) list.Add((T)o);
-			return list.ToArray();
-		}
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			var list = new List<Object>();
-			foreach (var o in Engine.FindObjects(type, false)) list.Add(o);
-			return list.ToArray();
 		}
 	}
 

@@ -11,9 +11,7 @@ namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2, ContinuousSpeculative = 3 }
 	public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-	public enum PhysicMaterialCombine { Average = 0, Minimum = 2, Multiply = 1, Maximum = 3 }
 	[Flags]
 	public enum RigidbodyConstraints
 	{
@@ -28,11 +26,9 @@ namespace UnityEngine
 		[SerializeField] bool m_UseGravity = true, m_IsKinematic;
 		[SerializeField] RigidbodyInterpolation m_Interpolate;
 		[SerializeField] RigidbodyConstraints m_Constraints;
-		[SerializeField] CollisionDetectionMode m_CollisionDetection;
 		internal Vector3 m_Force, m_Accel;
-		bool m_Sleeping;
 
-		public Vector3 velocity { get => m_Velocity; set { m_Velocity = value; m_Sleeping = false; } }
+		public Vector3 velocity { get => m_Velocity; set => m_Velocity = value; }
 		public Vector3 angularVelocity { get => m_AngularVelocity; set => m_AngularVelocity = value; }
 		public float mass { get => m_Mass; set => m_Mass = Mathf.Max(value, 1e-7f); }
 		public float drag { get => m_Drag; set => m_Drag = value; }
@@ -42,24 +38,14 @@ namespace UnityEngine
 		public bool freezeRotation { get => (m_Constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; set => m_Constraints = value ? m_Constraints | RigidbodyConstraints.FreezeRotation : m_Constraints & ~RigidbodyConstraints.FreezeRotation; }
 		public RigidbodyConstraints constraints { get => m_Constraints; set => m_Constraints = value; }
 		public RigidbodyInterpolation interpolation { get => m_Interpolate; set => m_Interpolate = value; }
-		public CollisionDetectionMode collisionDetectionMode { get => m_CollisionDetection; set => m_CollisionDetection = value; }
 		public bool detectCollisions { get; set; } = true;
-		public float maxAngularVelocity { get; set; } = 7f;
-		public float sleepThreshold { get; set; } = 0.005f;
-		public Vector3 centerOfMass { get; set; }
-		public Vector3 worldCenterOfMass => transform.TransformPoint(centerOfMass);
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-		public void MovePosition(Vector3 position) => transform.position = position;
-		public void MoveRotation(Quaternion rot) => transform.rotation = rot;
-		public void Sleep() { m_Sleeping = true; m_Velocity = Vector3.zero; m_AngularVelocity = Vector3.zero; }
-		public void WakeUp() => m_Sleeping = false;
-		public bool IsSleeping() => m_Sleeping;
+		public void Sleep() { m_Velocity = Vector3.zero; m_AngularVelocity = Vector3.zero; }
 
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			m_Sleeping = false;
 			switch (mode)
 			{
 				case ForceMode.Force: m_Force += force; break;
@@ -70,15 +56,6 @@ namespace UnityEngine
 		}
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z), ForceMode.Force);
 		public void AddForce(float x, float y, float z, ForceMode mode) => AddForce(new Vector3(x, y, z), mode);
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-		{
-			if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) m_AngularVelocity += mode == ForceMode.Impulse ? torque / m_Mass : torque;
-			else m_AngularVelocity += torque * Time.fixedDeltaTime / (mode == ForceMode.Force ? m_Mass : 1f);
-		}
-		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddTorque(new Vector3(x, y, z), mode);
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(torque), mode);
 	}
 
 	public class PhysicMaterial : Object
@@ -86,10 +63,6 @@ namespace UnityEngine
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
 		public float bounciness { get; set; }
-		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
-		public PhysicMaterialCombine frictionCombine { get; set; }
-		public PhysicMaterialCombine bounceCombine { get; set; }
 	}
 
 	public class Collider : Component
@@ -101,7 +74,6 @@ namespace UnityEngine
 		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 		public PhysicMaterial material { get => m_Material; set => m_Material = value; }
 		public PhysicMaterial sharedMaterial { get => m_Material; set => m_Material = value; }
-		public float contactOffset { get; set; } = 0.01f;
 		public Rigidbody attachedRigidbody
 		{
 			get
@@ -130,12 +102,6 @@ namespace UnityEngine
 				return b;
 			}
 		}
-		public Vector3 ClosestPointOnBounds(Vector3 position)
-		{
-			Bounds b = bounds; Vector3 mn = b.min, mx = b.max;
-			return new Vector3(Mathf.Clamp(position.x, mn.x, mx.x), Mathf.Clamp(position.y, mn.y, mx.y), Mathf.Clamp(position.z, mn.z, mx.z));
-		}
-		public Vector3 ClosestPoint(Vector3 position) => ClosestPointOnBounds(position);
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default;
@@ -170,39 +136,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		[SerializeField] Vector3 m_Center;
-		[SerializeField] float m_Radius = 0.5f, m_Height = 2f;
-		[SerializeField] int m_Direction = 1;
-		public Vector3 center { get => m_Center; set => m_Center = value; }
-		public float radius { get => m_Radius; set => m_Radius = value; }
-		public float height { get => m_Height; set => m_Height = value; }
-		public int direction { get => m_Direction; set => m_Direction = value; }
-		internal override void LocalBox(out Vector3 c, out Vector3 s)
-		{
-			c = m_Center;
-			float d = 2 * m_Radius, h = Mathf.Max(m_Height, d);
-			s = new Vector3(m_Direction == 0 ? h : d, m_Direction == 1 ? h : d, m_Direction == 2 ? h : d);
-		}
-	}
-
-	public class MeshCollider : Collider
-	{
-		[SerializeField] bool m_Convex;
-		public bool convex { get => m_Convex; set => m_Convex = value; }
-	}
-
 	public struct ContactPoint
 	{
 		internal Vector3 m_Point, m_Normal;
 		internal Collider m_This, m_Other;
-		internal float m_Separation;
 		public Vector3 point => m_Point;
-		public Vector3 normal => m_Normal;
-		public Collider thisCollider => m_This;
-		public Collider otherCollider => m_Other;
-		public float separation => m_Separation;
 	}
 
 	public class Collision
@@ -211,14 +149,9 @@ namespace UnityEngine
 		internal Rigidbody m_Rigidbody;
 		internal ContactPoint[] m_Contacts;
 		internal Vector3 m_RelativeVelocity, m_Impulse;
-		public Collider collider => m_Collider;
-		public Rigidbody rigidbody => m_Rigidbody;
 		public Transform transform => m_Rigidbody != null ? m_Rigidbody.transform : m_Collider?.transform;
 		public GameObject gameObject => m_Rigidbody != null ? m_Rigidbody.gameObject : m_Collider?.gameObject;
 		public ContactPoint[] contacts => m_Contacts;
-		public int contactCount => m_Contacts.Length;
-		public ContactPoint GetContact(int index) => m_Contacts[index];
-		public Vector3 relativeVelocity => m_RelativeVelocity;
 		public Vector3 impulse => m_Impulse;
 	}
 
@@ -228,11 +161,8 @@ namespace UnityEngine
 		internal float m_Distance;
 		internal Collider m_Collider;
 		public Vector3 point { get => m_Point; set => m_Point = value; }
-		public Vector3 normal { get => m_Normal; set => m_Normal = value; }
 		public float distance { get => m_Distance; set => m_Distance = value; }
-		public Collider collider => m_Collider;
 		public Transform transform => m_Collider != null ? m_Collider.transform : null;
-		public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
 	}
 
 	public class Physics
@@ -242,14 +172,8 @@ namespace UnityEngine
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		public static float bounceThreshold { get; set; } = 2f;
 		public static bool queriesHitTriggers { get; set; } = true;
-		public static float defaultContactOffset { get; set; } = 0.01f;
 		internal const float DefaultBounce = 0.6f;
 		static readonly HashSet<(Collider, Collider)> s_Ignored = new HashSet<(Collider, Collider)>();
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
-		{
-			if (ignore) { s_Ignored.Add((collider1, collider2)); s_Ignored.Add((collider2, collider1)); }
-			else { s_Ignored.Remove((collider1, collider2)); s_Ignored.Remove((collider2, collider1)); }
-		}
 
 		// ---- raycasts ----
 		public static bool Raycast(Ray ray) => Raycast(ray, out _, float.PositiveInfinity, DefaultRaycastLayers);
@@ -273,16 +197,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(new Ray(origin, direction), out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			var list = new List<RaycastHit>();
-			foreach (var c in Engine.s_Colliders.ToArray())
-			{
-				if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0 || c.isTrigger && !queriesHitTriggers) continue;
-				if (RayTest(c, ray, out float d) && d <= maxDistance) list.Add(new RaycastHit { m_Point = ray.GetPoint(d), m_Distance = d, m_Collider = c, m_Normal = -ray.direction });
-			}
-			return list.ToArray();
-		}
 
 		internal static bool RayTest(Collider c, Ray ray, out float dist)
 		{

@@ -31,7 +31,6 @@ namespace UnityEngine.Purchasing
 		void InitiatePurchase(string productId, string payload);
 		void InitiatePurchase(Product product);
 		void InitiatePurchase(string productId);
-		void ConfirmPendingPurchase(Product product);
 	}
 	public interface IStoreListener
 	{
@@ -70,7 +69,6 @@ namespace UnityEngine.Purchasing
 		public bool availableToPurchase => true;
 		public string transactionID { get; internal set; }
 		public string receipt { get; internal set; }
-		public bool hasReceipt => !string.IsNullOrEmpty(receipt);
 	}
 
 	public class ProductCollection
@@ -80,7 +78,6 @@ namespace UnityEngine.Purchasing
 		public Product[] all => m_All;
 		public HashSet<Product> set => new HashSet<Product>(m_All);
 		public Product WithID(string id) => m_All.FirstOrDefault(p => p.definition.id == id);
-		public Product WithStoreSpecificID(string id) => m_All.FirstOrDefault(p => p.definition.storeSpecificId == id);
 	}
 
 	public class PurchaseEventArgs
@@ -107,8 +104,6 @@ namespace UnityEngine.Purchasing
 		static StandardPurchasingModule s_Instance;
 		public static StandardPurchasingModule Instance() => s_Instance ??= new StandardPurchasingModule();
 		public static StandardPurchasingModule Instance(AppStore androidStore) => Instance();
-		public bool useFakeStoreAlways { get; set; }
-		public AppStore appStore => AppStore.GooglePlay;
 	}
 
 	public class ConfigurationBuilder
@@ -125,14 +120,12 @@ namespace UnityEngine.Purchasing
 			m_Products.Add(new ProductDefinition(id, specific, type));
 			return this;
 		}
-		public ConfigurationBuilder AddProducts(IEnumerable<ProductDefinition> defs) { foreach (var d in defs) AddProduct(d.id, d.type); return this; }
 		internal List<ProductDefinition> Definitions => m_Products;
 	}
 
 	public static class UnityPurchasing
 	{
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) => StandinStore.Initialize(listener, builder);
-		public static void ClearTransactionLog() { }
 	}
 
 	// The store behind the stand-in. Test hooks: ApproveNextPurchase(), SetPrice(..), Reset().
@@ -147,35 +140,28 @@ namespace UnityEngine.Purchasing
 			public void InitiatePurchase(string productId, string payload) => Purchase(this, collection.WithID(productId), productId, payload);
 			public void InitiatePurchase(Product product) => InitiatePurchase(product, "");
 			public void InitiatePurchase(string productId) => InitiatePurchase(productId, "");
-			public void ConfirmPendingPurchase(Product product) { lock (s_Lock) s_Pending.Remove(product); }
 			public T GetExtension<T>() where T : IStoreExtension => this is T t ? t : default;
 		}
 
 		static readonly object s_Lock = new object();
-		static readonly Dictionary<string, ProductMetadata> s_Prices = new Dictionary<string, ProductMetadata>();
 		static readonly HashSet<Product> s_Pending = new HashSet<Product>();
 		static int s_Approvals;
 
 		public static bool initialized { get; private set; }
 		public static int purchasesFailed { get; private set; }
 		public static int purchasesSucceeded { get; private set; }
-		public static IEnumerable<Product> pendingPurchases { get { lock (s_Lock) return s_Pending.ToArray(); } }
 
 		// Test hook: the next single purchase succeeds (the receipt still has to pass the game's own validation).
 		public static void ApproveNextPurchase() { lock (s_Lock) s_Approvals++; }
-		// Test hook: metadata a product is to carry (call before the game initializes the store).
-		public static void SetPrice(string productId, string localizedPriceString, decimal localizedPrice, string isoCurrencyCode)
-		{ lock (s_Lock) s_Prices[productId] = new ProductMetadata(localizedPriceString, productId, "", isoCurrencyCode, localizedPrice); }
 		internal static void EngineReset() => Reset();
-		public static void Reset() { lock (s_Lock) { s_Prices.Clear(); s_Pending.Clear(); s_Approvals = 0; initialized = false; purchasesFailed = purchasesSucceeded = 0; } }
+		public static void Reset() { lock (s_Lock) { s_Pending.Clear(); s_Approvals = 0; initialized = false; purchasesFailed = purchasesSucceeded = 0; } }
 
 		internal static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			if (listener == null) throw new ArgumentNullException(nameof(listener));
 			var defs = builder?.Definitions ?? new List<ProductDefinition>();
 			if (defs.Count == 0) { listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable); return; }
-			Product[] all;
-			lock (s_Lock) all = defs.Select(d => new Product(d, s_Prices.TryGetValue(d.id, out var m) ? m : new ProductMetadata("", d.id, "", "", 0m))).ToArray();
+			Product[] all = defs.Select(d => new Product(d, new ProductMetadata("", d.id, "", "", 0m))).ToArray();
 			var c = new Controller { listener = listener, collection = new ProductCollection(all) };
 			initialized = true;
 			listener.OnInitialized(c, c);
@@ -216,7 +202,6 @@ namespace UnityEngine.Purchasing.Security
 		public InvalidSignatureException() : base("Receipt signature could not be verified: no store key is held by this build.") { }
 	}
 	public class InvalidReceiptDataException : IAPSecurityException { }
-	public class InvalidBundleIdException : IAPSecurityException { }
 
 	public enum GooglePurchaseState { Purchased, Cancelled, Refunded }
 
@@ -237,15 +222,6 @@ namespace UnityEngine.Purchasing.Security
 		public string purchaseToken { get; }
 		public DateTime purchaseDate { get; }
 		public GooglePurchaseState purchaseState { get; }
-	}
-
-	public class AppleInAppPurchaseReceipt : IPurchaseReceipt
-	{
-		public string productID { get; internal set; }
-		public string transactionID { get; internal set; }
-		public string originalTransactionIdentifier { get; internal set; }
-		public DateTime purchaseDate { get; internal set; }
-		public int quantity { get; internal set; }
 	}
 
 	// Generated into a Unity project by the IAP obfuscator from the store keys; this build holds none.

@@ -10,15 +10,10 @@ namespace UnityEngine
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TextAlignment { Left, Center, Right }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum HorizontalWrapMode { Wrap, Overflow }
-	public enum VerticalWrapMode { Truncate, Overflow }
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
 	public enum RenderTextureFormat { ARGB32, Depth, ARGBHalf, Default = 7 }
-	public enum LightType { Spot, Directional, Point, Area }
 	public enum ParticleSystemCurveMode { Constant, Curve, TwoCurves, TwoConstants }
 	public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
 	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
@@ -32,8 +27,6 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int i) => new LayerMask { m_Mask = i };
 		// Layers 0-5 are Unity's built-ins; "VFX" is the game's user layer (8). Unknown names give -1 as in Unity.
 		public static int NameToLayer(string layerName) { int i = Array.IndexOf(s_Names, layerName); return string.IsNullOrEmpty(layerName) ? -1 : i; }
-		public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
-		public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
 	}
 
 	public class Shader : Object
@@ -41,8 +34,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
 		// Every built-in shader name is found (no shader assets exist here).
 		public static Shader Find(string name) { if (string.IsNullOrEmpty(name)) return null; lock (s_Shaders) { if (!s_Shaders.TryGetValue(name, out var s) || s == null) s_Shaders[name] = s = new Shader { name = name }; return s; } }
-		public static int PropertyToID(string name) => Animator.StringToHash(name);
-		public bool isSupported => true;
 	}
 
 	public class Material : Object
@@ -54,26 +45,18 @@ namespace UnityEngine
 		Material() { }
 		public Material(Shader shader) { m_Shader = shader; SetColor("_Color", Color.white); name = shader != null ? shader.name : ""; }
 		public Material(Material source) { CopyPropertiesFromMaterial(source); name = source.name; }
-		public Shader shader { get => m_Shader; set => m_Shader = value; }
-		public int renderQueue { get => m_RenderQueue; set => m_RenderQueue = value; }
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 		Prop Find(string n) => m_Props.Find(p => p.name == n);
 		Prop Put(string n) { var p = Find(n); if (p == null) m_Props.Add(p = new Prop { name = n }); return p; }
-		public bool HasProperty(string n) => Find(n) != null;
 		public void SetColor(string n, Color v) => Put(n).value = v;
 		public Color GetColor(string n) { var p = Find(n); return p != null ? (Color)p.value : new Color(0, 0, 0, 0); }
-		public void SetVector(string n, Vector4 v) => Put(n).value = v;
-		public Vector4 GetVector(string n) => Find(n)?.value ?? Vector4.zero;
 		public void SetFloat(string n, float v) => Put(n).value = new Vector4(v, 0, 0, 0);
 		public float GetFloat(string n) => Find(n)?.value.x ?? 0f;
 		public void SetInt(string n, int v) => SetFloat(n, v);
 		public int GetInt(string n) => (int)GetFloat(n);
 		public void SetTexture(string n, Texture t) { var p = Put(n); p.texture = t; p.isTexture = true; }
 		public Texture GetTexture(string n) => Find(n)?.texture;
-		public void EnableKeyword(string k) => Put("#" + k);
-		public void DisableKeyword(string k) => m_Props.RemoveAll(p => p.name == "#" + k);
-		public bool IsKeywordEnabled(string k) => HasProperty("#" + k);
 		public void CopyPropertiesFromMaterial(Material mat)
 		{
 			m_Shader = mat.m_Shader; m_RenderQueue = mat.m_RenderQueue;
@@ -86,12 +69,7 @@ namespace UnityEngine
 		[SerializeField] protected int m_Width, m_Height;
 		public virtual int width { get => m_Width; set => m_Width = value; }
 		public virtual int height { get => m_Height; set => m_Height = value; }
-		[SerializeField] FilterMode m_FilterMode = FilterMode.Bilinear;
-		public FilterMode filterMode { get => m_FilterMode; set => m_FilterMode = value; }
 		[SerializeField] TextureWrapMode m_WrapMode;
-		public TextureWrapMode wrapMode { get => m_WrapMode; set => m_WrapMode = value; }
-		[SerializeField] int m_AnisoLevel = 1;
-		public int anisoLevel { get => m_AnisoLevel; set => m_AnisoLevel = value; }
 	}
 
 	public class Texture2D : Texture
@@ -101,9 +79,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { m_Width = width; m_Height = height; format = TextureFormat.RGBA32; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
 		public TextureFormat format { get; private set; }
-		static Texture2D s_White, s_Black;
-		public static Texture2D whiteTexture { get { if (s_White == null) s_White = new Texture2D(4, 4) { name = "UnityWhite" }; return s_White; } }
-		public static Texture2D blackTexture { get { if (s_Black == null) s_Black = new Texture2D(4, 4) { name = "UnityBlack" }; return s_Black; } }
 		// Reads the image's size from its PNG/JPEG header and keeps the bytes; false (texture unchanged but 8x8, as Unity) if not an image.
 		public bool LoadImage(byte[] data) => LoadImage(data, false);
 		public bool LoadImage(byte[] data, bool markNonReadable)
@@ -112,10 +87,6 @@ namespace UnityEngine
 			m_Width = 8; m_Height = 8; m_Encoded = null;
 			return false;
 		}
-		public byte[] EncodeToPNG() => m_Encoded != null && m_Encoded.Length > 8 && m_Encoded[0] == 0x89 && m_Encoded[1] == (byte)'P' ? (byte[])m_Encoded.Clone() : null;
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public bool Resize(int width, int height) { m_Width = width; m_Height = height; m_Encoded = null; return true; }
 		internal static bool TryReadSize(byte[] d, out int w, out int h)
 		{
 			w = h = 0;
@@ -155,12 +126,8 @@ namespace UnityEngine
 		[SerializeField] int m_Depth;
 		public int depth { get => m_Depth; set => m_Depth = value; }
 		public RenderTextureFormat format { get; set; }
-		public bool IsCreated() => true;
 		public bool Create() => true;
-		public void Release() { }
 		public static RenderTexture active { get; set; }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) => new RenderTexture(width, height, depthBuffer);
-		public static void ReleaseTemporary(RenderTexture temp) { }
 	}
 
 	public sealed class Sprite : Object
@@ -175,13 +142,10 @@ namespace UnityEngine
 		public Texture2D texture { get { if (m_Texture == null) m_Texture = new Texture2D((int)rect.width, (int)rect.height) { name = name }; return m_Texture; } }
 		[SerializeField] Rect m_Rect;
 		public Rect rect { get => m_Rect; private set => m_Rect = value; }
-		public Rect textureRect => rect;
 		[SerializeField] Vector2 m_Pivot;
 		public Vector2 pivot { get => m_Pivot; private set => m_Pivot = value; }
 		[SerializeField] float m_PixelsPerUnit = 100f;
 		public float pixelsPerUnit { get => m_PixelsPerUnit; private set => m_PixelsPerUnit = value; }
-		[SerializeField] Vector4 m_Border;
-		public Vector4 border { get => m_Border; private set => m_Border = value; }
 		public Bounds bounds => new Bounds(new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f), new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0.2f));
 	}
 
@@ -191,9 +155,6 @@ namespace UnityEngine
 		public Material material { get => m_Material; set => m_Material = value; }
 		[SerializeField] int m_FontSize;
 		public int fontSize { get => m_FontSize; set => m_FontSize = value; }
-		public bool dynamic => true;
-		[SerializeField] string[] m_FontNames = new string[0];
-		public string[] fontNames { get => m_FontNames; set => m_FontNames = value; }
 	}
 
 	public class Renderer : Component
@@ -202,13 +163,6 @@ namespace UnityEngine
 		bool m_Instanced;
 		[SerializeField] bool m_Enabled = true;
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
-		[SerializeField] int m_SortingOrder;
-		public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
-		[SerializeField] string m_SortingLayerName = "Default";
-		public string sortingLayerName { get => m_SortingLayerName; set => m_SortingLayerName = value; }
-		[SerializeField] bool m_ReceiveShadows = true;
-		public bool receiveShadows { get => m_ReceiveShadows; set => m_ReceiveShadows = value; }
 		public Material sharedMaterial { get => m_Shared.Length > 0 ? m_Shared[0] : null; set { if (m_Shared.Length == 0) m_Shared = new Material[1]; m_Shared[0] = value; m_Instanced = false; } }
 		public Material[] sharedMaterials { get => (Material[])m_Shared.Clone(); set { m_Shared = value != null ? (Material[])value.Clone() : new Material[0]; m_Instanced = false; } }
 		// As Unity: reading .material(s) gives this renderer its own copies (named "X (Instance)") once.
@@ -232,10 +186,6 @@ namespace UnityEngine
 		public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
 		[SerializeField] Color m_Color = Color.white;
 		public Color color { get => m_Color; set => m_Color = value; }
-		[SerializeField] bool m_FlipX;
-		public bool flipX { get => m_FlipX; set => m_FlipX = value; }
-		[SerializeField] bool m_FlipY;
-		public bool flipY { get => m_FlipY; set => m_FlipY = value; }
 		public override Bounds bounds => sprite == null ? new Bounds(transform.position, Vector3.zero) : new Bounds(transform.position + Vector3.Scale(sprite.bounds.center, WorldScale(transform)), Vector3.Scale(sprite.bounds.size, WorldScale(transform)));
 	}
 
@@ -250,12 +200,9 @@ namespace UnityEngine
 		public float startWidth { get => m_StartWidth; set => m_StartWidth = value; }
 		[SerializeField] float m_EndWidth = 1f;
 		public float endWidth { get => m_EndWidth; set => m_EndWidth = value; }
-		[SerializeField] bool m_UseWorldSpace = true;
-		public bool useWorldSpace { get => m_UseWorldSpace; set => m_UseWorldSpace = value; }
 		[SerializeField] bool m_Loop;
 		public bool loop { get => m_Loop; set => m_Loop = value; }
 		public int positionCount { get => m_Positions.Length; set => Array.Resize(ref m_Positions, Math.Max(0, value)); }
-		public int numPositions { get => positionCount; set => positionCount = value; }
 		public void SetVertexCount(int count) => positionCount = count;
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
@@ -264,22 +211,6 @@ namespace UnityEngine
 			if (index < 0 || index >= m_Positions.Length) throw new IndexOutOfRangeException($"LineRenderer.SetPosition index {index} out of bounds (positionCount {m_Positions.Length})");
 			m_Positions[index] = position;
 		}
-		public Vector3 GetPosition(int index) => m_Positions[index];
-		public void SetPositions(Vector3[] positions) { for (int i = 0; i < positions.Length && i < m_Positions.Length; i++) m_Positions[i] = positions[i]; }
-		public int GetPositions(Vector3[] positions) { int n = Math.Min(positions.Length, m_Positions.Length); Array.Copy(m_Positions, positions, n); return n; }
-	}
-
-	public sealed class TrailRenderer : Renderer
-	{
-		[SerializeField] float m_Time = 5f;
-		public float time { get => m_Time; set => m_Time = value; }
-		[SerializeField] float m_StartWidth = 1f;
-		public float startWidth { get => m_StartWidth; set => m_StartWidth = value; }
-		[SerializeField] float m_EndWidth = 1f;
-		public float endWidth { get => m_EndWidth; set => m_EndWidth = value; }
-		[SerializeField] bool m_Autodestruct;
-		public bool autodestruct { get => m_Autodestruct; set => m_Autodestruct = value; }
-		public void Clear() { }
 	}
 
 	public class Camera : Behaviour
@@ -291,8 +222,6 @@ namespace UnityEngine
 		// The first enabled camera tagged "MainCamera" (as Unity).
 		public static Camera main { get { foreach (var c in Live()) if (c.CompareTag("MainCamera")) return c; return null; } }
 		public static Camera current => main;
-		public static Camera[] allCameras => Live();
-		public static int allCamerasCount => Live().Length;
 
 		[SerializeField] float m_FieldOfView = 60f;
 		public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
@@ -302,16 +231,8 @@ namespace UnityEngine
 		public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
 		[SerializeField] float m_NearClipPlane = 0.3f;
 		public float nearClipPlane { get => m_NearClipPlane; set => m_NearClipPlane = value; }
-		[SerializeField] float m_FarClipPlane = 1000f;
-		public float farClipPlane { get => m_FarClipPlane; set => m_FarClipPlane = value; }
 		[SerializeField] float m_Depth;
 		public float depth { get => m_Depth; set => m_Depth = value; }
-		[SerializeField] int m_CullingMask = -1;
-		public int cullingMask { get => m_CullingMask; set => m_CullingMask = value; }
-		[SerializeField] Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public Color backgroundColor { get => m_BackgroundColor; set => m_BackgroundColor = value; }
-		[SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-		public CameraClearFlags clearFlags { get => m_ClearFlags; set => m_ClearFlags = value; }
 		[SerializeField] RenderTexture m_TargetTexture;
 		public RenderTexture targetTexture { get => m_TargetTexture; set => m_TargetTexture = value; }
 		[SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
@@ -319,12 +240,8 @@ namespace UnityEngine
 		public Rect pixelRect { get => new Rect(rect.x * ScreenW, rect.y * ScreenH, rect.width * ScreenW, rect.height * ScreenH); set => rect = new Rect(value.x / ScreenW, value.y / ScreenH, value.width / ScreenW, value.height / ScreenH); }
 		float ScreenW => targetTexture != null ? targetTexture.width : Screen.width;
 		float ScreenH => targetTexture != null ? targetTexture.height : Screen.height;
-		public int pixelWidth => (int)pixelRect.width;
-		public int pixelHeight => (int)pixelRect.height;
 		float m_Aspect = -1f;
 		public float aspect { get => m_Aspect > 0f ? m_Aspect : (pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f); set => m_Aspect = value; }
-		public void ResetAspect() { m_Aspect = -1f; }
-		public void Render() { }
 
 		// Half extents of the view at distance z (camera space).
 		void HalfExtents(float z, out float hw, out float hh)
@@ -364,23 +281,8 @@ namespace UnityEngine
 		public RenderMode renderMode { get => m_RenderMode; set => m_RenderMode = value; }
 		[SerializeField] Camera m_WorldCamera;
 		public Camera worldCamera { get => m_WorldCamera; set => m_WorldCamera = value; }
-		[SerializeField] int m_SortingOrder;
-		public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
-		[SerializeField] string m_SortingLayerName = "Default";
-		public string sortingLayerName { get => m_SortingLayerName; set => m_SortingLayerName = value; }
 		[SerializeField] bool m_OverrideSorting;
 		public bool overrideSorting { get => m_OverrideSorting; set => m_OverrideSorting = value; }
-		[SerializeField] bool m_PixelPerfect;
-		public bool pixelPerfect { get => m_PixelPerfect; set => m_PixelPerfect = value; }
-		[SerializeField] float m_PlaneDistance = 100f;
-		public float planeDistance { get => m_PlaneDistance; set => m_PlaneDistance = value; }
-		[SerializeField] float m_ScaleFactor = 1f;
-		public float scaleFactor { get => m_ScaleFactor; set => m_ScaleFactor = value; }
-		[SerializeField] float m_ReferencePixelsPerUnit = 100f;
-		public float referencePixelsPerUnit { get => m_ReferencePixelsPerUnit; set => m_ReferencePixelsPerUnit = value; }
-		public bool isRootCanvas { get { var p = transform.parent; return p == null || p.GetComponentInParent<Canvas>() == null; } }
-		public Canvas rootCanvas { get { var c = this; for (var t = transform.parent; t != null; t = t.parent) { var o = t.GetComponent<Canvas>(); if (o != null) c = o; } return c; } }
-		public static void ForceUpdateCanvases() { }
 	}
 
 	public sealed class CanvasGroup : Behaviour
@@ -389,8 +291,6 @@ namespace UnityEngine
 		public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
 		[SerializeField] bool m_Interactable = true;
 		public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-		[SerializeField] bool m_BlocksRaycasts = true;
-		public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
 		[SerializeField] bool m_IgnoreParentGroups;
 		public bool ignoreParentGroups { get => m_IgnoreParentGroups; set => m_IgnoreParentGroups = value; }
 	}
@@ -401,9 +301,6 @@ namespace UnityEngine
 		public void SetColor(Color color) => m_Color = color;
 		public Color GetColor() => m_Color;
 		public void SetAlpha(float alpha) => m_Color.a = alpha;
-		public float GetAlpha() => m_Color.a;
-		[SerializeField] bool m_Cull;
-		public bool cull { get => m_Cull; set => m_Cull = value; }
 		public void Clear() { }
 	}
 
@@ -416,9 +313,7 @@ namespace UnityEngine
 			public MinMaxCurve(float min, float max) { m_Min = min; m_Max = max; mode = ParticleSystemCurveMode.TwoConstants; }
 			public ParticleSystemCurveMode mode { get; set; }
 			public float constant { get => m_Max; set { m_Max = value; m_Min = value; } }
-			public float constantMin { get => m_Min; set => m_Min = value; }
 			public float constantMax { get => m_Max; set => m_Max = value; }
-			public float Evaluate(float t) => mode == ParticleSystemCurveMode.TwoConstants ? Mathf.Lerp(m_Min, m_Max, t) : m_Max;
 			public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
 		}
 		public struct MinMaxGradient
@@ -433,7 +328,6 @@ namespace UnityEngine
 			internal EmissionModule(ParticleSystem ps) { m_PS = ps; }
 			public bool enabled { get => m_PS.m_EmissionEnabled; set => m_PS.m_EmissionEnabled = value; }
 			public MinMaxCurve rate { get => m_PS.m_Rate; set => m_PS.m_Rate = value; }
-			public MinMaxCurve rateOverTime { get => m_PS.m_Rate; set => m_PS.m_Rate = value; }
 		}
 		public struct MainModule
 		{
@@ -441,12 +335,6 @@ namespace UnityEngine
 			internal MainModule(ParticleSystem ps) { m_PS = ps; }
 			public float duration { get => m_PS.m_Duration; set => m_PS.m_Duration = value; }
 			public bool loop { get => m_PS.m_Loop; set => m_PS.m_Loop = value; }
-			public MinMaxCurve startLifetime { get => m_PS.m_StartLifetime; set => m_PS.m_StartLifetime = value; }
-			public MinMaxCurve startSpeed { get => m_PS.m_StartSpeed; set => m_PS.m_StartSpeed = value; }
-			public MinMaxCurve startSize { get => m_PS.m_StartSize; set => m_PS.m_StartSize = value; }
-			public MinMaxGradient startColor { get => m_PS.m_StartColor; set => m_PS.m_StartColor = value; }
-			public float simulationSpeed { get => m_PS.m_SimSpeed; set => m_PS.m_SimSpeed = value; }
-			public bool playOnAwake { get => m_PS.playOnAwake; set => m_PS.playOnAwake = value; }
 		}
 
 		[SerializeField] bool m_EmissionEnabled = true, m_Loop = true;
@@ -460,49 +348,21 @@ namespace UnityEngine
 		public MainModule main => new MainModule(this);
 		public float duration => m_Duration;
 		public bool loop { get => m_Loop; set => m_Loop = value; }
-		public Color startColor { get => m_StartColor.color; set => m_StartColor = value; }
-		public float startSize { get => m_StartSize.constant; set => m_StartSize = value; }
-		public float startLifetime { get => m_StartLifetime.constant; set => m_StartLifetime = value; }
-		public float startSpeed { get => m_StartSpeed.constant; set => m_StartSpeed = value; }
-		public float playbackSpeed { get => m_SimSpeed; set => m_SimSpeed = value; }
-		public float emissionRate { get => m_Rate.constant; set => m_Rate = value; }
-		public bool enableEmission { get => m_EmissionEnabled; set => m_EmissionEnabled = value; }
 		float Elapsed => ((m_Paused ? m_PausedTime : Time.time) - m_Start) * m_SimSpeed;
 		public float time => m_Playing ? (m_Loop ? Elapsed % Math.Max(m_Duration, 0.0001f) : Math.Min(Elapsed, m_Duration)) : 0f;
 		// Playing until a non-looping system's duration plus its particles' lifetime has passed.
 		public bool isPlaying { get { if (m_Playing && !m_Paused && !m_Loop && Elapsed >= m_Duration + m_StartLifetime.constantMax) m_Playing = false; return m_Playing && !m_Paused; } }
 		public bool isPaused => m_Playing && m_Paused;
-		public bool isStopped => !isPlaying && !m_Paused;
-		public bool isEmitting => isPlaying && m_EmissionEnabled && (m_Loop || Elapsed < m_Duration);
 		IEnumerable<ParticleSystem> Systems(bool withChildren) { if (!withChildren) return new[] { this }; return GetComponentsInChildren<ParticleSystem>(); }
 		public void Play() => Play(true);
 		public void Play(bool withChildren) { foreach (var p in Systems(withChildren)) { if (p.m_Paused) { p.m_Start += Time.time - p.m_PausedTime; p.m_Paused = false; } else if (!p.m_Playing) { p.m_Start = Time.time; } p.m_Playing = true; } }
 		public void Stop() => Stop(true);
 		public void Stop(bool withChildren) { foreach (var p in Systems(withChildren)) { p.m_Playing = false; p.m_Paused = false; } }
 		public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) => Stop(withChildren);
-		public void Pause() => Pause(true);
-		public void Pause(bool withChildren) { foreach (var p in Systems(withChildren)) if (p.m_Playing && !p.m_Paused) { p.m_Paused = true; p.m_PausedTime = Time.time; } }
 		public void Clear() { }
 		public void Clear(bool withChildren) { }
-		public void Simulate(float t) { m_Start = Time.time - t / Math.Max(m_SimSpeed, 0.0001f); m_Playing = true; m_Paused = true; m_PausedTime = Time.time; }
-		public bool IsAlive() => isPlaying;
 		public void Emit(int count) { }
-		public int particleCount => isEmitting ? (int)Math.Min(m_Rate.constantMax * Math.Min(Elapsed, m_StartLifetime.constantMax), 1000) : 0;
 		void OnEnable() { if (playOnAwake && !m_Playing) Play(false); }
-	}
-
-	public sealed class Light : Behaviour
-	{
-		[SerializeField] LightType m_Type = LightType.Point;
-		public LightType type { get => m_Type; set => m_Type = value; }
-		[SerializeField] Color m_Color = Color.white;
-		public Color color { get => m_Color; set => m_Color = value; }
-		[SerializeField] float m_Intensity = 1f;
-		public float intensity { get => m_Intensity; set => m_Intensity = value; }
-		[SerializeField] float m_Range = 10f;
-		public float range { get => m_Range; set => m_Range = value; }
-		[SerializeField] float m_SpotAngle = 30f;
-		public float spotAngle { get => m_SpotAngle; set => m_SpotAngle = value; }
 	}
 
 	public struct ClothSphereColliderPair
@@ -519,10 +379,6 @@ namespace UnityEngine
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 		[SerializeField] Vector3 m_ExternalAcceleration;
 		public Vector3 externalAcceleration { get => m_ExternalAcceleration; set => m_ExternalAcceleration = value; }
-		[SerializeField] Vector3 m_RandomAcceleration;
-		public Vector3 randomAcceleration { get => m_RandomAcceleration; set => m_RandomAcceleration = value; }
-		[SerializeField] float m_Damping;
-		public float damping { get => m_Damping; set => m_Damping = value; }
 		[SerializeField] ClothSphereColliderPair[] m_SphereColliders = new ClothSphereColliderPair[0];
 		public ClothSphereColliderPair[] sphereColliders { get => m_SphereColliders; set => m_SphereColliders = value; }
 	}
@@ -535,22 +391,9 @@ namespace UnityEngine
 		public Color color { get => m_Color; set => m_Color = value; }
 		[SerializeField] int m_FontSize;
 		public int fontSize { get => m_FontSize; set => m_FontSize = value; }
-		[SerializeField] FontStyle m_FontStyle;
-		public FontStyle fontStyle { get => m_FontStyle; set => m_FontStyle = value; }
-		[SerializeField] float m_CharacterSize = 1f;
-		public float characterSize { get => m_CharacterSize; set => m_CharacterSize = value; }
-		[SerializeField] float m_LineSpacing = 1f;
-		public float lineSpacing { get => m_LineSpacing; set => m_LineSpacing = value; }
-		[SerializeField] float m_OffsetZ;
-		public float offsetZ { get => m_OffsetZ; set => m_OffsetZ = value; }
-		[SerializeField] TextAnchor m_Anchor;
-		public TextAnchor anchor { get => m_Anchor; set => m_Anchor = value; }
 		[SerializeField] TextAlignment m_Alignment;
 		public TextAlignment alignment { get => m_Alignment; set => m_Alignment = value; }
 		[SerializeField] Font m_Font;
-		public Font font { get => m_Font; set => m_Font = value; }
-		[SerializeField] bool m_RichText = true;
-		public bool richText { get => m_RichText; set => m_RichText = value; }
 		public override string ToString() => m_Text;
 	}
 
@@ -589,18 +432,14 @@ namespace UnityEngine
 		public FontStyle fontStyle { get; set; }
 		public TextAnchor alignment { get; set; }
 		public bool wordWrap { get; set; }
-		public bool richText { get; set; } = true;
 		public Font font { get; set; }
 		public static GUIStyle none => new GUIStyle();
 	}
 	public sealed class GUISkin : Object
 	{
-		public Font font { get; set; }
 		public GUIStyle box { get; set; } = new GUIStyle();
 		public GUIStyle label { get; set; } = new GUIStyle();
 		public GUIStyle button { get; set; } = new GUIStyle();
-		public GUIStyle textArea { get; set; } = new GUIStyle();
-		public GUIStyle textField { get; set; } = new GUIStyle();
 	}
 
 	// Immediate-mode GUI: no screen, so no widget is ever pressed or edited; text widgets hand back their text.
@@ -609,8 +448,6 @@ namespace UnityEngine
 		static GUISkin s_Skin;
 		public static GUISkin skin { get { if (s_Skin == null) s_Skin = new GUISkin { name = "GameSkin" }; return s_Skin; } set => s_Skin = value; }
 		public static Color color { get; set; } = Color.white;
-		public static Color backgroundColor { get; set; } = Color.white;
-		public static Color contentColor { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
 		public static int depth { get; set; }
 		public static bool Button(Rect position, string text) => false;

@@ -29,18 +29,6 @@ namespace UnityEngine.SceneManagement
 		public int handle => m_Data?.m_Handle ?? 0;
 		public string name => m_Data?.m_Name;
 		public string path => m_Data?.m_Path;
-		public int buildIndex => m_Data?.m_BuildIndex ?? -1;
-		public bool isLoaded => m_Data != null && m_Data.m_Loaded;
-		public bool isDirty => false;
-		public int rootCount => m_Data == null ? 0 : m_Data.m_Roots.Count;
-		public bool IsValid() => m_Data != null;
-		public GameObject[] GetRootGameObjects()
-		{
-			var list = new List<GameObject>();
-			if (m_Data != null) foreach (var t in m_Data.m_Roots) if (!t.m_GameObject.m_Destroyed) list.Add(t.m_GameObject);
-			return list.ToArray();
-		}
-		public void GetRootGameObjects(List<GameObject> rootGameObjects) { rootGameObjects.Clear(); rootGameObjects.AddRange(GetRootGameObjects()); }
 		public bool Equals(Scene other) => ReferenceEquals(m_Data, other.m_Data);
 		public override bool Equals(object o) => o is Scene s && Equals(s);
 		public override int GetHashCode() => handle;
@@ -76,7 +64,6 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		public static int sceneCount => s_Loaded.Count;
 		public static int sceneCountInBuildSettings
 		{
 			get { int n = 0; foreach (var r in s_Registered) if (r.BuildIndex >= 0) n++; return n; }
@@ -106,7 +93,6 @@ namespace UnityEngine.SceneManagement
 			foreach (var s in s_Loaded) if (s.m_BuildIndex == buildIndex) return new Scene(s);
 			return default;
 		}
-		public static Scene GetSceneByPath(string path) => GetSceneByName(path);
 
 		public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
 		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => Queue(Find(sceneBuildIndex), mode, false);
@@ -120,31 +106,7 @@ namespace UnityEngine.SceneManagement
 		public static bool UnloadScene(string sceneName) => Unload(GetSceneByName(sceneName).m_Data);
 		public static bool UnloadScene(int sceneBuildIndex) => Unload(GetSceneByBuildIndex(sceneBuildIndex).m_Data);
 		public static bool UnloadScene(Scene scene) => Unload(scene.m_Data);
-		public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadAsync(GetSceneByName(sceneName).m_Data);
-		public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => UnloadAsync(GetSceneByBuildIndex(sceneBuildIndex).m_Data);
-		public static AsyncOperation UnloadSceneAsync(Scene scene) => UnloadAsync(scene.m_Data);
-		static AsyncOperation UnloadAsync(SceneData s)
-		{
-			if (s == null || !s.m_Loaded) return null;
-			var op = new AsyncOperation();
-			s_Queue.Add(new Pending { Op = op, Run = () => Unload(s) });
-			return op;
-		}
 
-		public static Scene CreateScene(string sceneName)
-		{
-			var s = new SceneData { m_Name = sceneName, m_Path = sceneName, m_Loaded = true };
-			s_Loaded.Add(s);
-			return new Scene(s);
-		}
-		public static void MoveGameObjectToScene(GameObject go, Scene scene)
-		{
-			if (go == null || scene.m_Data == null || go.transform.m_Parent != null) return;
-			Engine.Detach(go.transform);
-			go.m_Scene = scene.m_Data;
-			Engine.Attach(go.transform);
-			Engine.SetScene(go.transform, scene.m_Data);
-		}
 		internal static void MoveToDontDestroyOnLoad(GameObject go)
 		{
 			if (s_Ddol == null) s_Ddol = new SceneData { m_Name = "DontDestroyOnLoad", m_Path = "", m_Loaded = true };

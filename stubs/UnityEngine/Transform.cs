@@ -83,7 +83,6 @@ namespace UnityEngine
 			if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
 			return m_Children[index];
 		}
-		public int GetChildCount() => m_Children.Count;
 		public Transform Find(string n)
 		{
 			if (n == null) return null;
@@ -100,11 +99,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string n) => Find(n);
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent) if (t == parent) return true;
-			return false;
-		}
 
 		internal List<Transform> SiblingList => m_Parent != null ? m_Parent.m_Children : Engine.RootList(m_GameObject);
 		public int GetSiblingIndex() { var l = SiblingList; return l == null ? 0 : l.IndexOf(this); }
@@ -117,7 +111,6 @@ namespace UnityEngine
 		}
 		public void SetAsFirstSibling() => SetSiblingIndex(0);
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.SetParent(null, true); }
 
 		public IEnumerator GetEnumerator() { for (int i = 0; i < m_Children.Count; i++) yield return m_Children[i]; }
 
@@ -127,14 +120,12 @@ namespace UnityEngine
 			Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
 			return m_Parent == null ? v : m_Parent.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = m_Parent == null ? p : m_Parent.InverseTransformPoint(p);
 			v = Quaternion.Inverse(m_LocalRotation) * (v - m_LocalPosition);
 			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
@@ -152,11 +143,6 @@ namespace UnityEngine
 		}
 
 		// ---- movement ----
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-		public void Translate(Vector3 translation, Transform relativeTo) => position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
 		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
@@ -172,12 +158,6 @@ namespace UnityEngine
 			Vector3 worldAxis = relativeTo == Space.Self ? TransformDirection(axis) : axis;
 			rotation = Quaternion.AngleAxis(angle, worldAxis) * rotation;
 		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
@@ -190,9 +170,6 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-		public enum Axis { Horizontal = 0, Vertical = 1 }
-
 		internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
 		internal Vector2 m_SizeDelta = new Vector2(100f, 100f), m_Pivot = new Vector2(0.5f, 0.5f);
 
@@ -204,16 +181,12 @@ namespace UnityEngine
 			m_AnchorMin = s.m_AnchorMin; m_AnchorMax = s.m_AnchorMax; m_SizeDelta = s.m_SizeDelta; m_Pivot = s.m_Pivot;
 		}
 
-		public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
-		public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
-		public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
 		public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 		public Vector2 anchoredPosition
 		{
 			get => new Vector2(m_LocalPosition.x, m_LocalPosition.y);
 			set => localPosition = new Vector3(value.x, value.y, m_LocalPosition.z);
 		}
-		public Vector3 anchoredPosition3D { get => m_LocalPosition; set => localPosition = value; }
 		public Vector2 offsetMin
 		{
 			get => new Vector2(anchoredPosition.x - m_SizeDelta.x * m_Pivot.x, anchoredPosition.y - m_SizeDelta.y * m_Pivot.y);
@@ -247,39 +220,5 @@ namespace UnityEngine
 			}
 		}
 		public Rect rect { get { Vector2 s = Size; return new Rect(-m_Pivot.x * s.x, -m_Pivot.y * s.y, s.x, s.y); } }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Vector2 ps = m_Parent is RectTransform pr ? pr.Size : Vector2.zero;
-			if (axis == Axis.Horizontal) m_SizeDelta.x = size - ps.x * (m_AnchorMax.x - m_AnchorMin.x);
-			else m_SizeDelta.y = size - ps.y * (m_AnchorMax.y - m_AnchorMin.y);
-		}
-		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-		{
-			int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-			bool end = edge == Edge.Top || edge == Edge.Right;
-			float a = end ? 1f : 0f;
-			if (axis == 0) { m_AnchorMin.x = a; m_AnchorMax.x = a; m_SizeDelta.x = size; }
-			else { m_AnchorMin.y = a; m_AnchorMax.y = a; m_SizeDelta.y = size; }
-			Vector2 ap = anchoredPosition;
-			float v = end ? -inset - size * (1f - (axis == 0 ? m_Pivot.x : m_Pivot.y)) : inset + size * (axis == 0 ? m_Pivot.x : m_Pivot.y);
-			if (axis == 0) ap.x = v; else ap.y = v;
-			anchoredPosition = ap;
-		}
-		public void GetLocalCorners(Vector3[] fourCornersArray)
-		{
-			if (fourCornersArray == null || fourCornersArray.Length < 4) { Debug.LogError("Calling GetLocalCorners with an array that is null or has less than 4 elements."); return; }
-			Rect r = rect;
-			fourCornersArray[0] = new Vector3(r.x, r.y, 0f);
-			fourCornersArray[1] = new Vector3(r.x, r.y + r.height, 0f);
-			fourCornersArray[2] = new Vector3(r.x + r.width, r.y + r.height, 0f);
-			fourCornersArray[3] = new Vector3(r.x + r.width, r.y, 0f);
-		}
-		public void GetWorldCorners(Vector3[] fourCornersArray)
-		{
-			GetLocalCorners(fourCornersArray);
-			if (fourCornersArray == null || fourCornersArray.Length < 4) return;
-			for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-		}
-		public void ForceUpdateRectTransforms() { }
 	}
 }

@@ -122,11 +122,8 @@ namespace UnityEngine
 		public override bool keepWaiting => !m_Done;
 		public bool isDone => m_Done;
 		public float progress => m_Done ? 1f : m_Progress;
-		public float uploadProgress => m_Progress > 0f ? 1f : 0f;
-		public int bytesDownloaded => m_Done ? m_Bytes.Length : 0;
 		public string url => m_Url;
 		public string error => m_Done ? m_Error : null;
-		public Dictionary<string, string> responseHeaders => m_Done ? m_ResponseHeaders : new Dictionary<string, string>();
 		public byte[] bytes => m_Done ? m_Bytes : new byte[0];
 		public int size => bytes.Length;
 		public string text
@@ -148,8 +145,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public Texture2D textureNonReadable => texture;
-		public void LoadImageIntoTexture(Texture2D tex) { if (m_Done && tex != null) tex.LoadImage(m_Bytes); }
 		public AssetBundle assetBundle
 		{
 			get
@@ -209,22 +204,6 @@ namespace UnityEngine
 			}
 			return sb.ToString();
 		}
-		public static string EscapeURL(string s) => Encode(s, Encoding.UTF8, "+");
-		public static string EscapeURL(string s, Encoding e) => Encode(s, e, "+");
-		public static string UnEscapeURL(string s) => UnEscapeURL(s, Encoding.UTF8);
-		public static string UnEscapeURL(string s, Encoding e)
-		{
-			if (s == null) return null;
-			var bytes = new List<byte>();
-			for (int i = 0; i < s.Length; i++)
-			{
-				char c = s[i];
-				if (c == '+') bytes.Add((byte)' ');
-				else if (c == '%' && i + 2 < s.Length && Uri.IsHexDigit(s[i + 1]) && Uri.IsHexDigit(s[i + 2])) { bytes.Add(Convert.ToByte(s.Substring(i + 1, 2), 16)); i += 2; }
-				else bytes.AddRange((e ?? Encoding.UTF8).GetBytes(c.ToString()));
-			}
-			return (e ?? Encoding.UTF8).GetString(bytes.ToArray());
-		}
 	}
 
 	public class WWWForm
@@ -252,13 +231,6 @@ namespace UnityEngine
 			m_Names.Add(fieldName); m_Values.Add((e ?? Encoding.UTF8).GetBytes(value ?? "")); m_FileNames.Add(null); m_Types.Add("text/plain; charset=\"" + (e ?? Encoding.UTF8).WebName + "\"");
 		}
 		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, null, null);
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, null);
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-		{
-			m_HasFiles = true;
-			m_Names.Add(fieldName); m_Values.Add(contents ?? new byte[0]); m_FileNames.Add(fileName ?? fieldName + ".dat"); m_Types.Add(mimeType ?? "application/octet-stream");
-		}
 
 		public Dictionary<string, string> headers
 		{
@@ -315,13 +287,8 @@ namespace UnityEngine
 		}
 		public static bool ready => true;
 		public static bool enabled { get; set; } = true;
-		public static bool compressionEnabled { get; set; } = true;
-		public static long maximumAvailableDiskSpace { get; set; } = long.MaxValue;
-		public static int expirationDelay { get; set; } = 12960000;
-		public static long spaceOccupied { get { lock (s_Store) { long n = 0; foreach (var v in s_Store.Values) n += v.Length; return n; } } }
 		public static bool IsVersionCached(string url, int version) { lock (s_Store) return s_Store.ContainsKey(Key(url, version)); }
 		public static bool CleanCache() { lock (s_Store) s_Store.Clear(); return true; }
-		public static bool MarkAsUsed(string url, int version) => IsVersionCached(url, version);
 		internal static byte[] Get(string url, int version) { lock (s_Store) return s_Store.TryGetValue(Key(url, version), out var v) ? v : null; }
 		internal static void Store(string url, int version, byte[] data) { lock (s_Store) s_Store[Key(url, version)] = data; }
 		internal static void EngineReset() => CleanCache();

@@ -1,7 +1,6 @@
 // Namespaces the scripts import (using) that hold none of the game's types here.
 // Declared empty so those using directives resolve.
 
-namespace com.quavovel.api { }
 namespace com.quavovel.api.dashboard.model { }
 namespace com.quavovel.bball.API { }
 namespace com.quavovel.bball.Audio { }
@@ -45,7 +44,6 @@ namespace com.quavovel.bball.fb { }
 namespace com.quavovel.bball.fwk.abs { }
 namespace com.quavovel.bball.fwk.interfaces { }
 namespace com.quavovel.bball.game { }
-namespace com.quavovel.bball.gs { }
 namespace com.quavovel.bball.gs.chal { }
 namespace com.quavovel.bball.gs.data { }
 namespace com.quavovel.bball.home { }
@@ -66,7 +64,6 @@ namespace com.quavovel.bball.play.component { }
 namespace com.quavovel.bball.play.core { }
 namespace com.quavovel.bball.play.data { }
 namespace com.quavovel.bball.play.entities { }
-namespace com.quavovel.bball.play.model { }
 namespace com.quavovel.bball.play.model.roster { }
 namespace com.quavovel.bball.play.play { }
 namespace com.quavovel.bball.play.rule_managers { }
@@ -108,7 +105,6 @@ namespace com.quavovel.games.football.model { }
 namespace com.quavovel.iosnative.gamecenter { }
 namespace com.quavovel.net { }
 namespace com.quavovel.protocol.events { }
-namespace com.quavovel.service.net.loadbalance { }
 namespace com.quavovel.service.net.loadbalance.netlibraryunity { }
 namespace com.quavovel.sound { }
 namespace com.quavovel.util.extension { }

@@ -16,7 +16,6 @@ namespace com.quavovel.bball.manager
     public class InAppBillingManager : Singleton<InAppBillingManager>, IStoreListener
     {
         IStoreController storeController;
-        IExtensionProvider storeExtensions;
         bool initializing = false;
 
         public void startEngine()
@@ -87,7 +86,6 @@ namespace com.quavovel.bball.manager
         {
             initializing = false;
             storeController = controller;
-            storeExtensions = extensions;
             StartCoroutine(reportInitialized());
         }
 

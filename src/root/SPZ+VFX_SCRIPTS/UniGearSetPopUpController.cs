@@ -11,12 +11,8 @@ namespace com.quavovel.bball.vfx
 		public Text title;
 		public Button putItOnButton;
 
-		[HideInInspector]
-		public string gearSetId;
-
 		public void setData(string setId, string titleText, Action onPutItOn)
 		{
-			gearSetId = setId;
 			title.text = titleText;
 			putItOnButton.onClick.RemoveAllListeners();
 			putItOnButton.onClick.AddListener(() => onPutItOn());

@@ -38,16 +38,6 @@ namespace AdNetwork
 			return true;
 		}
 
-		// Ends the ad on screen: watchedToTheEnd true earns the reward, false is the user closing it early.
-		public static void FinishShownAd(bool watchedToTheEnd)
-		{
-			if (!IsShowing) return;
-			IsShowing = false;
-			Action<bool> done = s_OnFinished;
-			s_OnFinished = null;
-			if (done != null) done(watchedToTheEnd);
-		}
-
 		public static void EngineReset()
 		{
 			AppId = null;

@@ -67,19 +67,6 @@ namespace Facebook.Unity
 			get { return AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.ExpirationTime > DateTime.UtcNow; }
 		}
 
-		// Test hook: makes (id, name) the Facebook account on the device, as FB_USER does: the game's next login signs
-		// it in. friends are "id:name" of friends who play. A null id removes the account and signs out.
-		public static void SignInForTesting(string id, string name, params string[] friends)
-		{
-			accountRead = true;
-			AccessToken.CurrentAccessToken = null;
-			scores.Clear();
-			account = null;
-			if (string.IsNullOrEmpty(id)) return;
-			account = new Account { id = id, name = name ?? id, email = id + "@facebook.example" };
-			if (friends != null) foreach (string f in friends) AddFriend(account, f);
-		}
-
 		// Between tests (EngineHost.Reset): signed out, the account read again from FB_USER.
 		internal static void EngineReset()
 		{
@@ -131,11 +118,6 @@ namespace Facebook.Unity
 			LogIn(permissions, callback);
 		}
 
-		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-		{
-			LogIn(permissions, callback);
-		}
-
 		public static void LogOut()
 		{
 			AccessToken.CurrentAccessToken = null;
@@ -172,8 +154,6 @@ namespace Facebook.Unity
 
 		// App events go nowhere here (analytics).
 		public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null) { }
-
-		public static void ActivateApp() { }
 
 		static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{

@@ -19,8 +19,6 @@ public abstract class UITweener : MonoBehaviour
 	float mFactor;
 	float mDirection = 1f;
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	// In the editor NGUI sets from and to to the object's current value when the tween is added; a tween whose
 	// from and to were never set does the same here, so it leaves its object where it is.
 	protected virtual void Awake()

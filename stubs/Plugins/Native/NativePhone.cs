@@ -68,11 +68,6 @@ namespace NativePlugin
 			Send(gameObjectName, methodName, s_ReportedNetwork ? "1" : "0");
 		}
 
-		public static void SetNetworkAvailable(bool available)
-		{
-			EngineHost.InternetReachability = available ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
-		}
-
 		static void reportNetworkChange()
 		{
 			bool available = NetworkAvailable;

@@ -67,10 +67,7 @@ public class JSONObject
 
 	public bool IsNull { get { return type == Type.NULL; } }
 	public bool IsString { get { return type == Type.STRING; } }
-	public bool IsNumber { get { return type == Type.NUMBER; } }
-	public bool IsObject { get { return type == Type.OBJECT; } }
 	public bool IsArray { get { return type == Type.ARRAY; } }
-	public bool IsBool { get { return type == Type.BOOL; } }
 	public float f { get { return (float)n; } }
 	public int Count { get { return list == null ? -1 : list.Count; } }
 
@@ -113,8 +110,6 @@ public class JSONObject
 		int k = keys.IndexOf(name);
 		return k >= 0 ? list[k] : null;
 	}
-
-	public bool HasField(string name) { return type == Type.OBJECT && keys != null && keys.Contains(name); }
 
 	public JSONObject this[int index]
 	{

@@ -51,14 +51,6 @@ namespace SocketIO
 			list.Add(callback);
 		}
 
-		public void Off(string ev, Action<SocketIOEvent> callback)
-		{
-			List<Action<SocketIOEvent>> list;
-			if (!handlers.TryGetValue(ev, out list)) return;
-			list.Remove(callback);
-			if (list.Count == 0) handlers.Remove(ev);
-		}
-
 		// Header sent with the next connection's handshake.
 		public void SetHeader(string name, string value) { headers[name] = value; }
 

@@ -2,6 +2,5 @@ namespace com.quavovel.util
 {
 	public interface IShopCard
 	{
-		void OnCardClaimFinish ();
 	}
 }
