@@ -1,12 +1,15 @@
-// What the player's typed commands do, usable from tests too: read the screen (active texts and panels), tap a button,
-// call a handler a scene button would call, drive a swipe.
+// What the player's typed commands do, usable from tests too: read the screen (active texts and panels, opened URLs,
+// scheduled notifications), tap a button, call a handler a scene button would call, type into a field, drive a swipe,
+// leave the app.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Text;
+using NativePlugin;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityEngine.EventSystems;
@@ -63,7 +66,34 @@ namespace Player
 			foreach (var kv in Texts()) sb.AppendLine(kv.Key + ": " + kv.Value.Replace("\n", "\\n"));
 			sb.AppendLine("-- panels");
 			foreach (var p in Panels()) sb.AppendLine(p);
+			if (EngineHost.OpenedUrls.Count > 0) sb.AppendLine("-- opened urls");
+			foreach (var u in EngineHost.OpenedUrls) sb.AppendLine(u);
+			var notes = NativePhone.PendingNotifications;
+			if (notes.Length > 0) sb.AppendLine("-- notifications");
+			foreach (var n in notes) sb.AppendLine("in " + (n.FireTimeUtc - DateTime.UtcNow).ToString(@"d\d\ hh\:mm\:ss") + ": " + n.Message.Replace("\n", "\\n"));
 			return sb.ToString();
+		}
+
+		// Types text into the active InputField at that object path.
+		public static bool Type(string path, string text)
+		{
+			var go = EngineHost.GameObjects.FirstOrDefault(g => g.activeInHierarchy && PathOf(g) == path);
+			var field = go != null ? go.GetComponent<InputField>() : null;
+			if (field == null) return false;
+			field.text = text;
+			return true;
+		}
+
+		// What the phone does when the user leaves the app: focus lost, paused, then quit (OnApplicationQuit); run(seconds)
+		// runs frames after each, so that the requests the game sends then are answered.
+		public static void Leave(Action<float> run)
+		{
+			Application.SendFocus(false);
+			run(1f);
+			Application.SendPause(true);
+			run(0.5f);
+			Application.Quit();
+			run(1f);
 		}
 
 		// Taps the Button at that object path (as a touch does: only an active, interactable button answers).
@@ -77,27 +107,56 @@ namespace Player
 		}
 
 		// Calls Component.method with the arguments converted to its parameter types (what a button wired to that handler
-		// does). An IEnumerator result is started as a coroutine on the component. Returns the method's result.
+		// does) on the live component: the first active one, else the Singleton<T> instance (made on first use), else an
+		// inactive one in the scene (not a template under "Prefabs"). "path:Component" takes the one on the object at that
+		// path (e.g. a popup copy "Canvas/Game/x(Clone):GenericPopUpZone"). An IEnumerator result is started as a coroutine
+		// on the component. Returns the method's result; an exception keeps the stack trace of where it was thrown.
 		public static object Call(string componentType, string method, params string[] args)
 		{
+			string path = null;
+			int colon = componentType.LastIndexOf(':');
+			if (colon >= 0) { path = componentType.Substring(0, colon); componentType = componentType.Substring(colon + 1); }
 			Type t = Scenes.Type(componentType);
 			if (t == null) throw new ArgumentException("no class " + componentType);
-			var target = Object.FindObjectOfType(t) ?? EngineHost.GameObjects.Select(g => g.GetComponent(t)).FirstOrDefault(c => c != null);
-			if (target == null) throw new ArgumentException("no " + componentType + " in the scenes");
 			var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
 				.Where(x => x.Name == method && args.Length <= x.GetParameters().Length
 					&& x.GetParameters().Skip(args.Length).All(p => p.IsOptional))
 				.OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 			if (m == null) throw new ArgumentException("no " + componentType + "." + method + " taking " + args.Length + " argument(s)");
+			var target = m.IsStatic ? null : Live(t, path);
+			if (target == null && !m.IsStatic) throw new ArgumentException("no " + componentType + (path != null ? " at " + path : " in the scenes"));
 			var ps = m.GetParameters();
 			var values = new object[ps.Length];
 			for (int i = 0; i < ps.Length; i++) values[i] = i < args.Length ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
 			object result;
-			try { result = m.Invoke(m.IsStatic ? null : target, values); }
-			catch (TargetInvocationException e) { throw e.InnerException ?? e; }
+			try { result = m.Invoke(target, values); }
+			catch (TargetInvocationException e) when (e.InnerException != null) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 			if (result is IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
 			return result;
 		}
+
+		static Component Live(Type t, string path)
+		{
+			var found = EngineHost.GameObjects.Where(g => path == null ? !IsTemplate(g) : PathOf(g) == path)
+				.OrderByDescending(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(t)).ToList();
+			if (path != null) return found.LastOrDefault(c => c.gameObject.activeInHierarchy) ?? found.FirstOrDefault();
+			var active = found.FirstOrDefault(c => c.gameObject.activeInHierarchy);
+			if (active != null) return active;
+			for (var b = t; b != null; b = b.BaseType)
+				if (b.IsGenericType && b.GetGenericTypeDefinition().Name == "Singleton`1")
+					return b.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static).GetValue(null) as Component;
+			return found.FirstOrDefault();
+		}
+
+		static bool IsTemplate(GameObject go)
+		{
+			for (var p = go.transform; p != null; p = p.parent) if (p.name == "Prefabs") return true;
+			return false;
+		}
+
+		// Where an exception was thrown: the first frames of its stack trace outside the .NET libraries and the player.
+		public static string Where(Exception e) => string.Join("\n", (e.StackTrace ?? "").Split('\n').Select(l => l.TrimEnd())
+			.TakeWhile(l => !l.StartsWith("---")).Where(l => !l.TrimStart().StartsWith("at System.") && !l.TrimStart().StartsWith("at Player.")).Take(4));
 
 		static object Convert(string s, Type t)
 		{

@@ -1,7 +1,9 @@
 // The player: Unity's part around the game's scripts. Builds the scenes, runs frames in real time on the main thread and
 // runs the commands read from standard input between frames:
-//   show | call <Component>.<method> [args] | click <object path> | swipe x1 y1 x2 y2 [ms] | wait <s> | quit   (EOF = quit)
-// Settings: PLAYER_DATA (Application.persistentDataPath, default ./playerdata), GAME_SERVER (where all traffic goes).
+//   show | call [<object path>:]<Component>.<method> [args] | click <object path> | type <object path> <text>
+//   | swipe x1 y1 x2 y2 [ms] | wait <s> | quit   (quit and EOF: the user leaves the app, see Commands.Leave)
+// Settings: PLAYER_DATA (Application.persistentDataPath, default ./playerdata), GAME_SERVER (where all traffic goes),
+// DEVICE_ID (SystemInfo.deviceUniqueIdentifier, default one per machine).
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -35,6 +37,17 @@ namespace Player
 			var clock = Stopwatch.StartNew();
 			double last = 0, waitUntil = 0;
 			Commands.Swipe swipe = null;
+			// one frame in real time
+			void Frame()
+			{
+				double now = clock.Elapsed.TotalSeconds;
+				float dt = (float)Math.Min(now - last, Time.maximumDeltaTime);
+				last = now;
+				if (swipe != null && !swipe.Frame(dt)) swipe = null;
+				EngineHost.Step(dt);
+				double spare = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
+				if (spare > 0) Thread.Sleep(TimeSpan.FromSeconds(spare));
+			}
 			while (true)
 			{
 				double now = clock.Elapsed.TotalSeconds;
@@ -46,10 +59,13 @@ namespace Player
 					{
 						switch (w[0])
 						{
-							case "quit": return 0;
+							case "quit":
+								Commands.Leave(seconds => { double end = clock.Elapsed.TotalSeconds + seconds; while (clock.Elapsed.TotalSeconds < end) Frame(); });
+								return 0;
 							case "show": Console.Write(Commands.Show()); break;
 							case "wait": waitUntil = now + double.Parse(w[1], CultureInfo.InvariantCulture); break;
 							case "click": if (!Commands.Click(string.Join(" ", w.GetRange(1, w.Count - 1)))) Console.WriteLine("no active button at " + w[1]); break;
+							case "type": if (!Commands.Type(w[1], string.Join(" ", w.GetRange(2, w.Count - 2)))) Console.WriteLine("no active input field at " + w[1]); break;
 							case "swipe":
 								swipe = new Commands.Swipe(F(w[1]), F(w[2]), F(w[3]), F(w[4]), w.Count > 5 ? F(w[5]) : 200f);
 								break;
@@ -58,21 +74,21 @@ namespace Player
 								var result = Commands.Call(w[1].Substring(0, dot), w[1].Substring(dot + 1), w.GetRange(2, w.Count - 2).ToArray());
 								if (result != null) Console.WriteLine(result);
 								break;
-							default: Console.WriteLine("commands: show | call <Component>.<method> [args] | click <path> | swipe x1 y1 x2 y2 [ms] | wait <s> | quit"); break;
+							default: Console.WriteLine("commands: show | call [<path>:]<Component>.<method> [args] | click <path> | type <path> <text> | swipe x1 y1 x2 y2 [ms] | wait <s> | quit"); break;
 						}
 					}
-					catch (Exception e) { Console.WriteLine(w[0] + ": " + e.GetType().Name + ": " + e.Message); }
+					catch (Exception e)
+					{
+						Console.WriteLine(w[0] + ": " + e.GetType().Name + ": " + e.Message);
+						string where = Commands.Where(e);
+						if (where.Length > 0) Console.WriteLine(where);
+						if (w[0] == "quit") return 1;
+					}
 					Console.Out.Flush();
 					continue;
 				}
-
-				float dt = (float)Math.Min(now - last, Time.maximumDeltaTime);
-				last = now;
-				if (swipe != null && !swipe.Frame(dt)) swipe = null;
-				EngineHost.Step(dt);
+				Frame();
 				if (EngineHost.QuitRequested) return 0;
-				double spare = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
-				if (spare > 0) Thread.Sleep(TimeSpan.FromSeconds(spare));
 			}
 		}
 

@@ -29,6 +29,7 @@ namespace Player
 		// EngineHost.PersistentDataPath first; to boot again in one process, call EngineHost.Reset() before.
 		public static void Boot()
 		{
+			EngineHost.BundleIdentifier = "com.quavovel.collegebb"; // the game's own id (store product ids, update and rate-us links)
 			Register();
 			EngineHost.LoadScene(Splash);
 			EngineHost.LoadScene(Main, LoadSceneMode.Additive);

@@ -1,7 +1,8 @@
 // Stands in for Unity's Debug (log lines go to stderr unless the host silences them with EngineHost.LogToConsole = false;
 // errors and exceptions are also kept in EngineHost.Errors; Application.logMessageReceived is raised for every line) and
 // Application (paths and identity set by the host through EngineHost, OpenURL recorded in EngineHost.LastOpenedUrl and
-// never opened, Quit sends OnApplicationQuit and sets EngineHost.QuitRequested).
+// never opened, Quit sends OnApplicationQuit and sets EngineHost.QuitRequested; host side: SendFocus/SendPause send
+// OnApplicationFocus/OnApplicationPause to every active script, as the phone does when the user leaves or comes back).
 using System;
 using System.IO;
 
@@ -74,6 +75,9 @@ namespace UnityEngine
 			EngineHost.QuitRequested = true;
 			Engine.Broadcast("OnApplicationQuit", null);
 		}
+		// host side
+		public static void SendFocus(bool focus) { isFocused = focus; Engine.Broadcast("OnApplicationFocus", focus); }
+		public static void SendPause(bool paused) => Engine.Broadcast("OnApplicationPause", paused);
 		internal static void EngineReset() { logMessageReceived = null; logMessageReceivedThreaded = null; runInBackground = false; targetFrameRate = -1; isFocused = true; }
 	}
 }

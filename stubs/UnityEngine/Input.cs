@@ -12,7 +12,8 @@
 //   Input.SetAcceleration(Vector3), Input.SetGyro(Vector3 rotationRateUnbiased, Quaternion attitude)
 //   Input.ResetAll()                          forget all input (between tests).
 //   Screen.SetResolution(w, h, full) / Screen.SetDpi(dpi) set the screen (default 1080x1920 portrait at 420 dpi).
-//   SystemInfo.SetDeviceUniqueIdentifier(id)  overrides the per-machine id (e.g. one id per test user).
+//   SystemInfo.deviceUniqueIdentifier        the environment variable DEVICE_ID when set (two players on one machine), else
+//                                             an id per machine.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -162,11 +163,13 @@ namespace UnityEngine
 	{
 		static string s_Id;
 		public static string deviceModel => RuntimeInformation.OSDescription + " (" + RuntimeInformation.ProcessArchitecture + ")";
-		// Stable per machine: a hash of the machine id (or host name) and user, unless the host sets one.
+		// The environment variable DEVICE_ID when set, else stable per machine: a hash of the machine id (or host name) and user.
 		public static string deviceUniqueIdentifier
 		{
 			get
 			{
+				string set = Environment.GetEnvironmentVariable("DEVICE_ID");
+				if (!string.IsNullOrEmpty(set)) return set;
 				if (s_Id != null) return s_Id;
 				string seed = Environment.MachineName + "|" + Environment.UserName;
 				try { if (System.IO.File.Exists("/etc/machine-id")) seed = System.IO.File.ReadAllText("/etc/machine-id").Trim() + "|" + Environment.UserName; } catch (Exception) { }
@@ -174,7 +177,6 @@ namespace UnityEngine
 				return s_Id = Convert.ToHexString(h).ToLowerInvariant();
 			}
 		}
-		// host side
 	}
 
 }

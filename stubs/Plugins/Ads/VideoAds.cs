@@ -1,13 +1,14 @@
 // Stands in for the rewarded-video ad network SDK (Fyber, whose app id and security token the game keeps in AdConst).
-// A plain stand-in: once started with an app id, a request finds an ad; showing it starts the ad, and the ad stays open
-// until a test's own call (or the player's host) ends it with FinishShownAd: watched to the end, or closed early.
-// No ad is ever watched on its own.
+// A plain stand-in: once started with an app id, a request finds an ad; showing it starts the ad, which plays for
+// AdSeconds (unscaled time, on the frame loop) and then ends watched to the end, as when the user watches it through.
 using System;
+using UnityEngine;
 
 namespace AdNetwork
 {
 	public static class VideoAds
 	{
+		public const float AdSeconds = 3f;
 		static Action<bool> s_OnFinished;
 
 		public static string AppId { get; private set; }
@@ -34,6 +35,9 @@ namespace AdNetwork
 			IsShowing = true;
 			AdsShown++;
 			s_OnFinished = onFinished;
+			var player = new GameObject("VideoAd");
+			UnityEngine.Object.DontDestroyOnLoad(player);
+			player.AddComponent<AdPlayer>();
 			if (onStarted != null) onStarted();
 			return true;
 		}
@@ -45,6 +49,23 @@ namespace AdNetwork
 			IsShowing = false;
 			AdsShown = 0;
 			s_OnFinished = null;
+		}
+
+		// The ad on screen: ends it once it has played.
+		class AdPlayer : MonoBehaviour
+		{
+			float played;
+
+			void Update()
+			{
+				played += Time.unscaledDeltaTime;
+				if (played < AdSeconds) return;
+				Destroy(gameObject);
+				IsShowing = false;
+				Action<bool> done = s_OnFinished;
+				s_OnFinished = null;
+				if (done != null) done(true);
+			}
 		}
 	}
 }
