@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using com.quavovel.bball.api;
+using com.quavovel.bball.util;
 using GameServerStub;
 using Player;
 using UnityEngine;
@@ -21,15 +24,20 @@ namespace Game.Tests
 			if (withServer) game.Server = GameServer.Start(0, Path.Combine(game.root, "server"));
 			// no server: an address on this machine where nothing listens
 			Environment.SetEnvironmentVariable("GAME_SERVER", withServer ? game.Server.Url : "http://127.0.0.1:9");
-			game.PlayerData = Path.Combine(game.root, "player");
 			game.Launch();
 			return game;
 		}
 
-		// (Re)starts the program: a fresh engine over the same player data, as a second launch on the phone.
-		public void Launch()
+		// (Re)starts the program: a fresh engine over that phone's data and device id (DEVICE_ID), as a launch on the phone.
+		// Another phone is another player of the same server.
+		public void Launch(string phone = "player")
 		{
 			EngineHost.Reset();
+			PlayerData = Path.Combine(root, phone);
+			Environment.SetEnvironmentVariable("DEVICE_ID", phone + "-device");
+			// the game keeps the first device id it read for the whole process
+			GameConstants.DEVICE_ID = string.Empty;
+			typeof(APIConst.Encrypt).GetField("_DEVICE_ID", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			Directory.CreateDirectory(PlayerData);
 			EngineHost.PersistentDataPath = PlayerData;
 			Scenes.Boot();
@@ -64,6 +72,7 @@ namespace Game.Tests
 			EngineHost.Reset();
 			Server?.Stop();
 			Environment.SetEnvironmentVariable("GAME_SERVER", null);
+			Environment.SetEnvironmentVariable("DEVICE_ID", null);
 			try { Directory.Delete(root, true); } catch (IOException) { }
 		}
 	}
