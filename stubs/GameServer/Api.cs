@@ -85,7 +85,8 @@ namespace GameServerStub
 			string device = S(request, "deviceID").Length > 0 ? S(request, "deviceID") : mask;
 			JObject answer;
 			lock (store.Lock) answer = route(request, device);
-			await ctx.Response.WriteAsync(Cipher.Encrypt(answer.ToString(Formatting.None)));
+			// a refused log-in (no such email, wrong password) is answered as the client checks for it
+			await ctx.Response.WriteAsync(answer == null ? "Unauthorised request" : Cipher.Encrypt(answer.ToString(Formatting.None)));
 		}
 
 		#region transport helpers
@@ -215,11 +216,24 @@ namespace GameServerStub
 				["ServerTime"] = DateText(now),
 				["WeekElapsedTime"] = SpanText(M2GElapsed(now)),
 				["PeriodElapsedTime"] = SpanText(LeagueElapsed(now)),
-				["updateInfo"] = new JObject { ["ForceUpdate"] = "0", ["Description"] = string.Empty, ["Version"] = string.Empty },
+				["updateInfo"] = UpdateInfo(),
 				["threePC"] = ThreePCBlock(u, now),
 			};
 			if (u != null && u["lastUpdated"] != null) d["LastUpdated"] = u["lastUpdated"];
 			return d;
+		}
+
+		/// <summary>The version the server announces (its setting) and whether it is forced ("1"/"0", as the client compares).</summary>
+		JObject UpdateInfo()
+		{
+			string version = server.AnnouncedVersion ?? string.Empty;
+			bool announced = version.Trim().Length > 0;
+			return new JObject
+			{
+				["ForceUpdate"] = announced && server.ForceUpdate ? "1" : "0",
+				["Description"] = announced ? "Version " + version.Trim() + " is available." + (server.ForceUpdate ? " Update to keep playing." : string.Empty) : string.Empty,
+				["Version"] = version.Trim(),
+			};
 		}
 
 		JObject Login(JObject r, string device)
@@ -245,8 +259,7 @@ namespace GameServerStub
 			else if (email.Length > 0 && password.Length > 0)
 			{
 				u = store.Find("email", email);
-				if (u == null) return Fail("No account for this email");
-				if ((string)u["passwordHash"] != Hash(password)) return Fail("Wrong password");
+				if (u == null || (string)u["passwordHash"] != Hash(password)) return null;
 			}
 			else
 			{
@@ -256,9 +269,21 @@ namespace GameServerStub
 			bool weekReset = I(u["seenWeek"]) < week;
 			u["seenWeek"] = week;
 			RollWeek(u, week);
+			AddPromotions(u);
 			u["lastLogin"] = DateText(server.UtcNow);
 			store.Save(u);
 			return Dashboard(u, weekReset);
+		}
+
+		/// <summary>Gives the user each promotion the game's data names that the user does not hold yet, unseen and unclaimed.</summary>
+		void AddPromotions(JObject u)
+		{
+			JObject profile = (JObject)u["profile"];
+			JArray promos = profile["PromotionsInfo"] as JArray;
+			if (promos == null) profile["PromotionsInfo"] = promos = new JArray();
+			foreach (string id in server.catalog.PromotionIds)
+				if (!promos.OfType<JObject>().Any(p => S(p, "promotionID") == id))
+					promos.Add(new JObject { ["promotionID"] = id, ["hasSeen"] = "0", ["hasClaimed"] = "0" });
 		}
 
 		JObject Dashboard(JObject u, bool weekReset)
@@ -363,8 +388,8 @@ namespace GameServerStub
 			{
 				JObject data = ParseData(r);
 				if (data == null) return Fail("Bad data");
-				JArray promos = profile["PromotionsInfo"] as JArray ?? new JArray();
-				profile["PromotionsInfo"] = promos;
+				JArray promos = profile["PromotionsInfo"] as JArray;
+				if (promos == null) profile["PromotionsInfo"] = promos = new JArray();
 				JToken old = promos.OfType<JObject>().FirstOrDefault(p => S(p, "promotionID") == S(data, "promotionID"));
 				if (old != null) old.Replace(data); else promos.Add(data);
 			}
@@ -386,7 +411,8 @@ namespace GameServerStub
 		#region weekly tournament
 
 		/// <summary>Moves the user's weekly entries on to this week: last week's become "prev", a new week starts at 0,
-		/// and the league moves up one for a top-3 finish in its league last week (with a score).</summary>
+		/// and the league moves as the game's league zones say: up one for a finish in the promotion zone of its league last
+		/// week (with a score), down one for a finish past the demotion zone.</summary>
 		void RollWeek(JObject u, int week)
 		{
 			JObject st = Stats(u);
@@ -397,7 +423,8 @@ namespace GameServerStub
 			{
 				u["tourPrev"] = tour;
 				int rank = RankIn(week - 1, u, e => (string)e["leagueName"] == league);
-				if (rank >= 1 && rank <= 3 && I(tour["score"]) > 0) league = server.catalog.NextLeague(league);
+				if (rank >= 1 && rank <= server.catalog.PromotionRank && I(tour["score"]) > 0) league = server.catalog.NextLeague(league);
+				else if (rank > server.catalog.DemotionRank) league = server.catalog.PreviousLeague(league);
 			}
 			else u.Remove("tourPrev");
 			if (string.IsNullOrWhiteSpace(league)) league = S(st, "leagueName");
@@ -451,20 +478,28 @@ namespace GameServerStub
 			return row;
 		}
 
-		/// <summary>One leaderboard (allTournaments): the caller's row, the top ten, and up to five rows on each side of the caller.</summary>
-		static JObject Segment(List<JObject> ranked, string userID)
+		/// <summary>The caller's row on a board the caller is not part of: no player (no userID) and no rank, which the client
+		/// reads as "not part of this leaderboard".</summary>
+		static JObject NotInBoard()
+		{
+			return new JObject { ["rank"] = 0 };
+		}
+
+		/// <summary>One leaderboard (allTournaments): the caller's row, the top rows (ten, or the whole board for a league,
+		/// whose promotion and demotion zones the client draws on it), and up to five rows on each side of the caller.</summary>
+		static JObject Segment(List<JObject> ranked, string userID, int topCount = 10)
 		{
 			int mine = ranked.FindIndex(e => (string)e["userID"] == userID);
 			JArray top = new JArray(), above = new JArray(), below = new JArray();
-			for (int i = 0; i < ranked.Count && i < 10; i++) top.Add(Row(ranked[i], i + 1));
-			if (mine >= 10)
+			for (int i = 0; i < ranked.Count && i < topCount; i++) top.Add(Row(ranked[i], i + 1));
+			if (mine >= topCount)
 			{
-				for (int i = Math.Max(10, mine - 5); i < mine; i++) above.Add(Row(ranked[i], i + 1));
+				for (int i = Math.Max(topCount, mine - 5); i < mine; i++) above.Add(Row(ranked[i], i + 1));
 				for (int i = mine + 1; i < ranked.Count && i <= mine + 5; i++) below.Add(Row(ranked[i], i + 1));
 			}
 			return new JObject
 			{
-				["userSpecificData"] = mine >= 0 ? Row(ranked[mine], mine + 1) : new JObject { ["userID"] = userID, ["rank"] = 0 },
+				["userSpecificData"] = mine >= 0 ? Row(ranked[mine], mine + 1) : NotInBoard(),
 				["segmentSpecificData"] = new JObject { ["topTen"] = top, ["aboveList"] = above, ["belowList"] = below, ["TotalLength"] = ranked.Count },
 			};
 		}
@@ -500,7 +535,7 @@ namespace GameServerStub
 					["elapsedTime"] = SpanText(LeagueElapsed(server.UtcNow)),
 					["school"] = Segment(Ranked("tour", week, e => played(e) && S(e, "schoolID") == school, e => I(e["score"])), me),
 					["conference"] = Segment(Ranked("tour", week, played, e => I(e["score"])), me),
-					["qualifier"] = Segment(Ranked("tour", week, e => played(e) && S(e, "leagueName") == league, e => I(e["score"])), me),
+					["qualifier"] = Segment(Ranked("tour", week, e => played(e) && S(e, "leagueName") == league, e => I(e["score"])), me, int.MaxValue),
 					["friends"] = Segment(Ranked("tour", week, e => (string)e["userID"] == me || friends.Contains(S(e, "pic_URL")), e => I(e["score"])), me),
 				};
 			}
@@ -541,7 +576,7 @@ namespace GameServerStub
 		}
 
 		/// <summary>Last week's standings of the user that are not yet claimed: school and world (with the quartile the
-		/// rank falls in), the league ("division", top three) and M2G (a finished map). Worked out once a week.</summary>
+		/// rank falls in), the league ("division", the ranks its league has prizes for) and M2G (a finished map). Worked out once a week.</summary>
 		JArray Rewards(JObject u, int week)
 		{
 			JObject rec = u["rewards"] as JObject;
@@ -557,7 +592,9 @@ namespace GameServerStub
 					AddStanding(pending, "conference", Ranked("tour", week - 1, played, x => I(x["score"])), me);
 					List<JObject> league = Ranked("tour", week - 1, x => played(x) && S(x, "leagueName") == S(e, "leagueName"), x => I(x["score"]));
 					int rank = league.FindIndex(x => (string)x["userID"] == me) + 1;
-					if (rank >= 1 && rank <= 3) pending.Add(new JObject { ["rewardType"] = "division", ["userRank"] = rank.ToString(), ["winGroup"] = S(e, "leagueName") });
+					int prizes;
+					if (!server.catalog.LeaguePrizes.TryGetValue(S(e, "leagueName"), out prizes)) prizes = 0;
+					if (rank >= 1 && rank <= prizes) pending.Add(new JObject { ["rewardType"] = "division", ["userRank"] = rank.ToString(), ["winGroup"] = S(e, "leagueName") });
 				}
 				int m2gWeek = M2GWeek(server.UtcNow) - 1;
 				JObject m = EntryFor(u, "m2g", m2gWeek);
@@ -653,7 +690,7 @@ namespace GameServerStub
 				["leaderBoard"] = new JObject
 				{
 					["status"] = "1", ["statusMsg"] = string.Empty, ["segmentSpecificData"] = rows,
-					["userSpecificData"] = mine >= 0 ? Row(board[mine], mine + 1) : new JObject { ["userID"] = me, ["rank"] = 0 },
+					["userSpecificData"] = mine >= 0 ? Row(board[mine], mine + 1) : NotInBoard(),
 				},
 			};
 		}
@@ -792,8 +829,8 @@ namespace GameServerStub
 		{
 			JObject u = Caller(r, device);
 			if (u == null) return Fail("Unknown user");
-			JArray items = u[list] as JArray ?? new JArray();
-			u[list] = items;
+			JArray items = u[list] as JArray;
+			if (items == null) u[list] = items = new JArray();
 			JObject item = (JObject)r.DeepClone();
 			item["at"] = DateText(server.UtcNow);
 			items.Add(item);

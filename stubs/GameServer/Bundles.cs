@@ -24,6 +24,12 @@ namespace GameServerStub
 		public readonly Dictionary<string, List<string>> UniversityGear = new Dictionary<string, List<string>>();
 		public readonly List<string> Leagues = new List<string>();
 		public readonly List<string> CasualGear = new List<string>();
+		/// <summary>The promotions the game's data names (ItemsData promotions[].promotionID).</summary>
+		public readonly List<string> PromotionIds = new List<string>();
+		/// <summary>How many ranks of each league (by its server name) win a division prize (its prize count).</summary>
+		public readonly Dictionary<string, int> LeaguePrizes = new Dictionary<string, int>();
+		/// <summary>The league zones (ItemsData leagueZones): ranks up to PromotionRank move up, ranks past DemotionRank move down.</summary>
+		public int PromotionRank = 3, DemotionRank = int.MaxValue;
 		public int BallCount = 10, AchievementCount = 0, ArenaCount = 5, FirstBallIndex = 0;
 		/// <summary>Length in days of a league (tournament) period and of an M2G period.</summary>
 		public double LeagueDays = 7, M2GDays = 7;
@@ -37,6 +43,12 @@ namespace GameServerStub
 		{
 			int i = Leagues.IndexOf(league);
 			return i >= 0 && i + 1 < Leagues.Count ? Leagues[i + 1] : league;
+		}
+
+		public string PreviousLeague(string league)
+		{
+			int i = Leagues.IndexOf(league);
+			return i > 0 ? Leagues[i - 1] : league;
 		}
 
 		public static Catalog Load(string resources)
@@ -60,7 +72,15 @@ namespace GameServerStub
 				c.UniversityGear[id] = (u["gearId"] as JArray ?? new JArray()).Select(x => (string)x).ToList();
 			}
 			foreach (JToken l in d.SelectToken("tournamentData.leagueInfo") as JArray ?? new JArray())
-				if (!string.IsNullOrEmpty((string)l["nameFromServer"])) c.Leagues.Add((string)l["nameFromServer"]);
+				if (!string.IsNullOrEmpty((string)l["nameFromServer"]))
+				{
+					c.Leagues.Add((string)l["nameFromServer"]);
+					c.LeaguePrizes[(string)l["nameFromServer"]] = (l["prize"] as JArray)?.Count ?? 0;
+				}
+			c.PromotionRank = (int?)d.SelectToken("tournamentData.leagueZones.minPromotionRank") ?? c.PromotionRank;
+			c.DemotionRank = (int?)d.SelectToken("tournamentData.leagueZones.minDemotionRank") ?? c.DemotionRank;
+			foreach (JToken p in d.SelectToken("promotions") as JArray ?? new JArray())
+				if (!string.IsNullOrEmpty((string)p["promotionID"])) c.PromotionIds.Add((string)p["promotionID"]);
 			foreach (JToken g in d.SelectToken("casulGearsData") as JArray ?? new JArray())
 				if (!string.IsNullOrEmpty((string)g["id"])) c.CasualGear.Add((string)g["id"]);
 			JArray balls = d.SelectToken("ballData.ballType") as JArray;

@@ -34,6 +34,11 @@ namespace GameServerStub
 		public DateTime UtcNow { get { return DateTime.UtcNow + ClockOffset; } }
 		/// <summary>How long the hub waits for a second finder before answering with a bot.</summary>
 		public double BotWaitSeconds { get; set; } = 5;
+		/// <summary>The app version the server announces in updateInfo (GAME_SERVER_VERSION; empty: none). A client
+		/// older than it shows its update popup.</summary>
+		public string AnnouncedVersion { get; set; } = Environment.GetEnvironmentVariable("GAME_SERVER_VERSION") ?? string.Empty;
+		/// <summary>Whether the announced version is a forced update (GAME_SERVER_FORCE_UPDATE=1): the client stops its boot.</summary>
+		public bool ForceUpdate { get; set; } = Environment.GetEnvironmentVariable("GAME_SERVER_FORCE_UPDATE") is string f && (f == "1" || f.Equals("true", StringComparison.OrdinalIgnoreCase));
 		/// <summary>The play-server URL the hub hands out (its own socket endpoint).</summary>
 		public string SocketUrl { get { return "ws://127.0.0.1:" + Port + "/socket.io/?EIO=4&transport=websocket"; } }
 
