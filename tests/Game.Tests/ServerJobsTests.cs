@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.quavovel.bball.api;
+using com.quavovel.bball.tournament;
+using Newtonsoft.Json.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Jobs whose result the stand-in server computes: the announced update (J1), the weekly league standing (J12, J13)
+	// and the M2G board of a player who is not on it (J14).
+	public class ServerJobsTests
+	{
+		[Fact]
+		public void AForcedUpdateTheServerAnnouncesShowsTheUpdatePopupAndStopsTheBoot()
+		{
+			using (var game = Game.Start())
+			{
+				game.Server.AnnouncedVersion = "9.0";
+				game.Server.ForceUpdate = true;
+				game.Launch();
+				Assert.True(game.RunUntil(() => Game.Text("noNetworkPopUp(Clone)/title") == "UPDATE AVAILABLE"));
+				Assert.Contains("9.0", Game.Text("noNetworkPopUp(Clone)/description"));
+				game.Run(3);
+				Assert.Empty(game.Server.Store.Users);
+			}
+		}
+
+		[Fact]
+		public void AFifthPlaceInTheLeagueLastWeekIsPromotedAndRewarded()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// last week's standing as stored: four rivals ahead of the player in the first league
+				var me = game.Server.Store.Users.Single();
+				int week = (int)me["tour"]["weekNo"];
+				for (int i = 0; i < 4; i++)
+				{
+					var rival = game.Server.Store.Create("rival" + i);
+					rival["tour"] = new JObject { ["weekNo"] = week - 1, ["score"] = 500 - i, ["leagueName"] = "BRONZE", ["userID"] = "rival" + i, ["nickName"] = "RIVAL" + i };
+					game.Server.Store.Save(rival);
+				}
+				me["tour"]["weekNo"] = week - 1;
+				me["tour"]["score"] = 100;
+				me["seenWeek"] = week - 1;
+				game.Server.Store.Save(me);
+
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Commands.Call("TournamentRewardManager", "GetTournamentReward");
+				Commands.Call("LeaguePromotionPopUpController", "checkForLeaguePromotionPopUp");
+				Assert.True(game.RunUntil(() => TournamentRewardManager.Instance.rewardInQueueToClaim == 3 && PlayerPrefs.GetInt("PopUPShownForLeagueId", -1) == 0));
+				Assert.Equal("SILVER", DashboardManager.Instance.dashboardInfo.Division);
+				Assert.Equal("BRONZE", DashboardManager.Instance.dashboardInfo.OldDivision);
+				Assert.Contains(me["rewards"]["pending"], r => (string)r["rewardType"] == "division" && (string)r["userRank"] == "5");
+			}
+		}
+
+		[Fact]
+		public void TheM2GBoardOfAPlayerNotOnItSaysSo()
+		{
+			using (var game = Game.Start())
+			{
+				var rowErrors = new List<string>();
+				Application.logMessageReceived += (message, stack, type) => { if (stack.Contains("TournamentPrefabManager")) rowErrors.Add(message); };
+				Assert.True(game.ReachHome());
+				Commands.Call("UIManager", "onM2GLeaderboardBtnClicked");
+				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("M2GLeaderboardManager/TournamentScreen"))));
+				game.Run(2);
+				Assert.Equal("You are not part of this LEADERBOARD", Game.Text("M2GLeaderboardManager/NotPartOfText"));
+				Assert.Empty(rowErrors);
+			}
+		}
+	}
+}
