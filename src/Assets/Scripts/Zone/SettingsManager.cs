@@ -56,6 +56,7 @@ namespace com.quavovel.bball.manager
         {
             DashboardInfo info = Singleton<DashboardManager>.Instance.dashboardInfo;
             PlayerPrefs.SetInt(PrefsConsts.FTUE_ENABLED, info.isFTUE_Enabled() ? 1 : 0);
+            GameManager.Instance.tutorialType = info.isFTUE_Enabled() ? Tutorial.ENABLED : Tutorial.DISABLED;
             refreshScreen();
             refreshProfileSettings();
         }
