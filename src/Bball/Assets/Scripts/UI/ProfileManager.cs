@@ -220,7 +220,7 @@ namespace com.quavovel.bball.ui
             mZone.tournamentProfile.divisionRank.text = gamedata.BestDivision.ToUpper();
             if (gamedata.BestDivision.CompareTo(" ") == 0)
             {
-                mZone.tournamentProfile.divisionRank.text = Singleton<UIManager>.Instance.getTournamentItemsData<LeagueInfo>(tournamentDataRetType.tournamentLeagueInfo).nameFromServer.ToUpper();
+                mZone.tournamentProfile.divisionRank.text = Singleton<UIManager>.Instance.getTournamentItemsData<LeagueInfo>(tournamentDataRetType.tournamentLeagueInfo, 0).nameFromServer.ToUpper();
             }
         }
 
