@@ -483,6 +483,18 @@ namespace Player
 						if (n + 1 > had) s_Slots[arr] = n + 1;
 					}
 				}
+			foreach (var t in Game.GetTypes())
+				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					Flow(m);
+			foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
+				if (s_Wants.TryGetValue(kv.Key, out var wants))
+					foreach (var src in kv.Value) foreach (var w in wants) Want(src, w.Key, w.Value);
+			foreach (var kv in s_CopyOf) // a copy kept in a field: what is read off that field, its prefab carries
+				if (kv.Value.Key is FieldInfo prefab)
+				{
+					if (s_Needs.TryGetValue(kv.Key, out var list)) foreach (var w in list.ToList()) Want(kv.Value, w, 1);
+					if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(kv.Value, w.Key, w.Value);
+				}
 			foreach (var more in MoreNeeds)
 			{
 				var f = Type(more[0])?.GetField(more[1]);
@@ -495,6 +507,160 @@ namespace Player
 				if (f != null) s_Slots[f] = int.Parse(more[2]);
 			}
 		}
+		// ---- the flow scan: a small stack walk over each method's IL that follows where a value read from a field goes ----
+		// Src: a field's object (Key the FieldInfo), an element of an array field (Key ("elem", field)), a named child of a
+		// field's object (Key ("child", field, name)), a method's parameter (Key (method, index)), with Copy when it is an
+		// Instantiate'd copy, Many when it is a GetComponents<T>() array (of that source), Const an int constant.
+		sealed class Src { public object Key; public bool Copy; public Type Many; public int Const = -1; public string Str; }
+		static readonly Dictionary<object, Dictionary<Type, int>> s_Wants = new Dictionary<object, Dictionary<Type, int>>();
+		static readonly Dictionary<object, List<Src>> s_Handed = new Dictionary<object, List<Src>>();
+		static readonly Dictionary<FieldInfo, Src> s_CopyOf = new Dictionary<FieldInfo, Src>(); // field = Instantiate(prefab source)
+		static readonly HashSet<FieldInfo> s_ByIndex = new HashSet<FieldInfo>(); // arrays indexed by a variable
+		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
+		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
+
+		static void Want(Src s, Type t, int count)
+		{
+			if (s?.Key == null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract || typeof(Transform).IsAssignableFrom(t)) return;
+			if (s.Key is FieldInfo f && count <= 1) Need(f, t);
+			if (s.Key is ValueTuple<string, FieldInfo, string> c)
+			{
+				if (!s_ChildNames.TryGetValue(c.Item2, out var names)) s_ChildNames[c.Item2] = names = new List<string>();
+				if (!names.Contains(c.Item3)) names.Add(c.Item3);
+			}
+			if (!s_Wants.TryGetValue(s.Key, out var d)) s_Wants[s.Key] = d = new Dictionary<Type, int>();
+			d[t] = Math.Max(count, d.TryGetValue(t, out int had) ? had : 0);
+		}
+		static Dictionary<Type, int> Wants(object key) { ScanCode(); return s_Wants.TryGetValue(key, out var d) ? d : new Dictionary<Type, int>(); }
+
+		static void Flow(MethodInfo m)
+		{
+			byte[] il;
+			try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { return; }
+			if (il == null) return;
+			if (s_Ops == null)
+			{
+				s_Ops = new Dictionary<short, System.Reflection.Emit.OpCode>();
+				foreach (var f in typeof(System.Reflection.Emit.OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+					if (f.GetValue(null) is System.Reflection.Emit.OpCode op) s_Ops[op.Value] = op;
+			}
+			var stack = new List<Src>();
+			var locals = new Dictionary<int, Src>();
+			Src Pop() { if (stack.Count == 0) return null; var v = stack[stack.Count - 1]; stack.RemoveAt(stack.Count - 1); return v; }
+			for (int i = 0; i < il.Length;)
+			{
+				short code = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
+				if (!s_Ops.TryGetValue(code, out var op)) return;
+				int at = i + op.Size;
+				int size = op.OperandType switch
+				{
+					System.Reflection.Emit.OperandType.InlineNone => 0,
+					System.Reflection.Emit.OperandType.ShortInlineBrTarget or System.Reflection.Emit.OperandType.ShortInlineI or System.Reflection.Emit.OperandType.ShortInlineVar => 1,
+					System.Reflection.Emit.OperandType.InlineVar => 2,
+					System.Reflection.Emit.OperandType.InlineI8 or System.Reflection.Emit.OperandType.InlineR => 8,
+					System.Reflection.Emit.OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, at),
+					_ => 4,
+				};
+				i = at + size;
+				string name = op.Name;
+				int Operand() => size == 1 ? il[at] : size == 2 ? BitConverter.ToUInt16(il, at) : BitConverter.ToInt32(il, at);
+				int Index() => name[name.Length - 2] == '.' && char.IsDigit(name[name.Length - 1]) ? name[name.Length - 1] - '0' : Operand();
+				if (name.StartsWith("ldc.i4"))
+				{
+					int k = name == "ldc.i4.m1" ? -1 : name.Length == 8 && char.IsDigit(name[7]) ? name[7] - '0' : Operand();
+					stack.Add(new Src { Const = k });
+				}
+				else if (name == "ldstr") stack.Add(new Src { Str = SafeString(m, il, at) });
+				else if (name == "ldfld" || name == "ldsfld")
+				{
+					if (name == "ldfld") Pop();
+					stack.Add(new Src { Key = Member(m, il, at) as FieldInfo });
+				}
+				else if (name == "stfld" || name == "stsfld")
+				{
+					var v = Pop();
+					if (name == "stfld") Pop();
+					if (v?.Copy == true && v.Key != null && Member(m, il, at) is FieldInfo kept) s_CopyOf[kept] = v;
+				}
+				else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca"))
+					stack.Add(locals.TryGetValue(Index(), out var v) ? v : null);
+				else if (name.StartsWith("stloc")) locals[Index()] = Pop();
+				else if (name.StartsWith("ldarg") && !name.StartsWith("ldarga"))
+				{
+					int a = Index() - (m.IsStatic ? 0 : 1);
+					stack.Add(a >= 0 ? new Src { Key = (m, a) } : null);
+				}
+				else if (name == "ldelem.ref" || name == "ldelem" || name == "ldelema")
+				{
+					var index = Pop();
+					var arr = Pop();
+					if (arr?.Many != null && index?.Const >= 0) Want(new Src { Key = arr.Key }, arr.Many, index.Const + 1);
+					if (arr?.Key is FieldInfo af && arr.Many == null && af.FieldType.IsArray && !arr.Copy)
+					{
+						if (index?.Const < 0 || index == null) s_ByIndex.Add(af);
+						stack.Add(new Src { Key = ("elem", af) });
+					}
+					else stack.Add(null);
+				}
+				else if (name == "castclass" || name == "isinst") { }
+				else if (name == "dup") stack.Add(stack.Count > 0 ? stack[stack.Count - 1] : null);
+				else if (name == "call" || name == "callvirt" || name == "newobj")
+				{
+					var callee = Member(m, il, at) as MethodBase;
+					if (callee == null) { stack.Clear(); continue; }
+					var ps = callee.GetParameters();
+					var args = new Src[ps.Length];
+					for (int k = ps.Length - 1; k >= 0; k--) args[k] = Pop();
+					var self = callee.IsStatic || name == "newobj" ? null : Pop();
+					var target = callee.IsStatic && args.Length > 0 ? args[0] : self;
+					var mi = callee as MethodInfo;
+					Src result = null;
+					switch (callee.Name)
+					{
+						case "get_gameObject": case "get_transform": result = self; break;
+						case "GetComponent": case "GetComponentInChildren": case "GetOrAddComponent":
+							if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
+							break;
+						case "GetComponents":
+							if (mi != null && mi.IsGenericMethod && target != null) result = new Src { Key = target.Key, Many = mi.GetGenericArguments()[0] };
+							break;
+						case "Find": case "FindChild":
+							if (self?.Key is FieldInfo pf && args.Length == 1 && args[0]?.Str != null) result = new Src { Key = ("child", pf, args[0].Str) };
+							break;
+						case "Instantiate":
+							if (args.Length > 0 && args[0]?.Key != null) result = new Src { Key = args[0].Key, Copy = true };
+							break;
+					}
+					if (callee.DeclaringType?.Assembly == Game)
+						for (int k = 0; k < args.Length; k++)
+							if (args[k]?.Key != null && !(args[k].Key is ValueTuple<MethodInfo, int>))
+							{
+								var key = ((MethodInfo)null, 0);
+								if (callee is MethodInfo cm) key = (cm, k);
+								if (key.Item1 == null) continue;
+								if (!s_Handed.TryGetValue(key, out var l)) s_Handed[key] = l = new List<Src>();
+								l.Add(args[k]);
+							}
+					if (name == "newobj" || (mi != null && mi.ReturnType != typeof(void))) stack.Add(result);
+				}
+				else
+				{
+					int pops = op.StackBehaviourPop.ToString().Split('_').Count(x => x != "Pop0");
+					if (op.StackBehaviourPop == System.Reflection.Emit.StackBehaviour.Varpop) pops = 0;
+					for (int k = 0; k < pops; k++) Pop();
+					var push = op.StackBehaviourPush.ToString();
+					for (int k = push == "Push0" ? 0 : push == "Push1_push1" ? 2 : 1; k > 0; k--) stack.Add(null);
+				}
+				if (op.FlowControl == System.Reflection.Emit.FlowControl.Branch || op.FlowControl == System.Reflection.Emit.FlowControl.Cond_Branch
+					|| op.FlowControl == System.Reflection.Emit.FlowControl.Return || op.FlowControl == System.Reflection.Emit.FlowControl.Throw)
+					stack.Clear();
+			}
+		}
+		static string SafeString(MethodInfo m, byte[] il, int at)
+		{
+			try { return m.Module.ResolveString(BitConverter.ToInt32(il, at)); } catch (Exception) { return null; }
+		}
+
 		static void Need(FieldInfo f, Type want)
 		{
 			if (!typeof(Component).IsAssignableFrom(want) || want.IsAbstract || typeof(Transform).IsAssignableFrom(want)) return;
@@ -546,15 +712,26 @@ namespace Player
 		static List<Type> Needs(FieldInfo f) { ScanCode(); return s_Needs.TryGetValue(f, out var l) ? l : new List<Type>(); }
 
 		// Gives the object in a field what the code reads off it (a game type: the scene's instance's object when one exists).
-		static GameObject Provide(GameObject go, List<Type> needs)
+		static GameObject Provide(GameObject go, List<Type> needs) => Provide(go, needs.ToDictionary(t => t, t => 1));
+		static GameObject Provide(GameObject go, Dictionary<Type, int> needs)
 		{
 			foreach (var need in needs)
-				if (go.GetComponent(need) == null)
+				for (int n = go.GetComponents(need.Key).Length; n < need.Value; n++)
 				{
-					var c = go.AddComponent(need);
-					if (c != null && need.Assembly == Game) s_Built.Add(c);
+					var c = go.AddComponent(need.Key);
+					if (c != null && need.Key.Assembly == Game) s_Built.Add(c);
+					if (c == null) break;
 				}
 			return go;
+		}
+		// What the code reads off the object of a field (or an array field's element: key ("elem", field)), and its named children.
+		static void Dress(GameObject go, object key)
+		{
+			if (go == null) return;
+			Provide(go, Wants(key));
+			if (key is FieldInfo f && s_ChildNames.TryGetValue(f, out var names))
+				foreach (var n in names)
+					Provide(go.transform.Find(n)?.gameObject ?? Child(go, n, go.transform.position, Vector3.one), Wants(("child", f, n)));
 		}
 
 		static Object SlotObject(Type et, string name, GameObject owner)
@@ -605,13 +782,15 @@ namespace Player
 						for (int i = 0; i < count; i++)
 							if (arr.GetValue(i) as Object == null) arr.SetValue(SlotObject(ft.GetElementType(), f.Name + i, owner), i);
 						f.SetValue(target, arr);
+						foreach (var e in arr) Dress(e is Component ec ? ec.gameObject : e as GameObject, ("elem", f));
 					}
 					else if (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == Game)
 					{
 						if (f.GetValue(target) as Object != null) continue;
 						bool template = IsTemplate(f);
-						Component v = template ? Template(f, owner).GetComponent(ft) : owner.GetComponent(ft);
-						if (v == null && !template && !IsUnder(owner, "Prefabs")) v = SceneInstance(ft, owner.scene);
+						bool widget = Widget(ft); // a widget (BText, BButton, ...): each field its own object, as in a scene
+						Component v = template ? Template(f, owner).GetComponent(ft) : widget ? null : InParent(owner, ft);
+						if (v == null && !template && !widget && !IsUnder(owner, "Prefabs")) v = SceneInstance(ft, owner.scene);
 						if (v == null && !ft.IsAbstract && Depth(owner) < 12)
 						{
 							var child = template ? Template(f, owner) : new GameObject(f.Name);
@@ -619,9 +798,10 @@ namespace Player
 							v = child.AddComponent(ft);
 							if (v != null) s_Built.Add(v);
 						}
-						if (v != null) { f.SetValue(target, v); Provide(v.gameObject, Needs(f)); }
+						if (v != null) { f.SetValue(target, v); Provide(v.gameObject, Needs(f)); Dress(v.gameObject, f); }
 					}
-					else if ((ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Object).Assembly)) && (Needs(f).Count > 0 || IsTemplate(f) || OwnParent(f) || Children(f) > 0))
+					else if ((ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && ft.Assembly == typeof(Object).Assembly))
+						&& (Needs(f).Count > 0 || IsTemplate(f) || OwnParent(f) || Children(f) > 0 || Wants(f).Count > 0 || s_ChildNames.ContainsKey(f)))
 					{
 						var had = f.GetValue(target) as Object;
 						GameObject go = had is GameObject g0 ? g0 : (had as Component)?.gameObject;
@@ -634,6 +814,7 @@ namespace Player
 							if (inScene == null) go.transform.SetParent(OwnParent(f) ? Child(owner, f.Name + "Holder", owner.transform.position, Vector3.one).transform : owner.transform, false);
 						}
 						Provide(go, Needs(f));
+						Dress(go, f);
 						for (int n = go.transform.childCount; n < Children(f); n++) Child(go, f.Name + n, go.transform.position, Vector3.one);
 						if (had == null) f.SetValue(target, ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? go.transform : (object)(go.GetComponent(ft) ?? go.AddComponent(ft)));
 					}
@@ -660,6 +841,19 @@ namespace Player
 			go = s_TemplateOf[f] = new GameObject(f.Name);
 			go.transform.SetParent(Holder(owner).transform, false);
 			return go;
+		}
+
+		// A game class over an engine widget (Text, Button, Image, ...) rather than over MonoBehaviour itself.
+		static bool Widget(Type t)
+		{
+			while (t != null && t.Assembly == Game) t = t.BaseType;
+			return t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component);
+		}
+
+		static Component InParent(GameObject go, Type t)
+		{
+			for (var p = go.transform; p != null; p = p.parent) if (p.GetComponent(t) is Component c) return c;
+			return null;
 		}
 
 		static int Depth(GameObject go) { int d = 0; for (var t = go.transform; t != null; t = t.parent) d++; return d; }

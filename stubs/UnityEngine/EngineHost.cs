@@ -167,7 +167,9 @@ namespace UnityEngine
 	// Fills unset serialized references of the components a build made (see EngineHost).
 	internal static class SceneFiller
 	{
-		static readonly string[] s_SharedEngineTypes = { "Camera", "EventSystem" };
+		// The scene's one EventSystem; every other engine component field (a Camera too) has an object of its own, as has
+		// each field of a game class over an engine widget (a Text, Button, Image, ...).
+		static readonly string[] s_SharedEngineTypes = { "EventSystem" };
 
 		public static void Fill(SceneData scene)
 		{
@@ -253,7 +255,10 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(ft))
 			{
 				bool engine = ft.Assembly == typeof(Object).Assembly;
-				if (!engine || Array.IndexOf(s_SharedEngineTypes, ft.Name) >= 0)
+				var over = ft;
+				while (over != null && over.Assembly != typeof(Object).Assembly) over = over.BaseType;
+				bool widget = !engine && over != null && over != typeof(MonoBehaviour) && over != typeof(Behaviour) && over != typeof(Component);
+				if ((!engine && !widget) || Array.IndexOf(s_SharedEngineTypes, ft.Name) >= 0)
 				{
 					var existing = FindInScene(ft, scene, byType);
 					if (existing != null) return existing;
