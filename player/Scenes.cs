@@ -165,9 +165,48 @@ namespace Player
 				var m = Comp(same[2]);
 				if (m != null) SetPath(Comp(same[0]), same[1].Split('.'), 0, m.gameObject);
 			}
+			foreach (var slots in DataSlots)
+				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
+					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
+			WireAll();
 			foreach (var go in EngineHost.GameObjects)
 				foreach (var c in go.GetComponents<Component>())
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
+		}
+
+		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
+		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
+		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots).
+		static readonly string[][] DataSlots =
+		{
+			new[] { "TournamentZone", "LeagueIcons", "5" }, new[] { "TournamentZone", "TournamentIcons", "5" },
+			new[] { "TournamentZone", "TournamentRewardIcons", "5" },
+			new[] { "ShopZone", "credsImages.BaseImages", "4" }, new[] { "ShopZone", "diamondsImages.BaseImages", "4" },
+			new[] { "ShopZone", "bagsImages.BaseImages", "3" },
+			new[] { "SpecialShopCardZone", "specialCards", "3" },
+			new[] { "SlotRewardedBagManager", "slots", "4" },
+			new[] { "M2GMapZone", "allNodesArray", "16" },
+			new[] { "ThreePCRuleManager", "arrayOfThreePointerShotPositions", "5" },
+		};
+		static void Fit(object target, string[] path, int at, int count, GameObject owner)
+		{
+			var f = target?.GetType().GetField(path[at], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f == null) { Console.Error.WriteLine("scene: no field " + string.Join(".", path)); return; }
+			if (at < path.Length - 1)
+			{
+				object inner = f.GetValue(target);
+				Fit(inner, path, at + 1, count, owner);
+				f.SetValue(target, inner);
+				return;
+			}
+			var had = f.GetValue(target) as Array;
+			var et = f.FieldType.GetElementType();
+			var arr = Array.CreateInstance(et, Math.Max(count, had?.Length ?? 0));
+			had?.CopyTo(arr, 0);
+			for (int i = 0; i < arr.Length; i++)
+				if (arr.GetValue(i) as Object == null) arr.SetValue(SlotObject(et, f.Name + i, owner), i);
+			f.SetValue(target, arr);
+			foreach (var e in arr) Dress(e is Component ec ? ec.gameObject : e as GameObject, ("elem", f));
 		}
 
 		// Slots the code fills at run time must start empty (a scene leaves them unset; the filler would not).
@@ -182,6 +221,18 @@ namespace Player
 				if (go != null && !IsUnder(go, "Prefabs")) Object.DestroyImmediate(go);
 				Set(team, f, null);
 			}
+			// fields the code sets to a copy it makes (`toastPopUp = Instantiate(mZone.Toast)`) start empty
+			ScanCode();
+			foreach (var go in EngineHost.GameObjects)
+				foreach (var c in go.GetComponents<MonoBehaviour>())
+					for (var t = c?.GetType(); t != null && t.Assembly == Game && !IsUnder(go, "Prefabs"); t = t.BaseType)
+						foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						{
+							if (!s_CopyOf.TryGetValue(f, out var src) || !src.Copy || !(f.GetValue(c) is Object v) || v == null) continue;
+							var placed = v as GameObject ?? (v as Component)?.gameObject;
+							if (placed != null && placed.name == f.Name && placed.transform.parent == c.transform) Object.DestroyImmediate(placed);
+							f.SetValue(c, null);
+						}
 			// popups (and empty panels and screens) made for fields start hidden, as a scene keeps them until shown
 			var main = SceneManager.GetSceneByName(Main);
 			foreach (var go in EngineHost.GameObjects)
@@ -486,15 +537,14 @@ namespace Player
 			foreach (var t in Game.GetTypes())
 				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					Flow(m);
-			foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
-				if (s_Wants.TryGetValue(kv.Key, out var wants))
-					foreach (var src in kv.Value) foreach (var w in wants) Want(src, w.Key, w.Value);
-			foreach (var kv in s_CopyOf) // a copy kept in a field: what is read off that field, its prefab carries
-				if (kv.Value.Key is FieldInfo prefab)
+			foreach (var kv in s_CopyOf) // a copy (or a parameter) kept in a field: what is read off that field, its source carries
 				{
 					if (s_Needs.TryGetValue(kv.Key, out var list)) foreach (var w in list.ToList()) Want(kv.Value, w, 1);
 					if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(kv.Value, w.Key, w.Value);
 				}
+			foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
+				if (s_Wants.TryGetValue(kv.Key, out var wants))
+					foreach (var src in kv.Value) foreach (var w in wants) Want(src, w.Key, w.Value);
 			foreach (var more in MoreNeeds)
 			{
 				var f = Type(more[0])?.GetField(more[1]);
@@ -514,8 +564,7 @@ namespace Player
 		sealed class Src { public object Key; public bool Copy; public Type Many; public int Const = -1; public string Str; }
 		static readonly Dictionary<object, Dictionary<Type, int>> s_Wants = new Dictionary<object, Dictionary<Type, int>>();
 		static readonly Dictionary<object, List<Src>> s_Handed = new Dictionary<object, List<Src>>();
-		static readonly Dictionary<FieldInfo, Src> s_CopyOf = new Dictionary<FieldInfo, Src>(); // field = Instantiate(prefab source)
-		static readonly HashSet<FieldInfo> s_ByIndex = new HashSet<FieldInfo>(); // arrays indexed by a variable
+		static readonly Dictionary<FieldInfo, Src> s_CopyOf = new Dictionary<FieldInfo, Src>(); // field = Instantiate(source) or = parameter
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
 
@@ -580,7 +629,7 @@ namespace Player
 				{
 					var v = Pop();
 					if (name == "stfld") Pop();
-					if (v?.Copy == true && v.Key != null && Member(m, il, at) is FieldInfo kept) s_CopyOf[kept] = v;
+					if (v?.Key != null && (v.Copy || v.Key is ValueTuple<MethodInfo, int>) && Member(m, il, at) is FieldInfo kept) s_CopyOf[kept] = v;
 				}
 				else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca"))
 					stack.Add(locals.TryGetValue(Index(), out var v) ? v : null);
@@ -597,10 +646,16 @@ namespace Player
 					if (arr?.Many != null && index?.Const >= 0) Want(new Src { Key = arr.Key }, arr.Many, index.Const + 1);
 					if (arr?.Key is FieldInfo af && arr.Many == null && af.FieldType.IsArray && !arr.Copy)
 					{
-						if (index?.Const < 0 || index == null) s_ByIndex.Add(af);
 						stack.Add(new Src { Key = ("elem", af) });
 					}
 					else stack.Add(null);
+				}
+				else if (name.StartsWith("stelem"))
+				{
+					Pop();
+					var index = Pop();
+					if (Pop()?.Key is FieldInfo af && af.FieldType.IsArray && index?.Const >= 0)
+						s_Slots[af] = Math.Max(index.Const + 1, s_Slots.TryGetValue(af, out int had) ? had : 0);
 				}
 				else if (name == "castclass" || name == "isinst") { }
 				else if (name == "dup") stack.Add(stack.Count > 0 ? stack[stack.Count - 1] : null);
