@@ -79,6 +79,8 @@ namespace Player
 			new[] { "Canvas/FBPWFuiManager", "FBPWFuiManager" },
 			new[] { "Canvas/LevelUpManager", "LevelUpManager" },
 			new[] { "Canvas/UIStashBallManager", "UIStashBallManager" },
+			new[] { "Canvas/Game/openLockerEarlyPopUp", "OpenLockerEarlyManager" },
+			new[] { "Canvas/Game/newLockerAvailablePopUp", "NewLockerAvailableManager" },
 			new[] { "GameManager", "GameManager", "GameZone", "LiveEventTimeController" },
 		};
 
@@ -165,6 +167,11 @@ namespace Player
 				var m = Comp(same[2]);
 				if (m != null) SetPath(Comp(same[0]), same[1].Split('.'), 0, m.gameObject);
 			}
+			foreach (var on in OnFieldObject)
+			{
+				var go = Path(on[1].Split('.'), Comp(on[0]));
+				if (go != null) Add(go, on[2]);
+			}
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
@@ -172,6 +179,14 @@ namespace Player
 			foreach (var go in EngineHost.GameObjects)
 				foreach (var c in go.GetComponents<Component>())
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
+		}
+
+		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
+		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
+		static GameObject Path(string[] path, object target)
+		{
+			foreach (var f in path) target = Get(target, f);
+			return target as GameObject ?? (target as Component)?.gameObject;
 		}
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
