@@ -181,6 +181,8 @@ namespace Player
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
+		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
+		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		static GameObject Path(string[] path, object target)
@@ -250,12 +252,24 @@ namespace Player
 						}
 			// popups (and empty panels and screens) made for fields start hidden, as a scene keeps them until shown
 			var main = SceneManager.GetSceneByName(Main);
+			var holders = new HashSet<GameObject>();
+			foreach (var go in EngineHost.GameObjects)
+				foreach (var c in go.GetComponents<MonoBehaviour>())
+					for (var t = c?.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
+						foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (s_Holders.Contains(f) && f.GetValue(c) is Object v && (v as GameObject ?? (v as Component)?.gameObject) is GameObject h) holders.Add(h);
 			foreach (var go in EngineHost.GameObjects)
 			{
+				if (holders.Contains(go)) continue; // a list's content holder: empty until the code fills it
 				string n = go.name.ToLowerInvariant();
 				bool empty = go.transform.childCount == 0 && go.GetComponents<MonoBehaviour>().All(c => c.GetType().Assembly != Game);
 				if (go.scene == main && go.transform.parent != null && !IsUnder(go, "Prefabs") && (n.EndsWith("popup") || (empty && (n.EndsWith("panel") || n.EndsWith("screen")))))
 					go.SetActive(false);
+			}
+			foreach (var inside in Inside)
+			{
+				var zone = Comp(inside[0]);
+				Path(new[] { inside[1] }, zone)?.transform.SetParent(Path(new[] { inside[2] }, zone)?.transform, false);
 			}
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)
@@ -580,6 +594,7 @@ namespace Player
 		static readonly Dictionary<object, Dictionary<Type, int>> s_Wants = new Dictionary<object, Dictionary<Type, int>>();
 		static readonly Dictionary<object, List<Src>> s_Handed = new Dictionary<object, List<Src>>();
 		static readonly Dictionary<FieldInfo, Src> s_CopyOf = new Dictionary<FieldInfo, Src>(); // field = Instantiate(source) or = parameter
+		static readonly HashSet<FieldInfo> s_Holders = new HashSet<FieldInfo>(); // where the code puts copies (content of lists)
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
 
@@ -699,6 +714,11 @@ namespace Player
 							break;
 						case "Instantiate":
 							if (args.Length > 0 && args[0]?.Key != null) result = new Src { Key = args[0].Key, Copy = true };
+							if (args.Length > 0 && args[0]?.Key is FieldInfo prefab && !prefab.IsStatic) s_Templates.Add(prefab);
+							if (args.Length > 1 && args[1]?.Key is FieldInfo into) s_Holders.Add(into);
+							break;
+						case "SetParent": case "SetParentReset":
+							if (args.Length > (callee.IsStatic ? 1 : 0) && args[callee.IsStatic ? 1 : 0]?.Key is FieldInfo parent) s_Holders.Add(parent);
 							break;
 					}
 					if (callee.DeclaringType?.Assembly == Game)
