@@ -103,7 +103,7 @@ namespace Player
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
 		static readonly string[][] ResourcePrefabs =
 		{
-			new[] { "GoogleAnalyticsManager", "GoogleAnalyticsManager" },
+			new[] { "GoogleAnalyticsManager", "GoogleAnalyticsManager" }, new[] { "GoogleAnalyticsManager/AnayticsTrackerProd", "GoogleAnalyticsV3" },
 			new[] { "ArenaImgPrefab_ChampArena", "Image" }, new[] { "ArenaImgPrefab_1", "Image" }, new[] { "ArenaImgPrefab_2", "Image" },
 			new[] { "ArenaImgPrefab_3", "Image" }, new[] { "ArenaImgPrefab_4", "Image" }, new[] { "ArenaImgPrefab_5", "Image" },
 			new[] { "Bag_Prize_Text", "Text" },
@@ -394,7 +394,8 @@ namespace Player
 			foreach (var go in new[] { Resources.Load(name) as GameObject, Resources.Load<GameObject>(name) })
 				foreach (var n in components)
 				{
-					var t = Type(n) ?? typeof(Object).Assembly.GetTypes().FirstOrDefault(x => x.Name == n && typeof(Component).IsAssignableFrom(x));
+					var t = Type(n) ?? AppDomain.CurrentDomain.GetAssemblies().Where(a => a != Game && !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); } })
+						.FirstOrDefault(x => x.Name == n && typeof(Component).IsAssignableFrom(x)); // the engine's or an SDK stand-in's
 					if (t == null) { Console.Error.WriteLine("scene: no component class " + n + "; prefab " + name + " left without it"); continue; }
 					var c = go.GetComponent(t) ?? go.AddComponent(t);
 					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
