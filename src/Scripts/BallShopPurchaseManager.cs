@@ -406,7 +406,7 @@ public class BallShopPurchaseManager : Singleton<BallShopPurchaseManager>, IDash
         }
         if(rareBallPool.Count == 0) {
             rareBallPool = commonBallPool;
-        } else {
+        } else if(rareBallPool != commonBallPool) {
             uniqueCards += rareBallPool.Count;
         }
         if(epicBallPool.Count == 0) {
@@ -415,7 +415,7 @@ public class BallShopPurchaseManager : Singleton<BallShopPurchaseManager>, IDash
             } else {
                 epicBallPool = commonBallPool;
             }
-        } else {
+        } else if(epicBallPool != commonBallPool && epicBallPool != rareBallPool) {
             uniqueCards += epicBallPool.Count;
         }
     }

@@ -464,13 +464,6 @@ namespace com.quavovel.bball.Shop
 
                     int bagsPurchased = PlayerPrefs.GetInt(PrefsConsts.BAGS_PURCHASED, 0);
                     PlayerPrefs.SetInt(PrefsConsts.BAGS_PURCHASED, bagsPurchased + 1);
-                }
-                else
-                {
-                    purchaseInfo.Holder.transform.GetComponent<Animator>().SetTrigger("DisablePopupAnimation");
-                    Invoke("destroyObjAfterSomeTime", 0.25f);
-                    handleNotEnoughCurrency(myBagData, bagPackType);
-                }
                 
                 CurrencyType _currencyType = myBagData.costInfo[Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats.ArenaUnlocked].costCurrency;
                 float _cost = myBagData.costInfo[Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats.ArenaUnlocked].cost;
@@ -486,6 +479,13 @@ namespace com.quavovel.bball.Shop
                     bagString,
                     "BAG",delegate (string result) { }
             );
+                }
+                else
+                {
+                    purchaseInfo.Holder.transform.GetComponent<Animator>().SetTrigger("DisablePopupAnimation");
+                    Invoke("destroyObjAfterSomeTime", 0.25f);
+                    handleNotEnoughCurrency(myBagData, bagPackType);
+                }
                 purchaseInfo.BuyButton.onClick.RemoveAllListeners_Callback(purchaseInfo.BuyButton);
             });
 
