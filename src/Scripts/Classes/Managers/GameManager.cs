@@ -548,6 +548,7 @@ namespace com.quavovel.bball.manager
                 UIManager.Instance.enableNewHomeScreenPanel(true);
                 Invoke("showFadeInEffect", 0.03f);
             }
+            SevenDayRetentionManager.Instance.startEngine();
         }
 
         void showFadeInEffect()

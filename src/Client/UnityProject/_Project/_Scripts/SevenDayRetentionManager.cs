@@ -27,7 +27,7 @@ public class  SevenDayRetentionManager : Singleton<SevenDayRetentionManager>
     int dayIndexForPrize = -1;
     public void startEngine()
     {
-
+        checkForSevenDayRetentionPolicy();
     }
     void OnEnable()
     {
@@ -38,7 +38,17 @@ public class  SevenDayRetentionManager : Singleton<SevenDayRetentionManager>
 
     public void checkForSevenDayRetentionPolicy()
     {
-
+        int dayIndexForLastPrize;
+        bool eligible;
+        checkEligibility_GetDay(out dayIndexForPrize, out dayIndexForLastPrize, out eligible);
+        if (!eligible)
+        {
+            Singleton<UIManager>.Instance.homeScreenDisplayManager.mZone.bagSlotContainer.mObj.SetActive(true);
+            this.gameObject.SetActive(false);
+            return;
+        }
+        updateValues(dayIndexForPrize);
+        StartCoroutine(showPrize(dayIndexForPrize, dayIndexForLastPrize));
     }
     public void PlayAudio()
     {
