@@ -128,6 +128,7 @@ namespace com.quavovel.bball.manager
             {
                 return;
             }
+            Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats.UserBall = ball;
             Renderer ballRenderer = sZone.ballPrefab.GetComponentInChildren<Renderer>();
             if (ballRenderer != null)
             {
