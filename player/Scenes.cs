@@ -151,8 +151,14 @@ namespace Player
 			var challenge = Comp("ChallengeManager");
 			Set(challenge, "hoopShotTarget", Child(challenge.gameObject, "HoopShotTarget", Hoop + new Vector3(0f, 0.1f, 0f), Vector3.one).transform);
 			Set(challenge, "bankShotTarget", Child(challenge.gameObject, "BankShotTarget", Hoop + new Vector3(0f, 0.3f, Rim + 0.12f), Vector3.one).transform);
+			SharedHoop((GameObject)Get(Comp("EnvironmentZone"), "sharedHoopGameObject"));
 			var shooter = avatars["playerMalePrefab"].GetComponent(Type("PlayerShotCalculator"));
-			foreach (var ball in new[] { "shotBallPrefab", "aiShotBallPrefab" }) ((GameObject)Get(shooter, ball)).GetComponent<SphereCollider>().radius = 0.12f; // a basketball
+			foreach (var ball in new[] { "shotBallPrefab", "aiShotBallPrefab" })
+			{
+				var b = (GameObject)Get(shooter, ball);
+				b.GetComponent<SphereCollider>().radius = 0.12f; // a basketball
+				b.AddComponent<AudioSource>(); // the throw sound (the rule managers' onShootBall)
+			}
 			Set(Comp("UIZone"), "UICanvas", canvas);
 			Set(Comp("UIZone"), "UICanvas_Back", topCanvas);
 			Set(Comp("UIZone"), "uiCamera", uiCamera);
@@ -215,11 +221,6 @@ namespace Player
 
 			Vector3 hoop = Hoop;
 			const float r = Rim, t = 0.02f;
-			var net = Child(court, "Net", hoop + new Vector3(0f, -0.25f, 0f), Vector3.one);
-			net.tag = "Net";
-			net.AddComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[4];
-			Add(net, "NetColliderController");
-
 			Box(court, "Ground", "Collider-Ground", new Vector3(0f, -0.5f, 14f), new Vector3(30f, 1f, 30f), false);
 			Box(court, "Backboard", "Collider-Backboard", hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
 			Box(court, "RimLeft", "Collider-Rim", hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
@@ -292,7 +293,58 @@ namespace Player
 			Set(zone, "myRenderer", parts[3].AddComponent<SkinnedMeshRenderer>());
 			Set(zone, "myEyesBottomForFemale", parts[4].AddComponent<SkinnedMeshRenderer>());
 			parts[3].GetComponent<Renderer>().sharedMaterials = new[] { "Body", "Top", "Shorts", "shoes" }.Select(n => new Material(Shader.Find("Standard")) { name = n }).ToArray();
+			go.GetComponent<Animator>().runtimeAnimatorController = PlayerAnimator();
+			// where the shot leaves the hands (a jump shot's release, above the head)
+			Set(go.GetComponent(Type("PlayerShotCalculator")), "startPositionTransform", Child(go, "BallRelease", new Vector3(0f, 2.5f, 0.3f), Vector3.one).transform);
+			// the camera's spots behind the avatar with their field of view, as the rule managers index them (player 1, player 2,
+			// practice; each close to far)
+			var cams = Child(go, "CameraPositions", Vector3.zero, Vector3.one);
+			for (int side = 0; side < 3; side++)
+			{
+				var set = Child(cams, "Side" + side, Vector3.zero, Vector3.one);
+				for (int n = 0; n < 3; n++) Add(Child(set, "Spot" + n, new Vector3(0f, 2f + n, -3f - 2f * n), Vector3.one), "FieldOfView");
+			}
 			return go;
+		}
+
+		// The hoop every court shares (EnvironmentZone.sharedHoopGameObject): its first child the hoop's physics (the rim-impact
+		// animator), whose first child the net (the cloth the pause menu stills; tagged Net, where shots hang their colliders).
+		static void SharedHoop(GameObject hoop)
+		{
+			hoop.transform.position = Hoop;
+			var physics = hoop.transform.childCount > 0 ? hoop.transform.GetChild(0).gameObject : Child(hoop, "HoopPhysics", Hoop, Vector3.one);
+			if (physics.GetComponent<Animator>() == null) physics.AddComponent<Animator>();
+			var net = Child(physics, "Net", Hoop + new Vector3(0f, -0.25f, 0f), Vector3.one);
+			net.transform.SetAsFirstSibling();
+			net.tag = "Net";
+			net.AddComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[4];
+			net.AddComponent(Type("NetColliderController"));
+		}
+
+		// The avatar's animator controller: what its clips held. Locomotion (first: the default state) is a blend tree over
+		// velocityX/velocityZ whose root motion is a metre a second per unit, with a dribble bounce (playBallBounce) every
+		// half second; each trigger (HashId) enters its clip: the jump shot releases the ball (instantiateBallSetVelocityToScore)
+		// on its way up. State, trigger, length (s), event function, event time (s).
+		static readonly object[][] PlayerStates =
+		{
+			new object[] { "Shoot", "shootButtonDown", 1.2f, "instantiateBallSetVelocityToScore", 0.45f },
+			new object[] { "Celebration", "celebration", 2.5f }, new object[] { "CelebrationTutorial", "celebrationTutorial", 2.5f },
+			new object[] { "Disappointment", "disappointment", 2.5f }, new object[] { "BackToUI", "backtoUI", 1f },
+			new object[] { "StartGame", "startGame", 1f }, new object[] { "Versus", "versusMode", 1f },
+		};
+		static RuntimeAnimatorController PlayerAnimator()
+		{
+			var controller = new RuntimeAnimatorController { name = "PlayerAnimator" };
+			var run = new AnimationClip { name = "Locomotion", length = 0.5f, wrapMode = WrapMode.Loop, averageSpeed = new Vector3(1f, 0f, 1f) };
+			run.AddEvent(new AnimationEvent { functionName = "playBallBounce", time = 0.25f });
+			controller.AddState("Locomotion", run, null, "velocityX", "velocityZ");
+			foreach (var st in PlayerStates)
+			{
+				var clip = new AnimationClip { name = (string)st[0], length = (float)st[2] };
+				if (st.Length > 3) clip.AddEvent(new AnimationEvent { functionName = (string)st[3], time = (float)st[4] });
+				controller.AddState((string)st[0], clip, (string)st[1]);
+			}
+			return controller;
 		}
 
 		static Transform VfxPrefab(GameObject holder, string name)
