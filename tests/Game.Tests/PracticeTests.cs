@@ -23,6 +23,12 @@ namespace Game.Tests
 				Swipe(game, 450);
 				game.Run(3);
 				Assert.Equal("2", Game.Text("hudManager/score"));
+
+				// pause, then quit to home: the game runs again
+				Commands.Call("GameUIManager", "onPauseClick", "true");
+				Commands.Call("GameUIManager", "OnPracticeQuitPressed");
+				Commands.Call("GameUIManager", "quitGame");
+				Assert.Equal(1f, UnityEngine.Time.timeScale);
 			}
 		}
 

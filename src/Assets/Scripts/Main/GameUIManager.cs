@@ -839,7 +839,7 @@ namespace com.quavovel.bball.manager{
 			if(!NetworkInspector.Instance.isInternetAvailable){
 				NetworkInspector.Instance.showNoInternetToast();
 			}
-			AllListeners.Instance.gameStatusListeners.ForEach (delegate(IGameStatus x) {
+			new List<IGameStatus>(AllListeners.Instance.gameStatusListeners).ForEach (delegate(IGameStatus x) {
 				x.OnGameQuit();
 			});
 			GameManager.Instance.hudManager.BoostHandler ();
