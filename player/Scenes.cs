@@ -223,6 +223,8 @@ namespace Player
 			const float r = Rim, t = 0.02f;
 			Box(court, "Ground", "Collider-Ground", new Vector3(0f, -0.5f, 14f), new Vector3(30f, 1f, 30f), false);
 			Box(court, "Backboard", "Collider-Backboard", hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
+			// the board takes most of a shot's pace, so a bank shot (PlayerShotCalculator aims long, past the board) drops into the hoop
+			court.transform.Find("Backboard").GetComponent<Collider>().material = new PhysicMaterial("Backboard") { bounciness = 0.3f };
 			Box(court, "RimLeft", "Collider-Rim", hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
 			Box(court, "RimRight", "Collider-Rim", hoop + new Vector3(r, 0f, 0f), new Vector3(t, t, 2 * r), false);
 			Box(court, "RimFront", "Collider-Rim", hoop + new Vector3(0f, 0f, -r), new Vector3(2 * r, t, t), false);
@@ -294,6 +296,12 @@ namespace Player
 			Set(zone, "myEyesBottomForFemale", parts[4].AddComponent<SkinnedMeshRenderer>());
 			parts[3].GetComponent<Renderer>().sharedMaterials = new[] { "Body", "Top", "Shorts", "shoes" }.Select(n => new Material(Shader.Find("Standard")) { name = n }).ToArray();
 			go.GetComponent<Animator>().runtimeAnimatorController = PlayerAnimator();
+			// the body the court's floor bonus spot feels (FloorBonusTriggerManager: a "Player" collider with its shot calculator)
+			go.tag = "Player";
+			var body = go.AddComponent<BoxCollider>();
+			body.center = new Vector3(0f, 1f, 0f);
+			body.size = new Vector3(0.6f, 2f, 0.6f);
+			go.AddComponent<Rigidbody>().isKinematic = true;
 			// where the shot leaves the hands (a jump shot's release, above the head)
 			Set(go.GetComponent(Type("PlayerShotCalculator")), "startPositionTransform", Child(go, "BallRelease", new Vector3(0f, 2.5f, 0.3f), Vector3.one).transform);
 			// the camera's spots behind the avatar with their field of view, as the rule managers index them (player 1, player 2,
