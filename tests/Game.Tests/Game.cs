@@ -6,6 +6,7 @@ using System.Threading;
 using com.quavovel.bball.api;
 using com.quavovel.bball.util;
 using GameServerStub;
+using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
 
@@ -60,6 +61,23 @@ namespace Game.Tests
 			if (RunUntil(() => Commands.Panels().Any(p => p.EndsWith("termsAndCondition(Clone)"))))
 				Commands.Call("TermsandConditonManager", "OnAcceptClicked");
 			return RunUntil(() => !string.IsNullOrEmpty(Text("Game/playerName")) && Time.timeScale == 1f);
+		}
+
+		// A later launch of a player past the tutorial: the server's stored profile (the test's own input) gets ftue "0" and
+		// whatever the test changes in its UserStats, then the app starts anew on the same device with its data wiped.
+		public static Game StartReturning(Action<JObject> userStats = null)
+		{
+			var game = Start();
+			game.ReachHome();
+			JObject user = game.Server.Store.Users.Single();
+			var stats = (JObject)user["profile"]["UserStats"];
+			stats["ftue"] = "0";
+			userStats?.Invoke(stats);
+			game.Server.Store.Save(user);
+			Directory.Delete(game.PlayerData, true);
+			game.Launch();
+			game.RunUntil(() => !string.IsNullOrEmpty(Text("Game/playerName")) && Time.timeScale == 1f);
+			return game;
 		}
 
 		public void Run(float seconds) => RunUntil(() => false, seconds);

@@ -9,9 +9,8 @@ namespace Game.Tests
 		[Fact]
 		public void AGoodSwipeScoresAndAShortOneDoesNot()
 		{
-			using (var game = Game.Start())
+			using (var game = Game.StartReturning())
 			{
-				Assert.True(game.ReachHome());
 				Commands.Call("SettingsManager", "shootModeButtonPressed", "true"); // a new player may be set to flick the phone
 				Commands.Call("UIManager", "onPracticeBtnClicked");
 				game.Run(6); // the black loading screen, then the avatar runs to its spot
