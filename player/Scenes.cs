@@ -182,8 +182,14 @@ namespace Player
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
-		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
-		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
+		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the log-in form's
+		// and the registration form's fields, alike named, each in its form's object): zone, child (`x.*`: every object of
+		// x), parent (not an object of the zone: a new object named so).
+		static readonly string[][] Inside =
+		{
+			new[] { "UniversityZone", "contentPanel", "UniversityScreen" },
+			new[] { "LogInZone", "quavovelLogIn.*", "quavovelLogIn" }, new[] { "LogInZone", "registeration.*", "registeration" },
+		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		static GameObject Path(string[] path, object target)
@@ -270,7 +276,12 @@ namespace Player
 			foreach (var inside in Inside)
 			{
 				var zone = Comp(inside[0]);
-				Path(new[] { inside[1] }, zone)?.transform.SetParent(Path(new[] { inside[2] }, zone)?.transform, false);
+				if (zone == null) continue;
+				var into = Path(new[] { inside[2] }, zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
+				var from = inside[1].Split('.');
+				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
+				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
+				foreach (var o in objects ?? new object[0]) (o as GameObject ?? (o as Component)?.gameObject)?.transform.SetParent(into.transform, false);
 			}
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)

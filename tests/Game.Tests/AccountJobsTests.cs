@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using com.quavovel.bball.api;
 using com.quavovel.bball.manager;
 using com.quavovel.bball.util;
 using Player;
@@ -7,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J4 and J3 from the start, as a new player meets them.
+	// J4, J2 and J3 from the start, as a new player meets them.
 	public class AccountJobsTests
 	{
 		[Fact]
@@ -18,6 +19,38 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => GameManager.Instance.mode == GameMode.TUTORIAL));
 				Assert.Equal(Tutorial.ENABLED, GameManager.Instance.tutorialType);
 			}
+		}
+
+		[Fact]
+		public void AnEmailAccountRegisteredOnOnePhoneLogsInOnAnother()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Commands.Call("LogInManager", "onRegister");
+				Assert.Equal("Please fill all Inputs", Game.Text("toastMessage"));
+				Fill("registeration", "ann@example.com", "secret1", "ANNIE");
+				Commands.Call("LogInManager", "onRegister");
+				Assert.True(game.RunUntil(() => (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["emailID"] == "ann@example.com"));
+				Assert.Equal("ANNIE", (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["nickName"]);
+
+				game.Launch("second");
+				Assert.True(game.ReachHome());
+				string guest = Game.Text("Game/playerName");
+				Fill("quavovelLogIn", "ann@example.com", "wrong");
+				Commands.Call("LogInManager", "onQuavovelLogIn");
+				game.Run(2);
+				Assert.Equal(guest, DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.NickName.ToUpper());
+				Fill("quavovelLogIn", "ann@example.com", "secret1");
+				Commands.Call("LogInManager", "onQuavovelLogIn");
+				Assert.True(game.RunUntil(() => DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.NickName == "ANNIE"));
+			}
+		}
+
+		static void Fill(string form, params string[] texts)
+		{
+			var fields = new[] { "emailID", "password", "nickName" };
+			for (int i = 0; i < texts.Length; i++) Assert.True(Commands.Type("Canvas/Game/logInManager/" + form + "/" + fields[i], texts[i]));
 		}
 
 		[Fact]
@@ -36,6 +69,9 @@ namespace Game.Tests
 					game.Launch();
 					Assert.True(game.RunUntil(() => Game.Text("/Title") == "WELCOME ANN"));
 					Assert.Equal("+10", Game.Text("/rewardAmount"));
+					Assert.True(Commands.Click("Managers/CollectButton"));
+					Assert.True(game.RunUntil(() => Game.Text("totalDiamonds") == "30"));
+					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single().SelectTokens("$..hardCurrency").Any(t => (string)t == "30")));
 				}
 			}
 			finally { Environment.SetEnvironmentVariable("FB_USER", null); }
