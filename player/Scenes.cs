@@ -473,7 +473,7 @@ namespace Player
 		}
 
 		// Engine components a script reads off its own object (`GetComponent<Animator>()`, `gameObject.GetComponent<Image>()`,
-		// also from its coroutines and lambdas): the scene had them on that object.
+		// `transform.GetComponent<Animator>()`, also from its coroutines and lambdas): the scene had them on that object.
 		static readonly Dictionary<Type, List<Type>> s_SelfNeeds = new Dictionary<Type, List<Type>>();
 		static List<Type> SelfNeeds(Type type)
 		{
@@ -489,11 +489,11 @@ namespace Player
 					if (il == null) continue;
 					for (int i = 0; i + 5 < il.Length; i++)
 					{
-						// ldarg.0 [ldfld <>4__this] [call get_gameObject] call(virt) GetComponent<T>
+						// ldarg.0 [ldfld <>4__this] [call get_gameObject | get_transform] call(virt) GetComponent<T>
 						if (il[i] != 0x02) continue;
 						int j = i + 1;
 						if (il[j] == 0x7B && j + 5 < il.Length && (Member(m, il, j + 1) as FieldInfo)?.Name.EndsWith("__this") == true) j += 5;
-						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && (Member(m, il, j + 1) as MethodInfo)?.Name == "get_gameObject") j += 5;
+						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && (Member(m, il, j + 1) as MethodInfo)?.Name is "get_gameObject" or "get_transform") j += 5;
 						if (j + 4 >= il.Length || (il[j] != 0x28 && il[j] != 0x6F)) continue;
 						if (Member(m, il, j + 1) is MethodInfo gc && gc.Name == "GetComponent" && gc.IsGenericMethod)
 						{

@@ -82,6 +82,8 @@ namespace UnityEngine
 			m_Params[id] = cur + (value - cur) * Mathf.Clamp01(deltaTime / (dampTime + deltaTime));
 		}
 		public float GetFloat(int id) => m_Params.TryGetValue(id, out var v) && v is float f ? f : 0f;
+		public bool GetBool(string name) => GetBool(StringToHash(name));
+		public bool GetBool(int id) => m_Params.TryGetValue(id, out var v) && v is bool b && b;
 		// A trigger stays set until reset (no transitions consume it here).
 
 		public void Play(string stateName) => Play(StringToHash(stateName), -1, float.NegativeInfinity);

@@ -4,11 +4,12 @@ using com.quavovel.bball.api;
 using com.quavovel.bball.manager;
 using com.quavovel.bball.util;
 using Player;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	// J4, J2 and J3 from the start, as a new player meets them.
+	// J4, J2, J3 and J41 from the start, as a new player meets them.
 	public class AccountJobsTests
 	{
 		[Fact]
@@ -75,6 +76,28 @@ namespace Game.Tests
 				}
 			}
 			finally { Environment.SetEnvironmentVariable("FB_USER", null); }
+		}
+
+		[Fact]
+		public void TheUpdatePopupLeadsToTheStoreAndTheOfflineToastComesAndGoes()
+		{
+			using (var game = Game.Start())
+			{
+				game.Server.AnnouncedVersion = "9.0";
+				game.Launch();
+				Assert.True(game.RunUntil(() => Game.Text("noNetworkPopUp(Clone)/title") == "UPDATE AVAILABLE"));
+				const string popup = "Canvas/noNetworkPopUp(Clone)";
+				Commands.Call(popup + ":CheckNetworkManager", "onUpdateClicked");
+				Assert.Contains(EngineHost.OpenedUrls, u => u.Contains("com.quavovel.collegebb"));
+				Commands.Call(popup + ":CheckNetworkManager", "onCrossClicked");
+				Assert.True(GameObject.Find(popup).GetComponent<Animator>().GetBool("DestroyPopupAnimation"));
+
+				Commands.Call("NetworkInspector", "onNetworkStatusChanged", "0");
+				Assert.Equal("NO INTERNET CONNECTION!", Game.Text("Toast(Clone)/toastMessage"));
+				Assert.False(GameObject.Find("Canvas/Toast(Clone)").GetComponentInChildren<Animator>().GetBool("exit"));
+				Commands.Call("NetworkInspector", "onNetworkStatusChanged", "1");
+				Assert.True(GameObject.Find("Canvas/Toast(Clone)").GetComponentInChildren<Animator>().GetBool("exit"));
+			}
 		}
 	}
 }
