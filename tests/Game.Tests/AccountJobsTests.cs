@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using com.quavovel.bball.api;
 using com.quavovel.bball.manager;
@@ -9,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J4, J2, J3 and J41 from the start, as a new player meets them.
+	// J4, J2, J3, J39 and J41 from the start, as a new player meets them.
 	public class AccountJobsTests
 	{
 		[Fact]
@@ -97,6 +99,36 @@ namespace Game.Tests
 				Assert.False(GameObject.Find("Canvas/Toast(Clone)").GetComponentInChildren<Animator>().GetBool("exit"));
 				Commands.Call("NetworkInspector", "onNetworkStatusChanged", "1");
 				Assert.True(GameObject.Find("Canvas/Toast(Clone)").GetComponentInChildren<Animator>().GetBool("exit"));
+			}
+		}
+
+		[Fact]
+		public void TermsAreReadAcceptedOrDeclined()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.RunUntil(() => Commands.Panels().Contains("Canvas/termsAndCondition(Clone)")));
+				Commands.Call("TermsandConditonManager", "OnLinkButtonClicked");
+				Assert.Contains("https://www.example.com/collegebb/terms", EngineHost.OpenedUrls);
+				Commands.Call("TermsandConditonManager", "OnAcceptClicked");
+				Assert.True(game.RunUntil(() => !Commands.Panels().Contains("Canvas/termsAndCondition(Clone)") && Time.timeScale == 1f));
+				Assert.Equal(2, PlayerPrefs.GetInt("termAndCondition"));
+				Assert.True(game.RunUntil(() => game.Server.Store.Users.Single()["ftueScreens"]?.ToString().Contains("Terms n Condition Accepted") == true));
+
+				// declining closes the app (the player's process ends there)
+				string data = Path.Combine(game.PlayerData, "..", "decliner");
+				var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+				psi.Environment["GAME_SERVER"] = game.Server.Url;
+				psi.Environment["PLAYER_DATA"] = data;
+				psi.Environment["DEVICE_ID"] = "decliner";
+				using (var player = Process.Start(psi))
+				{
+					var output = player.StandardOutput.ReadToEndAsync();
+					player.StandardInput.Write("wait 12\ncall TermsandConditonManager.OnDeclineClicked\nwait 3\nshow\n");
+					Assert.True(player.WaitForExit(60000));
+					Assert.DoesNotContain("-- texts", output.Result);
+					Assert.Contains("\"termAndCondition\": 1", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+				}
 			}
 		}
 	}
