@@ -5,13 +5,14 @@ using System.Linq;
 using com.quavovel.bball.api;
 using com.quavovel.bball.manager;
 using com.quavovel.bball.util;
+using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	// J4, J2, J3, J39 and J41 from the start, as a new player meets them.
+	// J4, J2, J3, J38, J39 and J41 from the start, as a new player meets them.
 	public class AccountJobsTests
 	{
 		[Fact]
@@ -129,6 +130,20 @@ namespace Game.Tests
 					Assert.DoesNotContain("-- texts", output.Result);
 					Assert.Contains("\"termAndCondition\": 1", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 				}
+			}
+		}
+
+		[Fact]
+		public void ThePhonesPushKeyIsStoredAndLocalRemindersAreScheduled()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Assert.True(game.RunUntil(() => game.Server.Store.Users.Single()["push"] is JArray push
+					&& push.Any(p => (string)p["pushStatus"] == "1" && ((string)p["firebaseToken"]).Length > 0)));
+				Assert.True(game.RunUntil(() => Commands.Show().Contains("Play for Swish Bag now")));
+				string notes = Commands.Show().Split("-- notifications")[1];
+				Assert.Contains("3 Point Challenge!!! Play Now. Entry Fee Waived for the Happy Hour.", notes);
 			}
 		}
 	}
