@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J4, J2, J3, J38, J39 and J41 from the start, as a new player meets them.
+	// J4, J2, J3, J38, J39, J40 and J41 from the start, as a new player meets them.
 	public class AccountJobsTests
 	{
 		[Fact]
@@ -75,7 +75,9 @@ namespace Game.Tests
 					Assert.Equal("+10", Game.Text("/rewardAmount"));
 					Assert.True(Commands.Click("Managers/CollectButton"));
 					Assert.True(game.RunUntil(() => Game.Text("totalDiamonds") == "30"));
-					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single().SelectTokens("$..hardCurrency").Any(t => (string)t == "30")));
+					// the gift is tracked (u/track)
+					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single()["currencyTrack"] is JArray track
+						&& track.Any(t => (string)t["activity"] == "PROMOTIONS" && (string)t["rewardType"] == "DIAMOND" && (string)t["quantity"] == "10")));
 				}
 			}
 			finally { Environment.SetEnvironmentVariable("FB_USER", null); }
@@ -144,6 +146,18 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Commands.Show().Contains("Play for Swish Bag now")));
 				string notes = Commands.Show().Split("-- notifications")[1];
 				Assert.Contains("3 Point Challenge!!! Play Now. Entry Fee Waived for the Happy Hour.", notes);
+			}
+		}
+
+		[Fact]
+		public void TheFirstStepsAreReportedToTheServerAndToAnalytics()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Assert.True(game.RunUntil(() => game.Server.Store.Users.Single()["ftueScreens"] is JArray screens
+					&& new[] { "Dashboard Download Completed", "Assetbundle Download Start" }.All(n => screens.Any(x => (string)x["screenName"] == n))));
+				Assert.Contains("screen:Dashboard Download Completed", GoogleAnalyticsV3.instance.Hits);
 			}
 		}
 	}
