@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J1: the program's start, as the player runs it, against the stand-in server.
+	// J1: the program's start (and a second start), as the player runs it, against the stand-in server.
 	public class BootTests
 	{
 		[Fact]
@@ -36,6 +36,26 @@ namespace Game.Tests
 				Assert.Single(game.Server.Store.Users);
 				Assert.Equal(nick, Game.Text("Game/playerName"));
 				Assert.Equal("750", Game.Text("totalCreds"));
+			}
+		}
+
+		[Fact]
+		public void ASecondStartKeepsTheBallShopTheFirstMade()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				string card = Game.Text("specialCards0/cardName");
+				Commands.Leave(game.Run);
+				var made = game.Server.Store.Users.Single()["profile"]["MyStash"]["ballShopDataDB"].DeepClone();
+				Assert.Equal(3, made.Count());
+				Assert.Single(made, d => (string)d["slotAvailable"] == "AVAILABLE");
+
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Assert.Equal(card, Game.Text("specialCards0/cardName"));
+				Commands.Leave(game.Run);
+				Assert.True(JToken.DeepEquals(made, game.Server.Store.Users.Single()["profile"]["MyStash"]["ballShopDataDB"]));
 			}
 		}
 
