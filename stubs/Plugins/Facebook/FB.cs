@@ -1,7 +1,8 @@
 // Stands in for the Facebook SDK for Unity 7.x (Facebook.Unity: FB, AccessToken, HttpMethod, OGActionType, the result
 // interfaces): a plain sign-in stand-in with no network.
 // The Facebook account on the device is given by the setting FB_USER="id:name" (optionally "id:name:email"; friends
-// who play in FB_FRIENDS="id:name,id:name"), or by a test through FB.SignInForTesting. Without an account every login
+// who play in FB_FRIENDS="id:name,id:name"); a test sets them before it starts the game (read again after each
+// EngineHost.Reset). Without an account every login
 // is cancelled and FB.IsLoggedIn stays false; with one, the game's login signs it in (the token is kept in
 // PlayerPrefs, so FB.Init restores it on the next run, as the SDK does). Graph calls answer from that account.
 using System;
