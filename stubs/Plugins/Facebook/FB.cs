@@ -2,9 +2,9 @@
 // interfaces): a plain sign-in stand-in with no network.
 // The Facebook account on the device is given by the setting FB_USER="id:name" (optionally "id:name:email"; friends
 // who play in FB_FRIENDS="id:name,id:name"); a test sets them before it starts the game (read again after each
-// EngineHost.Reset). Without an account every login
-// is cancelled and FB.IsLoggedIn stays false; with one, the game's login signs it in (the token is kept in
-// PlayerPrefs, so FB.Init restores it on the next run, as the SDK does). Graph calls answer from that account.
+// EngineHost.Reset). Without an account every login is cancelled and FB.IsLoggedIn stays false; with one, the game's
+// login signs it in (the token is kept in PlayerPrefs, so FB.Init restores it on the next run, as the SDK does). Graph
+// calls answer from that account.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
