@@ -188,8 +188,14 @@ namespace Player
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
-		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
-		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
+		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the log-in form's
+		// and the registration form's fields, alike named, each in its form's object): zone, child (`x.*`: every object of
+		// x), parent (not an object of the zone: a new object named so).
+		static readonly string[][] Inside =
+		{
+			new[] { "UniversityZone", "contentPanel", "UniversityScreen" },
+			new[] { "LogInZone", "quavovelLogIn.*", "quavovelLogIn" }, new[] { "LogInZone", "registeration.*", "registeration" },
+		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		static GameObject Path(string[] path, object target)
@@ -276,7 +282,12 @@ namespace Player
 			foreach (var inside in Inside)
 			{
 				var zone = Comp(inside[0]);
-				Path(new[] { inside[1] }, zone)?.transform.SetParent(Path(new[] { inside[2] }, zone)?.transform, false);
+				if (zone == null) continue;
+				var into = Path(new[] { inside[2] }, zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
+				var from = inside[1].Split('.');
+				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
+				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
+				foreach (var o in objects ?? new object[0]) (o as GameObject ?? (o as Component)?.gameObject)?.transform.SetParent(into.transform, false);
 			}
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)
@@ -522,7 +533,7 @@ namespace Player
 		}
 
 		// Engine components a script reads off its own object (`GetComponent<Animator>()`, `gameObject.GetComponent<Image>()`,
-		// also from its coroutines and lambdas): the scene had them on that object.
+		// `transform.GetComponent<Animator>()`, also from its coroutines and lambdas): the scene had them on that object.
 		static readonly Dictionary<Type, List<Type>> s_SelfNeeds = new Dictionary<Type, List<Type>>();
 		static List<Type> SelfNeeds(Type type)
 		{
@@ -538,11 +549,11 @@ namespace Player
 					if (il == null) continue;
 					for (int i = 0; i + 5 < il.Length; i++)
 					{
-						// ldarg.0 [ldfld <>4__this] [call get_gameObject] call(virt) GetComponent<T>
+						// ldarg.0 [ldfld <>4__this] [call get_gameObject | get_transform] call(virt) GetComponent<T>
 						if (il[i] != 0x02) continue;
 						int j = i + 1;
 						if (il[j] == 0x7B && j + 5 < il.Length && (Member(m, il, j + 1) as FieldInfo)?.Name.EndsWith("__this") == true) j += 5;
-						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && (Member(m, il, j + 1) as MethodInfo)?.Name == "get_gameObject") j += 5;
+						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && (Member(m, il, j + 1) as MethodInfo)?.Name is "get_gameObject" or "get_transform") j += 5;
 						if (j + 4 >= il.Length || (il[j] != 0x28 && il[j] != 0x6F)) continue;
 						if (Member(m, il, j + 1) is MethodInfo gc && gc.Name == "GetComponent" && gc.IsGenericMethod)
 						{
