@@ -82,6 +82,7 @@ namespace Player
 			new[] { "Canvas/UIStashBallManager", "UIStashBallManager" },
 			new[] { "Canvas/Game/openLockerEarlyPopUp", "OpenLockerEarlyManager" },
 			new[] { "Canvas/Game/newLockerAvailablePopUp", "NewLockerAvailableManager" },
+			new[] { "Canvas/SevenDayRetentionManager", "SevenDayRetentionManager" },
 			new[] { "GameManager", "GameManager", "GameZone", "LiveEventTimeController" },
 		};
 
@@ -177,11 +178,19 @@ namespace Player
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
 			WireAll();
+			foreach (var value in Values)
+				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(value[0]))).Where(c => c != null).ToList())
+				{
+					var f = c.GetType().GetField(value[1]);
+					f.SetValue(c, Convert.ChangeType(value[2], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				}
 			foreach (var go in EngineHost.GameObjects)
 				foreach (var c in go.GetComponents<Component>())
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
+		// Values the prefabs' components hold: class, field, value (a currency burst: 10 images that reach the counter in 1 s).
+		static readonly string[][] Values = { new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" } };
 		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
 		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
@@ -194,7 +203,7 @@ namespace Player
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
-		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots).
+		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days).
 		static readonly string[][] DataSlots =
 		{
 			new[] { "TournamentZone", "LeagueIcons", "5" }, new[] { "TournamentZone", "TournamentIcons", "5" },
@@ -202,7 +211,7 @@ namespace Player
 			new[] { "ShopZone", "credsImages.BaseImages", "4" }, new[] { "ShopZone", "diamondsImages.BaseImages", "4" },
 			new[] { "ShopZone", "bagsImages.BaseImages", "3" },
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
-			new[] { "SlotRewardedBagManager", "slots", "4" },
+			new[] { "SlotRewardedBagManager", "slots", "4" }, new[] { "SevenDayRetentionZone", "sevenDayObjects", "7" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },
 			new[] { "ThreePCRuleManager", "arrayOfThreePointerShotPositions", "5" },
 		};
@@ -246,7 +255,7 @@ namespace Player
 					for (var t = c?.GetType(); t != null && t.Assembly == Game && !IsUnder(go, "Prefabs"); t = t.BaseType)
 						foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						{
-							if (!s_CopyOf.TryGetValue(f, out var src) || !src.Copy || !(f.GetValue(c) is Object v) || v == null) continue;
+							if (!s_CopyOf.TryGetValue(f, out var srcs) || !srcs.Any(x => x.Copy) || !(f.GetValue(c) is Object v) || v == null) continue;
 							var placed = v as GameObject ?? (v as Component)?.gameObject;
 							if (placed != null && placed.name == f.Name && placed.transform.parent == c.transform) Object.DestroyImmediate(placed);
 							f.SetValue(c, null);
@@ -547,7 +556,12 @@ namespace Player
 								k += 5;
 							}
 							if (call?.Name == "GetComponent" && call.IsGenericMethod) Need(field, call.GetGenericArguments()[0]);
-							else if (call?.Name == "get_parent") s_OwnParent.Add(field);
+							else if (call?.Name == "get_parent")
+							{
+								s_OwnParent.Add(field); // `.parent.GetComponent<T>()`: the holder carries a T
+								if (k + 5 < il.Length && (il[k] == 0x28 || il[k] == 0x6F) && Member(m, il, k + 1) is MethodInfo pc && pc.Name == "GetComponent" && pc.IsGenericMethod)
+									Want(new Src { Key = ("parent", field) }, pc.GetGenericArguments()[0], 1);
+							}
 							else if (call?.Name == "get_transform" && k + 6 < il.Length && il[k] >= 0x16 && il[k] <= 0x1E
 								&& (il[k + 1] == 0x6F || il[k + 1] == 0x28) && (Member(m, il, k + 2) as MethodInfo)?.Name == "GetChild")
 								s_Children[field] = Math.Max(s_Children.TryGetValue(field, out int was) ? was : 0, il[k] - 0x16 + 1);
@@ -570,8 +584,13 @@ namespace Player
 					Flow(m);
 			foreach (var kv in s_CopyOf) // a copy (or a parameter) kept in a field: what is read off that field, its source carries
 				{
-					if (s_Needs.TryGetValue(kv.Key, out var list)) foreach (var w in list.ToList()) Want(kv.Value, w, 1);
-					if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(kv.Value, w.Key, w.Value);
+					foreach (var src in kv.Value)
+					{
+						if (s_Needs.TryGetValue(kv.Key, out var list)) foreach (var w in list.ToList()) Want(src, w, 1);
+						if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
+						if (src.Key is FieldInfo sf && s_ChildNames.TryGetValue(kv.Key, out var names)) // and the named children
+							foreach (var n in names.ToList()) foreach (var w in Wants(("child", kv.Key, n)).ToList()) Want(new Src { Key = ("child", sf, n) }, w.Key, w.Value);
+					}
 				}
 			foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
 				if (s_Wants.TryGetValue(kv.Key, out var wants))
@@ -595,7 +614,7 @@ namespace Player
 		sealed class Src { public object Key; public bool Copy; public Type Many; public int Const = -1; public string Str; }
 		static readonly Dictionary<object, Dictionary<Type, int>> s_Wants = new Dictionary<object, Dictionary<Type, int>>();
 		static readonly Dictionary<object, List<Src>> s_Handed = new Dictionary<object, List<Src>>();
-		static readonly Dictionary<FieldInfo, Src> s_CopyOf = new Dictionary<FieldInfo, Src>(); // field = Instantiate(source) or = parameter
+		static readonly Dictionary<FieldInfo, List<Src>> s_CopyOf = new Dictionary<FieldInfo, List<Src>>(); // field = Instantiate(source) or = parameter (each one)
 		static readonly HashSet<FieldInfo> s_Holders = new HashSet<FieldInfo>(); // where the code puts copies (content of lists)
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
@@ -661,7 +680,11 @@ namespace Player
 				{
 					var v = Pop();
 					if (name == "stfld") Pop();
-					if (v?.Key != null && (v.Copy || v.Key is ValueTuple<MethodInfo, int>) && Member(m, il, at) is FieldInfo kept) s_CopyOf[kept] = v;
+					if (v?.Key != null && (v.Copy || v.Key is ValueTuple<MethodInfo, int>) && Member(m, il, at) is FieldInfo kept)
+					{
+						if (!s_CopyOf.TryGetValue(kept, out var l)) s_CopyOf[kept] = l = new List<Src>();
+						l.Add(v);
+					}
 				}
 				else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca"))
 					stack.Add(locals.TryGetValue(Index(), out var v) ? v : null);
@@ -705,7 +728,12 @@ namespace Player
 					switch (callee.Name)
 					{
 						case "get_gameObject": case "get_transform": result = self; break;
-						case "GetComponent": case "GetComponentInChildren": case "GetOrAddComponent":
+						case "GetComponentInChildren": // a part under the object (a prefab's effect reads `transform.parent` off itself)
+							if (mi != null && mi.IsGenericMethod && target?.Key is FieldInfo cf && typeof(Component).IsAssignableFrom(mi.GetGenericArguments()[0]))
+								Want(new Src { Key = ("child", cf, mi.GetGenericArguments()[0].Name) }, mi.GetGenericArguments()[0], 1);
+							else if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
+							break;
+						case "GetComponent": case "GetOrAddComponent":
 							if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
 							break;
 						case "GetComponents":
@@ -903,7 +931,7 @@ namespace Player
 							var game = Needs(f).FirstOrDefault(x => x.Assembly == Game);
 							var inScene = game != null && !IsUnder(owner, "Prefabs") ? SceneInstance(game, owner.scene) : null;
 							go = inScene != null ? inScene.gameObject : new GameObject(f.Name);
-							if (inScene == null) go.transform.SetParent(OwnParent(f) ? Child(owner, f.Name + "Holder", owner.transform.position, Vector3.one).transform : owner.transform, false);
+							if (inScene == null) go.transform.SetParent(OwnParent(f) ? Provide(Child(owner, f.Name + "Holder", owner.transform.position, Vector3.one), Wants(("parent", f))).transform : owner.transform, false);
 						}
 						Provide(go, Needs(f));
 						Dress(go, f);
