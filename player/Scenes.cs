@@ -203,7 +203,8 @@ namespace Player
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
-		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days).
+		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days;
+		// a bag texture for each bag and pack of ItemsData, 16 at most).
 		static readonly string[][] DataSlots =
 		{
 			new[] { "TournamentZone", "LeagueIcons", "5" }, new[] { "TournamentZone", "TournamentIcons", "5" },
@@ -212,6 +213,7 @@ namespace Player
 			new[] { "ShopZone", "bagsImages.BaseImages", "3" },
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" }, new[] { "SevenDayRetentionZone", "sevenDayObjects", "7" },
+			new[] { "ShopCardZone", "BagTextures", "16" }, new[] { "ShopCardZone", "PackTextures", "16" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },
 			new[] { "ThreePCRuleManager", "arrayOfThreePointerShotPositions", "5" },
 		};
@@ -582,19 +584,25 @@ namespace Player
 			foreach (var t in Game.GetTypes())
 				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					Flow(m);
-			foreach (var kv in s_CopyOf) // a copy (or a parameter) kept in a field: what is read off that field, its source carries
-				{
-					foreach (var src in kv.Value)
+			for (int pass = 0; pass < 3; pass++) // through chains of them (a parameter kept in a field, handed on, copied)
+			{
+				foreach (var kv in s_CopyOf) // a copy (or a parameter) kept in a field: what is read off that field, its source carries
 					{
-						if (s_Needs.TryGetValue(kv.Key, out var list)) foreach (var w in list.ToList()) Want(src, w, 1);
-						if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
-						if (src.Key is FieldInfo sf && s_ChildNames.TryGetValue(kv.Key, out var names)) // and the named children
-							foreach (var n in names.ToList()) foreach (var w in Wants(("child", kv.Key, n)).ToList()) Want(new Src { Key = ("child", sf, n) }, w.Key, w.Value);
+						foreach (var src in kv.Value)
+						{
+							if (s_Needs.TryGetValue(kv.Key, out var list)) foreach (var w in list.ToList()) Want(src, w, 1);
+							if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
+							if (src.Key is FieldInfo sf && s_ChildNames.TryGetValue(kv.Key, out var names)) // and the named children
+								foreach (var n in names.ToList()) foreach (var w in Wants(("child", kv.Key, n)).ToList()) Want(new Src { Key = ("child", sf, n) }, w.Key, w.Value);
+						}
 					}
-				}
-			foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
-				if (s_Wants.TryGetValue(kv.Key, out var wants))
-					foreach (var src in kv.Value) foreach (var w in wants) Want(src, w.Key, w.Value);
+				foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
+					if (s_Wants.TryGetValue(kv.Key, out var wants))
+						foreach (var src in kv.Value) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
+				foreach (var kv in s_OutOf) // an out value carries what its caller reads off it
+					foreach (var w in Wants(("out", kv.Key.Item1, kv.Key.Item2)).ToList())
+						foreach (var src in kv.Value) Want(src, w.Key, w.Value);
+			}
 			foreach (var more in MoreNeeds)
 			{
 				var f = Type(more[0])?.GetField(more[1]);
@@ -615,6 +623,7 @@ namespace Player
 		static readonly Dictionary<object, Dictionary<Type, int>> s_Wants = new Dictionary<object, Dictionary<Type, int>>();
 		static readonly Dictionary<object, List<Src>> s_Handed = new Dictionary<object, List<Src>>();
 		static readonly Dictionary<FieldInfo, List<Src>> s_CopyOf = new Dictionary<FieldInfo, List<Src>>(); // field = Instantiate(source) or = parameter (each one)
+		static readonly Dictionary<ValueTuple<MethodInfo, int>, List<Src>> s_OutOf = new Dictionary<ValueTuple<MethodInfo, int>, List<Src>>(); // out parameter = source
 		static readonly HashSet<FieldInfo> s_Holders = new HashSet<FieldInfo>(); // where the code puts copies (content of lists)
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
@@ -686,6 +695,16 @@ namespace Player
 						l.Add(v);
 					}
 				}
+				else if (name.StartsWith("ldloca")) stack.Add(new Src { Key = ("loca", Index()) });
+				else if (name == "stind.ref") // `out x = field`: what the caller reads off its out value, the field's object carries
+				{
+					var v = Pop();
+					if (Pop()?.Key is ValueTuple<MethodInfo, int> p && v?.Key != null)
+					{
+						if (!s_OutOf.TryGetValue(p, out var l)) s_OutOf[p] = l = new List<Src>();
+						l.Add(v);
+					}
+				}
 				else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca"))
 					stack.Add(locals.TryGetValue(Index(), out var v) ? v : null);
 				else if (name.StartsWith("stloc")) locals[Index()] = Pop();
@@ -733,8 +752,8 @@ namespace Player
 								Want(new Src { Key = ("child", cf, mi.GetGenericArguments()[0].Name) }, mi.GetGenericArguments()[0], 1);
 							else if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
 							break;
-						case "GetComponent": case "GetOrAddComponent":
-							if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
+						case "GetComponent": case "GetOrAddComponent": // a part of the same object
+							if (mi != null && mi.IsGenericMethod) { Want(target, mi.GetGenericArguments()[0], 1); result = target; }
 							break;
 						case "GetComponents":
 							if (mi != null && mi.IsGenericMethod && target != null) result = new Src { Key = target.Key, Many = mi.GetGenericArguments()[0] };
@@ -761,6 +780,8 @@ namespace Player
 								if (!s_Handed.TryGetValue(key, out var l)) s_Handed[key] = l = new List<Src>();
 								l.Add(args[k]);
 							}
+					for (int k = 0; k < args.Length; k++)
+						if (args[k]?.Key is ValueTuple<string, int> loc && mi != null) locals[loc.Item2] = new Src { Key = ("out", mi, k) };
 					if (name == "newobj" || (mi != null && mi.ReturnType != typeof(void))) stack.Add(result);
 				}
 				else

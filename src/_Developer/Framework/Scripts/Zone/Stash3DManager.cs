@@ -63,9 +63,12 @@ namespace com.quavovel.bball.manager
             }
         }
 
-        // Opens the bag: its rewards go to the profile (BagManager), the bag comes out of the locker and its screen shows.
+        // Opens the bag: its screen shows (it counts the cards BagManager queues), its rewards go to the profile (BagManager)
+        // and the bag comes out of the locker.
         public void showBags(string bagString, int slotIndex = -1)
         {
+            bagScreen = Instantiate(bagOpeningPrefab).GetComponent<ShopCardManager>();
+            bagScreen.gameObject.SetActive(true);
             Singleton<BagManager>.Instance.claimBag(bagString, slotIndex);
             Singleton<AllListeners>.Instance.bagAnimationEventsListener.ForEach(x => x.stashBagClaimAnimationStarted());
             sZone.setBtnsActive(false);
@@ -73,8 +76,6 @@ namespace com.quavovel.bball.manager
 
             BagPackType bagPack;
             int bagIndex = Singleton<BagManager>.Instance.bagIndexFromString(bagString, out bagPack);
-            bagScreen = Instantiate(bagOpeningPrefab).GetComponent<ShopCardManager>();
-            bagScreen.gameObject.SetActive(true);
             bagScreen.ChangeBagTexture(bagIndex, bagPack);
         }
 
