@@ -1,14 +1,37 @@
+using System;
+using System.Linq;
 using com.quavovel.bball.api;
 using com.quavovel.util;
+using Newtonsoft.Json.Linq;
 using Player;
+using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Game.Tests
 {
-	// Bags: a claimed bag is opened by the stash (Stash3DManager, a stash listener) and its creds land in the profile.
-	// The card screen and the stash badge after the creds are scene parts: what they throw is not this job's result.
+	// Shop, purchases, bags and daily prizes (J18-J28): a claimed bag is opened by the stash (Stash3DManager, a stash
+	// listener) and its creds land in the profile; the bag screen shows its cards one tap at a time.
 	public class BagJobsTests
 	{
+		const string Cards = "Canvas/Game/shopManager/bcardContainerHolder/bcardContainer/ballCardContainer/cardPrefab(Clone)/";
+
+		static void OpenShop(Game game)
+		{
+			Assert.True(game.ReachHome());
+			Commands.Call("GameUIManager", "onShopBtnClick", "true");
+			game.Run(1);
+		}
+
+		// the bag screen: each tap on it shows the next card (the last tap closes the card haul)
+		static void TapThroughBag(Game game)
+		{
+			for (int i = 0; i < 12 && Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)")); i++)
+			{
+				Commands.Call("Receive3DTouch", "On3DTouch");
+				game.Run(2);
+			}
+		}
+
 		static int ClaimAndGetCreds(Game game, string component, string method, params string[] args)
 		{
 			var stats = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats;
@@ -39,6 +62,86 @@ namespace Game.Tests
 				Commands.Call("Stash3DManager", "enableBagClaimPopUp");
 				game.Run(0.5f);
 				Assert.True(ClaimAndGetCreds(game, "BagClaimPopUpManager", "claimBag") > 0);
+			}
+		}
+
+		[Fact]
+		public void AShopBagCostsItsDiamondsOnlyWhenThePlayerHasThemAndShowsItsCards()
+		{
+			using (var game = Game.Start())
+			{
+				OpenShop(game);
+				// a new player's 20 diamonds do not buy a gold bag (30): the code's popup, nothing spent or stored
+				Assert.True(Commands.Click(Cards + "BUY GOLD BAGS"));
+				Assert.True(Commands.Click("Canvas/Game/shopManager/BuyButton"));
+				game.Run(1);
+				Assert.Equal("YOU DON'T HAVE ENOUGH DIAMONDS TO PURCHASE THIS BAG", Game.Text("genericPopUp(Clone)/discription"));
+				Assert.Equal("20", Game.Text("Game/totalDiamonds"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.Null(user["purchases"]);
+
+				Commands.Call("CurrencyManager", "addCurrencyNoDisplay", "HARD", "100", "true", "true");
+				Assert.True(Commands.Click(Cards + "BUY GOLD BAGS"));
+				Assert.True(Commands.Click("Canvas/Game/shopManager/PURCHASE OF GOLD BAG DONE"));
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "GoldBag"
+					&& (string)p["amount"] == "30" && (string)p["currencyType"] == "HARD")));
+				var stats = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats;
+				Assert.InRange(stats.HardCurrency, 91, 92); // 120 - 30, and the bag's 1 or 2 diamonds
+				// the bag's cards, a tap each, then their haul: the creds it gave first
+				game.Run(3.5f);
+				Commands.Call("Receive3DTouch", "On3DTouch");
+				game.Run(1);
+				Assert.Equal("+" + (stats.SoftCurrency - 500), Game.Text("SoftCurrencyCard(Clone)/ValueText"));
+				TapThroughBag(game);
+				Assert.DoesNotContain(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+				Assert.Equal(stats.SoftCurrency.ToString("#,#"), Game.Text("Game/totalCreds"));
+			}
+		}
+
+		[Fact]
+		public void RealMoneyPurchasesAreRefusedAndCreditNothing()
+		{
+			using (var game = Game.Start())
+			{
+				OpenShop(game);
+				// unpaid: the store declines, nothing is credited and the shop still answers
+				Assert.True(Commands.Click(Cards + "BUY 1,000 CREDS"));
+				game.Run(1);
+				Assert.Equal(1, StandinStore.purchasesFailed);
+				// approved by the store (this test's call): the receipt check refuses it
+				StandinStore.ApproveNextPurchase();
+				Assert.True(Commands.Click(Cards + "BUY 50 DIAMONDS"));
+				game.Run(1);
+				Assert.Equal("Something wrong...", Game.Text("(Clone)/heading"));
+				// the first-purchase offer buys the largest cred pack through the store: declined
+				Commands.Call("RewardPromotionPopUpManager", "enablePromoPanel");
+				game.Run(1);
+				Commands.Call("RewardPromotionPopUpManager", "onOfferBtnClicked");
+				game.Run(1);
+				Assert.Equal(2, StandinStore.purchasesFailed);
+				Assert.Equal("500", Game.Text("Game/totalCreds"));
+				Assert.Equal("20", Game.Text("Game/totalDiamonds"));
+				Assert.True(Commands.Click(Cards + "BUY GOLD BAGS"));
+				Assert.Equal("GOLD", Game.Text("shopManager/Title"));
+			}
+		}
+
+		[Fact]
+		public void AReturningPlayerClaimsTheSecondDaysPrize()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// yesterday the first day's prize was claimed
+				JObject user = game.Server.Store.Users.Single();
+				user["profile"]["UserStats"]["lastDailyLockerClaim"] = DateTime.UtcNow.AddDays(-1).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "_0";
+				game.Server.Store.Save(user);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Assert.Equal("200", Game.Text("SevenDayRetentionManager/sevenDayObjects1/Amount"));
+				Assert.True(Commands.Click("Canvas/SevenDayRetentionManager/ClaimButton"));
+				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "700"));
+				Assert.True(game.RunUntil(() => Commands.Show().Contains("Collect your DAY 3 reward NOW!")));
 			}
 		}
 	}
