@@ -144,5 +144,24 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Commands.Show().Contains("Collect your DAY 3 reward NOW!")));
 			}
 		}
+
+		[Fact]
+		public void TheCredBoostPaysAVideoAndItsTimedClaimOnlyCloses()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// the code's timed claim (OnOKOrClaimClick) credits nothing (handleCredsMaxOut is empty): it closes the panel
+				Commands.Call("CredBoostManager", "OnCredBoostClick");
+				game.Run(1);
+				Commands.Call("CredBoostManager", "OnOKOrClaimClick");
+				game.Run(1);
+				Assert.Equal("500", Game.Text("Game/totalCreds"));
+				// the video ad (3 s) pays its 50 creds through the cred burst
+				Commands.Call("CredBoostManager", "OnCredBoostClick");
+				Commands.Call("CredBoostManager", "watchVideoClicked");
+				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "550", 10));
+			}
+		}
 	}
 }
