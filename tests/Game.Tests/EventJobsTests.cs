@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J9: the live events a player reaches by level, started from a stored profile.
+	// J9: the live events a player reaches by level, started from a stored profile; J10/J11: the league board.
 	public class EventJobsTests
 	{
 		[Fact]
@@ -32,6 +33,34 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought
 					&& bought.Any(p => (string)p["Category"] == "3PC Game" && (string)p["amount"] == "5" && (string)p["currencyType"] == "HARD")));
 				Assert.Equal("PLAY WINDOW", Game.Text("ThreePCLoadingMgr/roundNum"));
+			}
+		}
+
+		[Fact]
+		public void TheLeagueBoardShowsTheServersPlayersAndOpensAnotherPlayersProfile()
+		{
+			using (var game = Game.Start())
+			{
+				// another phone's player, who scored 40 this week
+				game.Launch("second");
+				Assert.True(game.ReachHome());
+				JObject rival = game.Server.Store.Users.Single();
+				rival["tour"]["score"] = 40;
+				game.Server.Store.Save(rival);
+				game.Launch();
+				Assert.True(game.ReachHome());
+
+				Commands.Call("UIManager", "onTournamentBtnClicked");
+				Assert.True(game.RunUntil(() => Game.Text("Leaderboard user 1/playerName") != null));
+				Assert.Equal((string)rival["tour"]["nickName"], Game.Text("Leaderboard user 0/playerName"));
+				Assert.Equal("40", Game.Text("Leaderboard user 0/credAmount"));
+				Assert.Equal(Game.Text("Game/playerName"), Game.Text("Leaderboard user 1/playerName"));
+				string row = Commands.Texts().First(t => t.Key.EndsWith("Leaderboard user 0/playerName")).Key.Replace("/playerName", "");
+				Commands.Call(row + ":LeaderboardPlayerInfoManager", "showClickedUserProfile");
+				game.Run(2);
+				// the profile screen over the rival's standing
+				Assert.Contains(new KeyValuePair<string, string>("Canvas/Game/profileManager/playerName", (string)rival["tour"]["nickName"]), Commands.Texts());
+				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
 			}
 		}
 	}
