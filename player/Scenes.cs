@@ -206,6 +206,7 @@ namespace Player
 			new[] { "SlotRewardedBagManager", "slots", "4" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },
 			new[] { "ThreePCRuleManager", "arrayOfThreePointerShotPositions", "5" },
+			new[] { "DependentObjects", "Dependencies", "1" }, // the object that goes with it (the home top bar's, the result background's)
 		};
 		static void Fit(object target, string[] path, int at, int count, GameObject owner)
 		{
@@ -216,6 +217,14 @@ namespace Player
 				object inner = f.GetValue(target);
 				Fit(inner, path, at + 1, count, owner);
 				f.SetValue(target, inner);
+				return;
+			}
+			if (f.FieldType.IsGenericType && f.GetValue(target) is System.Collections.IList list) // a List<T>: its first slots
+			{
+				for (int i = 0; i < count; i++)
+					if (i >= list.Count) list.Add(SlotObject(f.FieldType.GetGenericArguments()[0], f.Name + i, owner));
+					else if (list[i] as Object == null) list[i] = SlotObject(f.FieldType.GetGenericArguments()[0], f.Name + i, owner);
+				foreach (var e in list) Dress(e is Component lc ? lc.gameObject : e as GameObject, ("elem", f));
 				return;
 			}
 			var had = f.GetValue(target) as Array;
@@ -706,6 +715,9 @@ namespace Player
 					switch (callee.Name)
 					{
 						case "get_gameObject": case "get_transform": result = self; break;
+						case "get_Item": // an element of a List<T> field, as of an array field
+							if (self?.Key is FieldInfo lf && lf.FieldType.IsGenericType && !self.Copy) result = new Src { Key = ("elem", lf) };
+							break;
 						case "GetComponent": case "GetComponentInChildren": case "GetOrAddComponent":
 							if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
 							break;
