@@ -493,11 +493,13 @@ namespace Player
 						int j = i + 1;
 						if (il[j] == 0x7B && j + 5 < il.Length && (Member(m, il, j + 1) as FieldInfo)?.Name.EndsWith("__this") == true) j += 5;
 						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && (Member(m, il, j + 1) as MethodInfo)?.Name == "get_gameObject") j += 5;
+						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && Member(m, il, j + 1) is MethodInfo own && own.Name == "GetComponent"
+							&& own.IsGenericMethod && own.GetGenericArguments()[0] == typeof(Transform)) j += 5; // GetComponent<Transform>().GetComponent<T>()
 						if (j + 4 >= il.Length || (il[j] != 0x28 && il[j] != 0x6F)) continue;
 						if (Member(m, il, j + 1) is MethodInfo gc && gc.Name == "GetComponent" && gc.IsGenericMethod)
 						{
 							var want = gc.GetGenericArguments()[0];
-							if (want.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(want) && !want.IsAbstract
+							if ((want.Assembly == typeof(Object).Assembly || (want.Assembly == Game && Widget(want))) && typeof(Component).IsAssignableFrom(want) && !want.IsAbstract
 								&& !typeof(Transform).IsAssignableFrom(want) && !list.Contains(want)) list.Add(want);
 						}
 					}
@@ -607,6 +609,7 @@ namespace Player
 		static readonly Dictionary<object, List<Src>> s_Handed = new Dictionary<object, List<Src>>();
 		static readonly Dictionary<FieldInfo, Src> s_CopyOf = new Dictionary<FieldInfo, Src>(); // field = Instantiate(source) or = parameter
 		static readonly HashSet<FieldInfo> s_Holders = new HashSet<FieldInfo>(); // where the code puts copies (content of lists)
+		static readonly Dictionary<FieldInfo, int> s_ElemChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.GetChild(n)
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
 
@@ -715,6 +718,10 @@ namespace Player
 					switch (callee.Name)
 					{
 						case "get_gameObject": case "get_transform": result = self; break;
+						case "GetChild": // an array element's child by a constant index: the element has that many children
+							if (self?.Key is ValueTuple<string, FieldInfo> el && args.Length == 1 && args[0]?.Const >= 0)
+								s_ElemChildren[el.Item2] = Math.Max(args[0].Const + 1, s_ElemChildren.TryGetValue(el.Item2, out int hadKids) ? hadKids : 0);
+							break;
 						case "get_Item": // an element of a List<T> field, as of an array field
 							if (self?.Key is FieldInfo lf && lf.FieldType.IsGenericType && !self.Copy) result = new Src { Key = ("elem", lf) };
 							break;
@@ -806,11 +813,14 @@ namespace Player
 		};
 
 		// Slot counts indexed by a variable: zone, array field, count (one claim effect per backboard effect: points, boost,
-		// diamond; the 3 point contest's rack of 25 balls).
+		// diamond; the 3 point contest's rack of 25 balls; an M2G node's matches, states and rewards).
 		static readonly string[][] MoreSlots =
 		{
 			new[] { "BackboardVfxZone", "backBoardClaimVFX", "3" },
 			new[] { "ThreePCScoreHudZone", "totalBalls", "25" },
+			new[] { "M2GUnivPrefabZone", "matchPlayed", "3" }, new[] { "M2GUnivPrefabZone", "matchUnplayed", "3" }, // a node's 3 matches
+			new[] { "M2GUnivPrefabZone", "rewardLight", "3" }, // one light per node state (active, played, grey)
+			new[] { "M2GUnivPrefabZone", "rewardNormalIcon", "6" }, new[] { "M2GUnivPrefabZone", "rewardGreyIcon", "6" }, // per M2GRewards
 		};
 
 		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }
@@ -834,6 +844,8 @@ namespace Player
 		{
 			if (go == null) return;
 			Provide(go, Wants(key));
+			if (key is ValueTuple<string, FieldInfo> el && s_ElemChildren.TryGetValue(el.Item2, out int kids))
+				for (int n = go.transform.childCount; n < kids; n++) Child(go, el.Item2.Name + "Child" + n, go.transform.position, Vector3.one);
 			if (key is FieldInfo f && s_ChildNames.TryGetValue(f, out var names))
 				foreach (var n in names)
 					Provide(go.transform.Find(n)?.gameObject ?? Child(go, n, go.transform.position, Vector3.one), Wants(("child", f, n)));
