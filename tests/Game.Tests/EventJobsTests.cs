@@ -63,5 +63,45 @@ namespace Game.Tests
 				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
 			}
 		}
+
+		// a stored profile: level 5 (M2G opens at 5), no energy left, these diamonds; the phone's own data cleared
+		static JObject StoredPlayer(Game game, int diamonds, int energy)
+		{
+			JObject user = game.Server.Store.Users.Single();
+			JObject stats = (JObject)user["profile"]["UserStats"];
+			stats["xp"] = 500;
+			stats["hardCurrency"] = diamonds.ToString();
+			stats["m2GTicketCount"] = energy.ToString();
+			stats["m2GTicketLastGen"] = System.DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			game.Server.Store.Save(user);
+			Directory.Delete(game.PlayerData, true);
+			game.Launch();
+			Assert.True(game.ReachHome());
+			return user;
+		}
+
+		[Fact]
+		public void OutOfEnergyOnTheM2GMapBuysEnergyWithDiamondsOrIsToldItLacksThem()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				JObject user = null;
+				for (int diamonds = 10; diamonds <= 20; diamonds += 10)
+				{
+					user = StoredPlayer(game, diamonds, 0);
+					Commands.Call("M2GButtonController", "onClickM2GloryButton");
+					Assert.True(game.RunUntil(() => Game.Text("allNodesArray8/matchesWon") == "0"));
+					Commands.Call("M2GTicketManager", "OnClickedForEnergy");
+					Assert.Equal("20", Game.Text("energyPopupPrefab(Clone)/rechargePrice"));
+					Assert.True(Commands.Click("Canvas/energyPopupPrefab(Clone)/rechargeBtn"));
+					game.Run(3);
+					if (diamonds == 10) Assert.Equal("YOU DON'T HAVE ENOUGH DIAMONDS TO PURCHASE ENERGY", Game.Text("genericPopUp(Clone)/discription"));
+				}
+				Assert.Equal("0", Game.Text("totalDiamonds"));
+				Assert.Equal("Energy Full", Game.Text("m2gTicketManager/normalEnergyTimer"));
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "M2G Energy Purchase" && (string)p["amount"] == "20")));
+			}
+		}
 	}
 }
