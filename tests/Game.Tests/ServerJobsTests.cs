@@ -10,7 +10,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// Jobs whose result the stand-in server computes: the announced update (J1), the weekly league standing (J12, J13)
-	// and the M2G board of a player who is not on it (J14).
+	// and the M2G board (J14).
 	public class ServerJobsTests
 	{
 		[Fact]
@@ -60,7 +60,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheM2GBoardOfAPlayerNotOnItSaysSo()
+		public void TheM2GBoardSaysAPlayerIsNotOnItThenShowsItsPlayers()
 		{
 			using (var game = Game.Start())
 			{
@@ -72,6 +72,23 @@ namespace Game.Tests
 				game.Run(2);
 				Assert.Equal("You are not part of this LEADERBOARD", Game.Text("M2GLeaderboardManager/NotPartOfText"));
 				Assert.Empty(rowErrors);
+
+				// entering the map (below level 5, through the locked popup) puts the player on this week's board, behind a
+				// rival who has beaten three schools; the board the next launch loads shows both
+				Commands.Call("M2GButtonController", "onClickM2GloryButton");
+				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("M2GGenericPopup(Clone)"))));
+				Commands.Call("Canvas/M2GGenericPopup(Clone):M2GGenericPopupManager", "onClickListener");
+				var me = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => me["m2g"]?["title"] != null));
+				var rival = game.Server.Store.Create("rival");
+				rival["m2g"] = new JObject { ["weekNo"] = me["m2g"]["weekNo"], ["userID"] = "rival", ["nickName"] = "RIVAL", ["nodeLevel"] = 3, ["timeTaken"] = "0.02:00:00" };
+				game.Server.Store.Save(rival);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Commands.Call("UIManager", "onM2GLeaderboardBtnClicked");
+				Assert.True(game.RunUntil(() => Commands.Texts().Count(t => t.Key.EndsWith("profilePrefab(Clone)/Rank")) == 2));
+				var rows = Commands.Texts().Where(t => t.Key.StartsWith("Canvas/M2GLeaderboardManager/contentParent/")).Select(t => t.Value).ToList();
+				Assert.Equal(new[] { "RIVAL", "#1", Game.Text("Game/playerName"), "#2" }, rows.Where(v => v == "RIVAL" || v.StartsWith("#") || v.StartsWith("ROOKIE")));
 			}
 		}
 	}
