@@ -174,6 +174,13 @@ namespace Player
 				var go = Path(on[1].Split('.'), Comp(on[0]));
 				if (go != null) Add(go, on[2]);
 			}
+			foreach (var b in SceneButtons)
+			{
+				var handler = Comp(b[2]);
+				var go = Path(b[1].Split('.'), Comp(b[0]));
+				var m = handler?.GetType().GetMethod(b[3], System.Type.EmptyTypes);
+				if (go != null && m != null) (go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => m.Invoke(handler, null));
+			}
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
@@ -185,6 +192,9 @@ namespace Player
 
 		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
 		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
+		// Buttons the scene wires to a handler, whose onClick the code invokes (the league popup shows the divisions first):
+		// zone, field path, component, method.
+		static readonly string[][] SceneButtons = { new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" } };
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		static GameObject Path(string[] path, object target)

@@ -56,6 +56,9 @@ namespace Game.Tests
 				Assert.Equal("SILVER", DashboardManager.Instance.dashboardInfo.Division);
 				Assert.Equal("BRONZE", DashboardManager.Instance.dashboardInfo.OldDivision);
 				Assert.Contains(me["rewards"]["pending"], r => (string)r["rewardType"] == "division" && (string)r["userRank"] == "5");
+				// the promotion popup over the divisions
+				Assert.True(game.RunUntil(() => Game.Text("TournamentManager/leagueHeaderPromotionMsg")?.StartsWith("CONGRATULATIONS! YOU ARE PROMOTED") == true));
+				Assert.Contains(Commands.Texts(), t => t.Key.EndsWith("contentParent/profilePrefab(Clone)/leagueTitle") && t.Value == "SILVER LEAGUE");
 			}
 		}
 
