@@ -100,6 +100,7 @@ namespace Player
 		{
 			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "FindTheRivalManager" },
 			new[] { "ThreePCScoreHudZone", "mObj", "ThreePCScoreHudManager" },
+			new[] { "ProfileZone", "profile.mobj", "ProfileManager" },
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -180,6 +181,13 @@ namespace Player
 				var go = Path(on[1].Split('.'), Comp(on[0]));
 				if (go != null) Add(go, on[2]);
 			}
+			foreach (var b in SceneButtons)
+			{
+				var handler = Comp(b[2]);
+				var go = Path(b[1].Split('.'), Comp(b[0]));
+				var m = handler?.GetType().GetMethod(b[3], System.Type.EmptyTypes);
+				if (go != null && m != null) (go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => m.Invoke(handler, null));
+			}
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
@@ -205,6 +213,9 @@ namespace Player
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" },
 			new[] { "LogInZone", "quavovelLogIn.*", "quavovelLogIn" }, new[] { "LogInZone", "registeration.*", "registeration" },
 		};
+		// Buttons the scene wires to a handler, whose onClick the code invokes (the league popup shows the divisions first):
+		// zone, field path, component, method.
+		static readonly string[][] SceneButtons = { new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" } };
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		static GameObject Path(string[] path, object target)
@@ -228,6 +239,7 @@ namespace Player
 			new[] { "ShopCardZone", "BagTextures", "16" }, new[] { "ShopCardZone", "PackTextures", "16" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },
 			new[] { "ThreePCRuleManager", "arrayOfThreePointerShotPositions", "5" },
+			new[] { "DependentObjects", "Dependencies", "1" }, // the object that goes with it (the home top bar's, the result background's)
 		};
 		static void Fit(object target, string[] path, int at, int count, GameObject owner)
 		{
@@ -238,6 +250,14 @@ namespace Player
 				object inner = f.GetValue(target);
 				Fit(inner, path, at + 1, count, owner);
 				f.SetValue(target, inner);
+				return;
+			}
+			if (f.FieldType.IsGenericType && f.GetValue(target) is System.Collections.IList list) // a List<T>: its first slots
+			{
+				for (int i = 0; i < count; i++)
+					if (i >= list.Count) list.Add(SlotObject(f.FieldType.GetGenericArguments()[0], f.Name + i, owner));
+					else if (list[i] as Object == null) list[i] = SlotObject(f.FieldType.GetGenericArguments()[0], f.Name + i, owner);
+				foreach (var e in list) Dress(e is Component lc ? lc.gameObject : e as GameObject, ("elem", f));
 				return;
 			}
 			var had = f.GetValue(target) as Array;
@@ -565,11 +585,13 @@ namespace Player
 						int j = i + 1;
 						if (il[j] == 0x7B && j + 5 < il.Length && (Member(m, il, j + 1) as FieldInfo)?.Name.EndsWith("__this") == true) j += 5;
 						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && (Member(m, il, j + 1) as MethodInfo)?.Name is "get_gameObject" or "get_transform") j += 5;
+						if ((il[j] == 0x28 || il[j] == 0x6F) && j + 10 < il.Length && Member(m, il, j + 1) is MethodInfo own && own.Name == "GetComponent"
+							&& own.IsGenericMethod && own.GetGenericArguments()[0] == typeof(Transform)) j += 5; // GetComponent<Transform>().GetComponent<T>()
 						if (j + 4 >= il.Length || (il[j] != 0x28 && il[j] != 0x6F)) continue;
 						if (Member(m, il, j + 1) is MethodInfo gc && gc.Name == "GetComponent" && gc.IsGenericMethod)
 						{
 							var want = gc.GetGenericArguments()[0];
-							if (want.Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(want) && !want.IsAbstract
+							if ((want.Assembly == typeof(Object).Assembly || (want.Assembly == Game && Widget(want))) && typeof(Component).IsAssignableFrom(want) && !want.IsAbstract
 								&& !typeof(Transform).IsAssignableFrom(want) && !list.Contains(want)) list.Add(want);
 						}
 					}
@@ -696,6 +718,7 @@ namespace Player
 		static readonly Dictionary<FieldInfo, List<Src>> s_CopyOf = new Dictionary<FieldInfo, List<Src>>(); // field = Instantiate(source) or = parameter (each one)
 		static readonly Dictionary<ValueTuple<MethodInfo, int>, List<Src>> s_OutOf = new Dictionary<ValueTuple<MethodInfo, int>, List<Src>>(); // out parameter = source
 		static readonly HashSet<FieldInfo> s_Holders = new HashSet<FieldInfo>(); // where the code puts copies (content of lists)
+		static readonly Dictionary<FieldInfo, int> s_ElemChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.GetChild(n)
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
 
@@ -818,6 +841,13 @@ namespace Player
 					switch (callee.Name)
 					{
 						case "get_gameObject": case "get_transform": result = self; break;
+						case "GetChild": // an array element's child by a constant index: the element has that many children
+							if (self?.Key is ValueTuple<string, FieldInfo> el && args.Length == 1 && args[0]?.Const >= 0)
+								s_ElemChildren[el.Item2] = Math.Max(args[0].Const + 1, s_ElemChildren.TryGetValue(el.Item2, out int hadKids) ? hadKids : 0);
+							break;
+						case "get_Item": // an element of a List<T> field, as of an array field
+							if (self?.Key is FieldInfo lf && lf.FieldType.IsGenericType && !self.Copy) result = new Src { Key = ("elem", lf) };
+							break;
 						case "GetComponentInChildren": // a part under the object (a prefab's effect reads `transform.parent` off itself)
 							if (mi != null && mi.IsGenericMethod && target?.Key is FieldInfo cf && typeof(Component).IsAssignableFrom(mi.GetGenericArguments()[0]))
 								Want(new Src { Key = ("child", cf, mi.GetGenericArguments()[0].Name) }, mi.GetGenericArguments()[0], 1);
@@ -913,11 +943,14 @@ namespace Player
 		};
 
 		// Slot counts indexed by a variable: zone, array field, count (one claim effect per backboard effect: points, boost,
-		// diamond; the 3 point contest's rack of 25 balls).
+		// diamond; the 3 point contest's rack of 25 balls; an M2G node's matches, states and rewards).
 		static readonly string[][] MoreSlots =
 		{
 			new[] { "BackboardVfxZone", "backBoardClaimVFX", "3" },
 			new[] { "ThreePCScoreHudZone", "totalBalls", "25" },
+			new[] { "M2GUnivPrefabZone", "matchPlayed", "3" }, new[] { "M2GUnivPrefabZone", "matchUnplayed", "3" }, // a node's 3 matches
+			new[] { "M2GUnivPrefabZone", "rewardLight", "3" }, // one light per node state (active, played, grey)
+			new[] { "M2GUnivPrefabZone", "rewardNormalIcon", "6" }, new[] { "M2GUnivPrefabZone", "rewardGreyIcon", "6" }, // per M2GRewards
 		};
 
 		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }
@@ -941,6 +974,8 @@ namespace Player
 		{
 			if (go == null) return;
 			Provide(go, Wants(key));
+			if (key is ValueTuple<string, FieldInfo> el && s_ElemChildren.TryGetValue(el.Item2, out int kids))
+				for (int n = go.transform.childCount; n < kids; n++) Child(go, el.Item2.Name + "Child" + n, go.transform.position, Vector3.one);
 			if (key is FieldInfo f && s_ChildNames.TryGetValue(f, out var names))
 				foreach (var n in names)
 					Provide(go.transform.Find(n)?.gameObject ?? Child(go, n, go.transform.position, Vector3.one), Wants(("child", f, n)));
@@ -1113,6 +1148,7 @@ namespace Player
 		{
 			var f = target?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (f == null) { Console.Error.WriteLine("scene: no field " + field + " on " + target?.GetType().Name); return; }
+			if (value is GameObject go && typeof(Transform).IsAssignableFrom(f.FieldType)) value = go.transform; // an object's place
 			f.SetValue(target, value);
 		}
 	}

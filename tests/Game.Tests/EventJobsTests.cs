@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J9: the live events a player reaches by level, started from a stored profile.
+	// J9: the live events a player reaches by level, started from a stored profile; J10/J11: the league board.
 	public class EventJobsTests
 	{
 		[Fact]
@@ -32,6 +33,74 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought
 					&& bought.Any(p => (string)p["Category"] == "3PC Game" && (string)p["amount"] == "5" && (string)p["currencyType"] == "HARD")));
 				Assert.Equal("PLAY WINDOW", Game.Text("ThreePCLoadingMgr/roundNum"));
+			}
+		}
+
+		[Fact]
+		public void TheLeagueBoardShowsTheServersPlayersAndOpensAnotherPlayersProfile()
+		{
+			using (var game = Game.Start())
+			{
+				// another phone's player, who scored 40 this week
+				game.Launch("second");
+				Assert.True(game.ReachHome());
+				JObject rival = game.Server.Store.Users.Single();
+				rival["tour"]["score"] = 40;
+				game.Server.Store.Save(rival);
+				game.Launch();
+				Assert.True(game.ReachHome());
+
+				Commands.Call("UIManager", "onTournamentBtnClicked");
+				Assert.True(game.RunUntil(() => Game.Text("Leaderboard user 1/playerName") != null));
+				Assert.Equal((string)rival["tour"]["nickName"], Game.Text("Leaderboard user 0/playerName"));
+				Assert.Equal("40", Game.Text("Leaderboard user 0/credAmount"));
+				Assert.Equal(Game.Text("Game/playerName"), Game.Text("Leaderboard user 1/playerName"));
+				string row = Commands.Texts().First(t => t.Key.EndsWith("Leaderboard user 0/playerName")).Key.Replace("/playerName", "");
+				Commands.Call(row + ":LeaderboardPlayerInfoManager", "showClickedUserProfile");
+				game.Run(2);
+				// the profile screen over the rival's standing
+				Assert.Contains(new KeyValuePair<string, string>("Canvas/Game/profileManager/playerName", (string)rival["tour"]["nickName"]), Commands.Texts());
+				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
+			}
+		}
+
+		// a stored profile: level 5 (M2G opens at 5), no energy left, these diamonds; the phone's own data cleared
+		static JObject StoredPlayer(Game game, int diamonds, int energy)
+		{
+			JObject user = game.Server.Store.Users.Single();
+			JObject stats = (JObject)user["profile"]["UserStats"];
+			stats["xp"] = 500;
+			stats["hardCurrency"] = diamonds.ToString();
+			stats["m2GTicketCount"] = energy.ToString();
+			stats["m2GTicketLastGen"] = System.DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			game.Server.Store.Save(user);
+			Directory.Delete(game.PlayerData, true);
+			game.Launch();
+			Assert.True(game.ReachHome());
+			return user;
+		}
+
+		[Fact]
+		public void OutOfEnergyOnTheM2GMapBuysEnergyWithDiamondsOrIsToldItLacksThem()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				JObject user = null;
+				for (int diamonds = 10; diamonds <= 20; diamonds += 10)
+				{
+					user = StoredPlayer(game, diamonds, 0);
+					Commands.Call("M2GButtonController", "onClickM2GloryButton");
+					Assert.True(game.RunUntil(() => Game.Text("allNodesArray8/matchesWon") == "0"));
+					Commands.Call("M2GTicketManager", "OnClickedForEnergy");
+					Assert.Equal("20", Game.Text("energyPopupPrefab(Clone)/rechargePrice"));
+					Assert.True(Commands.Click("Canvas/energyPopupPrefab(Clone)/rechargeBtn"));
+					game.Run(3);
+					if (diamonds == 10) Assert.Equal("YOU DON'T HAVE ENOUGH DIAMONDS TO PURCHASE ENERGY", Game.Text("genericPopUp(Clone)/discription"));
+				}
+				Assert.Equal("0", Game.Text("totalDiamonds"));
+				Assert.Equal("Energy Full", Game.Text("m2gTicketManager/normalEnergyTimer"));
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "M2G Energy Purchase" && (string)p["amount"] == "20")));
 			}
 		}
 	}
