@@ -99,6 +99,7 @@ namespace Player
 		{
 			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "FindTheRivalManager" },
 			new[] { "ThreePCScoreHudZone", "mObj", "ThreePCScoreHudManager" },
+			new[] { "TutorialZone", "tutorialPanel", "TutorialManager" },
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -563,6 +564,7 @@ namespace Player
 		static Dictionary<FieldInfo, List<Type>> s_Needs;
 		static HashSet<FieldInfo> s_Templates; // fields the code Instantiates: prefabs, kept out of the live scene
 		static Dictionary<FieldInfo, int> s_Children; // `field.transform.GetChild(n)`: the object has n + 1 children
+		static readonly Dictionary<(FieldInfo, int), List<Type>> s_ChildNeeds = new Dictionary<(FieldInfo, int), List<Type>>(); // what child n carries
 		static HashSet<FieldInfo> s_OwnParent; // `field.transform.parent` is used (shown, hidden, moved): the object sits in its own holder
 		static void ScanCode()
 		{
@@ -610,7 +612,16 @@ namespace Player
 							else if (call?.Name == "get_parent") s_OwnParent.Add(field);
 							else if (call?.Name == "get_transform" && k + 6 < il.Length && il[k] >= 0x16 && il[k] <= 0x1E
 								&& (il[k + 1] == 0x6F || il[k + 1] == 0x28) && (Member(m, il, k + 2) as MethodInfo)?.Name == "GetChild")
+							{
 								s_Children[field] = Math.Max(s_Children.TryGetValue(field, out int was) ? was : 0, il[k] - 0x16 + 1);
+								// .GetChild(n).GetComponent<T>(): that child carries a T
+								if (k + 11 < il.Length && (il[k + 6] == 0x6F || il[k + 6] == 0x28) && Member(m, il, k + 7) is MethodInfo gc && gc.Name == "GetComponent" && gc.IsGenericMethod)
+								{
+									var key = (field, il[k] - 0x16);
+									if (!s_ChildNeeds.TryGetValue(key, out var cn)) s_ChildNeeds[key] = cn = new List<Type>();
+									if (!cn.Contains(gc.GetGenericArguments()[0])) cn.Add(gc.GetGenericArguments()[0]);
+								}
+							}
 							continue;
 						}
 						if (op >= 0x16 && op <= 0x1E) { n = op - 0x16; j += 1; }
@@ -840,6 +851,11 @@ namespace Player
 			return false;
 		}
 		static bool IsTemplate(FieldInfo f) { ScanCode(); return s_Templates.Contains(f); }
+		// A widget (BImage, ...), or a game type that several fields of one zone (its nested structs too) read off their objects
+		// (the coach's sprite and prompt box, each sliding with its SmoothLerp): each field holds an object of its own, not the
+		// scene's one instance.
+		static Type Outer(Type t) { while (t.DeclaringType != null) t = t.DeclaringType; return t; }
+		static bool OwnEach(FieldInfo f, Type t) => Widget(t) || s_Needs.Any(kv => kv.Key != f && Outer(kv.Key.DeclaringType) == Outer(f.DeclaringType) && kv.Value.Contains(t));
 		static bool OwnParent(FieldInfo f) { ScanCode(); return s_OwnParent.Contains(f); }
 		static int Children(FieldInfo f) { ScanCode(); return s_Children.TryGetValue(f, out int n) ? n : 0; }
 		// What the scan cannot follow (the copy handed to another method before GetComponent; the shot ball's parts, which
@@ -961,13 +977,14 @@ namespace Player
 						if (go == null)
 						{
 							var game = Needs(f).FirstOrDefault(x => x.Assembly == Game);
-							var inScene = game != null && !IsUnder(owner, "Prefabs") ? SceneInstance(game, owner.scene) : null;
+							var inScene = game != null && !IsUnder(owner, "Prefabs") && !OwnEach(f, game) ? SceneInstance(game, owner.scene) : null;
 							go = inScene != null ? inScene.gameObject : new GameObject(f.Name);
 							if (inScene == null) go.transform.SetParent(OwnParent(f) ? Child(owner, f.Name + "Holder", owner.transform.position, Vector3.one).transform : owner.transform, false);
 						}
 						Provide(go, Needs(f));
 						Dress(go, f);
 						for (int n = go.transform.childCount; n < Children(f); n++) Child(go, f.Name + n, go.transform.position, Vector3.one);
+						for (int n = 0; n < Children(f); n++) if (s_ChildNeeds.TryGetValue((f, n), out var cn)) Provide(go.transform.GetChild(n).gameObject, cn);
 						if (had == null) f.SetValue(target, ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? go.transform : (object)(go.GetComponent(ft) ?? go.AddComponent(ft)));
 					}
 					else if (ft.Assembly == Game && ft.IsDefined(typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsEnum)
@@ -1053,7 +1070,7 @@ namespace Player
 		{
 			var f = target?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (f == null) { Console.Error.WriteLine("scene: no field " + field + " on " + target?.GetType().Name); return; }
-			f.SetValue(target, value);
+			f.SetValue(target, value is GameObject go && typeof(Transform).IsAssignableFrom(f.FieldType) ? go.transform : value);
 		}
 	}
 }

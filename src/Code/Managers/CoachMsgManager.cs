@@ -433,7 +433,7 @@ namespace com.quavovel.bball.manager
                     text = "\nGREAT,\nLET'S SEE WHAT YOU GOT IN A REAL GAME!\n\n";
                     break;
                 case CoachMsgEvents.DISP_COACH_TRY_OTHER_SHOOT_MODE:
-                    string shootMode = (DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo(ShootMode.Swipe + string.Empty) != 0 ? " SWIPING WITH YOUR FINGER" : "FLICKING YOUR PHONE";
+                    string shootMode = (DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo((int)ShootMode.Swipe + string.Empty) != 0 ? " SWIPING WITH YOUR FINGER" : "FLICKING YOUR PHONE";
                     text = "YOU CAN ALSO PLAY BY " + shootMode + " TO SHOOT.";
                     break;
 
@@ -589,7 +589,7 @@ namespace com.quavovel.bball.manager
                     slideInOutCoachPrompt(true);
                     break;
                 case CoachMsgEvents.DISP_COACH_TRY_OTHER_SHOOT_MODE:
-                    string currentMode = (DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE.CompareTo(ShootMode.Swipe + string.Empty) != 0) ? ShootMode.Swipe + string.Empty : ShootMode.Flick + string.Empty;
+                    string currentMode = (DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE.CompareTo((int)ShootMode.Swipe + string.Empty) != 0) ? (int)ShootMode.Swipe + string.Empty : (int)ShootMode.Flick + string.Empty;
                     DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ResetShootMode();
                     DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE = currentMode;
 
@@ -666,8 +666,8 @@ namespace com.quavovel.bball.manager
             sendFTURE_Metrics("SWIPE " + GameConstants.FTUE_SELECT_SHOOT_MODE, true);
             UserInput.Instance.setAllowUserInput(true);
             DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ResetShootMode();
-            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.SELECTED_SHOOT_MODE = ShootMode.Swipe + string.Empty;
-            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE = ShootMode.Swipe + string.Empty;
+            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.SELECTED_SHOOT_MODE = (int)ShootMode.Swipe + string.Empty;
+            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE = (int)ShootMode.Swipe + string.Empty;
             mZone.controlSelectionPopUp.mObj.SetActive(false);
             BManager<ChallengeManager>.Instance.tutorialRuleManager.startPlayerFirstShotSequence();
         }
@@ -677,8 +677,8 @@ namespace com.quavovel.bball.manager
             sendFTURE_Metrics("FLICK " + GameConstants.FTUE_SELECT_SHOOT_MODE, true);
             UserInput.Instance.setAllowUserInput(true);
             DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ResetShootMode();
-            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.SELECTED_SHOOT_MODE = ShootMode.Flick + string.Empty;
-            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE = ShootMode.Flick + string.Empty;
+            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.SELECTED_SHOOT_MODE = (int)ShootMode.Flick + string.Empty;
+            DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE = (int)ShootMode.Flick + string.Empty;
             mZone.controlSelectionPopUp.mObj.SetActive(false);
             BManager<ChallengeManager>.Instance.tutorialRuleManager.startPlayerFirstShotSequence();
         }
@@ -699,14 +699,14 @@ namespace com.quavovel.bball.manager
         public void onTryOtherModeClicked()
         {
             string selectedMode = string.Empty,value = string.Empty;
-            if ((DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo(ShootMode.Swipe + string.Empty) == 0)
+            if ((DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo((int)ShootMode.Swipe + string.Empty) == 0)
             {
-                selectedMode = ShootMode.Flick + string.Empty ;
+                selectedMode = (int)ShootMode.Flick + string.Empty ;
                 value = "Flick";
             }
             else
             {
-                selectedMode = ShootMode.Swipe + string.Empty;
+                selectedMode = (int)ShootMode.Swipe + string.Empty;
                 value = "Swipe";
             }
             DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ResetShootMode();
@@ -1338,7 +1338,7 @@ namespace com.quavovel.bball.manager
                 {
                     mZone.coachMsgToSwitchShootMode.tryLater.gameObject.SetActive(true);
                     mZone.coachMsgToSwitchShootMode.tryOtherMode.gameObject.SetActive(true);
-                    string mode = (DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo(ShootMode.Swipe + string.Empty) != 0 ? "TRY SWIPE" : "TRY FLICK";
+                    string mode = (DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo((int)ShootMode.Swipe + string.Empty) != 0 ? "TRY SWIPE" : "TRY FLICK";
                     mZone.coachMsgToSwitchShootMode.tryOtherMode.transform.GetChild(0).GetComponent<Text>().text = mode;
                     showDescription(mZone.coachMsgToSwitchShootMode.heading, CoachMsgEvents.DISP_COACH_TRY_OTHER_SHOOT_MODE);
                 }
@@ -1553,7 +1553,7 @@ namespace com.quavovel.bball.manager
 
         public void send3BasketMetrics(string screenName)
         {
-            string modePrefix = ((DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo(ShootMode.Swipe + string.Empty) != 0) ? "(FLICK) " : "(SWIPE) ";
+            string modePrefix = ((DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.ENABLED_SHOOT_MODE).CompareTo((int)ShootMode.Swipe + string.Empty) != 0) ? "(FLICK) " : "(SWIPE) ";
             screenName = modePrefix + screenName;
             sendFTURE_Metrics(screenName);
         }
