@@ -180,6 +180,7 @@ namespace Player
 				var go = Path(on[1].Split('.'), Comp(on[0]));
 				if (go != null) Add(go, on[2]);
 			}
+			foreach (var v in Values) Set(Comp(v[0]), v[1], float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture));
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
@@ -190,7 +191,13 @@ namespace Player
 		}
 
 		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
-		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
+		// The coach's and the recruiter's texts lie in their prompt boxes, the tutorial's swipe hint in its bottom banner.
+		static readonly string[][] Inside =
+		{
+			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "CoachMsgZone", "recruiter.description", "recruiterPromptBox" },
+			new[] { "CoachMsgZone", "coach.description", "coachPromptBox" }, new[] { "CoachMsgZone", "ftueToast.description", "ftueToast.mObj" },
+			new[] { "TutorialZone", "BottomText1", "BottomBanner" }, new[] { "TutorialZone", "BottomText2", "BottomBanner" },
+		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		static GameObject Path(string[] path, object target)
@@ -198,6 +205,9 @@ namespace Player
 			foreach (var f in path) target = Get(target, f);
 			return target as GameObject ?? (target as Component)?.gameObject;
 		}
+
+		// Numbers set in the scene: zone, field, value (the coach's backdrop fades a step a frame, in about 0.7 s).
+		static readonly string[][] Values = { new[] { "CoachMsgZone", "fadingSpeed", "0.05" } };
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
@@ -277,7 +287,7 @@ namespace Player
 			foreach (var inside in Inside)
 			{
 				var zone = Comp(inside[0]);
-				Path(new[] { inside[1] }, zone)?.transform.SetParent(Path(new[] { inside[2] }, zone)?.transform, false);
+				Path(inside[1].Split('.'), zone)?.transform.SetParent(Path(inside[2].Split('.'), zone)?.transform, false);
 			}
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)
