@@ -181,6 +181,7 @@ namespace Player
 				if (go != null) Add(go, on[2]);
 			}
 			foreach (var v in Values) Set(Comp(v[0]), v[1], float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture));
+			Set(Comp("TutorialZone"), "tutotialBallVFXPositions", new Vector3[3]); // where "make 3 baskets" lights its 3 balls
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
@@ -604,6 +605,10 @@ namespace Player
 								int at = il[k] >= 0x06 && il[k] <= 0x09 && il[k] - 0x06 == local ? k + 1 : il[k] == 0x11 && il[k + 1] == local ? k + 2 : -1;
 								if (at < 0 || (il[at] != 0x28 && il[at] != 0x6F)) continue;
 								var get = Member(m, il, at + 1) as MethodInfo;
+								// x.transform.GetChild(n): the prefab has n + 1 children
+								if (get?.Name == "get_transform" && at + 11 < il.Length && il[at + 5] >= 0x16 && il[at + 5] <= 0x1E && (il[at + 6] == 0x6F || il[at + 6] == 0x28)
+									&& (Member(m, il, at + 7) as MethodInfo)?.Name == "GetChild")
+									s_Children[source] = Math.Max(s_Children.TryGetValue(source, out int kids) ? kids : 0, il[at + 5] - 0x16 + 1);
 								if (get?.Name == "get_gameObject" && at + 10 < il.Length) get = Member(m, il, at + 6) as MethodInfo;
 								if (get?.Name == "GetComponent" && get.IsGenericMethod) Need(source, get.GetGenericArguments()[0]);
 							}
@@ -883,7 +888,7 @@ namespace Player
 		static readonly string[][] MoreSlots =
 		{
 			new[] { "BackboardVfxZone", "backBoardClaimVFX", "3" },
-			new[] { "ThreePCScoreHudZone", "totalBalls", "25" },
+			new[] { "ThreePCScoreHudZone", "totalBalls", "25" }, new[] { "TutorialZone", "balls", "3" },
 		};
 
 		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }
