@@ -179,6 +179,9 @@ namespace Player
 				var go = Path(on[1].Split('.'), Comp(on[0]));
 				if (go != null) Add(go, on[2]);
 			}
+			foreach (var v in Values)
+				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(v[0]))).Where(c => c != null).ToList())
+					Set(c, v[1], float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture));
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
@@ -192,6 +195,8 @@ namespace Player
 		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
+		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame).
+		static readonly string[][] Values = { new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" } };
 		static GameObject Path(string[] path, object target)
 		{
 			foreach (var f in path) target = Get(target, f);

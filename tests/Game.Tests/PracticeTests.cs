@@ -11,6 +11,7 @@ namespace Game.Tests
 		{
 			using (var game = Game.StartReturning())
 			{
+				game.Run(2); // the home screen fades in
 				Commands.Call("SettingsManager", "shootModeButtonPressed", "true"); // a new player may be set to flick the phone
 				Commands.Call("UIManager", "onPracticeBtnClicked");
 				game.Run(6); // the black loading screen, then the avatar runs to its spot
