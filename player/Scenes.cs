@@ -180,7 +180,9 @@ namespace Player
 				var go = Path(on[1].Split('.'), Comp(on[0]));
 				if (go != null) Add(go, on[2]);
 			}
-			foreach (var v in Values) Set(Comp(v[0]), v[1], float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture));
+			foreach (var v in Values)
+				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(v[0]))).Where(c => c != null).ToList())
+					Set(c, v[1], float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture));
 			Set(Comp("TutorialZone"), "tutotialBallVFXPositions", new Vector3[3]); // where "make 3 baskets" lights its 3 balls
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
@@ -201,14 +203,16 @@ namespace Player
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
+		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame).
+		static readonly string[][] Values =
+		{
+			new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" }, new[] { "CoachMsgZone", "fadingSpeed", "0.05" }, // the coach's backdrop too
+		};
 		static GameObject Path(string[] path, object target)
 		{
 			foreach (var f in path) target = Get(target, f);
 			return target as GameObject ?? (target as Component)?.gameObject;
 		}
-
-		// Numbers set in the scene: zone, field, value (the coach's backdrop fades a step a frame, in about 0.7 s).
-		static readonly string[][] Values = { new[] { "CoachMsgZone", "fadingSpeed", "0.05" } };
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
