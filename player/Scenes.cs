@@ -101,6 +101,7 @@ namespace Player
 			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "FindTheRivalManager" },
 			new[] { "ThreePCScoreHudZone", "mObj", "ThreePCScoreHudManager" },
 			new[] { "ProfileZone", "profile.mobj", "ProfileManager" },
+			new[] { "TutorialZone", "tutorialPanel", "TutorialManager" },
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -188,6 +189,7 @@ namespace Player
 				var m = handler?.GetType().GetMethod(b[3], System.Type.EmptyTypes);
 				if (go != null && m != null) (go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => m.Invoke(handler, null));
 			}
+			Set(Comp("TutorialZone"), "tutotialBallVFXPositions", new Vector3[3]); // where "make 3 baskets" lights its 3 balls
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
@@ -195,7 +197,7 @@ namespace Player
 			foreach (var value in Values)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(value[0]))).Where(c => c != null).ToList())
 				{
-					var f = c.GetType().GetField(value[1]);
+					var f = c.GetType().GetField(value[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 					f.SetValue(c, Convert.ChangeType(value[2], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 				}
 			foreach (var go in EngineHost.GameObjects)
@@ -203,21 +205,30 @@ namespace Player
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
-		// Values the prefabs' components hold: class, field, value (a currency burst: 10 images that reach the counter in 1 s).
-		static readonly string[][] Values = { new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" } };
-		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the log-in form's
+		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the coach's and recruiter's texts in
+		// their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's
 		// and the registration form's fields, alike named, each in its form's object): zone, child (`x.*`: every object of
 		// x), parent (not an object of the zone: a new object named so).
 		static readonly string[][] Inside =
 		{
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" },
 			new[] { "LogInZone", "quavovelLogIn.*", "quavovelLogIn" }, new[] { "LogInZone", "registeration.*", "registeration" },
+			new[] { "CoachMsgZone", "recruiter.description", "recruiterPromptBox" }, new[] { "CoachMsgZone", "coach.description", "coachPromptBox" },
+			new[] { "CoachMsgZone", "ftueToast.description", "ftueToast.mObj" },
+			new[] { "TutorialZone", "BottomText1", "BottomBanner" }, new[] { "TutorialZone", "BottomText2", "BottomBanner" },
 		};
 		// Buttons the scene wires to a handler, whose onClick the code invokes (the league popup shows the divisions first):
 		// zone, field path, component, method.
 		static readonly string[][] SceneButtons = { new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" } };
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
+		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
+		// a currency burst: 10 images that reach the counter in 1 s).
+		static readonly string[][] Values =
+		{
+			new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" }, new[] { "CoachMsgZone", "fadingSpeed", "0.05" }, // the coach's backdrop too
+			new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" },
+		};
 		static GameObject Path(string[] path, object target)
 		{
 			foreach (var f in path) target = Get(target, f);
@@ -314,7 +325,7 @@ namespace Player
 			{
 				var zone = Comp(inside[0]);
 				if (zone == null) continue;
-				var into = Path(new[] { inside[2] }, zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
+				var into = Path(inside[2].Split('.'), zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
 				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
@@ -607,6 +618,7 @@ namespace Player
 		static Dictionary<FieldInfo, List<Type>> s_Needs;
 		static HashSet<FieldInfo> s_Templates; // fields the code Instantiates: prefabs, kept out of the live scene
 		static Dictionary<FieldInfo, int> s_Children; // `field.transform.GetChild(n)`: the object has n + 1 children
+		static readonly Dictionary<(FieldInfo, int), List<Type>> s_ChildNeeds = new Dictionary<(FieldInfo, int), List<Type>>(); // what child n carries
 		static HashSet<FieldInfo> s_OwnParent; // `field.transform.parent` is used (shown, hidden, moved): the object sits in its own holder
 		static void ScanCode()
 		{
@@ -636,6 +648,10 @@ namespace Player
 								int at = il[k] >= 0x06 && il[k] <= 0x09 && il[k] - 0x06 == local ? k + 1 : il[k] == 0x11 && il[k + 1] == local ? k + 2 : -1;
 								if (at < 0 || (il[at] != 0x28 && il[at] != 0x6F)) continue;
 								var get = Member(m, il, at + 1) as MethodInfo;
+								// x.transform.GetChild(n): the prefab has n + 1 children
+								if (get?.Name == "get_transform" && at + 11 < il.Length && il[at + 5] >= 0x16 && il[at + 5] <= 0x1E && (il[at + 6] == 0x6F || il[at + 6] == 0x28)
+									&& (Member(m, il, at + 7) as MethodInfo)?.Name == "GetChild")
+									s_Children[source] = Math.Max(s_Children.TryGetValue(source, out int kids) ? kids : 0, il[at + 5] - 0x16 + 1);
 								if (get?.Name == "get_gameObject" && at + 10 < il.Length) get = Member(m, il, at + 6) as MethodInfo;
 								if (get?.Name == "GetComponent" && get.IsGenericMethod) Need(source, get.GetGenericArguments()[0]);
 							}
@@ -659,7 +675,16 @@ namespace Player
 							}
 							else if (call?.Name == "get_transform" && k + 6 < il.Length && il[k] >= 0x16 && il[k] <= 0x1E
 								&& (il[k + 1] == 0x6F || il[k + 1] == 0x28) && (Member(m, il, k + 2) as MethodInfo)?.Name == "GetChild")
+							{
 								s_Children[field] = Math.Max(s_Children.TryGetValue(field, out int was) ? was : 0, il[k] - 0x16 + 1);
+								// .GetChild(n).GetComponent<T>(): that child carries a T
+								if (k + 11 < il.Length && (il[k + 6] == 0x6F || il[k + 6] == 0x28) && Member(m, il, k + 7) is MethodInfo gc && gc.Name == "GetComponent" && gc.IsGenericMethod)
+								{
+									var key = (field, il[k] - 0x16);
+									if (!s_ChildNeeds.TryGetValue(key, out var cn)) s_ChildNeeds[key] = cn = new List<Type>();
+									if (!cn.Contains(gc.GetGenericArguments()[0])) cn.Add(gc.GetGenericArguments()[0]);
+								}
+							}
 							continue;
 						}
 						if (op >= 0x16 && op <= 0x1E) { n = op - 0x16; j += 1; }
@@ -930,6 +955,11 @@ namespace Player
 			return false;
 		}
 		static bool IsTemplate(FieldInfo f) { ScanCode(); return s_Templates.Contains(f); }
+		// A widget (BImage, ...), or a game type that several fields of one zone (its nested structs too) read off their objects
+		// (the coach's sprite and prompt box, each sliding with its SmoothLerp): each field holds an object of its own, not the
+		// scene's one instance.
+		static Type Outer(Type t) { while (t.DeclaringType != null) t = t.DeclaringType; return t; }
+		static bool OwnEach(FieldInfo f, Type t) => Widget(t) || s_Needs.Any(kv => kv.Key != f && Outer(kv.Key.DeclaringType) == Outer(f.DeclaringType) && kv.Value.Contains(t));
 		static bool OwnParent(FieldInfo f) { ScanCode(); return s_OwnParent.Contains(f); }
 		static int Children(FieldInfo f) { ScanCode(); return s_Children.TryGetValue(f, out int n) ? n : 0; }
 		// What the scan cannot follow (the copy handed to another method before GetComponent; the shot ball's parts, which
@@ -947,7 +977,7 @@ namespace Player
 		static readonly string[][] MoreSlots =
 		{
 			new[] { "BackboardVfxZone", "backBoardClaimVFX", "3" },
-			new[] { "ThreePCScoreHudZone", "totalBalls", "25" },
+			new[] { "ThreePCScoreHudZone", "totalBalls", "25" }, new[] { "TutorialZone", "balls", "3" },
 			new[] { "M2GUnivPrefabZone", "matchPlayed", "3" }, new[] { "M2GUnivPrefabZone", "matchUnplayed", "3" }, // a node's 3 matches
 			new[] { "M2GUnivPrefabZone", "rewardLight", "3" }, // one light per node state (active, played, grey)
 			new[] { "M2GUnivPrefabZone", "rewardNormalIcon", "6" }, new[] { "M2GUnivPrefabZone", "rewardGreyIcon", "6" }, // per M2GRewards
@@ -1056,13 +1086,14 @@ namespace Player
 						if (go == null)
 						{
 							var game = Needs(f).FirstOrDefault(x => x.Assembly == Game);
-							var inScene = game != null && !IsUnder(owner, "Prefabs") ? SceneInstance(game, owner.scene) : null;
+							var inScene = game != null && !IsUnder(owner, "Prefabs") && !OwnEach(f, game) ? SceneInstance(game, owner.scene) : null;
 							go = inScene != null ? inScene.gameObject : new GameObject(f.Name);
 							if (inScene == null) go.transform.SetParent(OwnParent(f) ? Provide(Child(owner, f.Name + "Holder", owner.transform.position, Vector3.one), Wants(("parent", f))).transform : owner.transform, false);
 						}
 						Provide(go, Needs(f));
 						Dress(go, f);
 						for (int n = go.transform.childCount; n < Children(f); n++) Child(go, f.Name + n, go.transform.position, Vector3.one);
+						for (int n = 0; n < Children(f); n++) if (s_ChildNeeds.TryGetValue((f, n), out var cn)) Provide(go.transform.GetChild(n).gameObject, cn);
 						if (had == null) f.SetValue(target, ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? go.transform : (object)(go.GetComponent(ft) ?? go.AddComponent(ft)));
 					}
 					else if (ft.Assembly == Game && ft.IsDefined(typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsEnum)

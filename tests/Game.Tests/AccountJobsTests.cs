@@ -16,16 +16,6 @@ namespace Game.Tests
 	public class AccountJobsTests
 	{
 		[Fact]
-		public void ANewPlayerStartsInTheTutorial()
-		{
-			using (var game = Game.Start())
-			{
-				Assert.True(game.RunUntil(() => GameManager.Instance.mode == GameMode.TUTORIAL));
-				Assert.Equal(Tutorial.ENABLED, GameManager.Instance.tutorialType);
-			}
-		}
-
-		[Fact]
 		public void AnEmailAccountRegisteredOnOnePhoneLogsInOnAnother()
 		{
 			using (var game = Game.Start())

@@ -13,7 +13,8 @@ namespace Game.Tests
 	// listener) and its creds land in the profile; the bag screen shows its cards one tap at a time.
 	public class BagJobsTests
 	{
-		const string Cards = "Canvas/Game/shopManager/bcardContainerHolder/bcardContainer/ballCardContainer/cardPrefab(Clone)/";
+		// the shop's bag (b), creds (c) and diamonds (d) cards
+		static string Cards(char kind) => "Canvas/Game/shopManager/" + kind + "cardContainerHolder/" + kind + "cardContainer/ballCardContainer/cardPrefab(Clone)/";
 
 		static void OpenShop(Game game)
 		{
@@ -72,7 +73,7 @@ namespace Game.Tests
 			{
 				OpenShop(game);
 				// a new player's 20 diamonds do not buy a gold bag (30): the code's popup, nothing spent or stored
-				Assert.True(Commands.Click(Cards + "BUY GOLD BAGS"));
+				Assert.True(Commands.Click(Cards('b') + "BUY GOLD BAGS"));
 				Assert.True(Commands.Click("Canvas/Game/shopManager/BuyButton"));
 				game.Run(1);
 				Assert.Equal("YOU DON'T HAVE ENOUGH DIAMONDS TO PURCHASE THIS BAG", Game.Text("genericPopUp(Clone)/discription"));
@@ -81,7 +82,7 @@ namespace Game.Tests
 				Assert.Null(user["purchases"]);
 
 				Commands.Call("CurrencyManager", "addCurrencyNoDisplay", "HARD", "100", "true", "true");
-				Assert.True(Commands.Click(Cards + "BUY GOLD BAGS"));
+				Assert.True(Commands.Click(Cards('b') + "BUY GOLD BAGS"));
 				Assert.True(Commands.Click("Canvas/Game/shopManager/PURCHASE OF GOLD BAG DONE"));
 				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "GoldBag"
 					&& (string)p["amount"] == "30" && (string)p["currencyType"] == "HARD")));
@@ -105,12 +106,12 @@ namespace Game.Tests
 			{
 				OpenShop(game);
 				// unpaid: the store declines, nothing is credited and the shop still answers
-				Assert.True(Commands.Click(Cards + "BUY 1,000 CREDS"));
+				Assert.True(Commands.Click(Cards('c') + "BUY 1,000 CREDS"));
 				game.Run(1);
 				Assert.Equal(1, StandinStore.purchasesFailed);
 				// approved by the store (this test's call): the receipt check refuses it
 				StandinStore.ApproveNextPurchase();
-				Assert.True(Commands.Click(Cards + "BUY 50 DIAMONDS"));
+				Assert.True(Commands.Click(Cards('d') + "BUY 50 DIAMONDS"));
 				game.Run(1);
 				Assert.Equal("Something wrong...", Game.Text("(Clone)/heading"));
 				// the first-purchase offer buys the largest cred pack through the store: declined
@@ -121,7 +122,7 @@ namespace Game.Tests
 				Assert.Equal(2, StandinStore.purchasesFailed);
 				Assert.Equal("500", Game.Text("Game/totalCreds"));
 				Assert.Equal("20", Game.Text("Game/totalDiamonds"));
-				Assert.True(Commands.Click(Cards + "BUY GOLD BAGS"));
+				Assert.True(Commands.Click(Cards('b') + "BUY GOLD BAGS"));
 				Assert.Equal("GOLD", Game.Text("shopManager/Title"));
 			}
 		}
