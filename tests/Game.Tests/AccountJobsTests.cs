@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J4, J2, J3, J38, J39, J40 and J41 from the start, as a new player meets them.
+	// J2, J3, J38, J39, J40 and J41 from the start, as a new player meets them.
 	public class AccountJobsTests
 	{
 		[Fact]
