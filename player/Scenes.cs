@@ -99,6 +99,7 @@ namespace Player
 		{
 			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "FindTheRivalManager" },
 			new[] { "ThreePCScoreHudZone", "mObj", "ThreePCScoreHudManager" },
+			new[] { "ProfileZone", "profile.mobj", "ProfileManager" },
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -993,6 +994,7 @@ namespace Player
 		{
 			var f = target?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (f == null) { Console.Error.WriteLine("scene: no field " + field + " on " + target?.GetType().Name); return; }
+			if (value is GameObject go && typeof(Component).IsAssignableFrom(f.FieldType)) value = go.GetComponent(f.FieldType); // its transform
 			f.SetValue(target, value);
 		}
 	}
