@@ -183,8 +183,12 @@ namespace Player
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
-		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
-		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
+		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child (a
+		// group's: each of its objects), parent [, the parent's zone: the home screen's loader inside the loading screen].
+		static readonly string[][] Inside =
+		{
+			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "GameUIZone", "loader", "loadingScreen", "UIZone" },
+		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		static GameObject Path(string[] path, object target)
@@ -271,8 +275,15 @@ namespace Player
 			foreach (var inside in Inside)
 			{
 				var zone = Comp(inside[0]);
-				Path(new[] { inside[1] }, zone)?.transform.SetParent(Path(new[] { inside[2] }, zone)?.transform, false);
+				var parent = Path(new[] { inside[2] }, inside.Length > 3 ? Comp(inside[3]) : zone)?.transform;
+				var child = Get(zone, inside[1]);
+				var parts = child is Object ? new[] { child } : child?.GetType().GetFields().Select(f => f.GetValue(child)).ToArray();
+				foreach (var part in parts ?? new object[0]) (part as GameObject ?? (part as Component)?.gameObject)?.transform.SetParent(parent, false);
 			}
+			// an input field shows what is typed in the Text on its object (the university search reads it there)
+			foreach (var go in EngineHost.GameObjects)
+				if (go.GetComponent<UnityEngine.UI.InputField>() is UnityEngine.UI.InputField input && Get(input, "m_TextComponent") == null)
+					Set(input, "m_TextComponent", go.GetComponent<UnityEngine.UI.Text>());
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)
 				foreach (Renderer r in go.GetComponents(typeof(Renderer)))
