@@ -188,9 +188,17 @@ namespace Player
 		static readonly string[][] Inside =
 		{
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "GameUIZone", "loader", "loadingScreen", "UIZone" },
+			new[] { "FBLoginZone", "loginSuccessPanel", "loginSuccessPopUp" },
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
+		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them): zone, button, component, method.
+		static readonly string[][] Wired =
+		{
+			new[] { "FBPWFChallengeUIZone", "play", "FBPWFChallengeUIManager", "OnChallengeAccepted" },
+			new[] { "FBPWFChallengeUIZone", "notNow", "FBPWFChallengeUIManager", "OnChallengeDeclined" },
+			new[] { "FbLoginPopupController", "OkButton", "FbLoginPopupController", "OkButtonClicked" },
+		};
 		static GameObject Path(string[] path, object target)
 		{
 			foreach (var f in path) target = Get(target, f);
@@ -280,6 +288,9 @@ namespace Player
 				var parts = child is Object ? new[] { child } : child?.GetType().GetFields().Select(f => f.GetValue(child)).ToArray();
 				foreach (var part in parts ?? new object[0]) (part as GameObject ?? (part as Component)?.gameObject)?.transform.SetParent(parent, false);
 			}
+			foreach (var w in Wired)
+				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
+					(Get(zone, w[1]) as UnityEngine.UI.Button)?.onClick.AddPersistentListener(zone.GetComponent(Type(w[2])), w[3]);
 			// an input field shows what is typed in the Text on its object (the university search reads it there)
 			foreach (var go in EngineHost.GameObjects)
 				if (go.GetComponent<UnityEngine.UI.InputField>() is UnityEngine.UI.InputField input && Get(input, "m_TextComponent") == null)

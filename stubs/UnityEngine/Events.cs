@@ -1,4 +1,5 @@
-// Stands in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent (listeners added in code; no persistent/inspector calls).
+// Stands in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent (listeners added in code, and the persistent
+// calls a scene or prefab saves: a target object and a method name, copied by Instantiate onto the copy's own target).
 using System;
 using System.Collections.Generic;
 
@@ -21,13 +22,25 @@ namespace UnityEngine.Events
 		protected void Remove(Delegate d) { int i = Calls.LastIndexOf(d); if (i >= 0) Calls.RemoveAt(i); }
 		// Like Unity, listeners added or removed during Invoke take effect from the next Invoke.
 		protected Delegate[] Snapshot() => Calls.ToArray();
+
+		// Persistent calls (what the inspector wires; the host's scene code adds them): serialized, so Instantiate copies them
+		// with the target remapped to the copy's component; invoked before the runtime listeners, as Unity does.
+		[Serializable] class PersistentCall { public Object m_Target; public string m_MethodName; }
+		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+		public void AddPersistentListener(Object target, string methodName) => m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName });
+		protected void InvokePersistent()
+		{
+			foreach (var c in m_PersistentCalls.ToArray())
+				try { if (c.m_Target != null) c.m_Target.GetType().GetMethod(c.m_MethodName, Type.EmptyTypes)?.Invoke(c.m_Target, null); }
+				catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+		}
 	}
 
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) => Add(call);
-		public void Invoke() { foreach (UnityAction c in Snapshot()) c(); }
+		public void Invoke() { InvokePersistent(); foreach (UnityAction c in Snapshot()) c(); }
 	}
 
 	[Serializable]
