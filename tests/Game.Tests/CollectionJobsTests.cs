@@ -117,5 +117,34 @@ namespace Game.Tests
 				Assert.NotNull(GameObject.Find(school + "/enrollStamp"));
 			}
 		}
+
+		[Fact]
+		public void SettingsAndTheProfileShowWhatIsStored() // J29, J30
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onSettingsClick");
+				Assert.Equal("LOGIN", Game.Text("settingsManager/loginStatusText"));
+				Commands.Call("SettingsManager", "soundButtonPressed");
+				Commands.Call("SettingsManager", "musicButtonPressed");
+				Commands.Call("SettingsManager", "shootModeButtonPressed", "false");
+				Assert.Contains("Canvas/Game/settingsManager/soundOffPanel", Commands.Panels());
+				Assert.Contains("Canvas/Game/settingsManager/musicOffPanel", Commands.Panels());
+				Leave(game);
+				Assert.Equal("1", Stored(game, "shootMode"));
+
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onSettingsClick");
+				Assert.Contains("Canvas/Game/settingsManager/soundOffPanel", Commands.Panels());
+				Assert.Equal("1", Stats.ENABLED_SHOOT_MODE);
+				Commands.Call("GameUIManager", "onProfileClick");
+				Assert.Equal(Stats.NickName, Game.Text("profileManager/playerName"));
+				Assert.Equal("FAST BREAK", Game.Text("profileManager/selectedBallName"));
+				Assert.Equal("0/0", Game.Text("profileManager/totalGameWon"));
+				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
+			}
+		}
 	}
 }
