@@ -811,6 +811,7 @@ namespace Player
 		{
 			new[] { "ArenaZone", "ArenaPrefab", "ArenaPrefabManager" },
 			new[] { "GameZone", "termsAndCondition", "TermsandConditonManager" },
+			new[] { "GameUIZone", "RateUsPopUp", "RateUsManager" },
 			new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallVfxManager" },
 			new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallVfxManager" },
 		};

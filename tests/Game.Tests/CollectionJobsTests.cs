@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using com.quavovel.bball.api;
+using com.quavovel.bball.util;
 using com.quavovel.util;
 using Player;
 using UnityEngine;
@@ -144,6 +145,30 @@ namespace Game.Tests
 				Assert.Equal("FAST BREAK", Game.Text("profileManager/selectedBallName"));
 				Assert.Equal("0/0", Game.Text("profileManager/totalGameWon"));
 				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
+			}
+		}
+
+		[Fact]
+		public void RateUsAfterFourWinsAndTheUpdateLinkOpenTheGamesStorePage() // J31
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// the next day, with a newer version announced
+				game.Server.ClockOffset = TimeSpan.FromDays(1);
+				game.Server.AnnouncedVersion = "9.0";
+				game.Launch();
+				Assert.True(game.RunUntil(() => Commands.Texts().Any(t => t.Value == "UPDATE AVAILABLE")));
+				Commands.Call("CheckNetworkManager", "onUpdateClicked");
+				Assert.Contains(EngineHost.OpenedUrls, u => u.Contains("com.quavovel.collegebb"));
+
+				Assert.True(game.ReachHome());
+				PlayerPrefs.SetInt(PrefsConsts.currentWinStreak, 4); // the phone's last four matches were wins
+				Commands.Call("GameUIManager", "onHomeBtnClick", "true");
+				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("RateUsPopUp(Clone)"))));
+				Commands.Call("RateUsManager", "RateUs");
+				Assert.True(game.RunUntil(() => !Commands.Panels().Any(p => p.EndsWith("RateUsPopUp(Clone)"))));
+				Assert.Equal(1, PlayerPrefs.GetInt(PrefsConsts.RATEUS_APPEAR));
 			}
 		}
 	}
