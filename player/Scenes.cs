@@ -213,7 +213,7 @@ namespace Player
 			new[] { "TournamentZone", "LeagueIcons", "5" }, new[] { "TournamentZone", "TournamentIcons", "5" },
 			new[] { "TournamentZone", "TournamentRewardIcons", "5" },
 			new[] { "ShopZone", "credsImages.BaseImages", "4" }, new[] { "ShopZone", "diamondsImages.BaseImages", "4" },
-			new[] { "ShopZone", "bagsImages.BaseImages", "3" },
+			new[] { "ShopZone", "bagsImages.BaseImages", "6" }, // BagManager.bagIndexFromString: special bags up to 5 (silver)
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },

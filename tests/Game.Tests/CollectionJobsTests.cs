@@ -171,5 +171,28 @@ namespace Game.Tests
 				Assert.Equal(1, PlayerPrefs.GetInt(PrefsConsts.RATEUS_APPEAR));
 			}
 		}
+
+		[Fact]
+		public void MatchXpLevelsUpWithABagAndTitlesUp() // J34
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// the match end's rewards (GameEndManager.updateStats), then its level-up step
+				Commands.Call("GameEndManager", "updateStats", "0", "60");
+				Assert.True((bool)Commands.Call("GameEndManager", "displayLevelUpScreen"));
+				game.Run(1);
+				Assert.Equal("2", Game.Text("levelUpPrefab(Clone)/level"));
+				Assert.Equal("YOU HAVE EARNED A SILVER BAG", Game.Text("levelUpPrefab(Clone)/title"));
+				Commands.Call("GameEndManager", "updateStats", "0", "3000");
+				Assert.NotEqual("WALK-ON", Game.Text("Game/title"));
+				Leave(game);
+				Assert.Equal(Stats.XP.ToString(), Stored(game, "xp"));
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Assert.Equal(Stats.Level.ToString(), Game.Text("Game/levelNo"));
+				Assert.True(Stats.Level > 2);
+			}
+		}
 	}
 }
