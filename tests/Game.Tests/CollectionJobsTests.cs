@@ -194,5 +194,30 @@ namespace Game.Tests
 				Assert.True(Stats.Level > 2);
 			}
 		}
+
+		[Fact]
+		public void ACompletedAchievementIsClaimedForItsCreds() // J36
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				var me = game.Server.Store.Users.Single(); // a player with 100 diamonds on the server
+				me["profile"]["UserStats"]["hardCurrency"] = "100";
+				game.Server.Store.Save(me);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Commands.Call("CurrencyManager", "subtractCurrency", "HARD", "50"); // what a 50-diamond purchase spends
+				Commands.Call("GameUIManager", "onAchievementsClick", "false");
+				game.Run(1);
+				var spend = EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager>())
+					.Single(m => m != null && m.gameObject.activeInHierarchy && m.mZone.Description.text == "SPEND 50 DIAMONDS");
+				Assert.Equal("50/50", spend.mZone.Requirement.text);
+				int creds = Stats.SoftCurrency;
+				spend.ClaimRewardFromAchievement(); // its claim button
+				Assert.True(game.RunUntil(() => Stats.SoftCurrency == creds + 200));
+				Leave(game);
+				Assert.Equal((creds + 200).ToString(), Stored(game, "softCurrency"));
+			}
+		}
 	}
 }
