@@ -219,5 +219,27 @@ namespace Game.Tests
 				Assert.Equal((creds + 200).ToString(), Stored(game, "softCurrency"));
 			}
 		}
+
+		[Fact]
+		public void TheStashListsTheBallsAndTheChosenAvatarIsKept() // J33 (ball list, avatar)
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onStashBtnClick", "true");
+				Commands.Call("StashManager", "onBallBtnClick", "true");
+				game.Run(1);
+				var cards = Commands.Texts().Where(t => t.Key.EndsWith("ballCardPrefab(Clone)/cardName")).Select(t => t.Value).ToList();
+				Assert.Equal(12, cards.Count);
+				Assert.Equal("FAST BREAK", cards[0]);
+				Commands.Call("StashManager", "onPlayerBtnClick", "true");
+				Commands.Call("AvatarZone", "selectFemaleAvatar");
+				Leave(game);
+				Assert.Equal("1", Stored(game, "avatarModel"));
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Assert.Equal((int)AvatarModel.FEMALE, Stats.AvatarModel);
+			}
+		}
 	}
 }
