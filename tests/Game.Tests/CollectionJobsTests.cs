@@ -241,5 +241,23 @@ namespace Game.Tests
 				Assert.Equal((int)AvatarModel.FEMALE, Stats.AvatarModel);
 			}
 		}
+
+		[Fact]
+		public void AfterTwoLossesTheCoachAdvisesOnTheBallAndOpensTheStash() // J37
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// the last two matches, at the street court, were losses; then the match end's step
+				Stats.LastPlayedArena = 0;
+				PlayerPrefs.SetInt(PrefsConsts.currentLooseStreak, 2);
+				Commands.Call("GameEndManager", "checkAndShowCourtBallPopup", "false", "6");
+				Assert.True(game.RunUntil(() => Game.Text("CoachMsgManager/description")?.StartsWith("I THINK YOU'VE GRADUATED FROM THAT") == true));
+				Assert.Contains("FAST BREAK", Game.Text("CoachMsgManager/description"));
+				Commands.Call("CoachMsgManager", "onStashClicked");
+				game.Run(1);
+				Assert.Contains(Commands.Texts(), t => t.Key.EndsWith("ballCardPrefab(Clone)/cardName") && t.Value == "FAST BREAK");
+			}
+		}
 	}
 }
