@@ -182,13 +182,6 @@ namespace Player
 				var go = Path(on[1].Split('.'), Comp(on[0]));
 				if (go != null) Add(go, on[2]);
 			}
-			foreach (var b in SceneButtons)
-			{
-				var handler = Comp(b[2]);
-				var go = Path(b[1].Split('.'), Comp(b[0]));
-				var m = handler?.GetType().GetMethod(b[3], System.Type.EmptyTypes);
-				if (go != null && m != null) (go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => m.Invoke(handler, null));
-			}
 			Set(Comp("TutorialZone"), "tutotialBallVFXPositions", new Vector3[3]); // where "make 3 baskets" lights its 3 balls
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
@@ -205,21 +198,20 @@ namespace Player
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
-		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the coach's and recruiter's texts in
-		// their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's
-		// and the registration form's fields, alike named, each in its form's object): zone, child (`x.*`: every object of
-		// x), parent (not an object of the zone: a new object named so).
+		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the coach's and
+		// recruiter's texts in their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's and the
+		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup): zone, child
+		// (`x.*`: every object of x), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
+		// screen's loader inside the loading screen].
 		static readonly string[][] Inside =
 		{
-			new[] { "UniversityZone", "contentPanel", "UniversityScreen" },
+			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "GameUIZone", "loader.*", "loadingScreen", "UIZone" },
+			new[] { "FBLoginZone", "loginSuccessPanel.*", "loginSuccessPopUp" },
 			new[] { "LogInZone", "quavovelLogIn.*", "quavovelLogIn" }, new[] { "LogInZone", "registeration.*", "registeration" },
 			new[] { "CoachMsgZone", "recruiter.description", "recruiterPromptBox" }, new[] { "CoachMsgZone", "coach.description", "coachPromptBox" },
 			new[] { "CoachMsgZone", "ftueToast.description", "ftueToast.mObj" },
 			new[] { "TutorialZone", "BottomText1", "BottomBanner" }, new[] { "TutorialZone", "BottomText2", "BottomBanner" },
 		};
-		// Buttons the scene wires to a handler, whose onClick the code invokes (the league popup shows the divisions first):
-		// zone, field path, component, method.
-		static readonly string[][] SceneButtons = { new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" } };
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
@@ -228,6 +220,15 @@ namespace Player
 		{
 			new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" }, new[] { "CoachMsgZone", "fadingSpeed", "0.05" }, // the coach's backdrop too
 			new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" },
+		};
+		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them): zone, button, component (on
+		// the zone's object, else the scene's), method.
+		static readonly string[][] Wired =
+		{
+			new[] { "FBPWFChallengeUIZone", "play", "FBPWFChallengeUIManager", "OnChallengeAccepted" },
+			new[] { "FBPWFChallengeUIZone", "notNow", "FBPWFChallengeUIManager", "OnChallengeDeclined" },
+			new[] { "FbLoginPopupController", "OkButton", "FbLoginPopupController", "OkButtonClicked" },
+			new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" }, // the code presses it itself
 		};
 		static GameObject Path(string[] path, object target)
 		{
@@ -244,7 +245,7 @@ namespace Player
 			new[] { "TournamentZone", "LeagueIcons", "5" }, new[] { "TournamentZone", "TournamentIcons", "5" },
 			new[] { "TournamentZone", "TournamentRewardIcons", "5" },
 			new[] { "ShopZone", "credsImages.BaseImages", "4" }, new[] { "ShopZone", "diamondsImages.BaseImages", "4" },
-			new[] { "ShopZone", "bagsImages.BaseImages", "3" },
+			new[] { "ShopZone", "bagsImages.BaseImages", "6" }, // BagManager.bagIndexFromString: special bags up to 5 (silver)
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" }, new[] { "SevenDayRetentionZone", "sevenDayObjects", "7" },
 			new[] { "ShopCardZone", "BagTextures", "16" }, new[] { "ShopCardZone", "PackTextures", "16" },
@@ -325,12 +326,23 @@ namespace Player
 			{
 				var zone = Comp(inside[0]);
 				if (zone == null) continue;
-				var into = Path(inside[2].Split('.'), zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
+				var into = Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
 				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
 				foreach (var o in objects ?? new object[0]) (o as GameObject ?? (o as Component)?.gameObject)?.transform.SetParent(into.transform, false);
 			}
+			foreach (var w in Wired)
+				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
+				{
+					var b = Get(zone, w[1]);
+					var button = b as UnityEngine.UI.Button ?? (b is GameObject go ? go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>() : null);
+					button?.onClick.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
+				}
+			// an input field shows what is typed in the Text on its object (the university search reads it there)
+			foreach (var go in EngineHost.GameObjects)
+				if (go.GetComponent<UnityEngine.UI.InputField>() is UnityEngine.UI.InputField input && Get(input, "m_TextComponent") == null)
+					Set(input, "m_TextComponent", go.GetComponent<UnityEngine.UI.Text>());
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)
 				foreach (Renderer r in go.GetComponents(typeof(Renderer)))
@@ -968,6 +980,7 @@ namespace Player
 		{
 			new[] { "ArenaZone", "ArenaPrefab", "ArenaPrefabManager" },
 			new[] { "GameZone", "termsAndCondition", "TermsandConditonManager" },
+			new[] { "GameUIZone", "RateUsPopUp", "RateUsManager" },
 			new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallVfxManager" },
 			new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallVfxManager" },
 		};
@@ -1179,7 +1192,7 @@ namespace Player
 		{
 			var f = target?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (f == null) { Console.Error.WriteLine("scene: no field " + field + " on " + target?.GetType().Name); return; }
-			if (value is GameObject go && typeof(Transform).IsAssignableFrom(f.FieldType)) value = go.transform; // an object's place
+			if (value is GameObject go && typeof(Component).IsAssignableFrom(f.FieldType)) value = go.GetComponent(f.FieldType); // its transform
 			f.SetValue(target, value);
 		}
 	}

@@ -63,7 +63,7 @@ namespace Game.Tests
 					game.Launch();
 					Assert.True(game.RunUntil(() => Game.Text("/Title") == "WELCOME ANN"));
 					Assert.Equal("+10", Game.Text("/rewardAmount"));
-					Assert.True(Commands.Click("Managers/CollectButton"));
+					Assert.True(Commands.Click("Managers/loginSuccessPopUp/CollectButton"));
 					Assert.True(game.RunUntil(() => Game.Text("totalDiamonds") == "30"));
 					// the gift is tracked (u/track)
 					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single()["currencyTrack"] is JArray track

@@ -1,0 +1,263 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using com.quavovel.bball.api;
+using com.quavovel.bball.util;
+using com.quavovel.util;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// J15, J16, J29–J37: friends, profile, stash and progression from the start, kept on the server across a second start.
+	public class CollectionJobsTests
+	{
+		static userStatsData Stats => Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats;
+		static string Stored(Game game, string field) => (string)game.Server.Store.Users.Single().SelectToken("profile.UserStats." + field);
+		static void Leave(Game game) => Commands.Leave(s => game.Run(s));
+
+		// Another phone running the player program on the same server (its own data, device id and Facebook account),
+		// fed a script; what it prints is collected.
+		static Process Phone(Game game, string name, string fbUser, string fbFriends, string script, StringBuilder output)
+		{
+			var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
+			{ RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+			start.Environment["GAME_SERVER"] = game.Server.Url;
+			start.Environment["PLAYER_DATA"] = Path.Combine(Path.GetDirectoryName(game.PlayerData), name);
+			start.Environment["DEVICE_ID"] = name + "-device";
+			start.Environment["FB_USER"] = fbUser;
+			start.Environment["FB_FRIENDS"] = fbFriends;
+			var p = Process.Start(start);
+			p.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+			p.ErrorDataReceived += (_, e) => { };
+			p.BeginOutputReadLine();
+			p.BeginErrorReadLine();
+			p.StandardInput.Write(script);
+			p.StandardInput.Close();
+			return p;
+		}
+
+		// Frames at the pace of the other phone (its timers run in real time too).
+		static bool InRealTime(Func<bool> done, double seconds)
+		{
+			for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds; System.Threading.Thread.Sleep(33))
+			{
+				UnityEngine.EngineHost.Step(1f / 30f);
+				if (done()) return true;
+			}
+			return false;
+		}
+
+		[Fact]
+		public void AFriendIsChallengedAndGiftedAndTheirTimedOutAnswerComesBack()
+		{
+			Environment.SetEnvironmentVariable("FB_USER", "1001:Ann Lee");
+			Environment.SetEnvironmentVariable("FB_FRIENDS", "1002:Bob Ray");
+			try
+			{
+				using (var game = Game.Start())
+				{
+					Assert.True(game.ReachHome());
+					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
+					game.Run(0.5f);
+					Assert.True(Commands.Click("Canvas/FbLoginPopup(Clone)/OkButton"));
+					// Bob, on his phone, logs in with Facebook and stays at home (the decline mode there: NONE)
+					var seen = new StringBuilder();
+					var bob = Phone(game, "bob", "1002:Bob Ray", "1001:Ann Lee", "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 2\n"
+						+ "call SettingsManager.fbButtonPressed\n" + string.Concat(Enumerable.Repeat("wait 1\nshow\n", 60)) + "quit\n", seen);
+					Assert.True(InRealTime(() => Singleton<FBFriendManager>.Instance.friendList_Online.Contains("1002"), 60));
+					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
+					Commands.Call("FBPWFuiManager", "FriendsClicked");
+					game.Run(1);
+					const string row = "Canvas/FBPWFuiManager/content/panelPrefab(Clone):FBPWFprefabManager";
+					Assert.Equal("Bob Ray", Game.Text("panelPrefab(Clone)/myName"));
+					Commands.Call(row, "GiftButtonClicked");
+					Assert.True(game.RunUntil(() => game.Server.Store.Gifts.Count == 1));
+					Commands.Call(row, "PlayButtonClicked");
+					Commands.Call("UIManager/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected");
+					Assert.True(InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
+					bob.Kill(true);
+					bob.WaitForExit();
+					Assert.Contains("Canvas/fbPWFChallengeUIManager(Clone)/userName: Ann Lee", seen.ToString());
+					Assert.Contains("Canvas/fbPWFChallengeUIManager(Clone)/challengeArenaName: STREET COURT", seen.ToString());
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("FB_USER", null);
+				Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+			}
+		}
+
+		[Fact]
+		public void EnrollingInAUniversityIsStoredAndShownInTheList()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onUniversityClick");
+				Commands.Type("Canvas/Game/universityManager/searchText", "University 3");
+				Commands.Call("UniversityManager", "searchkey");
+				game.Run(0.5f);
+				const string school = "Canvas/Game/universityManager/UniversityScreen/contentPanel/universityPrefab(Clone)";
+				Assert.Equal(new[] { "University 3" }, Commands.Texts().Where(t => t.Key.StartsWith(school)).Select(t => t.Value));
+				Assert.True(Commands.Click(school + "/enrollButton"));
+				Assert.True(game.RunUntil(() => Game.Text("/discription") == null));
+				Leave(game);
+				Assert.True(game.RunUntil(() => Stored(game, "selectedUniversityId") == "UNIV3", 10));
+
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onUniversityClick");
+				Commands.Type("Canvas/Game/universityManager/searchText", "University 3");
+				Commands.Call("UniversityManager", "searchkey");
+				Assert.Null(GameObject.Find(school + "/enrollButton"));
+				Assert.NotNull(GameObject.Find(school + "/enrollStamp"));
+			}
+		}
+
+		[Fact]
+		public void SettingsAndTheProfileShowWhatIsStored() // J29, J30
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onSettingsClick");
+				Assert.Equal("LOGIN", Game.Text("settingsManager/loginStatusText"));
+				Commands.Call("SettingsManager", "soundButtonPressed");
+				Commands.Call("SettingsManager", "musicButtonPressed");
+				Commands.Call("SettingsManager", "shootModeButtonPressed", "false");
+				Assert.Contains("Canvas/Game/settingsManager/soundOffPanel", Commands.Panels());
+				Assert.Contains("Canvas/Game/settingsManager/musicOffPanel", Commands.Panels());
+				Leave(game);
+				Assert.Equal("1", Stored(game, "shootMode"));
+
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onSettingsClick");
+				Assert.Contains("Canvas/Game/settingsManager/soundOffPanel", Commands.Panels());
+				Assert.Equal("1", Stats.ENABLED_SHOOT_MODE);
+				Commands.Call("GameUIManager", "onProfileClick");
+				Assert.Equal(Stats.NickName, Game.Text("profileManager/playerName"));
+				Assert.Equal("FAST BREAK", Game.Text("profileManager/selectedBallName"));
+				Assert.Equal("0/0", Game.Text("profileManager/totalGameWon"));
+				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
+			}
+		}
+
+		[Fact]
+		public void RateUsAfterFourWinsAndTheUpdateLinkOpenTheGamesStorePage() // J31
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// the next day, with a newer version announced
+				game.Server.ClockOffset = TimeSpan.FromDays(1);
+				game.Server.AnnouncedVersion = "9.0";
+				game.Launch();
+				Assert.True(game.RunUntil(() => Commands.Texts().Any(t => t.Value == "UPDATE AVAILABLE")));
+				Commands.Call("CheckNetworkManager", "onUpdateClicked");
+				Assert.Contains(EngineHost.OpenedUrls, u => u.Contains("com.quavovel.collegebb"));
+
+				Assert.True(game.ReachHome());
+				PlayerPrefs.SetInt(PrefsConsts.currentWinStreak, 4); // the phone's last four matches were wins
+				Commands.Call("GameUIManager", "onHomeBtnClick", "true");
+				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("RateUsPopUp(Clone)"))));
+				Commands.Call("RateUsManager", "RateUs");
+				Assert.True(game.RunUntil(() => !Commands.Panels().Any(p => p.EndsWith("RateUsPopUp(Clone)"))));
+				Assert.Equal(1, PlayerPrefs.GetInt(PrefsConsts.RATEUS_APPEAR));
+			}
+		}
+
+		[Fact]
+		public void MatchXpLevelsUpWithABagAndTitlesUp() // J34
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// the match end's rewards (GameEndManager.updateStats), then its level-up step
+				Commands.Call("GameEndManager", "updateStats", "0", "60");
+				Assert.True((bool)Commands.Call("GameEndManager", "displayLevelUpScreen"));
+				game.Run(1);
+				Assert.Equal("2", Game.Text("levelUpPrefab(Clone)/level"));
+				Assert.Equal("YOU HAVE EARNED A SILVER BAG", Game.Text("levelUpPrefab(Clone)/title"));
+				Commands.Call("GameEndManager", "updateStats", "0", "3000");
+				Assert.NotEqual("WALK-ON", Game.Text("Game/title"));
+				Leave(game);
+				Assert.Equal(Stats.XP.ToString(), Stored(game, "xp"));
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Assert.Equal(Stats.Level.ToString(), Game.Text("Game/levelNo"));
+				Assert.True(Stats.Level > 2);
+			}
+		}
+
+		[Fact]
+		public void ACompletedAchievementIsClaimedForItsCreds() // J36
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				var me = game.Server.Store.Users.Single(); // a player with 100 diamonds on the server
+				me["profile"]["UserStats"]["hardCurrency"] = "100";
+				game.Server.Store.Save(me);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Commands.Call("CurrencyManager", "subtractCurrency", "HARD", "50"); // what a 50-diamond purchase spends
+				Commands.Call("GameUIManager", "onAchievementsClick", "false");
+				game.Run(1);
+				var spend = EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager>())
+					.Single(m => m != null && m.gameObject.activeInHierarchy && m.mZone.Description.text == "SPEND 50 DIAMONDS");
+				Assert.Equal("50/50", spend.mZone.Requirement.text);
+				int creds = Stats.SoftCurrency;
+				spend.ClaimRewardFromAchievement(); // its claim button
+				Assert.True(game.RunUntil(() => Stats.SoftCurrency == creds + 200));
+				Leave(game);
+				Assert.Equal((creds + 200).ToString(), Stored(game, "softCurrency"));
+			}
+		}
+
+		[Fact]
+		public void TheStashListsTheBallsAndTheChosenAvatarIsKept() // J33 (ball list, avatar)
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				Commands.Call("GameUIManager", "onStashBtnClick", "true");
+				Commands.Call("StashManager", "onBallBtnClick", "true");
+				game.Run(1);
+				var cards = Commands.Texts().Where(t => t.Key.EndsWith("ballCardPrefab(Clone)/cardName")).Select(t => t.Value).ToList();
+				Assert.Equal(12, cards.Count);
+				Assert.Equal("FAST BREAK", cards[0]);
+				Commands.Call("StashManager", "onPlayerBtnClick", "true");
+				Commands.Call("AvatarZone", "selectFemaleAvatar");
+				Leave(game);
+				Assert.Equal("1", Stored(game, "avatarModel"));
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Assert.Equal((int)AvatarModel.FEMALE, Stats.AvatarModel);
+			}
+		}
+
+		[Fact]
+		public void AfterTwoLossesTheCoachAdvisesOnTheBallAndOpensTheStash() // J37
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				// the last two matches, at the street court, were losses; then the match end's step
+				Stats.LastPlayedArena = 0;
+				PlayerPrefs.SetInt(PrefsConsts.currentLooseStreak, 2);
+				Commands.Call("GameEndManager", "checkAndShowCourtBallPopup", "false", "6");
+				Assert.True(game.RunUntil(() => Game.Text("CoachMsgManager/description")?.StartsWith("I THINK YOU'VE GRADUATED FROM THAT") == true));
+				Assert.Contains("FAST BREAK", Game.Text("CoachMsgManager/description"));
+				Commands.Call("CoachMsgManager", "onStashClicked");
+				game.Run(1);
+				Assert.Contains(Commands.Texts(), t => t.Key.EndsWith("ballCardPrefab(Clone)/cardName") && t.Value == "FAST BREAK");
+			}
+		}
+	}
+}
