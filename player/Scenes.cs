@@ -162,6 +162,7 @@ namespace Player
 				b.GetComponent<SphereCollider>().radius = 0.12f; // a basketball
 				b.AddComponent<AudioSource>(); // the throw sound (the rule managers' onShootBall)
 			}
+			ShotPositions(Comp("AroundTheWorldRuleManager"));
 			Set(Comp("UIZone"), "UICanvas", canvas);
 			Set(Comp("UIZone"), "UICanvas_Back", topCanvas);
 			Set(Comp("UIZone"), "uiCamera", uiCamera);
@@ -191,8 +192,13 @@ namespace Player
 					if (c != null && StartInactive.Contains(c.GetType().Name) && !IsUnder(go, "Prefabs")) go.SetActive(false);
 		}
 
-		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent.
-		static readonly string[][] Inside = { new[] { "UniversityZone", "contentPanel", "UniversityScreen" } };
+		// Objects of a zone that lie inside another of its objects (the university list inside its screen): zone, child, parent
+		// [, the parent's class when another's] (the court carousel inside the court selection screen).
+		static readonly string[][] Inside =
+		{
+			new[] { "UniversityZone", "contentPanel", "UniversityScreen" },
+			new[] { "UIManager", "arenaManager", "bucketchallenge.arenaSelectionScreen", "GameZone" },
+		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame).
@@ -281,7 +287,9 @@ namespace Player
 			foreach (var inside in Inside)
 			{
 				var zone = Comp(inside[0]);
-				Path(new[] { inside[1] }, zone)?.transform.SetParent(Path(new[] { inside[2] }, zone)?.transform, false);
+				var child = Path(new[] { inside[1] }, zone);
+				child?.transform.SetParent(Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone)?.transform, false);
+				child?.SetActive(true); // shown and hidden with its parent
 			}
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)
@@ -399,6 +407,29 @@ namespace Player
 				for (int n = 0; n < 3; n++) Add(Child(set, "Spot" + n, new Vector3(0f, 2f + n, -3f - 2f * n), Vector3.one), "FieldOfView");
 			}
 			return go;
+		}
+
+		// "Around the world" (AroundTheWorldRuleManager.arrayOfShotPositionArrays): per court, three rounds (GameManager.shotPositionIndex)
+		// of five spots, the children of their round, on an arc 6.1 m from the hoop (angles in degrees); the second spot of each
+		// round is the court's floor bonus tile (0, 0, 12).
+		static readonly int[][] Rounds = { new[] { 30, 0, -30, 60, -60 }, new[] { -30, 0, 30, -60, 60 }, new[] { 60, 0, -60, 30, -30 } };
+		static void ShotPositions(Component rules)
+		{
+			var field = rules.GetType().GetField("arrayOfShotPositionArrays");
+			var courts = Array.CreateInstance(field.FieldType.GetElementType(), Courts.Length);
+			for (int c = 0; c < Courts.Length; c++)
+			{
+				var court = Activator.CreateInstance(courts.GetType().GetElementType());
+				Set(court, "arrayOfShotPositions", Rounds.Select((spots, r) =>
+				{
+					var round = Child(rules.gameObject, "ShotPositions" + c + "_" + r, Vector3.zero, Vector3.one);
+					foreach (var a in spots)
+						Child(round, "Spot" + a, new Vector3(6.1f * Mathf.Sin(a * Mathf.Deg2Rad), 0f, Hoop.z - 6.1f * Mathf.Cos(a * Mathf.Deg2Rad)), Vector3.one);
+					return round.transform;
+				}).ToArray());
+				courts.SetValue(court, c);
+			}
+			field.SetValue(rules, courts);
 		}
 
 		// The hoop every court shares (EnvironmentZone.sharedHoopGameObject): its first child the hoop's physics (the rim-impact
@@ -615,7 +646,12 @@ namespace Player
 							else if (call?.Name == "get_parent") s_OwnParent.Add(field);
 							else if (call?.Name == "get_transform" && k + 6 < il.Length && il[k] >= 0x16 && il[k] <= 0x1E
 								&& (il[k + 1] == 0x6F || il[k + 1] == 0x28) && (Member(m, il, k + 2) as MethodInfo)?.Name == "GetChild")
+							{
 								s_Children[field] = Math.Max(s_Children.TryGetValue(field, out int was) ? was : 0, il[k] - 0x16 + 1);
+								// `.GetChild(n).GetComponent<T>()`: that child carries a T
+								if (k + 11 < il.Length && (il[k + 6] == 0x6F || il[k + 6] == 0x28) && Member(m, il, k + 7) is MethodInfo cg && cg.Name == "GetComponent" && cg.IsGenericMethod)
+									Want(new Src { Key = ("child", field, il[k] - 0x16) }, cg.GetGenericArguments()[0], 1);
+							}
 							continue;
 						}
 						if (op >= 0x16 && op <= 0x1E) { n = op - 0x16; j += 1; }
@@ -772,6 +808,7 @@ namespace Player
 						case "get_gameObject": case "get_transform": result = self; break;
 						case "GetComponent": case "GetComponentInChildren": case "GetOrAddComponent":
 							if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
+							if (callee.Name == "GetComponent") result = target; // another part of the same object
 							break;
 						case "GetComponents":
 							if (mi != null && mi.IsGenericMethod && target != null) result = new Src { Key = target.Key, Many = mi.GetGenericArguments()[0] };
@@ -973,6 +1010,7 @@ namespace Player
 						Provide(go, Needs(f));
 						Dress(go, f);
 						for (int n = go.transform.childCount; n < Children(f); n++) Child(go, f.Name + n, go.transform.position, Vector3.one);
+						for (int n = 0; n < Children(f); n++) Provide(go.transform.GetChild(n).gameObject, Wants(("child", f, n)));
 						if (had == null) f.SetValue(target, ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? go.transform : (object)(go.GetComponent(ft) ?? go.AddComponent(ft)));
 					}
 					else if (ft.Assembly == Game && ft.IsDefined(typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsEnum)

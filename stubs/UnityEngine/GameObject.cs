@@ -112,13 +112,11 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
-			if (includeInactive || activeInHierarchy)
-			{
-				var c = GetComponent(type);
-				if (c != null) return c;
-			}
+			var own = GetComponent(type); // the object it is called on is always searched (Unity); its children only when active
+			if (own != null) return own;
 			foreach (var child in m_Transform.m_Children)
 			{
+				if (!includeInactive && !child.m_GameObject.activeInHierarchy) continue;
 				var c = child.m_GameObject.GetComponentInChildren(type, includeInactive);
 				if (c != null) return c;
 			}
@@ -135,18 +133,18 @@ namespace UnityEngine
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
 		{
 			results.Clear();
-			CollectInChildren(this, includeInactive, results);
+			CollectInChildren(this, includeInactive, results, true);
 		}
-		static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> results)
+		static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> results, bool self = false)
 		{
-			if (includeInactive || go.activeInHierarchy)
+			if (self || includeInactive || go.activeInHierarchy)
 				foreach (var c in go.m_Components) if (c is T t) results.Add(t);
 			foreach (var child in go.m_Transform.m_Children) CollectInChildren(child.m_GameObject, includeInactive, results);
 		}
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			var list = new List<Component>();
-			CollectInChildren(this, includeInactive, list);
+			CollectInChildren(this, includeInactive, list, true);
 			return list.FindAll(type.IsInstanceOfType).ToArray();
 		}
 		public T GetComponentInParent<T>()
