@@ -82,6 +82,7 @@ namespace Player
 			new[] { "Canvas/UIStashBallManager", "UIStashBallManager" },
 			new[] { "Canvas/Game/openLockerEarlyPopUp", "OpenLockerEarlyManager" },
 			new[] { "Canvas/Game/newLockerAvailablePopUp", "NewLockerAvailableManager" },
+			new[] { "Canvas/Game/Chat", "ChatManager" },
 			new[] { "GameManager", "GameManager", "GameZone", "LiveEventTimeController" },
 		};
 
@@ -198,6 +199,7 @@ namespace Player
 		{
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" },
 			new[] { "UIManager", "arenaManager", "bucketchallenge.arenaSelectionScreen", "GameZone" },
+			new[] { "GameEndZone", "gameEndScreen", "" }, // in the game end manager's own object, which the code shows as its parent
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
@@ -211,13 +213,13 @@ namespace Player
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
-		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots).
+		// 3 bags (6 bag images: BagManager.bagIndexFromString gives the special bags 2-5), 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots).
 		static readonly string[][] DataSlots =
 		{
 			new[] { "TournamentZone", "LeagueIcons", "5" }, new[] { "TournamentZone", "TournamentIcons", "5" },
 			new[] { "TournamentZone", "TournamentRewardIcons", "5" },
 			new[] { "ShopZone", "credsImages.BaseImages", "4" }, new[] { "ShopZone", "diamondsImages.BaseImages", "4" },
-			new[] { "ShopZone", "bagsImages.BaseImages", "3" },
+			new[] { "ShopZone", "bagsImages.BaseImages", "6" },
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },
@@ -288,8 +290,9 @@ namespace Player
 			{
 				var zone = Comp(inside[0]);
 				var child = Path(new[] { inside[1] }, zone);
-				child?.transform.SetParent(Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone)?.transform, false);
-				child?.SetActive(true); // shown and hidden with its parent
+				var parent = inside[2].Length == 0 ? (zone as Component)?.gameObject : Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone);
+				child?.transform.SetParent(parent?.transform, false);
+				if (child != null && child.GetComponents<MonoBehaviour>().Any(c => StartInactive.Contains(c.GetType().Name))) child.SetActive(true); // a manager's screen: shown with its parent
 			}
 			// renderers are drawn with a material
 			foreach (var go in EngineHost.GameObjects)
@@ -412,7 +415,7 @@ namespace Player
 		// "Around the world" (AroundTheWorldRuleManager.arrayOfShotPositionArrays): per court, three rounds (GameManager.shotPositionIndex)
 		// of five spots, the children of their round, on an arc 6.1 m from the hoop (angles in degrees); the second spot of each
 		// round is the court's floor bonus tile (0, 0, 12).
-		static readonly int[][] Rounds = { new[] { 30, 0, -30, 60, -60 }, new[] { -30, 0, 30, -60, 60 }, new[] { 60, 0, -60, 30, -30 } };
+		static readonly int[][] Rounds = { new[] { 30, 0, -30, 60, -60 }, new[] { -30, 0, 30, -60, 60 }, new[] { -30, 0, 60, 30, -60 } };
 		static void ShotPositions(Component rules)
 		{
 			var field = rules.GetType().GetField("arrayOfShotPositionArrays");

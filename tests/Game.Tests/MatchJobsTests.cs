@@ -1,0 +1,64 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// J6: 1v1 matches from the home screen's Play button, swiping as the player does.
+	public class MatchJobsTests
+	{
+		[Fact]
+		public void AMatchAgainstTheBotEndsOnTheResultScreenAndIsStored()
+		{
+			using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
+			{
+				game.Server.BotWaitSeconds = 0.5; // the hub answers a lone finder with a bot
+				StartMatch(game);
+				Assert.Equal("475", Game.Text("Game/totalCreds")); // the street court's entry fee
+
+				for (int shot = 0; shot < 3; shot++) { Swipe(game); game.Run(4); }
+				string scored = Mesh("hudManager/playerScore");
+				Assert.True(game.RunUntil(() => GameEnd("score").Count == 2, 60));
+				Assert.Equal(string.IsNullOrEmpty(scored) ? "0" : scored, GameEnd("score")[0]);
+				Assert.Equal("+100", GameEnd("xpAmount").Single());
+
+				// the scripted first match is lost: the fee stays spent, XP and the ELO the code computes are stored
+				Assert.True(game.RunUntil(() => (string)Stats(game)["UserGameData"]["losses"] == "1", 10));
+				var stats = (JObject)Stats(game)["UserStats"];
+				Assert.Equal("100", (string)stats["xp"]);
+				Assert.Equal("475", (string)stats["softCurrency"]);
+				Assert.True(int.Parse((string)stats["eloRating"]) < 1000);
+			}
+		}
+
+		// Home, Play, the court carousel, the street court's card; then the hub's rival and the curtain, until the clock runs.
+		static void StartMatch(Game game)
+		{
+			game.Run(2); // the home screen fades in
+			Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
+			Commands.Call("UIManager", "onSelectArena");
+			game.Run(1);
+			Commands.Call("GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected");
+			Assert.True(game.RunUntil(() => Mesh("hudManager/timer") == "0:36", 60));
+		}
+
+		// A straight swipe up that scores from the court's shot spots (6.1 m from the hoop).
+		static void Swipe(Game game, float pixels = 560f)
+		{
+			var swipe = new Commands.Swipe(540, 300, 540, 300 + pixels, 200);
+			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
+		}
+
+		// The 3D texts of the HUD (TextMesh) the player sees in a match.
+		static string Mesh(string pathEnd) => EngineHost.GameObjects
+			.Where(g => g.activeInHierarchy && g.GetComponent<TextMesh>() != null && Commands.PathOf(g).EndsWith(pathEnd))
+			.Select(g => g.GetComponent<TextMesh>().text).FirstOrDefault();
+
+		static System.Collections.Generic.List<string> GameEnd(string name) => Commands.Texts()
+			.Where(t => t.Key == "Canvas/Game/gameEndManager/" + name).Select(t => t.Value).ToList();
+
+		static JObject Stats(Game game) => (JObject)game.Server.Store.Users.Single()["profile"];
+	}
+}
