@@ -33,6 +33,26 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TooFewCredsForTheCourtLeadHomeToTheCredBoost()
+		{
+			using (var game = Game.StartReturning(s => { s["selectedUniversityId"] = "UNIV1"; s["softCurrency"] = "10"; }))
+			{
+				game.Run(2);
+				Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
+				Commands.Call("UIManager", "onSelectArena");
+				game.Run(1);
+				Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
+				game.Run(2);
+				// back home with the cred boost offer (ArenaPrefabManager.showFailurePanel); nothing is paid, no match starts
+				Assert.Equal("50", Game.Text("credboostManager/watchVideoPrice"));
+				Assert.Equal("10", Game.Text("Game/totalCreds"));
+				Assert.True(string.IsNullOrEmpty(Mesh("hudManager/timer")));
+			}
+		}
+
+		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
+
 		// Home, Play, the court carousel, the street court's card; then the hub's rival and the curtain, until the clock runs.
 		static void StartMatch(Game game)
 		{
@@ -40,7 +60,7 @@ namespace Game.Tests
 			Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
 			Commands.Call("UIManager", "onSelectArena");
 			game.Run(1);
-			Commands.Call("GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected");
+			Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
 			Assert.True(game.RunUntil(() => Mesh("hudManager/timer") == "0:36", 60));
 		}
 
