@@ -83,6 +83,7 @@ namespace Player
 			new[] { "Canvas/Game/openLockerEarlyPopUp", "OpenLockerEarlyManager" },
 			new[] { "Canvas/Game/newLockerAvailablePopUp", "NewLockerAvailableManager" },
 			new[] { "Canvas/SevenDayRetentionManager", "SevenDayRetentionManager" },
+			new[] { "Canvas/Game/Chat", "ChatManager" },
 			new[] { "GameManager", "GameManager", "GameZone", "LiveEventTimeController" },
 		};
 
@@ -165,6 +166,7 @@ namespace Player
 				b.GetComponent<SphereCollider>().radius = 0.12f; // a basketball
 				b.AddComponent<AudioSource>(); // the throw sound (the rule managers' onShootBall)
 			}
+			ShotPositions(Comp("AroundTheWorldRuleManager"));
 			Set(Comp("UIZone"), "UICanvas", canvas);
 			Set(Comp("UIZone"), "UICanvas_Back", topCanvas);
 			Set(Comp("UIZone"), "uiCamera", uiCamera);
@@ -202,7 +204,8 @@ namespace Player
 		// recruiter's texts in their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's and the
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup): zone, child
 		// (`x.*`: every object of x), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
-		// screen's loader inside the loading screen].
+		// screen's loader inside the loading screen, the court carousel inside the court selection screen] (parent "": the
+		// zone's own object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
 		{
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "GameUIZone", "loader.*", "loadingScreen", "UIZone" },
@@ -211,6 +214,8 @@ namespace Player
 			new[] { "CoachMsgZone", "recruiter.description", "recruiterPromptBox" }, new[] { "CoachMsgZone", "coach.description", "coachPromptBox" },
 			new[] { "CoachMsgZone", "ftueToast.description", "ftueToast.mObj" },
 			new[] { "TutorialZone", "BottomText1", "BottomBanner" }, new[] { "TutorialZone", "BottomText2", "BottomBanner" },
+			new[] { "UIManager", "arenaManager", "bucketchallenge.arenaSelectionScreen", "GameZone" },
+			new[] { "GameEndZone", "gameEndScreen", "" }, // in the game end manager's own object, which the code shows as its parent
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
@@ -326,11 +331,15 @@ namespace Player
 			{
 				var zone = Comp(inside[0]);
 				if (zone == null) continue;
-				var into = Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
+				var into = inside[2].Length == 0 ? zone.gameObject : Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
 				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
-				foreach (var o in objects ?? new object[0]) (o as GameObject ?? (o as Component)?.gameObject)?.transform.SetParent(into.transform, false);
+				foreach (var go in (objects ?? new object[0]).Select(o => o as GameObject ?? (o as Component)?.gameObject).Where(o => o != null))
+				{
+					go.transform.SetParent(into.transform, false);
+					if (go.GetComponents<MonoBehaviour>().Any(c => StartInactive.Contains(c.GetType().Name))) go.SetActive(true); // a manager's screen: shown with its parent
+				}
 			}
 			foreach (var w in Wired)
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
@@ -459,6 +468,29 @@ namespace Player
 				for (int n = 0; n < 3; n++) Add(Child(set, "Spot" + n, new Vector3(0f, 2f + n, -3f - 2f * n), Vector3.one), "FieldOfView");
 			}
 			return go;
+		}
+
+		// "Around the world" (AroundTheWorldRuleManager.arrayOfShotPositionArrays): per court, three rounds (GameManager.shotPositionIndex)
+		// of five spots, the children of their round, on an arc 6.1 m from the hoop (angles in degrees); the second spot of each
+		// round is the court's floor bonus tile (0, 0, 12).
+		static readonly int[][] Rounds = { new[] { 30, 0, -30, 60, -60 }, new[] { -30, 0, 30, -60, 60 }, new[] { -30, 0, 60, 30, -60 } };
+		static void ShotPositions(Component rules)
+		{
+			var field = rules.GetType().GetField("arrayOfShotPositionArrays");
+			var courts = Array.CreateInstance(field.FieldType.GetElementType(), Courts.Length);
+			for (int c = 0; c < Courts.Length; c++)
+			{
+				var court = Activator.CreateInstance(courts.GetType().GetElementType());
+				Set(court, "arrayOfShotPositions", Rounds.Select((spots, r) =>
+				{
+					var round = Child(rules.gameObject, "ShotPositions" + c + "_" + r, Vector3.zero, Vector3.one);
+					foreach (var a in spots)
+						Child(round, "Spot" + a, new Vector3(6.1f * Mathf.Sin(a * Mathf.Deg2Rad), 0f, Hoop.z - 6.1f * Mathf.Cos(a * Mathf.Deg2Rad)), Vector3.one);
+					return round.transform;
+				}).ToArray());
+				courts.SetValue(court, c);
+			}
+			field.SetValue(rules, courts);
 		}
 
 		// The hoop every court shares (EnvironmentZone.sharedHoopGameObject): its first child the hoop's physics (the rim-impact
