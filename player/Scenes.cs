@@ -744,6 +744,7 @@ namespace Player
 		static readonly Dictionary<ValueTuple<MethodInfo, int>, List<Src>> s_OutOf = new Dictionary<ValueTuple<MethodInfo, int>, List<Src>>(); // out parameter = source
 		static readonly HashSet<FieldInfo> s_Holders = new HashSet<FieldInfo>(); // where the code puts copies (content of lists)
 		static readonly Dictionary<FieldInfo, int> s_ElemChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.GetChild(n)
+		static readonly Dictionary<FieldInfo, int> s_HolderChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.parent.GetChild(n)
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
 
@@ -866,9 +867,16 @@ namespace Player
 					switch (callee.Name)
 					{
 						case "get_gameObject": case "get_transform": result = self; break;
-						case "GetChild": // an array element's child by a constant index: the element has that many children
+						case "get_parent": // an array element's `.transform.parent`: each element sits in a holder of its own
+							if (self?.Key is ValueTuple<string, FieldInfo> ep && ep.Item1 == "elem") result = new Src { Key = ("holder", ep.Item2) };
+							break;
+						case "GetChild": // an array element's (or its holder's) child by a constant index: it has that many children
 							if (self?.Key is ValueTuple<string, FieldInfo> el && args.Length == 1 && args[0]?.Const >= 0)
-								s_ElemChildren[el.Item2] = Math.Max(args[0].Const + 1, s_ElemChildren.TryGetValue(el.Item2, out int hadKids) ? hadKids : 0);
+							{
+								var kids = el.Item1 == "elem" ? s_ElemChildren : s_HolderChildren;
+								kids[el.Item2] = Math.Max(args[0].Const + 1, kids.TryGetValue(el.Item2, out int hadKids) ? hadKids : 0);
+								result = new Src { Key = (el.Item1, el.Item2, args[0].Const) };
+							}
 							break;
 						case "get_Item": // an element of a List<T> field, as of an array field
 							if (self?.Key is FieldInfo lf && lf.FieldType.IsGenericType && !self.Copy) result = new Src { Key = ("elem", lf) };
@@ -973,7 +981,7 @@ namespace Player
 		};
 
 		// Slot counts indexed by a variable: zone, array field, count (one claim effect per backboard effect: points, boost,
-		// diamond; the 3 point contest's rack of 25 balls; an M2G node's matches, states and rewards).
+		// diamond; the 3 point contest's rack of 25 balls; an M2G node's matches, states and rewards, its popup's courts).
 		static readonly string[][] MoreSlots =
 		{
 			new[] { "BackboardVfxZone", "backBoardClaimVFX", "3" },
@@ -981,6 +989,7 @@ namespace Player
 			new[] { "M2GUnivPrefabZone", "matchPlayed", "3" }, new[] { "M2GUnivPrefabZone", "matchUnplayed", "3" }, // a node's 3 matches
 			new[] { "M2GUnivPrefabZone", "rewardLight", "3" }, // one light per node state (active, played, grey)
 			new[] { "M2GUnivPrefabZone", "rewardNormalIcon", "6" }, new[] { "M2GUnivPrefabZone", "rewardGreyIcon", "6" }, // per M2GRewards
+			new[] { "M2GMatchInfoZone", "courtIcon", "6" }, new[] { "M2GMatchInfoZone", "arena", "5" }, // a node's 3 courts (+3 on a special node); the 5 courts
 		};
 
 		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }
@@ -1005,7 +1014,13 @@ namespace Player
 			if (go == null) return;
 			Provide(go, Wants(key));
 			if (key is ValueTuple<string, FieldInfo> el && s_ElemChildren.TryGetValue(el.Item2, out int kids))
-				for (int n = go.transform.childCount; n < kids; n++) Child(go, el.Item2.Name + "Child" + n, go.transform.position, Vector3.one);
+				for (int n = go.transform.childCount; n < kids; n++) Provide(Child(go, el.Item2.Name + "Child" + n, go.transform.position, Vector3.one), Wants(("elem", el.Item2, n)));
+			if (key is ValueTuple<string, FieldInfo> eh && s_HolderChildren.TryGetValue(eh.Item2, out int around) && go.transform.parent?.name != go.name + "Holder")
+			{
+				var holder = Child(go.transform.parent.gameObject, go.name + "Holder", go.transform.position, Vector3.one);
+				go.transform.SetParent(holder.transform, false); // the element is its holder's first child
+				for (int n = 1; n < around; n++) Provide(Child(holder, go.name + "Part" + n, go.transform.position, Vector3.one), Wants(("holder", eh.Item2, n)));
+			}
 			if (key is FieldInfo f && s_ChildNames.TryGetValue(f, out var names))
 				foreach (var n in names)
 					Provide(go.transform.Find(n)?.gameObject ?? Child(go, n, go.transform.position, Vector3.one), Wants(("child", f, n)));
@@ -1050,14 +1065,20 @@ namespace Player
 				{
 					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || RuntimeSlots.Contains(f.Name)) continue;
 					var ft = f.FieldType;
-					if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()) && Slots(f) > 0)
+					if (ft.IsArray && (typeof(Object).IsAssignableFrom(ft.GetElementType()) || Serial(ft.GetElementType())) && Slots(f) > 0)
 					{
 						var had = f.GetValue(target) as Array;
 						int count = Math.Max(Slots(f), had?.Length ?? 0);
 						var arr = Array.CreateInstance(ft.GetElementType(), count);
 						had?.CopyTo(arr, 0);
 						for (int i = 0; i < count; i++)
-							if (arr.GetValue(i) as Object == null) arr.SetValue(SlotObject(ft.GetElementType(), f.Name + i, owner), i);
+							if (Serial(ft.GetElementType())) // an array of the game's serialized structs: each element filled as a field of that type
+							{
+								object e = arr.GetValue(i) ?? Activator.CreateInstance(ft.GetElementType(), true);
+								Wire(e, owner, depth + 1);
+								arr.SetValue(e, i);
+							}
+							else if (arr.GetValue(i) as Object == null) arr.SetValue(SlotObject(ft.GetElementType(), f.Name + i, owner), i);
 						f.SetValue(target, arr);
 						foreach (var e in arr) Dress(e is Component ec ? ec.gameObject : e as GameObject, ("elem", f));
 					}
@@ -1096,7 +1117,7 @@ namespace Player
 						for (int n = 0; n < Children(f); n++) if (s_ChildNeeds.TryGetValue((f, n), out var cn)) Provide(go.transform.GetChild(n).gameObject, cn);
 						if (had == null) f.SetValue(target, ft == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(ft) ? go.transform : (object)(go.GetComponent(ft) ?? go.AddComponent(ft)));
 					}
-					else if (ft.Assembly == Game && ft.IsDefined(typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(ft) && !ft.IsEnum)
+					else if (Serial(ft))
 					{
 						object v = f.GetValue(target);
 						if (v == null && ft.IsClass)
@@ -1110,6 +1131,8 @@ namespace Player
 					}
 				}
 		}
+
+		static bool Serial(Type t) => t.Assembly == Game && t.IsDefined(typeof(SerializableAttribute)) && !typeof(Object).IsAssignableFrom(t) && !t.IsEnum;
 
 		// One prefab per field the code instantiates (a prefab that names its own prefab gets itself, as in Unity).
 		static readonly Dictionary<FieldInfo, GameObject> s_TemplateOf = new Dictionary<FieldInfo, GameObject>();
