@@ -164,6 +164,7 @@ namespace Player
 				var b = (GameObject)Get(shooter, ball);
 				b.GetComponent<SphereCollider>().radius = 0.12f; // a basketball
 				b.AddComponent<AudioSource>(); // the throw sound (the rule managers' onShootBall)
+				Child(b, "GoldenBallFire", Vector3.zero, Vector3.one).AddComponent<ParticleSystem>().transform.SetAsFirstSibling(); // a golden ball's fire (ShotBallVfxManager: its first child)
 			}
 			Set(Comp("UIZone"), "UICanvas", canvas);
 			Set(Comp("UIZone"), "UICanvas_Back", topCanvas);
