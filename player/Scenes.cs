@@ -194,6 +194,11 @@ namespace Player
 			foreach (var slots in DataSlots)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(slots[0]))).Where(c => c != null).ToList())
 					Fit(c, slots[1].Split('.'), 0, int.Parse(slots[2]), c.gameObject);
+			// the 3 point contest's spots (ThreePCRuleManager.arrayOfThreePointerShotPositions, per court: its five spots, corner to
+			// corner, on the three point arc 7.24 m from the hoop), five shots from each
+			foreach (Transform spots in (Transform[])Get(Comp("ThreePCRuleManager"), "arrayOfThreePointerShotPositions"))
+				foreach (var a in new[] { -80, -45, 0, 45, 80 })
+					Child(spots.gameObject, "Spot" + a, new Vector3(7.24f * Mathf.Sin(a * Mathf.Deg2Rad), 0f, Hoop.z - 7.24f * Mathf.Cos(a * Mathf.Deg2Rad)), Vector3.one);
 			WireAll();
 			foreach (var value in Values)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(value[0]))).Where(c => c != null).ToList())

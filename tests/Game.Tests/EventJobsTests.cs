@@ -7,33 +7,46 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J9: the live events a player reaches by level, started from a stored profile; J10/J11: the league board.
+	// J9: the 3 point contest a player reaches by level, started from a stored profile; J10/J11: the league board; J8: M2G energy.
 	public class EventJobsTests
 	{
 		[Fact]
-		public void ALevelFivePlayerPaysTheThreePointContestEntryAndTheContestLoads()
+		public void ALevelFivePlayerReadsTheRulesPaysTheEntryPlaysTheThreePointContestAndSeesItsBoard()
 		{
-			using (var game = Game.Start())
+			// a player at level 5 (xp 500); the 3 point contest opens at level 4
+			using (var game = Game.StartReturning(stats => stats["xp"] = 500))
 			{
-				Assert.True(game.ReachHome());
-				// the stored profile: a player at level 5 (xp 500); the 3 point contest opens at level 4
-				JObject user = game.Server.Store.Users.Single();
-				user["profile"]["UserStats"]["xp"] = 500;
-				game.Server.Store.Save(user);
-				Directory.Delete(game.PlayerData, true);
-				game.Launch();
-				Assert.True(game.ReachHome());
-				Assert.Equal("5", Game.Text("levelNo"));
-
-				// the rounds popup's Enter (the home button's first-time rules popup still lacks BottomZone.textShadow in the scene)
+				game.Run(3); // the home screen and the courts' backgrounds load
+				Commands.Call("ThreePCButtonController", "onClickThreePCButton");
+				// the first time: the rules, with their Continue
+				Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("3pcims"));
+				Assert.True(UnityEngine.GameObject.Find("Canvas/ThreePCManager/ThreePCInfoPanel/button_Continue").activeInHierarchy);
+				Commands.Call("ThreePCInfoPopupManager", "onClickContinue");
+				game.Run(1);
 				Commands.Call("ThreePCInfoPopupManager", "onPlayBtnClicked");
 				Assert.True(game.RunUntil(() => Game.Text("ThreePCPlayPanel/normalMatchFee") == "5"));
 				Commands.Call("ThreePCPlayPopupManager", "OnPlayBtnClicked");
 				Assert.True(game.RunUntil(() => Game.Text("totalDiamonds") == "15"));
-				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought
-					&& bought.Any(p => (string)p["Category"] == "3PC Game" && (string)p["amount"] == "5" && (string)p["currencyType"] == "HARD")));
-				Assert.Equal("PLAY WINDOW", Game.Text("ThreePCLoadingMgr/roundNum"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.Contains(user["purchases"], p => (string)p["Category"] == "3PC Game" && (string)p["amount"] == "5" && (string)p["currencyType"] == "HARD");
+
+				// a minute's contest, five shots swiped from the first spot
+				Assert.True(game.RunUntil(() => Game.Text("ThreePCScoreHud/timer") == "0:55"));
+				for (int shot = 0; shot < 5; shot++) { Swipe(game, 700); game.Run(3); }
+				Assert.True(game.RunUntil(() => Game.Text("ThreePCGameEndManager/score") != null, 70));
+				string score = Game.Text("ThreePCGameEndManager/score");
+				Assert.True(game.RunUntil(() => (string)user["tpc"]?["matchCount"] == "1"));
+				Assert.Equal(score, (string)user["tpc"]["score"]);
+				Commands.Call("ThreePCGameEndManager", "onHomeBtnClicked");
+				Assert.True(game.RunUntil(() => Game.Text("ThreePcLeaderboardMgr/contentParent/Leaderboard user 0/name") == Game.Text("Game/playerName")));
+				Assert.Equal(score, Game.Text("ThreePcLeaderboardMgr/contentParent/Leaderboard user 0/score"));
 			}
+		}
+
+		static void Swipe(Game game, float pixels)
+		{
+			var swipe = new Commands.Swipe(540, 300, 540, 300 + pixels, 200);
+			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
 		}
 
 		[Fact]
