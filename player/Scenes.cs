@@ -982,6 +982,7 @@ namespace Player
 		{
 			new[] { "ArenaZone", "ArenaPrefab", "ArenaPrefabManager" },
 			new[] { "GameZone", "termsAndCondition", "TermsandConditonManager" },
+			new[] { "TournamentRewardManager", "tournamentRewardPrefab", "TournamentRewardPrefabManager" }, // copies kept in a coroutine's fields
 			new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallVfxManager" },
 			new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallVfxManager" },
 		};

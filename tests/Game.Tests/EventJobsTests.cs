@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J9: the 3 point contest a player reaches by level, started from a stored profile; J10/J11: the league board; J8: M2G energy.
+	// J9: the 3 point contest a player reaches by level, started from a stored profile; J10/J11: the league board; J7/J8: M2G.
 	public class EventJobsTests
 	{
 		[Fact]
@@ -74,6 +74,27 @@ namespace Game.Tests
 				// the profile screen over the rival's standing
 				Assert.Contains(new KeyValuePair<string, string>("Canvas/Game/profileManager/playerName", (string)rival["tour"]["nickName"]), Commands.Texts());
 				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
+			}
+		}
+
+		[Fact]
+		public void AnEnrolledLevelFivePlayerOpensAnM2GNodesMatchesAndSearchesForItsRival()
+		{
+			using (var game = Game.StartReturning(stats => { stats["xp"] = 500; stats["selectedUniversityId"] = "UNIV3"; }))
+			{
+				Commands.Call("M2GButtonController", "onClickM2GloryButton");
+				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("M2GGenericPopup(Clone)")))); // "begin your march"
+				Commands.Call("Canvas/M2GGenericPopup(Clone):M2GGenericPopupManager", "onClickListener");
+				// the node to play: its matches' courts, the first to play home, the match's fee and bonus
+				string node = Commands.Texts().Single(t => t.Key.Contains("allNodesArray") && t.Key.EndsWith("/matchesWon") && t.Value == "0").Key.Replace("/matchesWon", "");
+				Commands.Call(node + ":M2GUnivPrefabManager", "onClickListener");
+				Assert.True(game.RunUntil(() => Game.Text("m2gInfoPopup(Clone)/entryFee") == "50"));
+				Assert.Equal("100", Game.Text("m2gInfoPopup(Clone)/bonusAmount"));
+				Assert.Equal(new[] { "HOME", "AWAY", "HOME" }, Enumerable.Range(0, 3).Select(i => Game.Text("courtIcon" + i + "Holder/courtIcon" + i + "Part1")));
+				Commands.Call("Canvas/m2gInfoPopup(Clone):M2GMatchInfoManager", "onPlayClicked");
+				// the rival search under the player's own school (the 1v1 match itself: the match job)
+				Assert.True(game.RunUntil(() => Game.Text("findRivalManager/searching")?.StartsWith("SEARCHING") == true));
+				Assert.Equal("UNIVERSITY 3", Game.Text("findRivalManager/Univ"));
 			}
 		}
 

@@ -29,7 +29,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AFifthPlaceInTheLeagueLastWeekIsPromotedAndRewarded()
+		public void AFifthPlaceInTheLeagueLastWeekIsPromotedAndClaimsItsReward()
 		{
 			using (var game = Game.Start())
 			{
@@ -59,6 +59,19 @@ namespace Game.Tests
 				// the promotion popup over the divisions
 				Assert.True(game.RunUntil(() => Game.Text("TournamentManager/leagueHeaderPromotionMsg")?.StartsWith("CONGRATULATIONS! YOU ARE PROMOTED") == true));
 				Assert.Contains(Commands.Texts(), t => t.Key.EndsWith("contentParent/profilePrefab(Clone)/leagueTitle") && t.Value == "SILVER LEAGUE");
+				game.Run(3); // the move's animation
+				Assert.True(Commands.Click("Canvas/TournamentManager/divisionGameEndContinueBtn"));
+				Assert.True(Commands.Click("Canvas/SevenDayRetentionManager/ClaimButton")); // the day's prize comes first
+				// then the rewards, the division's first: 200 creds for the fifth place, credited and deleted on the server
+				const string popup = "UIManager/tournamentRewards/tournamentRewardPrefab(Clone)division";
+				Assert.True(game.RunUntil(() => Game.Text(popup + "/desctiption") == "CONGRATULATIONS! YOU WERE PLACED #5 !"));
+				Assert.Equal("+200 CRED", Game.Text(popup + "/CredCount"));
+				game.Run(2);
+				int creds = int.Parse(Game.Text("Game/totalCreds"));
+				Assert.True(Commands.Click(popup + "/ClaimButton"));
+				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == (creds + 200).ToString()));
+				Assert.True(game.RunUntil(() => !me["rewards"]["pending"].Any(r => (string)r["rewardType"] == "division")));
+				Assert.Equal(2, me["rewards"]["pending"].Count());
 			}
 		}
 
