@@ -7,33 +7,46 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// J9: the live events a player reaches by level, started from a stored profile; J10/J11: the league board.
+	// J9: the 3 point contest a player reaches by level, started from a stored profile; J10/J11: the league board; J7/J8: M2G.
 	public class EventJobsTests
 	{
 		[Fact]
-		public void ALevelFivePlayerPaysTheThreePointContestEntryAndTheContestLoads()
+		public void ALevelFivePlayerReadsTheRulesPaysTheEntryPlaysTheThreePointContestAndSeesItsBoard()
 		{
-			using (var game = Game.Start())
+			// a player at level 5 (xp 500); the 3 point contest opens at level 4
+			using (var game = Game.StartReturning(stats => stats["xp"] = 500))
 			{
-				Assert.True(game.ReachHome());
-				// the stored profile: a player at level 5 (xp 500); the 3 point contest opens at level 4
-				JObject user = game.Server.Store.Users.Single();
-				user["profile"]["UserStats"]["xp"] = 500;
-				game.Server.Store.Save(user);
-				Directory.Delete(game.PlayerData, true);
-				game.Launch();
-				Assert.True(game.ReachHome());
-				Assert.Equal("5", Game.Text("levelNo"));
-
-				// the rounds popup's Enter (the home button's first-time rules popup still lacks BottomZone.textShadow in the scene)
+				game.Run(3); // the home screen and the courts' backgrounds load
+				Commands.Call("ThreePCButtonController", "onClickThreePCButton");
+				// the first time: the rules, with their Continue
+				Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("3pcims"));
+				Assert.True(UnityEngine.GameObject.Find("Canvas/ThreePCManager/ThreePCInfoPanel/button_Continue").activeInHierarchy);
+				Commands.Call("ThreePCInfoPopupManager", "onClickContinue");
+				game.Run(1);
 				Commands.Call("ThreePCInfoPopupManager", "onPlayBtnClicked");
 				Assert.True(game.RunUntil(() => Game.Text("ThreePCPlayPanel/normalMatchFee") == "5"));
 				Commands.Call("ThreePCPlayPopupManager", "OnPlayBtnClicked");
 				Assert.True(game.RunUntil(() => Game.Text("totalDiamonds") == "15"));
-				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought
-					&& bought.Any(p => (string)p["Category"] == "3PC Game" && (string)p["amount"] == "5" && (string)p["currencyType"] == "HARD")));
-				Assert.Equal("PLAY WINDOW", Game.Text("ThreePCLoadingMgr/roundNum"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.Contains(user["purchases"], p => (string)p["Category"] == "3PC Game" && (string)p["amount"] == "5" && (string)p["currencyType"] == "HARD");
+
+				// a minute's contest, five shots swiped from the first spot
+				Assert.True(game.RunUntil(() => Game.Text("ThreePCScoreHud/timer") == "0:55"));
+				for (int shot = 0; shot < 5; shot++) { Swipe(game, 700); game.Run(3); }
+				Assert.True(game.RunUntil(() => Game.Text("ThreePCGameEndManager/score") != null, 70));
+				string score = Game.Text("ThreePCGameEndManager/score");
+				Assert.True(game.RunUntil(() => (string)user["tpc"]?["matchCount"] == "1"));
+				Assert.Equal(score, (string)user["tpc"]["score"]);
+				Commands.Call("ThreePCGameEndManager", "onHomeBtnClicked");
+				Assert.True(game.RunUntil(() => Game.Text("ThreePcLeaderboardMgr/contentParent/Leaderboard user 0/name") == Game.Text("Game/playerName")));
+				Assert.Equal(score, Game.Text("ThreePcLeaderboardMgr/contentParent/Leaderboard user 0/score"));
 			}
+		}
+
+		static void Swipe(Game game, float pixels)
+		{
+			var swipe = new Commands.Swipe(540, 300, 540, 300 + pixels, 200);
+			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
 		}
 
 		[Fact]
@@ -61,6 +74,27 @@ namespace Game.Tests
 				// the profile screen over the rival's standing
 				Assert.Contains(new KeyValuePair<string, string>("Canvas/Game/profileManager/playerName", (string)rival["tour"]["nickName"]), Commands.Texts());
 				Assert.Equal("BRONZE", Game.Text("profileManager/divisionRank"));
+			}
+		}
+
+		[Fact]
+		public void AnEnrolledLevelFivePlayerOpensAnM2GNodesMatchesAndSearchesForItsRival()
+		{
+			using (var game = Game.StartReturning(stats => { stats["xp"] = 500; stats["selectedUniversityId"] = "UNIV3"; }))
+			{
+				Commands.Call("M2GButtonController", "onClickM2GloryButton");
+				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("M2GGenericPopup(Clone)")))); // "begin your march"
+				Commands.Call("Canvas/M2GGenericPopup(Clone):M2GGenericPopupManager", "onClickListener");
+				// the node to play: its matches' courts, the first to play home, the match's fee and bonus
+				string node = Commands.Texts().Single(t => t.Key.Contains("allNodesArray") && t.Key.EndsWith("/matchesWon") && t.Value == "0").Key.Replace("/matchesWon", "");
+				Commands.Call(node + ":M2GUnivPrefabManager", "onClickListener");
+				Assert.True(game.RunUntil(() => Game.Text("m2gInfoPopup(Clone)/entryFee") == "50"));
+				Assert.Equal("100", Game.Text("m2gInfoPopup(Clone)/bonusAmount"));
+				Assert.Equal(new[] { "HOME", "AWAY", "HOME" }, Enumerable.Range(0, 3).Select(i => Game.Text("courtIcon" + i + "Holder/courtIcon" + i + "Part1")));
+				Commands.Call("Canvas/m2gInfoPopup(Clone):M2GMatchInfoManager", "onPlayClicked");
+				// the rival search under the player's own school (the 1v1 match itself: the match job)
+				Assert.True(game.RunUntil(() => Game.Text("findRivalManager/searching")?.StartsWith("SEARCHING") == true));
+				Assert.Equal("UNIVERSITY 3", Game.Text("findRivalManager/Univ"));
 			}
 		}
 
