@@ -798,6 +798,22 @@ namespace Player
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
 
+		static readonly Dictionary<Type, bool> s_ReadsParent = new Dictionary<Type, bool>();
+		static bool ReadsOwnParent(Type t)
+		{
+			if (s_ReadsParent.TryGetValue(t, out bool reads)) return reads;
+			reads = false;
+			if (t.Assembly == Game)
+				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					byte[] il;
+					try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
+					for (int i = 0; il != null && i + 4 < il.Length && !reads; i++)
+						reads = (il[i] == 0x28 || il[i] == 0x6F) && (Member(m, il, i + 1) as MethodInfo)?.Name == "get_parent";
+				}
+			return s_ReadsParent[t] = reads;
+		}
+
 		static void Want(Src s, Type t, int count)
 		{
 			if (s?.Key == null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract || typeof(Transform).IsAssignableFrom(t)) return;
@@ -931,8 +947,8 @@ namespace Player
 						case "get_Item": // an element of a List<T> field, as of an array field
 							if (self?.Key is FieldInfo lf && lf.FieldType.IsGenericType && !self.Copy) result = new Src { Key = ("elem", lf) };
 							break;
-						case "GetComponentInChildren": // a part under the object (a prefab's effect reads `transform.parent` off itself)
-							if (mi != null && mi.IsGenericMethod && target?.Key is FieldInfo cf && typeof(Component).IsAssignableFrom(mi.GetGenericArguments()[0]))
+						case "GetComponentInChildren": // a part under the object when its code reads its own `transform.parent` (an effect)
+							if (mi != null && mi.IsGenericMethod && target?.Key is FieldInfo cf && ReadsOwnParent(mi.GetGenericArguments()[0]))
 								Want(new Src { Key = ("child", cf, mi.GetGenericArguments()[0].Name) }, mi.GetGenericArguments()[0], 1);
 							else if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
 							break;

@@ -77,7 +77,7 @@ namespace Game.Tests
 					Commands.Call(row, "GiftButtonClicked");
 					Assert.True(game.RunUntil(() => game.Server.Store.Gifts.Count == 1));
 					Commands.Call(row, "PlayButtonClicked");
-					Commands.Call("UIManager/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected");
+					Commands.Call("GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected");
 					Assert.True(InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
 					bob.Kill(true);
 					bob.WaitForExit();
