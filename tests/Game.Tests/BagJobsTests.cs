@@ -164,5 +164,24 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "550", 10));
 			}
 		}
+
+		[Fact]
+		public void TheMatchEndOffersTheStarterPackWhichTheStoreDeclines()
+		{
+			// a level-2 player; the popup is triggered as GameEndManager.HandleSequence does after a fifth match
+			using (var game = Game.StartReturning(stats => stats["xp"] = "60"))
+			{
+				Commands.Call("PromotionsManager", "triggerPromotion", "MATCH_END_SCREEN");
+				game.Run(1);
+				Assert.Equal("Ball cards, cred, diamonds and university gear", Game.Text("promotionPrefab(Clone)/PromoDesc"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["profile"]["PromotionsInfo"].Any(p => (string)p["promotionID"] == "STARTER_BAG" && (string)p["hasSeen"] == "1")));
+				// its claim buys the pack through the store: unpaid, nothing credited
+				Assert.True(Commands.Click("Canvas/promotionPrefab(Clone)/claimButton"));
+				game.Run(1);
+				Assert.Equal(1, StandinStore.purchasesFailed);
+				Assert.Equal("500", Game.Text("Game/totalCreds"));
+			}
+		}
 	}
 }
