@@ -183,5 +183,32 @@ namespace Game.Tests
 				Assert.Equal("500", Game.Text("Game/totalCreds"));
 			}
 		}
+
+		[Fact]
+		public void ABallCardBoughtInTheBallShopCostsItsCredsAndCountsTowardsTheBall()
+		{
+			using (var game = Game.Start())
+			{
+				OpenShop(game);
+				string card = "shopManager/specialShopCardManager/specialCards0/";
+				Assert.Equal("FAST BREAK", Game.Text(card + "cardName"));
+				Assert.True(Commands.Click("Canvas/Game/" + card + "cardButton"));
+				Assert.Equal("BUY 10 CARDS FOR", Game.Text("ballShopPopupPrefab(Clone)/multipleUpgrade"));
+				Assert.True(Commands.Click("Canvas/ballShopPopupPrefab(Clone)/singleBuyButton"));
+				game.Run(1);
+				Assert.Equal("480", Game.Text("Game/totalCreds"));
+				Assert.Equal("1/5", Game.Text(card + "progressResult"));
+				Assert.Equal("x9 CARDS LEFT", Game.Text("ballShopPopupPrefab(Clone)/cardLeftTextMiddle"));
+				// closing the popup saves what was bought
+				Commands.Call("Canvas/ballShopPopupPrefab(Clone):BallShopPopupManager", "OnCancel");
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "FAST BREAK_Card_1"
+					&& (string)p["amount"] == "20" && (string)p["currencyType"] == "SOFT")));
+				// leaving the app syncs the card into the stored ball and the shop's slot
+				Commands.Leave(game.Run);
+				Assert.Equal(1, (int)user["profile"]["MyStash"]["BallData"][0]["lc"]);
+				Assert.Equal(1, (int)user["profile"]["MyStash"]["ballShopDataDB"][0]["cardClaimed"]);
+			}
+		}
 	}
 }
