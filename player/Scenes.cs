@@ -206,7 +206,7 @@ namespace Player
 		}
 
 		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the coach's and recruiter's texts in
-		// their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's
+		// their prompt boxes, the tutorial's swipe hint in its banner; a home bag slot's picture and texts in each state's object; the log-in form's
 		// and the registration form's fields, alike named, each in its form's object): zone, child (`x.*`: every object of
 		// x), parent (not an object of the zone: a new object named so).
 		static readonly string[][] Inside =
@@ -216,6 +216,10 @@ namespace Player
 			new[] { "CoachMsgZone", "recruiter.description", "recruiterPromptBox" }, new[] { "CoachMsgZone", "coach.description", "coachPromptBox" },
 			new[] { "CoachMsgZone", "ftueToast.description", "ftueToast.mObj" },
 			new[] { "TutorialZone", "BottomText1", "BottomBanner" }, new[] { "TutorialZone", "BottomText2", "BottomBanner" },
+			new[] { "SlotZone", "readySlotBag", "readySlot" }, new[] { "SlotZone", "claimSlotBag", "claimedSlot" },
+			new[] { "SlotZone", "claimSlotTimer", "claimedSlot" }, new[] { "SlotZone", "claimSlotDiamond", "claimedSlot" },
+			new[] { "SlotZone", "lockSlotBag", "lockSlot" }, new[] { "SlotZone", "lockSlotTimer", "lockSlot" }, new[] { "SlotZone", "lockArena", "lockSlot" },
+			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
 		};
 		// Buttons the scene wires to a handler, whose onClick the code invokes (the league popup shows the divisions first):
 		// zone, field path, component, method.
@@ -237,14 +241,15 @@ namespace Player
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
-		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days;
+		// 3 bags and the special bags' images after them (MVP 2, free 3, swish 4, silver 5: BagManager.bagIndexFromString),
+		// 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days;
 		// a bag texture for each bag and pack of ItemsData, 16 at most).
 		static readonly string[][] DataSlots =
 		{
 			new[] { "TournamentZone", "LeagueIcons", "5" }, new[] { "TournamentZone", "TournamentIcons", "5" },
 			new[] { "TournamentZone", "TournamentRewardIcons", "5" },
 			new[] { "ShopZone", "credsImages.BaseImages", "4" }, new[] { "ShopZone", "diamondsImages.BaseImages", "4" },
-			new[] { "ShopZone", "bagsImages.BaseImages", "3" },
+			new[] { "ShopZone", "bagsImages.BaseImages", "6" },
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" }, new[] { "SevenDayRetentionZone", "sevenDayObjects", "7" },
 			new[] { "ShopCardZone", "BagTextures", "16" }, new[] { "ShopCardZone", "PackTextures", "16" },
@@ -322,9 +327,8 @@ namespace Player
 					go.SetActive(false);
 			}
 			foreach (var inside in Inside)
+				foreach (var zone in EngineHost.GameObjects.ToList().Select(g => g.GetComponent(Type(inside[0]))).Where(z => z != null))
 			{
-				var zone = Comp(inside[0]);
-				if (zone == null) continue;
 				var into = Path(inside[2].Split('.'), zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);

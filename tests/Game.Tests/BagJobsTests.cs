@@ -210,5 +210,39 @@ namespace Game.Tests
 				Assert.Equal(1, (int)user["profile"]["MyStash"]["ballShopDataDB"][0]["cardClaimed"]);
 			}
 		}
+
+		[Fact]
+		public void AWonBagWaitsInAHomeSlotAndOpensEarlyForDiamonds()
+		{
+			using (var game = Game.StartReturning())
+			{
+				// a win puts a silver bag (3 hours) in the first slot; the home screen shows its slots again
+				Commands.Call("BagManager", "AddRewardInSlot");
+				Commands.Call("SlotRewardedBagManager", "ShowRewardedSlots");
+				const string slot = "Canvas/HomeScreenDisplayManager/slotRewardedBagManager/slots0/";
+				Assert.Equal("3H", Game.Text("slots0/unlockSlot/unlockSlotTimer"));
+				Assert.True(Commands.Click(slot + "unlockSlot"));
+				Assert.Equal("SILVER BAG", Game.Text("PopUp(Clone)/title"));
+				// unlocking starts its timer and schedules the phone's reminder
+				Commands.Call("SlotBagInfoPopUpZone", "OnUnlockBtnClick");
+				game.Run(2);
+				Assert.StartsWith("2H 59M", Game.Text("slots0/claimedSlot/claimSlotTimer"));
+				Assert.Contains("SILVER BAG is ready to open", Commands.Show());
+				// opening it now costs the diamonds the slot shows, and the bag opens
+				Assert.Equal("18", Game.Text("slots0/claimedSlot/claimSlotDiamond"));
+				Assert.True(Commands.Click(slot + "claimedSlot"));
+				game.Run(1);
+				Assert.Equal("18", Game.Text("PopUp(Clone)/claimedDiamond"));
+				Commands.Call("SlotBagInfoPopUpZone", "OnClaimedBtnClick");
+				game.Run(1);
+				Assert.Contains(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+				Assert.Null(Game.Text("slots0/claimedSlot/claimSlotTimer"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "SilverBag"
+					&& (string)p["amount"] == "18" && (string)p["currencyType"] == "HARD")));
+				var stats = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats;
+				Assert.InRange(stats.HardCurrency, 2, 4); // 20 - 18, and the bag's diamonds
+			}
+		}
 	}
 }
