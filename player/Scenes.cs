@@ -206,7 +206,7 @@ namespace Player
 		}
 
 		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the coach's and recruiter's texts in
-		// their prompt boxes, the tutorial's swipe hint in its banner; a home bag slot's picture and texts in each state's object; the log-in form's
+		// their prompt boxes, the tutorial's swipe hint in its banner; a home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; the log-in form's
 		// and the registration form's fields, alike named, each in its form's object): zone, child (`x.*`: every object of
 		// x), parent (not an object of the zone: a new object named so).
 		static readonly string[][] Inside =
@@ -220,6 +220,7 @@ namespace Player
 			new[] { "SlotZone", "claimSlotTimer", "claimedSlot" }, new[] { "SlotZone", "claimSlotDiamond", "claimedSlot" },
 			new[] { "SlotZone", "lockSlotBag", "lockSlot" }, new[] { "SlotZone", "lockSlotTimer", "lockSlot" }, new[] { "SlotZone", "lockArena", "lockSlot" },
 			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
+			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
 		};
 		// Buttons the scene wires to a handler, whose onClick the code invokes (the league popup shows the divisions first):
 		// zone, field path, component, method.

@@ -244,5 +244,38 @@ namespace Game.Tests
 				Assert.InRange(stats.HardCurrency, 2, 4); // 20 - 18, and the bag's diamonds
 			}
 		}
+
+		[Fact]
+		public void TheFreeBagAfterItsHoursAndTheSwishBagAfterTenSwishesAreClaimedAndOpened()
+		{
+			// a returning player whose free bag timer started 5 hours ago (a bag each 4) and who has made 10 swishes since the swish bag opened
+			using (var game = Game.StartReturning(stats =>
+			{
+				var profile = (JObject)stats.Parent.Parent;
+				profile["MyStash"]["FreeBagTimerStarted"] = DateTime.UtcNow.AddHours(-5).ToString("MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+				profile["MyStash"]["SwishBagSlotStatus"] = new JArray("Occupied", " ");
+				profile["UserGameData"]["swishes"] = "10";
+			}))
+			{
+				game.Run(2);
+				// the free bag waits (its timer hidden); claimed, it opens and the next one's 3 hours show
+				Assert.Null(Game.Text("freeBagManager/Timer"));
+				Assert.True(Commands.Click("Canvas/Game/freeBagManager/ClaimButton"));
+				game.Run(1);
+				Assert.Contains(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+				TapThroughBag(game);
+				Assert.Matches("^2H 5[89]M$", Game.Text("freeBagManager/Timer"));
+				// the swish bag waits in place of its progress; claimed, it opens and the second slot counts swishes from 0
+				Assert.Null(Game.Text("swishBagManager/ProgressObj/ProgressText"));
+				Assert.True(Commands.Click("Canvas/Game/swishBagManager/BagClaimButton"));
+				game.Run(1);
+				Assert.Contains(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+				TapThroughBag(game);
+				Assert.Equal("0/10", Game.Text("swishBagManager/ProgressObj/ProgressText"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "FreeBag")
+					&& bought.Any(p => (string)p["ItemName"] == "SwishBag" && (string)p["currencyType"] == "NONE")));
+			}
+		}
 	}
 }
