@@ -225,8 +225,9 @@ namespace Player
 		// Buttons the scene wires to a handler, whose onClick the code invokes (the league popup shows the divisions first):
 		// zone, field path, component, method.
 		static readonly string[][] SceneButtons = { new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" } };
-		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
-		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
+		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
+		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
+			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =

@@ -277,5 +277,26 @@ namespace Game.Tests
 					&& bought.Any(p => (string)p["ItemName"] == "SwishBag" && (string)p["currencyType"] == "NONE")));
 			}
 		}
+
+		[Fact]
+		public void TheDailyLockerOpensEarlyForDiamondsAndTheNewLockerLeadsToTheStash()
+		{
+			using (var game = Game.StartReturning(stats => stats["hardCurrency"] = "25"))
+			{
+				// the first locker opens now for 10 diamonds: spent, and the next locker is the active one
+				Commands.Call("OpenLockerEarlyManager", "OnClickBuy");
+				game.Run(1);
+				Assert.Equal("15", Game.Text("Game/totalDiamonds"));
+				Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(PrefsConsts.LAST_DAILY_REWARD_LOCKER_OPENED));
+				// a new locker's popup (its own script on it) sends the player to the stash
+				Commands.Call("GameUIManager", "showNewLockerAvailable");
+				game.Run(1);
+				Commands.Call("Canvas/Game/newLockerAvailable(Clone):NewLockerAvailableManager", "claimInTheStash");
+				game.Run(1);
+				Assert.Null(UnityEngine.GameObject.Find("Canvas/Game/newLockerAvailable(Clone)"));
+				Commands.Leave(game.Run);
+				Assert.Equal("15", (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["hardCurrency"]);
+			}
+		}
 	}
 }
