@@ -208,7 +208,8 @@ namespace Player
 
 		// Objects of a zone that lie inside another of its objects (the university list inside its screen; the coach's and
 		// recruiter's texts in their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's and the
-		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup): zone, child
+		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
+		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
 		// (`x.*`: every object of x), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
 		// screen's loader inside the loading screen, the court carousel inside the court selection screen] (parent "": the
 		// zone's own object; a manager's screen moved so is shown with its parent).
@@ -222,9 +223,15 @@ namespace Player
 			new[] { "TutorialZone", "BottomText1", "BottomBanner" }, new[] { "TutorialZone", "BottomText2", "BottomBanner" },
 			new[] { "UIManager", "arenaManager", "bucketchallenge.arenaSelectionScreen", "GameZone" },
 			new[] { "GameEndZone", "gameEndScreen", "" }, // in the game end manager's own object, which the code shows as its parent
+			new[] { "SlotZone", "readySlotBag", "readySlot" }, new[] { "SlotZone", "claimSlotBag", "claimedSlot" },
+			new[] { "SlotZone", "claimSlotTimer", "claimedSlot" }, new[] { "SlotZone", "claimSlotDiamond", "claimedSlot" },
+			new[] { "SlotZone", "lockSlotBag", "lockSlot" }, new[] { "SlotZone", "lockSlotTimer", "lockSlot" }, new[] { "SlotZone", "lockArena", "lockSlot" },
+			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
+			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
 		};
-		// Scripts on an object that a zone's field names (the home screen's M2G button): zone, field path, component.
-		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" } };
+		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
+		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
+			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -249,7 +256,8 @@ namespace Player
 
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
-		// 3 bags, 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days;
+		// 3 bags and the special bags' images after them (MVP 2, free 3, swish 4, silver 5: BagManager.bagIndexFromString),
+		// 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days;
 		// a bag texture for each bag and pack of ItemsData, 16 at most).
 		static readonly string[][] DataSlots =
 		{
@@ -334,9 +342,8 @@ namespace Player
 					go.SetActive(false);
 			}
 			foreach (var inside in Inside)
+				foreach (var zone in EngineHost.GameObjects.ToList().Select(g => g.GetComponent(Type(inside[0]))).Where(z => z != null))
 			{
-				var zone = Comp(inside[0]);
-				if (zone == null) continue;
 				var into = inside[2].Length == 0 ? zone.gameObject : Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);

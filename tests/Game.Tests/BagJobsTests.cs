@@ -164,5 +164,139 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "550", 10));
 			}
 		}
+
+		[Fact]
+		public void TheMatchEndOffersTheStarterPackWhichTheStoreDeclines()
+		{
+			// a level-2 player; the popup is triggered as GameEndManager.HandleSequence does after a fifth match
+			using (var game = Game.StartReturning(stats => stats["xp"] = "60"))
+			{
+				Commands.Call("PromotionsManager", "triggerPromotion", "MATCH_END_SCREEN");
+				game.Run(1);
+				Assert.Equal("Ball cards, cred, diamonds and university gear", Game.Text("promotionPrefab(Clone)/PromoDesc"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["profile"]["PromotionsInfo"].Any(p => (string)p["promotionID"] == "STARTER_BAG" && (string)p["hasSeen"] == "1")));
+				// its claim buys the pack through the store: unpaid, nothing credited
+				Assert.True(Commands.Click("Canvas/promotionPrefab(Clone)/claimButton"));
+				game.Run(1);
+				Assert.Equal(1, StandinStore.purchasesFailed);
+				Assert.Equal("500", Game.Text("Game/totalCreds"));
+			}
+		}
+
+		[Fact]
+		public void ABallCardBoughtInTheBallShopCostsItsCredsAndCountsTowardsTheBall()
+		{
+			using (var game = Game.Start())
+			{
+				OpenShop(game);
+				string card = "shopManager/specialShopCardManager/specialCards0/";
+				Assert.Equal("FAST BREAK", Game.Text(card + "cardName"));
+				Assert.True(Commands.Click("Canvas/Game/" + card + "cardButton"));
+				Assert.Equal("BUY 10 CARDS FOR", Game.Text("ballShopPopupPrefab(Clone)/multipleUpgrade"));
+				Assert.True(Commands.Click("Canvas/ballShopPopupPrefab(Clone)/singleBuyButton"));
+				game.Run(1);
+				Assert.Equal("480", Game.Text("Game/totalCreds"));
+				Assert.Equal("1/5", Game.Text(card + "progressResult"));
+				Assert.Equal("x9 CARDS LEFT", Game.Text("ballShopPopupPrefab(Clone)/cardLeftTextMiddle"));
+				// closing the popup saves what was bought
+				Commands.Call("Canvas/ballShopPopupPrefab(Clone):BallShopPopupManager", "OnCancel");
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "FAST BREAK_Card_1"
+					&& (string)p["amount"] == "20" && (string)p["currencyType"] == "SOFT")));
+				// leaving the app syncs the card into the stored ball and the shop's slot
+				Commands.Leave(game.Run);
+				Assert.Equal(1, (int)user["profile"]["MyStash"]["BallData"][0]["lc"]);
+				Assert.Equal(1, (int)user["profile"]["MyStash"]["ballShopDataDB"][0]["cardClaimed"]);
+			}
+		}
+
+		[Fact]
+		public void AWonBagWaitsInAHomeSlotAndOpensEarlyForDiamonds()
+		{
+			using (var game = Game.StartReturning())
+			{
+				// a win puts a silver bag (3 hours) in the first slot; the home screen shows its slots again
+				Commands.Call("BagManager", "AddRewardInSlot");
+				Commands.Call("SlotRewardedBagManager", "ShowRewardedSlots");
+				const string slot = "Canvas/HomeScreenDisplayManager/slotRewardedBagManager/slots0/";
+				Assert.Equal("3H", Game.Text("slots0/unlockSlot/unlockSlotTimer"));
+				Assert.True(Commands.Click(slot + "unlockSlot"));
+				Assert.Equal("SILVER BAG", Game.Text("PopUp(Clone)/title"));
+				// unlocking starts its timer and schedules the phone's reminder
+				Commands.Call("SlotBagInfoPopUpZone", "OnUnlockBtnClick");
+				game.Run(2);
+				Assert.StartsWith("2H 59M", Game.Text("slots0/claimedSlot/claimSlotTimer"));
+				Assert.Contains("SILVER BAG is ready to open", Commands.Show());
+				// opening it now costs the diamonds the slot shows, and the bag opens
+				Assert.Equal("18", Game.Text("slots0/claimedSlot/claimSlotDiamond"));
+				Assert.True(Commands.Click(slot + "claimedSlot"));
+				game.Run(1);
+				Assert.Equal("18", Game.Text("PopUp(Clone)/claimedDiamond"));
+				Commands.Call("SlotBagInfoPopUpZone", "OnClaimedBtnClick");
+				game.Run(1);
+				Assert.Contains(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+				Assert.Null(Game.Text("slots0/claimedSlot/claimSlotTimer"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "SilverBag"
+					&& (string)p["amount"] == "18" && (string)p["currencyType"] == "HARD")));
+				var stats = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats;
+				Assert.InRange(stats.HardCurrency, 2, 4); // 20 - 18, and the bag's diamonds
+			}
+		}
+
+		[Fact]
+		public void TheFreeBagAfterItsHoursAndTheSwishBagAfterTenSwishesAreClaimedAndOpened()
+		{
+			// a returning player whose free bag timer started 5 hours ago (a bag each 4) and who has made 10 swishes since the swish bag opened
+			using (var game = Game.StartReturning(stats =>
+			{
+				var profile = (JObject)stats.Parent.Parent;
+				profile["MyStash"]["FreeBagTimerStarted"] = DateTime.UtcNow.AddHours(-5).ToString("MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+				profile["MyStash"]["SwishBagSlotStatus"] = new JArray("Occupied", " ");
+				profile["UserGameData"]["swishes"] = "10";
+			}))
+			{
+				game.Run(2);
+				// the free bag waits (its timer hidden); claimed, it opens and the next one's 3 hours show
+				Assert.Null(Game.Text("freeBagManager/Timer"));
+				Assert.True(Commands.Click("Canvas/Game/freeBagManager/ClaimButton"));
+				game.Run(1);
+				Assert.Contains(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+				TapThroughBag(game);
+				Assert.Matches("^2H 5[89]M$", Game.Text("freeBagManager/Timer"));
+				// the swish bag waits in place of its progress; claimed, it opens and the second slot counts swishes from 0
+				Assert.Null(Game.Text("swishBagManager/ProgressObj/ProgressText"));
+				Assert.True(Commands.Click("Canvas/Game/swishBagManager/BagClaimButton"));
+				game.Run(1);
+				Assert.Contains(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+				TapThroughBag(game);
+				Assert.Equal("0/10", Game.Text("swishBagManager/ProgressObj/ProgressText"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "FreeBag")
+					&& bought.Any(p => (string)p["ItemName"] == "SwishBag" && (string)p["currencyType"] == "NONE")));
+			}
+		}
+
+		[Fact]
+		public void TheDailyLockerOpensEarlyForDiamondsAndTheNewLockerLeadsToTheStash()
+		{
+			using (var game = Game.StartReturning(stats => stats["hardCurrency"] = "25"))
+			{
+				// the first locker opens now for 10 diamonds: spent, and the next locker is the active one
+				Commands.Call("OpenLockerEarlyManager", "OnClickBuy");
+				game.Run(1);
+				Assert.Equal("15", Game.Text("Game/totalDiamonds"));
+				Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(PrefsConsts.LAST_DAILY_REWARD_LOCKER_OPENED));
+				// a new locker's popup (its own script on it) sends the player to the stash
+				Commands.Call("GameUIManager", "showNewLockerAvailable");
+				game.Run(1);
+				Commands.Call("Canvas/Game/newLockerAvailable(Clone):NewLockerAvailableManager", "claimInTheStash");
+				game.Run(1);
+				Assert.Null(UnityEngine.GameObject.Find("Canvas/Game/newLockerAvailable(Clone)"));
+				Commands.Leave(game.Run);
+				Assert.Equal("15", (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["hardCurrency"]);
+			}
+		}
 	}
 }
