@@ -713,6 +713,8 @@ namespace GameServerStub
 				rounds.Add(new JObject { ["startDay"] = d.ToString(), ["endDay"] = d.ToString(), ["startTime"] = "00:00:00", ["endTime"] = "23:59:59", ["playStart"] = string.Empty });
 			JObject mine = u?["tpc"] as JObject;
 			if (mine != null && S(mine, "round") != roundKey) mine = null;
+			// the player's own play window in today's round: when it joined (LA time)
+			if (mine != null) rounds[round - 1]["playStart"] = S(mine, "playStart");
 			int pool = store.Users.Select(x => x["tpc"] as JObject).Where(t => t != null && S(t, "round") == roundKey).Sum(t => I(t["fees"]));
 			return new JObject
 			{
@@ -753,6 +755,8 @@ namespace GameServerStub
 				t["accuracy"] = Math.Max(I(t["accuracy"]), I(r["accuracy"])).ToString();
 				t["matchCount"] = Math.Max(I(t["matchCount"]), I(r["matchCount"])).ToString();
 				t["fees"] = I(t["fees"]) + Math.Max(0, I(r["prize"]));
+				// score 0 and match count 0: the player joined, its play window starts now
+				if (S(r, "score") == "0" && S(r, "matchCount") == "0") t["playStart"] = LosAngeles(server.UtcNow).ToString("HH:mm:ss", CultureInfo.InvariantCulture);
 				t["prizeCurrency"] = S(r, "prizeCurrency");
 				foreach (string f in new[] { "nickName", "pic_URL" }) t[f] = S(r, f);
 				t["xp"] = I(r["xp"]);

@@ -16,6 +16,13 @@ namespace Game.Tests
 			// a player at level 5 (xp 500); the 3 point contest opens at level 4
 			using (var game = Game.StartReturning(stats => stats["xp"] = 500))
 			{
+				// the contest's clock is Los Angeles time: noon of the phone's own date, away from the happy hour's free entry
+				// (19:00-20:00), the round's end at midnight, and a play window the phone would date a day off
+				var la = System.TimeZoneInfo.FindSystemTimeZoneById("America/Los_Angeles");
+				game.Server.ClockOffset = System.TimeZoneInfo.ConvertTimeToUtc(System.DateTime.SpecifyKind(System.DateTime.Today.AddHours(12), System.DateTimeKind.Unspecified), la) - System.DateTime.UtcNow;
+				Directory.Delete(game.PlayerData, true);
+				game.Launch();
+				Assert.True(game.ReachHome());
 				game.Run(3); // the home screen and the courts' backgrounds load
 				Commands.Call("ThreePCButtonController", "onClickThreePCButton");
 				// the first time: the rules, with their Continue
@@ -36,6 +43,8 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Game.Text("ThreePCGameEndManager/score") != null, 70));
 				string score = Game.Text("ThreePCGameEndManager/score");
 				Assert.True(game.RunUntil(() => (string)user["tpc"]?["matchCount"] == "1"));
+				// the play window the server dated when the player joined
+				Assert.StartsWith("12:0", (string)user["tpc"]["playStart"]);
 				Assert.Equal(score, (string)user["tpc"]["score"]);
 				Commands.Call("ThreePCGameEndManager", "onHomeBtnClicked");
 				Assert.True(game.RunUntil(() => Game.Text("ThreePcLeaderboardMgr/contentParent/Leaderboard user 0/name") == Game.Text("Game/playerName")));
