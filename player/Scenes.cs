@@ -1050,6 +1050,7 @@ namespace Player
 			new[] { "ArenaZone", "ArenaPrefab", "ArenaPrefabManager" },
 			new[] { "GameZone", "termsAndCondition", "TermsandConditonManager" },
 			new[] { "GameUIZone", "RateUsPopUp", "RateUsManager" },
+			new[] { "UIStashBallZone", "ballCardOption", "BallCardOptionZone" }, // the card menu, read through the manager's own field
 			new[] { "TournamentRewardManager", "tournamentRewardPrefab", "TournamentRewardPrefabManager" }, // copies kept in a coroutine's fields
 			new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "shotBallPrefab", "ShotBallVfxManager" },
 			new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallAudioController" }, new[] { "PlayerShotCalculator", "aiShotBallPrefab", "ShotBallVfxManager" },
