@@ -220,11 +220,24 @@ namespace Game.Tests
 			}
 		}
 
+		// A card of the stash as the player taps it (every card's button lies at the same path).
+		static void Tap(Func<com.quavovel.bball.ui.BallCellZone, bool> card) => EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.BallCellZone>())
+			.Single(c => c != null && c.gameObject.activeInHierarchy && card(c)).cardBtn.onClick.Invoke();
+
 		[Fact]
-		public void TheStashListsTheBallsAndTheChosenAvatarIsKept() // J33 (ball list, avatar)
+		public void TheStashUpgradesEquipsAndComparesBallsEquipsGearAndChoosesTheAvatarAllKept() // J33
 		{
 			using (var game = Game.Start())
 			{
+				Assert.True(game.ReachHome());
+				int creds = int.Parse(Stored(game, "softCurrency"));
+				var me = game.Server.Store.Users.Single(); // a player past the tutorial who owns a second ball with 30 cards, and a second jersey
+				me["profile"]["UserStats"]["ftue"] = "0";
+				me["profile"]["MyStash"]["BallData"][1]["l"] = 1;
+				me["profile"]["MyStash"]["BallData"][1]["lc"] = 30;
+				me["profile"]["MyStash"]["commonJerseyArray"] = new Newtonsoft.Json.Linq.JArray("1000C", "1C");
+				game.Server.Store.Save(me);
+				game.Launch();
 				Assert.True(game.ReachHome());
 				Commands.Call("GameUIManager", "onStashBtnClick", "true");
 				Commands.Call("StashManager", "onBallBtnClick", "true");
@@ -232,13 +245,38 @@ namespace Game.Tests
 				var cards = Commands.Texts().Where(t => t.Key.EndsWith("ballCardPrefab(Clone)/cardName")).Select(t => t.Value).ToList();
 				Assert.Equal(12, cards.Count);
 				Assert.Equal("FAST BREAK", cards[0]);
+				const string menu = "Canvas/UIStashBallManager/ballCardOptionContainer/ballCardOption/", popup = "ballInfoPopUpParent/ballInfoPopUp(Clone)/";
+				Tap(c => c.bInfo?.id == 1); // MONEY BALL: upgrade, then use
+				Assert.True(Commands.Click(menu + "updateBtn"));
+				Assert.Equal("UPGRADE BALL", Game.Text(popup + "heading"));
+				Assert.True(Commands.Click("Canvas/UIStashBallManager/" + popup + "upgradeButton"));
+				game.Run(3);
+				Assert.Equal("2", Game.Text(popup + "level"));
+				Assert.Equal("+1", Game.Text(popup + "upgradedSpeedText"));
+				Commands.Call("Canvas/UIStashBallManager/" + popup.TrimEnd('/') + ":BallInfoPopupZone", "closeBallDetailPopUp"); // its close button
+				game.Run(0.5f);
+				Tap(c => c.bInfo?.id == 1);
+				Assert.True(Commands.Click(menu + "useBtn"));
+				Tap(c => c.bInfo?.id == 0); // FAST BREAK compared with the equipped ball
+				Assert.True(Commands.Click(menu + "infoBtn"));
+				Assert.Equal("COMPARE BALLS", Game.Text(popup + "heading"));
+				Assert.Equal(new[] { "MONEY BALL", "FAST BREAK" }, Commands.Texts().Where(t => t.Key.EndsWith(popup + "cardName")).Select(t => t.Value));
+				Commands.Call("StashManager", "onGearBtnClick", "true");
+				Commands.Call("StashManager", "showJersey");
+				game.Run(1);
+				Tap(c => c.gInfo?.gearId == "1C" && c.gInfo.gearItemtype == GearItemType.JERSEY);
+				Assert.True(Commands.Click(menu + "useBtn"));
 				Commands.Call("StashManager", "onPlayerBtnClick", "true");
 				Commands.Call("AvatarZone", "selectFemaleAvatar");
 				Leave(game);
-				Assert.Equal("1", Stored(game, "avatarModel"));
+				Assert.Equal(new[] { "T2", "1C", "1", (creds - 50).ToString() },
+					new[] { "selectedBallId", "selectedJerseyId", "avatarModel", "softCurrency" }.Select(f => Stored(game, f)));
+				Assert.Equal(2, (int)game.Server.Store.Users.Single()["profile"]["MyStash"]["BallData"][1]["l"]);
 				game.Launch();
 				Assert.True(game.ReachHome());
 				Assert.Equal((int)AvatarModel.FEMALE, Stats.AvatarModel);
+				Assert.Equal("T2", Stats.SelectedBallId);
+				Assert.Equal("1C", Stats.SelectedJerseyId);
 			}
 		}
 
