@@ -281,6 +281,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FiveWinsOnACourtEarnItsDiamondsFromTheCourtCard() // J35
+		{
+			using (var game = Game.StartReturning())
+			{
+				var me = game.Server.Store.Users.Single(); // five wins at the street court since its last reward
+				me["courts"][0]["totalWins"] = "5";
+				game.Server.Store.Save(me);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				game.Run(2);
+				int diamonds = Stats.HardCurrency;
+				Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
+				Commands.Call("UIManager", "onSelectArena");
+				game.Run(1);
+				const string card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
+				Assert.Equal("5/5", Game.Text("arena_preafab_0/Progress_Fraction"));
+				Assert.Equal("5", Game.Text("arena_preafab_0/rewardDiamondText"));
+				Commands.Call(card + ":ArenaPrefabManager", "OnArenaSelected"); // the diamonds fly to the top bar; no match starts
+				Assert.True(game.RunUntil(() => Stats.HardCurrency == diamonds + 5, 10));
+				Assert.Equal("0/5", Game.Text("arena_preafab_0/Progress_Fraction"));
+				Leave(game);
+				Assert.Equal((diamonds + 5).ToString(), Stored(game, "hardCurrency"));
+				Assert.Equal("0", (string)game.Server.Store.Users.Single()["courts"][0]["totalWins"]);
+			}
+		}
+
+		[Fact]
 		public void AfterTwoLossesTheCoachAdvisesOnTheBallAndOpensTheStash() // J37
 		{
 			using (var game = Game.Start())
