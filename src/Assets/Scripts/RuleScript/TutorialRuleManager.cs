@@ -116,6 +116,7 @@ public class TutorialRuleManager : BRuleManager, IGamePlayTimerController, IGame
         Invoke("playCameraSoundAfterSomeTime", 0.2f);
 
         player1InPosition = false;
+        setPlayerStartPositions();
 
         teamManager.disableAiInput();
 
