@@ -30,7 +30,7 @@ namespace Player
 			return string.Join("/", parts);
 		}
 
-		// Every active, enabled Text with its object path and text.
+		// Every active, enabled Text and active TextMesh (the 3D texts of a match's HUD) with its object path and text.
 		public static List<KeyValuePair<string, string>> Texts()
 		{
 			var list = new List<KeyValuePair<string, string>>();
@@ -39,6 +39,8 @@ namespace Player
 				if (!go.activeInHierarchy) continue;
 				foreach (var t in go.GetComponents<Text>())
 					if (t.enabled && !string.IsNullOrEmpty(t.text)) list.Add(new KeyValuePair<string, string>(PathOf(go), t.text));
+				foreach (var t in go.GetComponents<TextMesh>())
+					if (!string.IsNullOrEmpty(t.text)) list.Add(new KeyValuePair<string, string>(PathOf(go), t.text));
 			}
 			return list;
 		}

@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Text;
 using com.quavovel.bball.api;
@@ -19,38 +17,6 @@ namespace Game.Tests
 		static string Stored(Game game, string field) => (string)game.Server.Store.Users.Single().SelectToken("profile.UserStats." + field);
 		static void Leave(Game game) => Commands.Leave(s => game.Run(s));
 
-		// Another phone running the player program on the same server (its own data, device id and Facebook account),
-		// fed a script; what it prints is collected.
-		static Process Phone(Game game, string name, string fbUser, string fbFriends, string script, StringBuilder output)
-		{
-			var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
-			{ RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
-			start.Environment["GAME_SERVER"] = game.Server.Url;
-			start.Environment["PLAYER_DATA"] = Path.Combine(Path.GetDirectoryName(game.PlayerData), name);
-			start.Environment["DEVICE_ID"] = name + "-device";
-			start.Environment["FB_USER"] = fbUser;
-			start.Environment["FB_FRIENDS"] = fbFriends;
-			var p = Process.Start(start);
-			p.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
-			p.ErrorDataReceived += (_, e) => { };
-			p.BeginOutputReadLine();
-			p.BeginErrorReadLine();
-			p.StandardInput.Write(script);
-			p.StandardInput.Close();
-			return p;
-		}
-
-		// Frames at the pace of the other phone (its timers run in real time too).
-		static bool InRealTime(Func<bool> done, double seconds)
-		{
-			for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds; System.Threading.Thread.Sleep(33))
-			{
-				UnityEngine.EngineHost.Step(1f / 30f);
-				if (done()) return true;
-			}
-			return false;
-		}
-
 		[Fact]
 		public void AFriendIsChallengedAndGiftedAndTheirTimedOutAnswerComesBack()
 		{
@@ -66,9 +32,9 @@ namespace Game.Tests
 					Assert.True(Commands.Click("Canvas/FbLoginPopup(Clone)/OkButton"));
 					// Bob, on his phone, logs in with Facebook and stays at home (the decline mode there: NONE)
 					var seen = new StringBuilder();
-					var bob = Phone(game, "bob", "1002:Bob Ray", "1001:Ann Lee", "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 2\n"
+					var bob = game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 2\n"
 						+ "call SettingsManager.fbButtonPressed\n" + string.Concat(Enumerable.Repeat("wait 1\nshow\n", 60)) + "quit\n", seen);
-					Assert.True(InRealTime(() => Singleton<FBFriendManager>.Instance.friendList_Online.Contains("1002"), 60));
+					Assert.True(Game.InRealTime(() => Singleton<FBFriendManager>.Instance.friendList_Online.Contains("1002"), 60));
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
@@ -78,7 +44,7 @@ namespace Game.Tests
 					Assert.True(game.RunUntil(() => game.Server.Store.Gifts.Count == 1));
 					Commands.Call(row, "PlayButtonClicked");
 					Commands.Call("GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected");
-					Assert.True(InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
+					Assert.True(Game.InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
 					bob.Kill(true);
 					bob.WaitForExit();
 					Assert.Contains("Canvas/fbPWFChallengeUIManager(Clone)/userName: Ann Lee", seen.ToString());

@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using com.quavovel.bball.api;
 using com.quavovel.bball.util;
@@ -78,6 +80,38 @@ namespace Game.Tests
 			game.Launch();
 			game.RunUntil(() => !string.IsNullOrEmpty(Text("Game/playerName")) && Time.timeScale == 1f);
 			return game;
+		}
+
+		// Another phone running the player program on the same server (its own data, device id and Facebook account),
+		// fed a script; what it prints is collected.
+		public Process Phone(string name, string fbUser, string fbFriends, string script, StringBuilder output)
+		{
+			var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
+			{ RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+			start.Environment["GAME_SERVER"] = Server.Url;
+			start.Environment["PLAYER_DATA"] = Path.Combine(Path.GetDirectoryName(PlayerData), name);
+			start.Environment["DEVICE_ID"] = name + "-device";
+			if (fbUser != null) start.Environment["FB_USER"] = fbUser;
+			if (fbFriends != null) start.Environment["FB_FRIENDS"] = fbFriends;
+			var p = Process.Start(start);
+			p.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+			p.ErrorDataReceived += (_, e) => { };
+			p.BeginOutputReadLine();
+			p.BeginErrorReadLine();
+			p.StandardInput.Write(script);
+			p.StandardInput.Close();
+			return p;
+		}
+
+		// Frames at the pace of the other phone (its timers run in real time too).
+		public static bool InRealTime(Func<bool> done, double seconds)
+		{
+			for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds; System.Threading.Thread.Sleep(33))
+			{
+				UnityEngine.EngineHost.Step(1f / 30f);
+				if (done()) return true;
+			}
+			return false;
 		}
 
 		public void Run(float seconds) => RunUntil(() => false, seconds);

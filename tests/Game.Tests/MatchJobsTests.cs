@@ -19,7 +19,7 @@ namespace Game.Tests
 				Assert.Equal("475", Game.Text("Game/totalCreds")); // the street court's entry fee
 
 				for (int shot = 0; shot < 3; shot++) { Swipe(game); game.Run(4); }
-				string scored = Mesh("hudManager/playerScore");
+				string scored = Game.Text("hudManager/playerScore");
 				Assert.True(game.RunUntil(() => GameEnd("score").Count == 2, 60));
 				Assert.Equal(string.IsNullOrEmpty(scored) ? "0" : scored, GameEnd("score")[0]);
 				Assert.Equal("+100", GameEnd("xpAmount").Single());
@@ -47,7 +47,7 @@ namespace Game.Tests
 				// back home with the cred boost offer (ArenaPrefabManager.showFailurePanel); nothing is paid, no match starts
 				Assert.Equal("50", Game.Text("credboostManager/watchVideoPrice"));
 				Assert.Equal("10", Game.Text("Game/totalCreds"));
-				Assert.True(string.IsNullOrEmpty(Mesh("hudManager/timer")));
+				Assert.True(string.IsNullOrEmpty(Game.Text("hudManager/timer")));
 			}
 		}
 
@@ -61,7 +61,7 @@ namespace Game.Tests
 			Commands.Call("UIManager", "onSelectArena");
 			game.Run(1);
 			Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
-			Assert.True(game.RunUntil(() => Mesh("hudManager/timer") == "0:36", 60));
+			Assert.True(game.RunUntil(() => Game.Text("hudManager/timer") == "0:36", 60));
 		}
 
 		// A straight swipe up that scores from the court's shot spots (6.1 m from the hoop).
@@ -70,11 +70,6 @@ namespace Game.Tests
 			var swipe = new Commands.Swipe(540, 300, 540, 300 + pixels, 200);
 			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
 		}
-
-		// The 3D texts of the HUD (TextMesh) the player sees in a match.
-		static string Mesh(string pathEnd) => EngineHost.GameObjects
-			.Where(g => g.activeInHierarchy && g.GetComponent<TextMesh>() != null && Commands.PathOf(g).EndsWith(pathEnd))
-			.Select(g => g.GetComponent<TextMesh>().text).FirstOrDefault();
 
 		static System.Collections.Generic.List<string> GameEnd(string name) => Commands.Texts()
 			.Where(t => t.Key == "Canvas/Game/gameEndManager/" + name).Select(t => t.Value).ToList();
