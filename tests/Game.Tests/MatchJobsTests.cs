@@ -51,6 +51,33 @@ namespace Game.Tests
 			}
 		}
 
+		// J6b, J6c: the round's second spot is the floor-bonus tile, where a made shot counts double; in a match pausing does not
+		// stop the clock.
+		[Fact]
+		public void TheFloorTileDoublesAShotAndPausingAMatchDoesNotStopTheClock()
+		{
+			// the round of spots (GameManager.shotPositionIndex), the backboard bonus times and the rival are drawn at random
+			UnityEngine.Random.InitState(1);
+			using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
+			{
+				game.Server.BotWaitSeconds = 0.5;
+				StartMatch(game);
+				Swipe(game);
+				game.Run(3);
+				Assert.Equal("2", Game.Text("hudManager/playerScore"));
+				Swipe(game);
+				game.Run(3);
+				Assert.Equal("6", Game.Text("hudManager/playerScore"));
+
+				string clock = Game.Text("hudManager/timer");
+				Commands.Call("GameUIManager", "onPauseClick", "true");
+				game.Run(1.5f);
+				Assert.NotEqual(clock, Game.Text("hudManager/timer"));
+				Commands.Call("GameUIManager", "onPauseClick", "false");
+				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+
 		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
 
 		// Home, Play, the court carousel, the street court's card; then the hub's rival and the curtain, until the clock runs.
