@@ -12,7 +12,7 @@ namespace Game.Tests
 		[Fact]
 		public void AMatchAgainstTheBotEndsOnTheResultScreenAndIsStored()
 		{
-			using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
+			using (var game = Game.StartReturning(Swiper))
 			{
 				game.Server.BotWaitSeconds = 0.5; // the hub answers a lone finder with a bot
 				StartMatch(game);
@@ -21,7 +21,7 @@ namespace Game.Tests
 				for (int shot = 0; shot < 3; shot++) { Swipe(game); game.Run(4); }
 				string scored = Game.Text("hudManager/playerScore");
 				Assert.True(game.RunUntil(() => GameEnd("score").Count == 2, 60));
-				Assert.Equal(string.IsNullOrEmpty(scored) ? "0" : scored, GameEnd("score")[0]);
+				Assert.Equal(scored, GameEnd("score")[0]);
 				Assert.Equal("+100", GameEnd("xpAmount").Single());
 
 				// the scripted first match is lost: the fee stays spent, XP and the ELO the code computes are stored
@@ -56,9 +56,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheFloorTileDoublesAShotAndPausingAMatchDoesNotStopTheClock()
 		{
-			// the round of spots (GameManager.shotPositionIndex), the backboard bonus times and the rival are drawn at random
-			UnityEngine.Random.InitState(1);
-			using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
+			using (var game = Game.StartReturning(Swiper))
 			{
 				game.Server.BotWaitSeconds = 0.5;
 				StartMatch(game);
@@ -77,6 +75,10 @@ namespace Game.Tests
 				Assert.Equal(1f, Time.timeScale);
 			}
 		}
+
+		// A player from the street court's university who chose to swipe: a new profile's shoot mode "NA" is drawn at random
+		// (userStatsData.ENABLED_SHOOT_MODE: swipe or flick), and in flick mode a swipe only steers.
+		static void Swiper(JObject stats) { stats["selectedUniversityId"] = "UNIV1"; stats["shootMode"] = "0"; }
 
 		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
 
