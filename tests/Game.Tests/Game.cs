@@ -83,7 +83,7 @@ namespace Game.Tests
 		}
 
 		// Another phone running the player program on the same server (its own data, device id and Facebook account),
-		// fed a script; what it prints is collected.
+		// fed a script (more lines may follow on its StandardInput); what it prints is collected.
 		public Process Phone(string name, string fbUser, string fbFriends, string script, StringBuilder output)
 		{
 			var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
@@ -99,16 +99,19 @@ namespace Game.Tests
 			p.BeginOutputReadLine();
 			p.BeginErrorReadLine();
 			p.StandardInput.Write(script);
-			p.StandardInput.Close();
+			p.StandardInput.Flush();
 			return p;
 		}
 
-		// Frames at the pace of the other phone (its timers run in real time too).
+		// Frames at the pace of the other phone: each advances the time that really passed (its timers run in real time too).
 		public static bool InRealTime(Func<bool> done, double seconds)
 		{
-			for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds; System.Threading.Thread.Sleep(33))
+			double last = 0;
+			for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds; Thread.Sleep(15))
 			{
-				UnityEngine.EngineHost.Step(1f / 30f);
+				double now = clock.Elapsed.TotalSeconds;
+				EngineHost.Step(Mathf.Clamp((float)(now - last), 1f / 60f, Time.maximumDeltaTime));
+				last = now;
 				if (done()) return true;
 			}
 			return false;

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
@@ -73,6 +75,45 @@ namespace Game.Tests
 				Assert.NotEqual(clock, Game.Text("hudManager/timer"));
 				Commands.Call("GameUIManager", "onPauseClick", "false");
 				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+
+		// J6 between two players: the hub pairs this player with Bob, who plays on his own phone (a second player process); each
+		// sees the other as the rival. (J17's chat and rematch at the result screen are not reached: see the branch report.)
+		[Fact]
+		public void TwoPlayersWhoLookForARivalAtOnceMeetInAMatch()
+		{
+			using (var game = Game.StartReturning(Swiper))
+			{
+				game.Server.BotWaitSeconds = 120; // no bot: the hub waits for a second finder
+				var seen = new StringBuilder();
+				// Bob's first launch makes his profile; he comes back past the tutorial, from the same university
+				game.Phone("bob", null, null, "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 3\nquit\n", seen).WaitForExit(60000);
+				var bobUser = game.Server.Store.Users.Single(u => (string)u["profile"]["UserStats"]["ftue"] == "1");
+				Swiper((JObject)bobUser["profile"]["UserStats"]);
+				bobUser["profile"]["UserStats"]["ftue"] = "0";
+				game.Server.Store.Save(bobUser);
+				Directory.Delete(Path.Combine(Path.GetDirectoryName(game.PlayerData), "bob"), true);
+				var bob = game.Phone("bob", null, null, "wait 10\ncall HomeScreenDisplayManager.onPlayBtnClick\ncall UIManager.onSelectArena\nwait 1\n"
+					+ "call " + Card + ":ArenaPrefabManager.OnArenaSelected\n" + string.Concat(Enumerable.Repeat("wait 5\nshow\n", 12)), seen);
+				try
+				{
+					game.Run(2);
+					Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
+					Commands.Call("UIManager", "onSelectArena");
+					game.Run(1);
+					Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
+					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 90));
+					string me = Game.Text("hudManager/playerName_InGame"), rival = Game.Text("hudManager/rivalName_InGame");
+					Assert.StartsWith("ROOKIE_", rival); // a guest, not the bot
+					Assert.NotEqual(me, rival);
+					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: " + me), 30));
+				}
+				finally
+				{
+					bob.Kill(true);
+					bob.WaitForExit();
+				}
 			}
 		}
 
