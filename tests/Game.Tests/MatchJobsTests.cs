@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using Player;
 using UnityEngine;
@@ -12,16 +14,16 @@ namespace Game.Tests
 		[Fact]
 		public void AMatchAgainstTheBotEndsOnTheResultScreenAndIsStored()
 		{
-			using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
+			using (var game = Game.StartReturning(Swiper))
 			{
 				game.Server.BotWaitSeconds = 0.5; // the hub answers a lone finder with a bot
 				StartMatch(game);
 				Assert.Equal("475", Game.Text("Game/totalCreds")); // the street court's entry fee
 
 				for (int shot = 0; shot < 3; shot++) { Swipe(game); game.Run(4); }
-				string scored = Mesh("hudManager/playerScore");
+				string scored = Game.Text("hudManager/playerScore");
 				Assert.True(game.RunUntil(() => GameEnd("score").Count == 2, 60));
-				Assert.Equal(string.IsNullOrEmpty(scored) ? "0" : scored, GameEnd("score")[0]);
+				Assert.Equal(scored, GameEnd("score")[0]);
 				Assert.Equal("+100", GameEnd("xpAmount").Single());
 
 				// the scripted first match is lost: the fee stays spent, XP and the ELO the code computes are stored
@@ -47,9 +49,77 @@ namespace Game.Tests
 				// back home with the cred boost offer (ArenaPrefabManager.showFailurePanel); nothing is paid, no match starts
 				Assert.Equal("50", Game.Text("credboostManager/watchVideoPrice"));
 				Assert.Equal("10", Game.Text("Game/totalCreds"));
-				Assert.True(string.IsNullOrEmpty(Mesh("hudManager/timer")));
+				Assert.True(string.IsNullOrEmpty(Game.Text("hudManager/timer")));
 			}
 		}
+
+		// J6b, J6c: the round's second spot is the floor-bonus tile, where a made shot counts double; in a match pausing does not
+		// stop the clock.
+		[Fact]
+		public void TheFloorTileDoublesAShotAndPausingAMatchDoesNotStopTheClock()
+		{
+			using (var game = Game.StartReturning(Swiper))
+			{
+				game.Server.BotWaitSeconds = 0.5;
+				StartMatch(game);
+				Swipe(game);
+				game.Run(3);
+				Assert.Equal("2", Game.Text("hudManager/playerScore"));
+				Swipe(game);
+				game.Run(3);
+				Assert.Equal("6", Game.Text("hudManager/playerScore"));
+
+				string clock = Game.Text("hudManager/timer");
+				Commands.Call("GameUIManager", "onPauseClick", "true");
+				game.Run(1.5f);
+				Assert.NotEqual(clock, Game.Text("hudManager/timer"));
+				Commands.Call("GameUIManager", "onPauseClick", "false");
+				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+
+		// J6 between two players: the hub pairs this player with Bob, who plays on his own phone (a second player process); each
+		// sees the other as the rival. (J17's chat and rematch at the result screen are not reached: see the branch report.)
+		[Fact]
+		public void TwoPlayersWhoLookForARivalAtOnceMeetInAMatch()
+		{
+			using (var game = Game.StartReturning(Swiper))
+			{
+				game.Server.BotWaitSeconds = 120; // no bot: the hub waits for a second finder
+				var seen = new StringBuilder();
+				// Bob's first launch makes his profile; he comes back past the tutorial, from the same university
+				game.Phone("bob", null, null, "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 3\nquit\n", seen).WaitForExit(60000);
+				var bobUser = game.Server.Store.Users.Single(u => (string)u["profile"]["UserStats"]["ftue"] == "1");
+				Swiper((JObject)bobUser["profile"]["UserStats"]);
+				bobUser["profile"]["UserStats"]["ftue"] = "0";
+				game.Server.Store.Save(bobUser);
+				Directory.Delete(Path.Combine(Path.GetDirectoryName(game.PlayerData), "bob"), true);
+				var bob = game.Phone("bob", null, null, "wait 10\ncall HomeScreenDisplayManager.onPlayBtnClick\ncall UIManager.onSelectArena\nwait 1\n"
+					+ "call " + Card + ":ArenaPrefabManager.OnArenaSelected\n" + string.Concat(Enumerable.Repeat("wait 5\nshow\n", 12)), seen);
+				try
+				{
+					game.Run(2);
+					Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
+					Commands.Call("UIManager", "onSelectArena");
+					game.Run(1);
+					Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
+					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 90));
+					string me = Game.Text("hudManager/playerName_InGame"), rival = Game.Text("hudManager/rivalName_InGame");
+					Assert.StartsWith("ROOKIE_", rival); // a guest, not the bot
+					Assert.NotEqual(me, rival);
+					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: " + me), 30));
+				}
+				finally
+				{
+					bob.Kill(true);
+					bob.WaitForExit();
+				}
+			}
+		}
+
+		// A player from the street court's university who chose to swipe: a new profile's shoot mode "NA" is drawn at random
+		// (userStatsData.ENABLED_SHOOT_MODE: swipe or flick), and in flick mode a swipe only steers.
+		static void Swiper(JObject stats) { stats["selectedUniversityId"] = "UNIV1"; stats["shootMode"] = "0"; }
 
 		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
 
@@ -61,7 +131,7 @@ namespace Game.Tests
 			Commands.Call("UIManager", "onSelectArena");
 			game.Run(1);
 			Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
-			Assert.True(game.RunUntil(() => Mesh("hudManager/timer") == "0:36", 60));
+			Assert.True(game.RunUntil(() => Game.Text("hudManager/timer") == "0:36", 60));
 		}
 
 		// A straight swipe up that scores from the court's shot spots (6.1 m from the hoop).
@@ -70,11 +140,6 @@ namespace Game.Tests
 			var swipe = new Commands.Swipe(540, 300, 540, 300 + pixels, 200);
 			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
 		}
-
-		// The 3D texts of the HUD (TextMesh) the player sees in a match.
-		static string Mesh(string pathEnd) => EngineHost.GameObjects
-			.Where(g => g.activeInHierarchy && g.GetComponent<TextMesh>() != null && Commands.PathOf(g).EndsWith(pathEnd))
-			.Select(g => g.GetComponent<TextMesh>().text).FirstOrDefault();
 
 		static System.Collections.Generic.List<string> GameEnd(string name) => Commands.Texts()
 			.Where(t => t.Key == "Canvas/Game/gameEndManager/" + name).Select(t => t.Value).ToList();
