@@ -110,15 +110,13 @@ namespace Game.Tests
 		// a stored profile: level 5 (M2G opens at 5), no energy left, these diamonds; the phone's own data cleared
 		static JObject StoredPlayer(Game game, int diamonds, int energy)
 		{
-			JObject user = game.Server.Store.Users.Single();
-			JObject stats = (JObject)user["profile"]["UserStats"];
-			stats["xp"] = 500;
-			stats["hardCurrency"] = diamonds.ToString();
-			stats["m2GTicketCount"] = energy.ToString();
-			stats["m2GTicketLastGen"] = System.DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-			game.Server.Store.Save(user);
-			Directory.Delete(game.PlayerData, true);
-			game.Launch();
+			JObject user = game.Relaunch(stats =>
+			{
+				stats["xp"] = 500;
+				stats["hardCurrency"] = diamonds.ToString();
+				stats["m2GTicketCount"] = energy.ToString();
+				stats["m2GTicketLastGen"] = System.DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			});
 			Assert.True(game.ReachHome());
 			return user;
 		}

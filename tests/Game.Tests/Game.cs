@@ -71,13 +71,7 @@ namespace Game.Tests
 		{
 			var game = Start();
 			game.ReachHome();
-			JObject user = game.Server.Store.Users.Single();
-			var stats = (JObject)user["profile"]["UserStats"];
-			stats["ftue"] = "0";
-			userStats?.Invoke(stats);
-			game.Server.Store.Save(user);
-			Directory.Delete(game.PlayerData, true);
-			game.Launch();
+			game.Relaunch(stats => { stats["ftue"] = "0"; userStats?.Invoke(stats); });
 			game.RunUntil(() => !string.IsNullOrEmpty(Text("Game/playerName")) && Time.timeScale == 1f);
 			return game;
 		}
@@ -115,6 +109,17 @@ namespace Game.Tests
 				if (done()) return true;
 			}
 			return false;
+		}
+
+		// A new launch of this phone after its stored profile's UserStats were changed as the test sets them, its data wiped.
+		public JObject Relaunch(Action<JObject> userStats)
+		{
+			JObject user = Server.Store.Users.Single();
+			userStats((JObject)user["profile"]["UserStats"]);
+			Server.Store.Save(user);
+			Directory.Delete(PlayerData, true);
+			Launch();
+			return user;
 		}
 
 		public void Run(float seconds) => RunUntil(() => false, seconds);
