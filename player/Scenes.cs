@@ -232,6 +232,10 @@ namespace Player
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
+		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
+		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full): zone, field path.
+		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
+			new[] { "HudZone", "streakMeter.boostBtn" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -341,6 +345,7 @@ namespace Player
 				if (go.scene == main && go.transform.parent != null && !IsUnder(go, "Prefabs") && (n.EndsWith("popup") || (empty && (n.EndsWith("panel") || n.EndsWith("screen")))))
 					go.SetActive(false);
 			}
+			foreach (var h in StartHidden) Path(h[1].Split('.'), Comp(h[0]))?.SetActive(false);
 			foreach (var inside in Inside)
 				foreach (var zone in EngineHost.GameObjects.ToList().Select(g => g.GetComponent(Type(inside[0]))).Where(z => z != null))
 			{
@@ -391,8 +396,9 @@ namespace Player
 			const float r = Rim, t = 0.02f;
 			Box(court, "Ground", "Collider-Ground", new Vector3(0f, -0.5f, 14f), new Vector3(30f, 1f, 30f), false);
 			Box(court, "Backboard", "Collider-Backboard", hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
-			// the board takes most of a shot's pace, so a bank shot (PlayerShotCalculator aims long, past the board) drops into the hoop
-			court.transform.Find("Backboard").GetComponent<Collider>().material = new PhysicMaterial("Backboard") { bounciness = 0.3f };
+			// the board takes most of a shot's pace (and its friction the sideways pace), so a bank shot (PlayerShotCalculator aims
+			// long, past the board) drops into the hoop
+			court.transform.Find("Backboard").GetComponent<Collider>().material = new PhysicMaterial("Backboard") { bounciness = 0.3f, dynamicFriction = 0.6f };
 			Box(court, "RimLeft", "Collider-Rim", hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
 			Box(court, "RimRight", "Collider-Rim", hoop + new Vector3(r, 0f, 0f), new Vector3(t, t, 2 * r), false);
 			Box(court, "RimFront", "Collider-Rim", hoop + new Vector3(0f, 0f, -r), new Vector3(2 * r, t, t), false);

@@ -404,5 +404,6 @@ namespace UnityEngine
 			return max + 1 + (int)(rng.NextInt64((long)min - max));
 		}
 		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
+		public static void InitState(int seed) => rng = new System.Random(seed);
 	}
 }

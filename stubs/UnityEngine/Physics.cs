@@ -2,7 +2,8 @@
 // under Physics.gravity (drag, forces, constraints), in sub-steps so a fast ball cannot skip a thin collider; a collider
 // touched by a moving body sends OnTriggerEnter/OnTriggerExit (either side a trigger) or OnCollisionEnter/OnCollisionExit
 // to the MonoBehaviours of both sides, and a solid contact pushes the body out and bounces it (PhysicMaterial.bounciness,
-// 0.6 when none is set; no bounce under Physics.bounceThreshold). Shapes are boxes (axis-aligned bounds) and spheres.
+// 0.6 when none is set; no bounce under Physics.bounceThreshold) and slows its sliding along the surface by the
+// material's dynamicFriction (none when not set). Shapes are boxes (axis-aligned bounds) and spheres.
 // Raycast tests rays against the same shapes.
 using System;
 using System.Collections.Generic;
@@ -63,6 +64,7 @@ namespace UnityEngine
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
 		public float bounciness { get; set; }
+		public float dynamicFriction { get; set; }
 	}
 
 	public class Collider : Component
@@ -330,7 +332,9 @@ namespace UnityEngine
 							if (vn < 0f)
 							{
 								float e = -vn < bounceThreshold ? 0f : Bounce(a, b);
-								v -= (1f + e) * vn * n;
+								Vector3 vt = v - vn * n;
+								float f = -(1f + e) * vn * Mathf.Max(a.material != null ? a.material.dynamicFriction : 0f, b.material != null ? b.material.dynamicFriction : 0f);
+								v -= (1f + e) * vn * n + (vt.magnitude > f ? vt.normalized * f : vt);
 							}
 						}
 				}

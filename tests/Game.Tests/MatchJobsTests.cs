@@ -78,6 +78,61 @@ namespace Game.Tests
 			}
 		}
 
+		// J6a: the court's backboard bonuses light up one after another (drawn when the court is chosen: here +3 points at 6 s);
+		// a swipe angled right from the centre spot banks the ball off the board into the hoop and claims it (the tile's 4, +3).
+		[Fact]
+		public void ABankShotOffTheLitBackboardScoresItsBonus()
+		{
+			using (var game = Game.StartReturning(Swiper))
+			{
+				game.Server.BotWaitSeconds = 0.5;
+				StartMatch(game, 19);
+				Swipe(game);
+				game.Run(3);
+				Assert.True(game.RunUntil(() => Board().backboardBonusEntryText.activeInHierarchy, 10));
+				Swipe(game, 560f, 200f);
+				Assert.True(game.RunUntil(() => Commands.Texts().Any(t => t.Value == "+7"), 4));
+				Assert.Equal("9", Game.Text("hudManager/playerScore"));
+				Assert.True(game.RunUntil(() => (string)Stats(game)["UserGameData"]["bankShots"] == "1", 60));
+			}
+		}
+
+		// J6c: each basket fills a step of the streak meter (9 with the starting ball); a bank shot that claims the boost-filler
+		// bonus (here at 8 s) fills it at once: the boost button shows, and its tap puts the ball on fire, baskets counting
+		// double. The pause menu's quit button shows only while paused; quitting ends the match (its clock stops).
+		[Fact]
+		public void TheBoostFillerFillsTheStreakMeterAndTheBoostDoublesABasket()
+		{
+			using (var game = Game.StartReturning(Swiper))
+			{
+				game.Server.BotWaitSeconds = 0.5;
+				StartMatch(game, 1);
+				Swipe(game);
+				game.Run(3);
+				Assert.True(game.RunUntil(() => Board().backboardBonusEntryText.activeInHierarchy, 10));
+				Assert.Null(GameObject.Find(Boost));
+				Swipe(game, 560f, 200f);
+				Assert.True(game.RunUntil(() => GameObject.Find(Boost) != null, 4));
+				game.Run(1.5f); // the avatar takes the next spot
+				int before = int.Parse(Game.Text("hudManager/playerScore"));
+				Assert.True(Commands.Click(Boost));
+				Swipe(game);
+				game.Run(3);
+				Assert.Equal((before + 4).ToString(), Game.Text("hudManager/playerScore"));
+
+				Assert.Null(GameObject.Find("Canvas/Game/quitButton"));
+				Commands.Call("GameUIManager", "onPauseClick", "true");
+				Assert.NotNull(GameObject.Find("Canvas/Game/quitButton"));
+				Commands.Call("GameUIManager", "quitGame");
+				string clock = Game.Text("hudManager/timer");
+				game.Run(2);
+				Assert.Equal(clock, Game.Text("hudManager/timer"));
+			}
+		}
+
+		const string Boost = "Canvas/Game/hudManager/boostBtn";
+		static BackboardVfxZone Board() => GameObject.Find("BackboardVfx").GetComponent<BackboardVfxZone>();
+
 		// J6 between two players: the hub pairs this player with Bob, who plays on his own phone (a second player process); each
 		// sees the other as the rival. (J17's chat and rematch at the result screen are not reached: see the branch report.)
 		[Fact]
@@ -124,20 +179,21 @@ namespace Game.Tests
 		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
 
 		// Home, Play, the court carousel, the street court's card; then the hub's rival and the curtain, until the clock runs.
-		static void StartMatch(Game game)
+		static void StartMatch(Game game, int seed = 0)
 		{
 			game.Run(2); // the home screen fades in
 			Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
 			Commands.Call("UIManager", "onSelectArena");
 			game.Run(1);
+			if (seed > 0) Random.InitState(seed); // the backboard bonuses and the round of spots are drawn at the court's choice
 			Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
 			Assert.True(game.RunUntil(() => Game.Text("hudManager/timer") == "0:36", 60));
 		}
 
 		// A straight swipe up that scores from the court's shot spots (6.1 m from the hoop).
-		static void Swipe(Game game, float pixels = 560f)
+		static void Swipe(Game game, float pixels = 560f, float right = 0f)
 		{
-			var swipe = new Commands.Swipe(540, 300, 540, 300 + pixels, 200);
+			var swipe = new Commands.Swipe(540, 300, 540 + right, 300 + pixels, 200);
 			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
 		}
 
