@@ -701,7 +701,8 @@ namespace GameServerStub
 
 		#region three point contest
 
-		/// <summary>The 3PC schedule (Los Angeles time, days Mon=1..Sun=7): one event a week whose rounds are the days.
+		/// <summary>The 3PC schedule (Los Angeles time, days Mon=1..Sun=7): one event a week whose rounds are the days, each from
+		/// 00:00:00 to 22:59:59, so an hour lies between a round and the next (between rounds the key stays the day's round).
 		/// The player's round data (best score, matches, accuracy) and the round's prize pool (entry fees paid) come from the store.</summary>
 		JObject ThreePCBlock(JObject u, DateTime now)
 		{
@@ -710,7 +711,7 @@ namespace GameServerStub
 			string roundKey = RoundKey(now);
 			JArray rounds = new JArray();
 			for (int d = 1; d <= 7; d++)
-				rounds.Add(new JObject { ["startDay"] = d.ToString(), ["endDay"] = d.ToString(), ["startTime"] = "00:00:00", ["endTime"] = "23:59:59", ["playStart"] = string.Empty });
+				rounds.Add(new JObject { ["startDay"] = d.ToString(), ["endDay"] = d.ToString(), ["startTime"] = "00:00:00", ["endTime"] = "22:59:59", ["playStart"] = string.Empty });
 			JObject mine = u?["tpc"] as JObject;
 			if (mine != null && S(mine, "round") != roundKey) mine = null;
 			// the player's own play window in today's round: when it joined (LA time)

@@ -17,7 +17,7 @@ namespace Game.Tests
 			using (var game = Game.StartReturning(stats => stats["xp"] = 500))
 			{
 				// the contest's clock is Los Angeles time: noon of the phone's own date, away from the happy hour's free entry
-				// (19:00-20:00), the round's end at midnight, and a play window the phone would date a day off
+				// (19:00-20:00), the round's end at 23:00, and a play window the phone would date a day off
 				var la = System.TimeZoneInfo.FindSystemTimeZoneById("America/Los_Angeles");
 				game.Server.ClockOffset = System.TimeZoneInfo.ConvertTimeToUtc(System.DateTime.SpecifyKind(System.DateTime.Today.AddHours(12), System.DateTimeKind.Unspecified), la) - System.DateTime.UtcNow;
 				Directory.Delete(game.PlayerData, true);
@@ -56,6 +56,41 @@ namespace Game.Tests
 		{
 			var swipe = new Commands.Swipe(540, 300, 540, 300 + pixels, 200);
 			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
+		}
+
+		// J9a: between two rounds, a player of the round that ended is offered that round's bag at its discount
+		[Fact]
+		public void BetweenRoundsAPlayerOfTheEndedRoundIsOfferedABagAtItsDiscountClosesItOrBuysIt()
+		{
+			using (var game = Game.StartReturning(stats => { stats["xp"] = 500; stats["hardCurrency"] = "60"; }))
+			{
+				// a Thursday, 23:30 in Los Angeles: round 4 ended at 23:00, round 5 starts at midnight
+				var la = System.TimeZoneInfo.FindSystemTimeZoneById("America/Los_Angeles");
+				var thursday = System.DateTime.Today.AddDays(4 - (int)System.DateTime.Today.DayOfWeek).AddHours(23.5);
+				game.Server.ClockOffset = System.TimeZoneInfo.ConvertTimeToUtc(System.DateTime.SpecifyKind(thursday, System.DateTimeKind.Unspecified), la) - System.DateTime.UtcNow;
+				Directory.Delete(game.PlayerData, true);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => user["tpc"] != null));
+				foreach (string choice in new[] { "onCrossBtnClick", "claimBag" })
+				{
+					// the player played round 4 (the server's entry, the phone's last round played), then opens the contest
+					user["tpc"]["matchCount"] = "1";
+					UnityEngine.PlayerPrefs.SetString("3pclrp", (string)user["tpc"]["round"]);
+					Commands.Call("ThreePCButtonController", "onClickThreePCButton");
+					Commands.Call("ThreePCInfoPopupManager", "onClickContinue");
+					game.Run(2); // the rounds, then the congratulations with their Continue
+					Commands.Call("ThreePCInfoPopupManager", "onContinueBtnClick");
+					Assert.Equal("PLATINUM BAG 80 40", string.Join(" ", new[] { "bagName", "orignalCost", "dicountedCost" }.Select(t => Game.Text("ThreePCPromoPanel(Clone)/" + t))));
+					Commands.Call("ThreePCPromoManager", choice);
+					game.Run(2);
+					Assert.Null(Game.Text("ThreePCPromoPanel(Clone)/bagName"));
+				}
+				// closed, then bought once: 40 of the player's 60 diamonds, and the bag opens
+				Assert.Single(user["purchases"], p => (string)p["Category"] == "BAG" && (string)p["amount"] == "40" && (string)p["currencyType"] == "HARD");
+				Assert.Contains(Commands.Panels(), p => p.StartsWith("bagOpeningPrefab(Clone)"));
+			}
 		}
 
 		[Fact]
