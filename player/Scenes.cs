@@ -233,9 +233,11 @@ namespace Player
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
-		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full): zone, field path.
+		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
+		// congratulations and its continue button, shown between rounds to a player of the ended round): zone, field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
-			new[] { "HudZone", "streakMeter.boostBtn" } };
+			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
+			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
