@@ -774,6 +774,9 @@ namespace Player
 				foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
 					if (s_Wants.TryGetValue(kv.Key, out var wants))
 						foreach (var src in kv.Value) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
+				foreach (var kv in s_Handed) // and its children (an array element's)
+					if (kv.Key is ValueTuple<MethodInfo, int> pk && s_ParamChildren.TryGetValue(pk, out int kids))
+						foreach (var src in kv.Value) if (src.Key is ValueTuple<string, FieldInfo> e && e.Item1 == "elem") s_ElemChildren[e.Item2] = Math.Max(kids, s_ElemChildren.TryGetValue(e.Item2, out int had) ? had : 0);
 				foreach (var kv in s_OutOf) // an out value carries what its caller reads off it
 					foreach (var w in Wants(("out", kv.Key.Item1, kv.Key.Item2)).ToList())
 						foreach (var src in kv.Value) Want(src, w.Key, w.Value);
@@ -801,6 +804,7 @@ namespace Player
 		static readonly Dictionary<ValueTuple<MethodInfo, int>, List<Src>> s_OutOf = new Dictionary<ValueTuple<MethodInfo, int>, List<Src>>(); // out parameter = source
 		static readonly HashSet<FieldInfo> s_Holders = new HashSet<FieldInfo>(); // where the code puts copies (content of lists)
 		static readonly Dictionary<FieldInfo, int> s_ElemChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.GetChild(n)
+		static readonly Dictionary<ValueTuple<MethodInfo, int>, int> s_ParamChildren = new Dictionary<ValueTuple<MethodInfo, int>, int>(); // parameter.transform.GetChild(n)
 		static readonly Dictionary<FieldInfo, int> s_HolderChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.parent.GetChild(n)
 		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
@@ -950,6 +954,8 @@ namespace Player
 								kids[el.Item2] = Math.Max(args[0].Const + 1, kids.TryGetValue(el.Item2, out int hadKids) ? hadKids : 0);
 								result = new Src { Key = (el.Item1, el.Item2, args[0].Const) };
 							}
+							else if (self?.Key is ValueTuple<MethodInfo, int> pk && args.Length == 1 && args[0]?.Const >= 0) // a parameter's: what is handed in
+								s_ParamChildren[pk] = Math.Max(args[0].Const + 1, s_ParamChildren.TryGetValue(pk, out int hadArg) ? hadArg : 0);
 							break;
 						case "get_Item": // an element of a List<T> field, as of an array field
 							if (self?.Key is FieldInfo lf && lf.FieldType.IsGenericType && !self.Copy) result = new Src { Key = ("elem", lf) };

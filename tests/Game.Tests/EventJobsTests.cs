@@ -87,23 +87,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnEnrolledLevelFivePlayerOpensAnM2GNodesMatchesAndSearchesForItsRival()
+		public void AnEnrolledPlayerWinsTheLastMatchOfTheM2GMapAndItsWinIsStored()
 		{
-			using (var game = Game.StartReturning(stats => { stats["xp"] = 500; stats["selectedUniversityId"] = "UNIV3"; }))
+			// level 8 (a win's 400 XP stays in it), swiping, 44 of the map's 45 matches won
+			using (var game = Game.StartReturning(stats => { stats["xp"] = 1400; stats["selectedUniversityId"] = "UNIV3"; stats["shootMode"] = "0"; stats["m2GMatchesWon"] = "44"; }))
 			{
+				game.Server.BotWaitSeconds = 0.5; // the hub gives a bot
+				game.Run(2); // the home screen fades in (with the avatar the match moves)
 				Commands.Call("M2GButtonController", "onClickM2GloryButton");
-				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("M2GGenericPopup(Clone)")))); // "begin your march"
-				Commands.Call("Canvas/M2GGenericPopup(Clone):M2GGenericPopupManager", "onClickListener");
-				// the node to play: its matches' courts, the first to play home, the match's fee and bonus
-				string node = Commands.Texts().Single(t => t.Key.Contains("allNodesArray") && t.Key.EndsWith("/matchesWon") && t.Value == "0").Key.Replace("/matchesWon", "");
+				// the one node left: its third match, its fee and bonus
+				Assert.True(game.RunUntil(() => Commands.Texts().Count(t => t.Key.EndsWith("/matchesWon") && t.Value == "3") == 14));
+				string node = Commands.Texts().Single(t => t.Key.Contains("allNodesArray") && t.Key.EndsWith("/matchesWon") && t.Value == "2").Key.Replace("/matchesWon", "");
 				Commands.Call(node + ":M2GUnivPrefabManager", "onClickListener");
-				Assert.True(game.RunUntil(() => Game.Text("m2gInfoPopup(Clone)/entryFee") == "50"));
-				Assert.Equal("100", Game.Text("m2gInfoPopup(Clone)/bonusAmount"));
-				Assert.Equal(new[] { "HOME", "AWAY", "HOME" }, Enumerable.Range(0, 3).Select(i => Game.Text("courtIcon" + i + "Holder/courtIcon" + i + "Part1")));
+				Assert.True(game.RunUntil(() => Game.Text("m2gInfoPopup(Clone)/entryFee") == "250"));
+				Assert.Equal("500", Game.Text("m2gInfoPopup(Clone)/bonusAmount"));
 				Commands.Call("Canvas/m2gInfoPopup(Clone):M2GMatchInfoManager", "onPlayClicked");
-				// the rival search under the player's own school (the 1v1 match itself: the match job)
 				Assert.True(game.RunUntil(() => Game.Text("findRivalManager/searching")?.StartsWith("SEARCHING") == true));
-				Assert.Equal("UNIVERSITY 3", Game.Text("findRivalManager/Univ"));
+				// the match: its clock runs a minute on this court; swipes until the result
+				Assert.True(game.RunUntil(() => Game.Text("hudManager/timer") == "0:59"));
+				Assert.Equal("250", Game.Text("Game/totalCreds"));
+				for (int shot = 0; shot < 80 && Game.Text("gameEndManager/xpAmount") == null; shot++) { Swipe(game, 560); game.Run(0.8f); }
+				Assert.True(game.RunUntil(() => Game.Text("gameEndManager/bagName") == "SILVER BAG"));
+				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "750")); // the bonus
+				Assert.Equal("45/54", Game.Text("Game/matchesWon"));
+				// stored: the map's last node won (its reward pending), the M2G board's node level, the profile's wins
+				Assert.Equal(15, UnityEngine.PlayerPrefs.GetInt("M2G_REWARD_PENDING_NODE"));
+				JObject user = game.Server.Store.Users.Single();
+				Assert.True(game.RunUntil(() => (int?)user["m2g"]?["nodeLevel"] == 45 && (string)user["profile"]["UserStats"]["m2GMatchesWon"] == "45", 10));
 			}
 		}
 
