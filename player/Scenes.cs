@@ -228,6 +228,7 @@ namespace Player
 			new[] { "SlotZone", "lockSlotBag", "lockSlot" }, new[] { "SlotZone", "lockSlotTimer", "lockSlot" }, new[] { "SlotZone", "lockArena", "lockSlot" },
 			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
 			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },

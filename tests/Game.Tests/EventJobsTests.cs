@@ -87,7 +87,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnEnrolledPlayerWinsTheLastMatchOfTheM2GMapAndItsWinIsStored()
+		public void AnEnrolledPlayerWinsTheLastMatchOfTheM2GMapAndClaimsItsNodesBag()
 		{
 			// level 8 (a win's 400 XP stays in it), swiping, 44 of the map's 45 matches won
 			using (var game = Game.StartReturning(stats => { stats["xp"] = 1400; stats["selectedUniversityId"] = "UNIV3"; stats["shootMode"] = "0"; stats["m2GMatchesWon"] = "44"; }))
@@ -99,8 +99,8 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Commands.Texts().Count(t => t.Key.EndsWith("/matchesWon") && t.Value == "3") == 14));
 				string node = Commands.Texts().Single(t => t.Key.Contains("allNodesArray") && t.Key.EndsWith("/matchesWon") && t.Value == "2").Key.Replace("/matchesWon", "");
 				Commands.Call(node + ":M2GUnivPrefabManager", "onClickListener");
-				Assert.True(game.RunUntil(() => Game.Text("m2gInfoPopup(Clone)/entryFee") == "250"));
-				Assert.Equal("500", Game.Text("m2gInfoPopup(Clone)/bonusAmount"));
+				Assert.True(game.RunUntil(() => Game.Text("specialRewardMatch/entryFee") == "250"));
+				Assert.Equal("500", Game.Text("specialRewardMatch/bonusAmount"));
 				Commands.Call("Canvas/m2gInfoPopup(Clone):M2GMatchInfoManager", "onPlayClicked");
 				Assert.True(game.RunUntil(() => Game.Text("findRivalManager/searching")?.StartsWith("SEARCHING") == true));
 				// the match: its clock runs a minute on this court; swipes until the result
@@ -114,6 +114,19 @@ namespace Game.Tests
 				Assert.Equal(15, UnityEngine.PlayerPrefs.GetInt("M2G_REWARD_PENDING_NODE"));
 				JObject user = game.Server.Store.Users.Single();
 				Assert.True(game.RunUntil(() => (int?)user["m2g"]?["nodeLevel"] == 45 && (string)user["profile"]["UserStats"]["m2GMatchesWon"] == "45", 10));
+				// home: the league's division and board at the game end, then the map, where the finished node offers its reward
+				game.Run(3);
+				Assert.True(Commands.Click("Canvas/Game/gameEndManager/homeButton"));
+				game.Run(3);
+				Assert.True(Commands.Click("Canvas/TournamentManager/divisionGameEndContinueBtn"));
+				game.Run(3);
+				Assert.True(Commands.Click("Canvas/TournamentManager/leaguegameEndOKbutton"));
+				Assert.True(game.RunUntil(() => Game.Text("specialRewardMatch/defeatedUniv")?.StartsWith("YOU HAVE DEFEATED") == true));
+				Assert.True(Commands.Click("Canvas/m2gInfoPopup(Clone)/specialRewardMatch/claimBtn"));
+				// its bag opens and is stored; no reward is left pending
+				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)"))));
+				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("M2G_REWARD_PENDING_NODE"));
+				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "PlatinumBag" && (string)p["Category"] == "BAG"), 10));
 			}
 		}
 
