@@ -130,6 +130,7 @@ namespace Player
 			Add(camera, "CameraController");
 			var uiCamera = new GameObject("UICamera");
 			var uiCam = uiCamera.AddComponent<Camera>();
+			uiCamera.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>(); // the blur a popup's close switches off (LevelPanelPrefabManager.disableBlurEffect)
 			new GameObject("EventSystem").AddComponent<EventSystem>();
 			s_Roots.Clear();
 

@@ -161,6 +161,42 @@ namespace Game.Tests
 			}
 		}
 
+		// J34's court unlock: a match takes a level-5 player to level 6, where the athletic center unlocks.
+		[Fact]
+		public void AMatchThatReachesLevelSixUnlocksTheAthleticCenterAndKeepsItUnlocked()
+		{
+			using (var game = Game.StartReturning(s => { s["selectedUniversityId"] = "UNIV1"; s["xp"] = "680"; s["arenaUnlocked"] = "1"; }))
+			{
+				var me = game.Server.Store.Users.Single(); // five matches played
+				me["profile"]["UserGameData"]["losses"] = "5";
+				game.Server.Store.Save(me);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				game.Server.BotWaitSeconds = 0.5;
+				Assert.Equal("UNLOCKS AT LVL 6", Courts(game, "arena_preafab_2/lockDescription"));
+				Commands.Call("GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected"); // vs the bot, no shot
+				Assert.True(game.RunUntil(() => Game.Text("levelUpPrefab(Clone)/level") == "6", 120));
+				Assert.True(Commands.Click("Canvas/UIStashBallManager/popUpParent/levelUpPrefab(Clone)/ClaimLaterButton"));
+				Assert.True(game.RunUntil(() => Game.Text("ArenaUnlockPrefab(Clone)/title") == "ATHLETIC CENTER", 5));
+				Commands.Call("Canvas/LevelUpManager/UIStashPopCanvas/ArenaUnlockPrefab(Clone):LevelPanelPrefabManager", "arenaClaim"); // its claim button
+				Leave(game);
+				Assert.Equal("2", Stored(game, "arenaUnlocked"));
+				game.Launch();
+				Assert.True(game.ReachHome());
+				Assert.Null(Courts(game, "arena_preafab_2/lockDescription"));
+				Assert.Equal("ATHLETIC CENTER", Game.Text("arena_preafab_2/Title"));
+			}
+		}
+
+		static string Courts(Game game, string text)
+		{
+			game.Run(2); // the home screen fades in; then Play and the court carousel
+			Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
+			Commands.Call("UIManager", "onSelectArena");
+			game.Run(1);
+			return Game.Text(text);
+		}
+
 		[Fact]
 		public void ACompletedAchievementIsClaimedForItsCreds() // J36
 		{
