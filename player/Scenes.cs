@@ -96,13 +96,15 @@ namespace Player
 			"FindTheRivalManager", "ThreePCScoreHudManager",
 		};
 
-		// GameObject fields that are a manager's own object (the code shows the panel through the field): zone, field path, manager.
+		// GameObject fields that are a manager's own object (the code shows the panel through the field): zone, field path, manager
+		// (or another field of the zone: the same object).
 		static readonly string[][] SameObject =
 		{
 			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "FindTheRivalManager" },
 			new[] { "ThreePCScoreHudZone", "mObj", "ThreePCScoreHudManager" },
 			new[] { "ProfileZone", "profile.mobj", "ProfileManager" },
 			new[] { "TutorialZone", "tutorialPanel", "TutorialManager" },
+			new[] { "ChatZone", "scrollContent", "ScrollParent" }, // the chat's pages are read where its code puts them
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -178,7 +180,9 @@ namespace Player
 			foreach (var same in SameObject)
 			{
 				var m = Comp(same[2]);
-				if (m != null) SetPath(Comp(same[0]), same[1].Split('.'), 0, m.gameObject);
+				var go = m != null ? m.gameObject : Path(same[2].Split('.'), Comp(same[0])); // else another field of the zone
+				if (go == null && Comp(same[0]) is Component z) SetPath(z, same[2].Split('.'), 0, go = Child(z.gameObject, same[2], z.transform.position, Vector3.one));
+				if (go != null) SetPath(Comp(same[0]), same[1].Split('.'), 0, go);
 			}
 			foreach (var on in OnFieldObject)
 			{
@@ -787,7 +791,9 @@ namespace Player
 			foreach (var more in MoreSlots)
 			{
 				var f = Type(more[0])?.GetField(more[1]);
-				if (f != null) s_Slots[f] = int.Parse(more[2]);
+				if (f != null && !f.FieldType.IsArray) // an object's children, each carrying the components named after the count
+					for (int n = s_Children[f] = int.Parse(more[2]); n-- > 0; ) s_ChildNeeds[(f, n)] = more.Skip(3).Select(Type).ToList();
+				else if (f != null) s_Slots[f] = int.Parse(more[2]);
 			}
 		}
 		// ---- the flow scan: a small stack walk over each method's IL that follows where a value read from a field goes ----
@@ -1066,6 +1072,8 @@ namespace Player
 			new[] { "M2GUnivPrefabZone", "rewardLight", "3" }, // one light per node state (active, played, grey)
 			new[] { "M2GUnivPrefabZone", "rewardNormalIcon", "6" }, new[] { "M2GUnivPrefabZone", "rewardGreyIcon", "6" }, // per M2GRewards
 			new[] { "M2GMatchInfoZone", "courtIcon", "6" }, new[] { "M2GMatchInfoZone", "arena", "5" }, // a node's 3 courts (+3 on a special node); the 5 courts
+			// the post-match chat's page: 4 messages (the data's 8 on the chat's 2 pages, one dot each), each a button
+			new[] { "ChatZone", "chatPrefab", "4", "ChatPrefabManager", "ChatPrefabZone", "BButton", "BImage" },
 		};
 
 		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }

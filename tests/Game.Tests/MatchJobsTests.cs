@@ -1,3 +1,5 @@
+using com.quavovel.bball.api;
+using com.quavovel.bball.manager;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -78,12 +80,14 @@ namespace Game.Tests
 			}
 		}
 
-		// J6 between two players: the hub pairs this player with Bob, who plays on his own phone (a second player process); each
-		// sees the other as the rival. (J17's chat and rematch at the result screen are not reached: see the branch report.)
+		// J6 between two players and J17: the hub pairs this player with Bob, who plays on his own phone (a second player process);
+		// a made shot wins the match, both result screens and stored profiles follow it, then chat and a rematch go to Bob's phone.
+		// One test: J17 needs the same two-player match up to the result screen first.
 		[Fact]
-		public void TwoPlayersWhoLookForARivalAtOnceMeetInAMatch()
+		public void TwoPlayersMeetAndAfterTheMatchChatAndRematch()
 		{
-			using (var game = Game.StartReturning(Swiper))
+			// five matches stored: from the sixth on the result screen offers chat and rematch (GameEndManager.HandleSequence)
+			using (var game = Game.StartReturning(s => { Swiper(s); s.Parent.Parent["UserGameData"]["losses"] = "5"; }))
 			{
 				game.Server.BotWaitSeconds = 120; // no bot: the hub waits for a second finder
 				var seen = new StringBuilder();
@@ -103,11 +107,36 @@ namespace Game.Tests
 					Commands.Call("UIManager", "onSelectArena");
 					game.Run(1);
 					Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
+					GameManager.Instance.quickMatchWithBot = 0; // the code's draw (30 % after two matches) of a bot at once
 					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 90));
 					string me = Game.Text("hudManager/playerName_InGame"), rival = Game.Text("hudManager/rivalName_InGame");
 					Assert.StartsWith("ROOKIE_", rival); // a guest, not the bot
 					Assert.NotEqual(me, rival);
 					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: " + me), 30));
+					Swipe(game); // a made shot: 2-0 (a 0-0 draw goes on into extra time, ScoreManager)
+					Assert.True(Game.InRealTime(() => GameEnd("score").Count == 2 && GameEnd("xpAmount").Count == 1, 60));
+					Assert.Equal(new[] { "2", "0" }, GameEnd("score"));
+					Tell(bob, string.Concat(Enumerable.Repeat("wait 3\nshow\n", 4)));
+					Assert.True(Game.InRealTime(() => seen.ToString().Contains("gameEndManager/score: 0"), 60)); // Bob's side
+					// both stored: a win for this player with the ELO its game computed, a loss for Bob, whose rating drops
+					Assert.True(Game.InRealTime(() => Users(game).All(u => (string)u["UserGameData"]["wins"] == "1" || (string)u["UserGameData"]["losses"] == "1"), 30));
+					var mine = Users(game).Single(u => (string)u["UserStats"]["nickName"] == me);
+					Assert.Equal(DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.EloRating.ToString(), (string)mine["UserStats"]["eloRating"]);
+					Assert.True(int.Parse((string)mine["UserStats"]["eloRating"]) > 1000);
+					Assert.True(int.Parse((string)Users(game).Single(u => u != mine)["UserStats"]["eloRating"]) < 1000);
+
+					// J17: a chat message reaches Bob; a rematch asked here and accepted by Bob starts a new match on both phones
+					Commands.Call("ChatManager", "OnOpenChat");
+					Commands.Call("ChatManager", "OnChatMessageSelected", "1");
+					int from = seen.Length;
+					Tell(bob, "wait 1\nshow\n");
+					Assert.True(Game.InRealTime(() => seen.ToString().Substring(from).Contains("Chat_PopUpText: GOOD GAME!"), 30));
+					Commands.Call("GameEndManager", "OnRematch");
+					from = seen.Length;
+					Tell(bob, "wait 2\nshow\ncall ChatManager.OnRematchYesClicked\nwait 8\nshow\n");
+					Assert.True(Game.InRealTime(() => seen.ToString().Substring(from).Contains("Chat_PopUpText: Rematch"), 20));
+					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 30));
+					Assert.True(Game.InRealTime(() => seen.ToString().Substring(from).Contains("hudManager/timer: 0:3"), 30));
 				}
 				finally
 				{
@@ -143,6 +172,10 @@ namespace Game.Tests
 
 		static System.Collections.Generic.List<string> GameEnd(string name) => Commands.Texts()
 			.Where(t => t.Key == "Canvas/Game/gameEndManager/" + name).Select(t => t.Value).ToList();
+
+		static void Tell(System.Diagnostics.Process phone, string commands) { phone.StandardInput.Write(commands); phone.StandardInput.Flush(); }
+
+		static System.Collections.Generic.IEnumerable<JToken> Users(Game game) => game.Server.Store.Users.Select(u => u["profile"]);
 
 		static JObject Stats(Game game) => (JObject)game.Server.Store.Users.Single()["profile"];
 	}

@@ -329,6 +329,10 @@ namespace com.quavovel.bball.manager {
 				endGame();
 				return;
 			}
+			if(isRivalScoreReceived) {
+				// the rival's own count (msg_score_sync) of a basket its shot, replayed here, did not make: the final rival score
+				scoreInfoRival.score = rivalScoreReceived;
+			}
 			if(scoreInfoUser.score == scoreInfoRival.score) {
 				foreach(ScoreChangeListener listener in getScoreChangeListeners()) {
 					listener.showDrawVfx();
