@@ -74,7 +74,7 @@ namespace Player
 			new[] { "Canvas/HomeScreenDisplayManager", "HomeScreenDisplayManager" },
 			new[] { "Canvas/TournamentManager", "TournamentManager" },
 			new[] { "Canvas/M2GLeaderboardManager", "M2GLeaderboardManager" },
-			new[] { "Canvas/M2GManager", "M2GManager" },
+			new[] { "UIManager/M2GManager", "M2GManager" }, // inside the UI manager's object, which a bag's screen hides (ShopCardManager.Start) and shows again
 			new[] { "Canvas/ThreePCManager", "ThreePCManager" },
 			new[] { "Canvas/CoachMsgManager", "CoachMsgManager" },
 			new[] { "Canvas/FBPWFuiManager", "FBPWFuiManager" },
@@ -229,6 +229,7 @@ namespace Player
 			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
 			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
+			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
@@ -1072,7 +1073,7 @@ namespace Player
 		};
 
 		// Slot counts indexed by a variable: zone, array field, count (one claim effect per backboard effect: points, boost,
-		// diamond; the 3 point contest's rack of 25 balls; an M2G node's matches, states and rewards, its popup's courts).
+		// diamond; the 3 point contest's rack of 25 balls; an M2G node's matches, states and rewards, its popup's courts; the M2G brackets' schools).
 		static readonly string[][] MoreSlots =
 		{
 			new[] { "BackboardVfxZone", "backBoardClaimVFX", "3" },
@@ -1081,6 +1082,7 @@ namespace Player
 			new[] { "M2GUnivPrefabZone", "rewardLight", "3" }, // one light per node state (active, played, grey)
 			new[] { "M2GUnivPrefabZone", "rewardNormalIcon", "6" }, new[] { "M2GUnivPrefabZone", "rewardGreyIcon", "6" }, // per M2GRewards
 			new[] { "M2GMatchInfoZone", "courtIcon", "6" }, new[] { "M2GMatchInfoZone", "arena", "5" }, // a node's 3 courts (+3 on a special node); the 5 courts
+			new[] { "M2GBracketZone", "Level1Nodes", "8" }, new[] { "M2GBracketZone", "Level2Nodes", "4" }, new[] { "M2GBracketZone", "Level3Nodes", "2" }, // the brackets' 8, 4, 2 schools
 		};
 
 		static int Slots(FieldInfo f) { ScanCode(); return s_Slots.TryGetValue(f, out int c) ? c : 0; }

@@ -122,7 +122,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnEnrolledPlayerWinsTheLastMatchOfTheM2GMapAndClaimsItsNodesBag()
+		public void AnEnrolledPlayerWinsTheLastMatchOfTheM2GMapClaimsItsNodesBagAndTheBracketsOpen()
 		{
 			// level 8 (a win's 400 XP stays in it), swiping, 44 of the map's 45 matches won
 			using (var game = Game.StartReturning(stats => { stats["xp"] = 1400; stats["selectedUniversityId"] = "UNIV3"; stats["shootMode"] = "0"; stats["m2GMatchesWon"] = "44"; }))
@@ -162,6 +162,16 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)"))));
 				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("M2G_REWARD_PENDING_NODE"));
 				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "PlatinumBag" && (string)p["Category"] == "BAG"), 10));
+				// the bag's cards, a tap each; the map shows again and the brackets open: eight schools drawn with the player's first
+				// (kept on the phone), the first stadium against the second
+				for (int i = 0; i < 12 && Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)")); i++) { Commands.Call("Receive3DTouch", "On3DTouch"); game.Run(2); }
+				Assert.True(game.RunUntil(() => Game.Text("M2GGenericPopup(Clone)/desc_2") == "FINAL EIGHT"));
+				Assert.True(Commands.Click("Canvas/M2GGenericPopup(Clone)/bracketOpen"));
+				string[] eight = UnityEngine.PlayerPrefs.GetString("M2G_L1").Split(',');
+				Assert.Equal(new[] { "UNIV3", "8" }, new[] { eight[0], eight.Distinct().Count().ToString() });
+				Assert.True(game.RunUntil(() => Game.Text("m2gBracketManager/Level1Nodes0/univName") == "University 3"));
+				Assert.Equal(Game.Text("m2gBracketManager/Level1Nodes1/univName"), Game.Text("m2gBracketManager/Stadium0/name"));
+				Assert.Equal("0", Game.Text("m2gBracketManager/Stadium0/matchesWon"));
 			}
 		}
 
