@@ -58,6 +58,58 @@ namespace Game.Tests
 			}
 		}
 
+		// J16 accepted: the challenge's buttons work outside home (FBFriendManager.pwfChalDeclineMode: AUTO once a court is chosen,
+		// NONE at home). Bob, past the tutorial, is looking for a rival when Ann's challenge comes; he accepts and they meet.
+		[Fact]
+		public void AFriendLookingForARivalAcceptsTheChallengeAndBothMeetInAMatch()
+		{
+			Environment.SetEnvironmentVariable("FB_USER", "1001:Ann Lee");
+			Environment.SetEnvironmentVariable("FB_FRIENDS", "1002:Bob Ray");
+			var seen = new StringBuilder();
+			System.Diagnostics.Process bob = null;
+			try
+			{
+				using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
+				{
+					game.Server.BotWaitSeconds = 120; // no bot: Bob keeps looking
+					game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 3\nquit\n", seen).WaitForExit(60000);
+					var bobUser = game.Server.Store.Users.Single(u => (string)u["profile"]["UserStats"]["ftue"] == "1");
+					bobUser["profile"]["UserStats"]["ftue"] = "0";
+					bobUser["profile"]["UserStats"]["selectedUniversityId"] = "UNIV1";
+					game.Server.Store.Save(bobUser);
+					System.IO.Directory.Delete(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(game.PlayerData), "bob"), true);
+					bob = game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 10\ncall SettingsManager.fbButtonPressed\nwait 3\ncall HomeScreenDisplayManager.onPlayBtnClick\n"
+						+ "call UIManager.onSelectArena\nwait 1\ncall " + Card + ":ArenaPrefabManager.OnArenaSelected\nwait 1\nshow\n", seen);
+					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
+					game.Run(0.5f);
+					Assert.True(Commands.Click("Canvas/FbLoginPopup(Clone)/OkButton"));
+					Assert.True(Game.InRealTime(() => Singleton<FBFriendManager>.Instance.friendList_Online.Contains("1002") && seen.ToString().Contains("findRivalManager/Searching"), 60));
+					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
+					Commands.Call("FBPWFuiManager", "FriendsClicked");
+					game.Run(1);
+					Commands.Call("Canvas/FBPWFuiManager/content/panelPrefab(Clone):FBPWFprefabManager", "PlayButtonClicked");
+					Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
+					bob.StandardInput.Write(string.Concat(Enumerable.Repeat("wait 1\nshow\n", 5)));
+					bob.StandardInput.Flush();
+					Assert.True(Game.InRealTime(() => seen.ToString().Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee"), 30));
+					bob.StandardInput.Write("click Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
+					bob.StandardInput.Flush();
+					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 60));
+					Assert.Equal("BOB", Game.Text("hudManager/rivalName_InGame"));
+					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: ANN"), 30));
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("FB_USER", null);
+				Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+				bob?.Kill(true);
+				bob?.WaitForExit();
+			}
+		}
+
+		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
+
 		[Fact]
 		public void EnrollingInAUniversityIsStoredAndShownInTheList()
 		{

@@ -2,7 +2,8 @@
 // additions (ConnectWithUrl, SetHeader, CloseCurrentConnection, IsConnected, public handlers): a small Socket.IO v4
 // client (Engine.IO v4 text frames over WebSocketSharp.WebSocket). Frames arrive on the socket thread; events are
 // queued there and handed to the handlers in Update, on the game's frame loop. The pseudo-events "open" (namespace
-// connected), "error" and "close" are raised as the connection changes.
+// connected), "error" and "close" are raised as the connection changes. A connection asked for in a frame starts
+// dialling at the next Update, as over a real network it is never up within the frame that asked for it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -36,7 +37,7 @@ namespace SocketIO
 		readonly Queue<SocketIOEvent> eventQueue = new Queue<SocketIOEvent>();
 		readonly Encoder encoder = new Encoder();
 		readonly Decoder decoder = new Decoder();
-		WebSocket ws;
+		WebSocket ws, dialling;
 		volatile bool connected;
 
 		public WebSocket socket { get { return ws; } }
@@ -75,7 +76,7 @@ namespace SocketIO
 			socket.OnError += (s, e) => { if (ws == socket) Enqueue(new SocketIOEvent("error", ErrorData(e))); };
 			socket.OnClose += (s, e) => OnClosed(socket);
 			ws = socket;
-			socket.ConnectAsync();
+			dialling = socket;
 		}
 
 		public void CloseCurrentConnection()
@@ -89,6 +90,9 @@ namespace SocketIO
 
 		public void Update()
 		{
+			WebSocket dial = dialling;
+			dialling = null;
+			if (dial != null && dial == ws) dial.ConnectAsync();
 			while (true)
 			{
 				SocketIOEvent ev;
