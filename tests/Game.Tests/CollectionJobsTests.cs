@@ -43,7 +43,7 @@ namespace Game.Tests
 					Commands.Call(row, "GiftButtonClicked");
 					Assert.True(game.RunUntil(() => game.Server.Store.Gifts.Count == 1));
 					Commands.Call(row, "PlayButtonClicked");
-					Commands.Call("GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected");
+					Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected");
 					Assert.True(Game.InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
 					bob.Kill(true);
 					bob.WaitForExit();
@@ -79,7 +79,7 @@ namespace Game.Tests
 					game.Server.Store.Save(bobUser);
 					System.IO.Directory.Delete(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(game.PlayerData), "bob"), true);
 					bob = game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 10\ncall SettingsManager.fbButtonPressed\nwait 3\ncall HomeScreenDisplayManager.onPlayBtnClick\n"
-						+ "call UIManager.onSelectArena\nwait 1\ncall " + Card + ":ArenaPrefabManager.OnArenaSelected\nwait 1\nshow\n", seen);
+						+ "call UIManager.onSelectArena\nwait 1\ncall " + MatchJobsTests.Card + ":ArenaPrefabManager.OnArenaSelected\nwait 1\nshow\n", seen);
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					game.Run(0.5f);
 					Assert.True(Commands.Click("Canvas/FbLoginPopup(Clone)/OkButton"));
@@ -88,12 +88,10 @@ namespace Game.Tests
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
 					Commands.Call("Canvas/FBPWFuiManager/content/panelPrefab(Clone):FBPWFprefabManager", "PlayButtonClicked");
-					Commands.Call(Card + ":ArenaPrefabManager", "OnArenaSelected");
-					bob.StandardInput.Write(string.Concat(Enumerable.Repeat("wait 1\nshow\n", 5)));
-					bob.StandardInput.Flush();
+					Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected");
+					MatchJobsTests.Tell(bob, string.Concat(Enumerable.Repeat("wait 1\nshow\n", 5)));
 					Assert.True(Game.InRealTime(() => seen.ToString().Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee"), 30));
-					bob.StandardInput.Write("click Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
-					bob.StandardInput.Flush();
+					MatchJobsTests.Tell(bob, "click Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
 					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 60));
 					Assert.Equal("BOB", Game.Text("hudManager/rivalName_InGame"));
 					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: ANN"), 30));
@@ -107,8 +105,6 @@ namespace Game.Tests
 				bob?.WaitForExit();
 			}
 		}
-
-		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
 
 		[Fact]
 		public void EnrollingInAUniversityIsStoredAndShownInTheList()
@@ -226,7 +222,7 @@ namespace Game.Tests
 				Assert.True(game.ReachHome());
 				game.Server.BotWaitSeconds = 0.5;
 				Assert.Equal("UNLOCKS AT LVL 6", Courts(game, "arena_preafab_2/lockDescription"));
-				Commands.Call("GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0:ArenaPrefabManager", "OnArenaSelected"); // vs the bot, no shot
+				Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected"); // vs the bot, no shot
 				Assert.True(game.RunUntil(() => Game.Text("levelUpPrefab(Clone)/level") == "6", 120));
 				Assert.True(Commands.Click("Canvas/UIStashBallManager/popUpParent/levelUpPrefab(Clone)/ClaimLaterButton"));
 				Assert.True(game.RunUntil(() => Game.Text("ArenaUnlockPrefab(Clone)/title") == "ATHLETIC CENTER", 5));

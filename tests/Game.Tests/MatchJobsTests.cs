@@ -87,11 +87,7 @@ namespace Game.Tests
 		{
 			using (var game = Game.StartReturning(Swiper))
 			{
-				game.Server.BotWaitSeconds = 0.5;
-				StartMatch(game, 19);
-				Swipe(game);
-				game.Run(3);
-				Assert.True(game.RunUntil(() => Board().backboardBonusEntryText.activeInHierarchy, 10));
+				ToTheFirstBonus(game, 19);
 				Swipe(game, 560f, 200f);
 				Assert.True(game.RunUntil(() => Commands.Texts().Any(t => t.Value == "+7"), 4));
 				Assert.Equal("9", Game.Text("hudManager/playerScore"));
@@ -107,11 +103,7 @@ namespace Game.Tests
 		{
 			using (var game = Game.StartReturning(Swiper))
 			{
-				game.Server.BotWaitSeconds = 0.5;
-				StartMatch(game, 1);
-				Swipe(game);
-				game.Run(3);
-				Assert.True(game.RunUntil(() => Board().backboardBonusEntryText.activeInHierarchy, 10));
+				ToTheFirstBonus(game, 1);
 				Assert.Null(GameObject.Find(Boost));
 				Swipe(game, 560f, 200f);
 				Assert.True(game.RunUntil(() => GameObject.Find(Boost) != null, 4));
@@ -133,7 +125,16 @@ namespace Game.Tests
 		}
 
 		const string Boost = "Canvas/Game/hudManager/boostBtn";
-		static BackboardVfxZone Board() => GameObject.Find("BackboardVfx").GetComponent<BackboardVfxZone>();
+
+		// A match vs the bot with the backboard bonuses drawn from this seed: a first basket, then until the first bonus is lit.
+		static void ToTheFirstBonus(Game game, int seed)
+		{
+			game.Server.BotWaitSeconds = 0.5;
+			StartMatch(game, seed);
+			Swipe(game);
+			game.Run(3);
+			Assert.True(game.RunUntil(() => GameObject.Find("BackboardVfx").GetComponent<BackboardVfxZone>().backboardBonusEntryText.activeInHierarchy, 10));
+		}
 
 		// J6 between two players and J17: the hub pairs this player with Bob, who plays on his own phone (a second player process);
 		// a made shot wins the match, both result screens and stored profiles follow it, then chat and a rematch go to Bob's phone.
@@ -205,7 +206,7 @@ namespace Game.Tests
 		// (userStatsData.ENABLED_SHOOT_MODE: swipe or flick), and in flick mode a swipe only steers.
 		static void Swiper(JObject stats) { stats["selectedUniversityId"] = "UNIV1"; stats["shootMode"] = "0"; }
 
-		const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
+		internal const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
 
 		// Home, Play, the court carousel, the street court's card; then the hub's rival and the curtain, until the clock runs.
 		static void StartMatch(Game game, int seed = 0)
@@ -229,7 +230,7 @@ namespace Game.Tests
 		static System.Collections.Generic.List<string> GameEnd(string name) => Commands.Texts()
 			.Where(t => t.Key == "Canvas/Game/gameEndManager/" + name).Select(t => t.Value).ToList();
 
-		static void Tell(System.Diagnostics.Process phone, string commands) { phone.StandardInput.Write(commands); phone.StandardInput.Flush(); }
+		internal static void Tell(System.Diagnostics.Process phone, string commands) { phone.StandardInput.Write(commands); phone.StandardInput.Flush(); }
 
 		static System.Collections.Generic.IEnumerable<JToken> Users(Game game) => game.Server.Store.Users.Select(u => u["profile"]);
 
