@@ -200,6 +200,12 @@ namespace Player
 				foreach (var a in new[] { -80, -45, 0, 45, 80 })
 					Child(spots.gameObject, "Spot" + a, new Vector3(7.24f * Mathf.Sin(a * Mathf.Deg2Rad), 0f, Hoop.z - 7.24f * Mathf.Cos(a * Mathf.Deg2Rad)), Vector3.one);
 			WireAll();
+			foreach (var popup in PopupAnimators)
+				foreach (var go in EngineHost.GameObjects.Where(g => g.GetComponent(Type(popup[0])) != null).ToList())
+				{
+					if (go.GetComponent(Type("PopUpAnimationController")) == null) go.AddComponent(Type("PopUpAnimationController"));
+					(go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = PopupAnimator(popup[1]);
+				}
 			foreach (var value in Values)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(value[0]))).Where(c => c != null).ToList())
 				{
@@ -558,6 +564,24 @@ namespace Player
 				if (st.Length > 3) clip.AddEvent(new AnimationEvent { functionName = (string)st[3], time = (float)st[4] });
 				controller.AddState((string)st[0], clip, (string)st[1]);
 			}
+			return controller;
+		}
+
+		// Popups their code closes through their Animator (the trigger DestroyPopupAnimation; the toast's bool exit, taken as a
+		// trigger: nothing reads it back): script on the popup, parameter. The prefab's clip for it ends with its event to the
+		// popup's PopUpAnimationController.destroyGameObject (that script's handlers are clip events: nothing in the code calls them).
+		static readonly string[][] PopupAnimators =
+		{
+			new[] { "CheckNetworkManager", "DestroyPopupAnimation" }, new[] { "PromoPopUpManager", "DestroyPopupAnimation" },
+			new[] { "LevelPanelPrefabManager", "DestroyPopupAnimation" }, new[] { "ToastZone", "exit" },
+		};
+		static RuntimeAnimatorController PopupAnimator(string close)
+		{
+			var controller = new RuntimeAnimatorController { name = "PopupAnimator" };
+			controller.AddState("Shown", new AnimationClip { name = "Shown", length = 1f, wrapMode = WrapMode.Loop });
+			var clip = new AnimationClip { name = "Close", length = 0.25f };
+			clip.AddEvent(new AnimationEvent { functionName = "destroyGameObject", time = clip.length });
+			controller.AddState("Close", clip, close);
 			return controller;
 		}
 

@@ -85,13 +85,14 @@ namespace Game.Tests
 				Commands.Call(popup + ":CheckNetworkManager", "onUpdateClicked");
 				Assert.Contains(EngineHost.OpenedUrls, u => u.Contains("com.quavovel.collegebb"));
 				Commands.Call(popup + ":CheckNetworkManager", "onCrossClicked");
-				Assert.True(GameObject.Find(popup).GetComponent<Animator>().GetBool("DestroyPopupAnimation"));
+				Assert.True(game.RunUntil(() => GameObject.Find(popup) == null, 1)); // its closing animation
 
 				Commands.Call("NetworkInspector", "onNetworkStatusChanged", "0");
 				Assert.Equal("NO INTERNET CONNECTION!", Game.Text("Toast(Clone)/toastMessage"));
-				Assert.False(GameObject.Find("Canvas/Toast(Clone)").GetComponentInChildren<Animator>().GetBool("exit"));
 				Commands.Call("NetworkInspector", "onNetworkStatusChanged", "1");
-				Assert.True(GameObject.Find("Canvas/Toast(Clone)").GetComponentInChildren<Animator>().GetBool("exit"));
+				Assert.True(game.RunUntil(() => Game.Text("Toast(Clone)/toastMessage") == null, 1));
+				Commands.Call("NetworkInspector", "onNetworkStatusChanged", "0"); // offline again: the toast again
+				Assert.Equal("NO INTERNET CONNECTION!", Game.Text("Toast(Clone)/toastMessage"));
 			}
 		}
 

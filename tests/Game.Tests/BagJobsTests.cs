@@ -176,10 +176,11 @@ namespace Game.Tests
 				Assert.Equal("Ball cards, cred, diamonds and university gear", Game.Text("promotionPrefab(Clone)/PromoDesc"));
 				JObject user = game.Server.Store.Users.Single();
 				Assert.True(game.RunUntil(() => user["profile"]["PromotionsInfo"].Any(p => (string)p["promotionID"] == "STARTER_BAG" && (string)p["hasSeen"] == "1")));
-				// its claim buys the pack through the store: unpaid, nothing credited
+				// its claim buys the pack through the store: unpaid, nothing credited; the popup closes
 				Assert.True(Commands.Click("Canvas/promotionPrefab(Clone)/claimButton"));
 				game.Run(1);
 				Assert.Equal(1, StandinStore.purchasesFailed);
+				Assert.DoesNotContain(Commands.Panels(), p => p.Contains("promotionPrefab"));
 				Assert.Equal("500", Game.Text("Game/totalCreds"));
 			}
 		}
