@@ -258,14 +258,17 @@ namespace Player
 			new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" }, new[] { "CoachMsgZone", "fadingSpeed", "0.05" }, // the coach's backdrop too
 			new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" },
 		};
-		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them): zone, button, component (on
-		// the zone's object, else the scene's), method.
+		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them): zone, field path (through a
+		// prefab: its own button, as the level-up court and title popups' claim), component (on the zone's object, else on that
+		// prefab, else the scene's), method.
 		static readonly string[][] Wired =
 		{
 			new[] { "FBPWFChallengeUIZone", "play", "FBPWFChallengeUIManager", "OnChallengeAccepted" },
 			new[] { "FBPWFChallengeUIZone", "notNow", "FBPWFChallengeUIManager", "OnChallengeDeclined" },
 			new[] { "FbLoginPopupController", "OkButton", "FbLoginPopupController", "OkButtonClicked" },
 			new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" }, // the code presses it itself
+			new[] { "LevelUpZone", "ArenaUnlockPrefab.ClaimNowButton", "LevelPanelPrefabManager", "arenaClaim" },
+			new[] { "LevelUpZone", "TitleUpPrefab.ClaimNowButton", "LevelPanelPrefabManager", "titleClaim" },
 		};
 		static GameObject Path(string[] path, object target)
 		{
@@ -377,9 +380,10 @@ namespace Player
 			foreach (var w in Wired)
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
 				{
-					var b = Get(zone, w[1]);
+					GameObject prefab = null;
+					var b = w[1].Split('.').Aggregate((object)zone, (o, f) => Get(o, f) ?? ((prefab = o as GameObject)?.GetComponents<MonoBehaviour>().Select(c => Get(c, f)).FirstOrDefault(v => v != null)));
 					var button = b as UnityEngine.UI.Button ?? (b is GameObject go ? go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>() : null);
-					button?.onClick.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
+					button?.onClick.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? prefab?.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
 				}
 			// an input field shows what is typed in the Text on its object (the university search reads it there)
 			foreach (var go in EngineHost.GameObjects)

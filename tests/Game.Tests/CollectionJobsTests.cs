@@ -226,7 +226,11 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Game.Text("levelUpPrefab(Clone)/level") == "6", 120));
 				Assert.True(Commands.Click("Canvas/UIStashBallManager/popUpParent/levelUpPrefab(Clone)/ClaimLaterButton"));
 				Assert.True(game.RunUntil(() => Game.Text("ArenaUnlockPrefab(Clone)/title") == "ATHLETIC CENTER", 5));
-				Commands.Call("Canvas/LevelUpManager/UIStashPopCanvas/ArenaUnlockPrefab(Clone):LevelPanelPrefabManager", "arenaClaim"); // its claim button
+				Assert.True(Commands.Click("Canvas/LevelUpManager/UIStashPopCanvas/ArenaUnlockPrefab(Clone)/ClaimNowButton"));
+				Assert.True(game.RunUntil(() => Game.Text("ArenaUnlockPrefab(Clone)/title") == null, 1));
+				Assert.Equal("SOPHOMORE", Game.Text("TitleUpPrefab(Clone)/title")); // then the title's
+				Assert.True(Commands.Click("Canvas/LevelUpManager/UIStashPopCanvas/TitleUpPrefab(Clone)/ClaimNowButton"));
+				Assert.True(game.RunUntil(() => Game.Text("TitleUpPrefab(Clone)/title") == null, 1));
 				Leave(game);
 				Assert.Equal("2", Stored(game, "arenaUnlocked"));
 				game.Launch();
