@@ -991,6 +991,7 @@ namespace Player
 						case "get_gameObject": case "get_transform": result = self; break;
 						case "get_parent": // an array element's `.transform.parent`: each element sits in a holder of its own
 							if (self?.Key is ValueTuple<string, FieldInfo> ep && ep.Item1 == "elem") result = new Src { Key = ("holder", ep.Item2) };
+							if (self?.Key is FieldInfo of && !of.IsStatic && !self.Copy && self.Many == null) s_OwnParent.Add(of); // `field.gameObject.transform.parent` too
 							break;
 						case "GetChild": // an array element's (or its holder's) child by a constant index: it has that many children
 							if (self?.Key is ValueTuple<string, FieldInfo> el && args.Length == 1 && args[0]?.Const >= 0)

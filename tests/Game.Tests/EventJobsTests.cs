@@ -112,6 +112,12 @@ namespace Game.Tests
 				Assert.Equal((string)rival["tour"]["nickName"], Game.Text("Leaderboard user 0/playerName"));
 				Assert.Equal("40", Game.Text("Leaderboard user 0/credAmount"));
 				Assert.Equal(Game.Text("Game/playerName"), Game.Text("Leaderboard user 1/playerName"));
+				// the world tab keeps the board up, without the league's timer
+				const string timer = "TournamentManager/TournamentTimerHolder/TournamentTimer";
+				Assert.NotNull(Game.Text(timer));
+				Commands.Call("TournamentManager", "showTabOnOffSprites", "2");
+				Assert.True(game.RunUntil(() => Game.Text("Leaderboard user 0/playerName") != null));
+				Assert.Null(Game.Text(timer));
 				string row = Commands.Texts().First(t => t.Key.EndsWith("Leaderboard user 0/playerName")).Key.Replace("/playerName", "");
 				Commands.Call(row + ":LeaderboardPlayerInfoManager", "showClickedUserProfile");
 				game.Run(2);
