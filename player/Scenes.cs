@@ -239,6 +239,7 @@ namespace Player
 			new[] { "SlotZone", "lockSlotBag", "lockSlot" }, new[] { "SlotZone", "lockSlotTimer", "lockSlot" }, new[] { "SlotZone", "lockArena", "lockSlot" },
 			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
 			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
+			new[] { "HomeScreenDisplayZone", "iconHolder.watchVideo", "iconHolder.mObj" }, // the home screen's watch-video icon in its icons
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 		};
@@ -247,10 +248,11 @@ namespace Player
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
-		// congratulations and its continue button, shown between rounds to a player of the ended round): zone, field path.
+		// congratulations and its continue button, shown between rounds to a player of the ended round; the home screen's icons,
+		// shown as it appears, DISP_HS_ICONS): zone, field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
-			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" } };
+			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "HomeScreenDisplayZone", "iconHolder.mObj" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -258,9 +260,11 @@ namespace Player
 			new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" }, new[] { "CoachMsgZone", "fadingSpeed", "0.05" }, // the coach's backdrop too
 			new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" },
 		};
-		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them): zone, field path (through a
-		// prefab: its own button, as the level-up court and title popups' claim), component (on the zone's object, else on that
-		// prefab, else the scene's), method.
+		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them), and tweens it wires to one at
+		// their end (NGUI's onFinished): zone, field path (through a prefab: its own button, as the level-up court and title
+		// popups' claim; ending in a type name: that component of the object), component (on the zone's object, else on that
+		// prefab, else the scene's), method. The home screen appears in the order of its events (HomeScreenMsgEvents): its icons'
+		// slide-in (DISP_HS_ICONS, the last that afterFadeIn plays), at its end, raises the next, DISP_HS_PLAYBTN (showPlayButton).
 		static readonly string[][] Wired =
 		{
 			new[] { "FBPWFChallengeUIZone", "play", "FBPWFChallengeUIManager", "OnChallengeAccepted" },
@@ -269,6 +273,7 @@ namespace Player
 			new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" }, // the code presses it itself
 			new[] { "LevelUpZone", "ArenaUnlockPrefab.ClaimNowButton", "LevelPanelPrefabManager", "arenaClaim" },
 			new[] { "LevelUpZone", "TitleUpPrefab.ClaimNowButton", "LevelPanelPrefabManager", "titleClaim" },
+			new[] { "HomeScreenDisplayZone", "iconHolder.watchVideo.TweenPosition", "HomeScreenDisplayManager", "showPlayButton" },
 		};
 		static GameObject Path(string[] path, object target)
 		{
@@ -381,9 +386,11 @@ namespace Player
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
 				{
 					GameObject prefab = null;
-					var b = w[1].Split('.').Aggregate((object)zone, (o, f) => Get(o, f) ?? ((prefab = o as GameObject)?.GetComponents<MonoBehaviour>().Select(c => Get(c, f)).FirstOrDefault(v => v != null)));
+					var b = w[1].Split('.').Aggregate((object)zone, (o, f) => Get(o, f) ?? ((prefab = o as GameObject)?.GetComponents<Component>().Select(c => c.GetType().Name == f ? c : Get(c, f)).FirstOrDefault(v => v != null)));
 					var button = b as UnityEngine.UI.Button ?? (b is GameObject go ? go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>() : null);
-					button?.onClick.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? prefab?.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
+					var tween = b as UITweener;
+					if (tween != null) tween.enabled = false; // it plays when its code plays it
+					(tween != null ? tween.onFinished : button?.onClick)?.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? prefab?.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
 				}
 			// an input field shows what is typed in the Text on its object (the university search reads it there)
 			foreach (var go in EngineHost.GameObjects)

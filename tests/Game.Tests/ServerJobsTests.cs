@@ -46,12 +46,11 @@ namespace Game.Tests
 				me["tour"]["weekNo"] = week - 1;
 				me["tour"]["score"] = 100;
 				me["seenWeek"] = week - 1;
+				me["profile"]["UserGameData"]["losses"] = "5"; // past the tutorial: the home screen shows
 				game.Server.Store.Save(me);
 
-				game.Launch();
+				game.Launch(); // the home screen, once its icons are in (DISP_HS_PLAYBTN), asks for them
 				Assert.True(game.ReachHome());
-				Commands.Call("TournamentRewardManager", "GetTournamentReward");
-				Commands.Call("LeaguePromotionPopUpController", "checkForLeaguePromotionPopUp");
 				Assert.True(game.RunUntil(() => TournamentRewardManager.Instance.rewardInQueueToClaim == 3 && PlayerPrefs.GetInt("PopUPShownForLeagueId", -1) == 0));
 				Assert.Equal("SILVER", DashboardManager.Instance.dashboardInfo.Division);
 				Assert.Equal("BRONZE", DashboardManager.Instance.dashboardInfo.OldDivision);

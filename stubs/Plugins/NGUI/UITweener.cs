@@ -1,7 +1,7 @@
 // Stands in for NGUI's tweens (UITweener, TweenPosition, TweenRotation, TweenScale, TweenColor; global namespace):
 // while enabled, a tween moves its value from `from` to `to` over `duration` seconds (after `delay`) on the frame
-// loop, as NGUI's UITweener.Update does; a Once tween disables itself at the end. Time is unscaled, as NGUI's
-// default ignoreTimeScale.
+// loop, as NGUI's UITweener.Update does; a Once tween disables itself at the end and calls its onFinished (NGUI's list of
+// EventDelegates set in the inspector; here the scene's persistent calls). Time is unscaled, as NGUI's default ignoreTimeScale.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +13,7 @@ public abstract class UITweener : MonoBehaviour
 	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
+	public UnityEngine.Events.UnityEvent onFinished = new UnityEngine.Events.UnityEvent();
 
 	bool mStarted;
 	float mDelayLeft;
@@ -48,6 +49,7 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
+			onFinished.Invoke();
 		}
 		else Sample(mFactor, false);
 	}
