@@ -1,6 +1,6 @@
 // What the player's typed commands do, usable from tests too: read the screen (active texts and panels, opened URLs,
 // scheduled notifications), tap a button, call a handler a scene button would call, type into a field, drive a swipe,
-// leave the app.
+// switch away from the app and back, leave it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -86,16 +86,28 @@ namespace Player
 			return true;
 		}
 
-		// What the phone does when the user leaves the app: focus lost, paused, then quit (OnApplicationQuit); run(seconds)
-		// runs frames after each, so that the requests the game sends then are answered.
+		// What the phone does when the user leaves the app: focus lost, paused (Pause: the user switches to another app), then
+		// quit (OnApplicationQuit); run(seconds) runs frames after each, so that the requests the game sends then are answered.
 		public static void Leave(Action<float> run)
+		{
+			Pause(run);
+			Application.Quit();
+			run(1f);
+		}
+
+		public static void Pause(Action<float> run)
 		{
 			Application.SendFocus(false);
 			run(1f);
 			Application.SendPause(true);
 			run(0.5f);
-			Application.Quit();
-			run(1f);
+		}
+
+		// The user comes back to the app: focus, then unpaused (as an iPhone sends them; the frames ran meanwhile).
+		public static void Resume()
+		{
+			Application.SendFocus(true);
+			Application.SendPause(false);
 		}
 
 		// Taps the Button at that object path (as a touch does: only an active, interactable button answers).

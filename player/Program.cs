@@ -1,7 +1,8 @@
 // The player: Unity's part around the game's scripts. Builds the scenes, runs frames in real time on the main thread and
 // runs the commands read from standard input between frames:
 //   show | call [<object path>:]<Component>.<method> [args] | click <object path> | type <object path> <text>
-//   | swipe x1 y1 x2 y2 [ms] | wait <s> | quit   (quit and EOF: the user leaves the app, see Commands.Leave)
+//   | swipe x1 y1 x2 y2 [ms] | wait <s> | pause | resume | quit   (pause/resume: the user switches to another app and
+//   back; quit and EOF: the user leaves the app, see Commands.Leave)
 // Settings: PLAYER_DATA (Application.persistentDataPath, default ./playerdata), GAME_SERVER (where all traffic goes),
 // DEVICE_ID (SystemInfo.deviceUniqueIdentifier, default one per machine).
 using System;
@@ -48,6 +49,7 @@ namespace Player
 				double spare = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
 				if (spare > 0) Thread.Sleep(TimeSpan.FromSeconds(spare));
 			}
+			void Run(float seconds) { double end = clock.Elapsed.TotalSeconds + seconds; while (clock.Elapsed.TotalSeconds < end) Frame(); }
 			while (true)
 			{
 				double now = clock.Elapsed.TotalSeconds;
@@ -60,8 +62,10 @@ namespace Player
 						switch (w[0])
 						{
 							case "quit":
-								Commands.Leave(seconds => { double end = clock.Elapsed.TotalSeconds + seconds; while (clock.Elapsed.TotalSeconds < end) Frame(); });
+								Commands.Leave(Run);
 								return 0;
+							case "pause": Commands.Pause(Run); break;
+							case "resume": Commands.Resume(); break;
 							case "show": Console.Write(Commands.Show()); break;
 							case "wait": waitUntil = now + double.Parse(w[1], CultureInfo.InvariantCulture); break;
 							case "click": if (!Commands.Click(string.Join(" ", w.GetRange(1, w.Count - 1)))) Console.WriteLine("no active button at " + w[1]); break;
@@ -74,7 +78,7 @@ namespace Player
 								var result = Commands.Call(w[1].Substring(0, dot), w[1].Substring(dot + 1), w.GetRange(2, w.Count - 2).ToArray());
 								if (result != null) Console.WriteLine(result);
 								break;
-							default: Console.WriteLine("commands: show | call [<path>:]<Component>.<method> [args] | click <path> | type <path> <text> | swipe x1 y1 x2 y2 [ms] | wait <s> | quit"); break;
+							default: Console.WriteLine("commands: show | call [<path>:]<Component>.<method> [args] | click <path> | type <path> <text> | swipe x1 y1 x2 y2 [ms] | wait <s> | pause | resume | quit"); break;
 						}
 					}
 					catch (Exception e)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.quavovel.bball.api;
@@ -71,6 +72,27 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == (creds + 200).ToString()));
 				Assert.True(game.RunUntil(() => !me["rewards"]["pending"].Any(r => (string)r["rewardType"] == "division")));
 				Assert.Equal(2, me["rewards"]["pending"].Count());
+			}
+		}
+
+		[Fact]
+		public void BackInTheAppAfterTheWeekEndedThePlayerIsOfferedLastWeeksRewards()
+		{
+			using (var game = Game.Start())
+			{
+				Assert.True(game.ReachHome());
+				var me = game.Server.Store.Users.Single(); // five matches played, 100 points this week
+				me["profile"]["UserGameData"]["losses"] = "5";
+				me["tour"]["score"] = 100;
+				game.Server.Store.Save(me);
+				game.Launch();
+				Assert.True(game.ReachHome());
+				game.Run(3); // the home screen appears: no rewards yet; the day's prize
+				Assert.True(Commands.Click("Canvas/SevenDayRetentionManager/ClaimButton"));
+				Commands.Pause(game.Run);
+				game.Server.ClockOffset = TimeSpan.FromDays(7); // the week ends meanwhile
+				Commands.Resume();
+				Assert.True(game.RunUntil(() => Game.Text("tournamentRewardPrefab(Clone)division/desctiption") == "CONGRATULATIONS! YOU WERE PLACED #1 !"));
 			}
 		}
 
