@@ -200,6 +200,12 @@ namespace Player
 				foreach (var a in new[] { -80, -45, 0, 45, 80 })
 					Child(spots.gameObject, "Spot" + a, new Vector3(7.24f * Mathf.Sin(a * Mathf.Deg2Rad), 0f, Hoop.z - 7.24f * Mathf.Cos(a * Mathf.Deg2Rad)), Vector3.one);
 			WireAll();
+			foreach (var popup in PopupAnimators)
+				foreach (var go in EngineHost.GameObjects.Where(g => g.GetComponent(Type(popup[0])) != null).ToList())
+				{
+					if (go.GetComponent(Type("PopUpAnimationController")) == null) go.AddComponent(Type("PopUpAnimationController"));
+					(go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = PopupAnimator(popup[1]);
+				}
 			foreach (var value in Values)
 				foreach (var c in EngineHost.GameObjects.Select(g => g.GetComponent(Type(value[0]))).Where(c => c != null).ToList())
 				{
@@ -233,6 +239,7 @@ namespace Player
 			new[] { "SlotZone", "lockSlotBag", "lockSlot" }, new[] { "SlotZone", "lockSlotTimer", "lockSlot" }, new[] { "SlotZone", "lockArena", "lockSlot" },
 			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
 			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
+			new[] { "HomeScreenDisplayZone", "iconHolder.watchVideo", "iconHolder.mObj" }, // the home screen's watch-video icon in its icons
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 		};
@@ -241,10 +248,11 @@ namespace Player
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
-		// congratulations and its continue button, shown between rounds to a player of the ended round): zone, field path.
+		// congratulations and its continue button, shown between rounds to a player of the ended round; the home screen's icons,
+		// shown as it appears, DISP_HS_ICONS): zone, field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
-			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" } };
+			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "HomeScreenDisplayZone", "iconHolder.mObj" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -252,14 +260,20 @@ namespace Player
 			new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" }, new[] { "CoachMsgZone", "fadingSpeed", "0.05" }, // the coach's backdrop too
 			new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" },
 		};
-		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them): zone, button, component (on
-		// the zone's object, else the scene's), method.
+		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them), and tweens it wires to one at
+		// their end (NGUI's onFinished): zone, field path (through a prefab: its own button, as the level-up court and title
+		// popups' claim; ending in a type name: that component of the object), component (on the zone's object, else on that
+		// prefab, else the scene's), method. The home screen appears in the order of its events (HomeScreenMsgEvents): its icons'
+		// slide-in (DISP_HS_ICONS, the last that afterFadeIn plays), at its end, raises the next, DISP_HS_PLAYBTN (showPlayButton).
 		static readonly string[][] Wired =
 		{
 			new[] { "FBPWFChallengeUIZone", "play", "FBPWFChallengeUIManager", "OnChallengeAccepted" },
 			new[] { "FBPWFChallengeUIZone", "notNow", "FBPWFChallengeUIManager", "OnChallengeDeclined" },
 			new[] { "FbLoginPopupController", "OkButton", "FbLoginPopupController", "OkButtonClicked" },
 			new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" }, // the code presses it itself
+			new[] { "LevelUpZone", "ArenaUnlockPrefab.ClaimNowButton", "LevelPanelPrefabManager", "arenaClaim" },
+			new[] { "LevelUpZone", "TitleUpPrefab.ClaimNowButton", "LevelPanelPrefabManager", "titleClaim" },
+			new[] { "HomeScreenDisplayZone", "iconHolder.watchVideo.TweenPosition", "HomeScreenDisplayManager", "showPlayButton" },
 		};
 		static GameObject Path(string[] path, object target)
 		{
@@ -371,9 +385,12 @@ namespace Player
 			foreach (var w in Wired)
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
 				{
-					var b = Get(zone, w[1]);
+					GameObject prefab = null;
+					var b = w[1].Split('.').Aggregate((object)zone, (o, f) => Get(o, f) ?? ((prefab = o as GameObject)?.GetComponents<Component>().Select(c => c.GetType().Name == f ? c : Get(c, f)).FirstOrDefault(v => v != null)));
 					var button = b as UnityEngine.UI.Button ?? (b is GameObject go ? go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>() : null);
-					button?.onClick.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
+					var tween = b as UITweener;
+					if (tween != null) tween.enabled = false; // it plays when its code plays it
+					(tween != null ? tween.onFinished : button?.onClick)?.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? prefab?.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
 				}
 			// an input field shows what is typed in the Text on its object (the university search reads it there)
 			foreach (var go in EngineHost.GameObjects)
@@ -558,6 +575,24 @@ namespace Player
 				if (st.Length > 3) clip.AddEvent(new AnimationEvent { functionName = (string)st[3], time = (float)st[4] });
 				controller.AddState((string)st[0], clip, (string)st[1]);
 			}
+			return controller;
+		}
+
+		// Popups their code closes through their Animator (the trigger DestroyPopupAnimation; the toast's bool exit, taken as a
+		// trigger: nothing reads it back): script on the popup, parameter. The prefab's clip for it ends with its event to the
+		// popup's PopUpAnimationController.destroyGameObject (that script's handlers are clip events: nothing in the code calls them).
+		static readonly string[][] PopupAnimators =
+		{
+			new[] { "CheckNetworkManager", "DestroyPopupAnimation" }, new[] { "PromoPopUpManager", "DestroyPopupAnimation" },
+			new[] { "LevelPanelPrefabManager", "DestroyPopupAnimation" }, new[] { "ToastZone", "exit" },
+		};
+		static RuntimeAnimatorController PopupAnimator(string close)
+		{
+			var controller = new RuntimeAnimatorController { name = "PopupAnimator" };
+			controller.AddState("Shown", new AnimationClip { name = "Shown", length = 1f, wrapMode = WrapMode.Loop });
+			var clip = new AnimationClip { name = "Close", length = 0.25f };
+			clip.AddEvent(new AnimationEvent { functionName = "destroyGameObject", time = clip.length });
+			controller.AddState("Close", clip, close);
 			return controller;
 		}
 
@@ -963,6 +998,7 @@ namespace Player
 						case "get_gameObject": case "get_transform": result = self; break;
 						case "get_parent": // an array element's `.transform.parent`: each element sits in a holder of its own
 							if (self?.Key is ValueTuple<string, FieldInfo> ep && ep.Item1 == "elem") result = new Src { Key = ("holder", ep.Item2) };
+							if (self?.Key is FieldInfo of && !of.IsStatic && !self.Copy && self.Many == null) s_OwnParent.Add(of); // `field.gameObject.transform.parent` too
 							break;
 						case "GetChild": // an array element's (or its holder's) child by a constant index: it has that many children
 							if (self?.Key is ValueTuple<string, FieldInfo> el && args.Length == 1 && args[0]?.Const >= 0)
