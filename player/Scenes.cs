@@ -215,9 +215,9 @@ namespace Player
 		// recruiter's texts in their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's and the
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
 		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
-		// (`x.*`: every object of x), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
-		// screen's loader inside the loading screen, the court carousel inside the court selection screen] (parent "": the
-		// zone's own object; a manager's screen moved so is shown with its parent).
+		// (`x.*`: every object of x, `*`: the zone's own, but the parent and prefabs), parent (not an object of the zone: a new
+		// object named so) [, the parent's zone: the home screen's loader inside the loading screen, the court carousel inside the
+		// court selection screen] (parent "": the zone's own object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
 		{
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "GameUIZone", "loader.*", "loadingScreen", "UIZone" },
@@ -233,7 +233,16 @@ namespace Player
 			new[] { "SlotZone", "lockSlotBag", "lockSlot" }, new[] { "SlotZone", "lockSlotTimer", "lockSlot" }, new[] { "SlotZone", "lockArena", "lockSlot" },
 			new[] { "SlotZone", "unlockSlotBag", "unlockSlot" }, new[] { "SlotZone", "unlockSlotTimer", "unlockSlot" }, new[] { "SlotZone", "unlockedArena", "unlockSlot" },
 			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
-			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
+			// an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn), its objects in the object the
+			// code hides (mObj), the match's (hidden when the reward is claimed) apart from the reward's (shown then)
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "playSpecialRewardMatch.mObj" },
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.entryFee", "playSpecialRewardMatch.matchInfoObj" }, new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.bonusAmount", "playSpecialRewardMatch.matchInfoObj" },
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardCount_MatchInfo", "playSpecialRewardMatch.matchInfoObj" }, new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.playBtn", "playSpecialRewardMatch.matchInfoObj" },
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.defeatedUniv", "playSpecialRewardMatch.rewardInfoObj" }, new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.claimBtn", "playSpecialRewardMatch.rewardInfoObj" },
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardCount_MatchReward", "playSpecialRewardMatch.rewardInfoObj" },
+			// the M2G board's objects in the screen it shows and hides (toggleTournamentScreen), its manager's object always on
+			new[] { "M2GLeaderboardZone", "*", "TournamentScreen" }, new[] { "M2GLeaderboardZone", "scrollPanel.*", "TournamentScreen" },
+			new[] { "M2GLeaderboardZone", "lastWeek.*", "TournamentScreen" },
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
@@ -241,10 +250,11 @@ namespace Player
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
-		// congratulations and its continue button, shown between rounds to a player of the ended round): zone, field path.
+		// congratulations and its continue button, shown between rounds to a player of the ended round; an M2G node's reward, shown when
+		// it is claimed): zone (each of the type), field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
-			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" } };
+			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardInfoObj" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -354,7 +364,8 @@ namespace Player
 				if (go.scene == main && go.transform.parent != null && !IsUnder(go, "Prefabs") && (n.EndsWith("popup") || (empty && (n.EndsWith("panel") || n.EndsWith("screen")))))
 					go.SetActive(false);
 			}
-			foreach (var h in StartHidden) Path(h[1].Split('.'), Comp(h[0]))?.SetActive(false);
+			foreach (var h in StartHidden)
+				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(h[0]))).Where(z => z != null).ToList()) Path(h[1].Split('.'), zone)?.SetActive(false);
 			foreach (var inside in Inside)
 				foreach (var zone in EngineHost.GameObjects.ToList().Select(g => g.GetComponent(Type(inside[0]))).Where(z => z != null))
 			{
@@ -362,7 +373,8 @@ namespace Player
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
 				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
-				foreach (var go in (objects ?? new object[0]).Select(o => o as GameObject ?? (o as Component)?.gameObject).Where(o => o != null))
+				foreach (var go in (objects ?? new object[0]).Select(o => o as GameObject ?? (o as Component)?.gameObject)
+					.Where(o => o != null && o != into && (!IsUnder(o, "Prefabs") || IsUnder(zone.gameObject, "Prefabs")))) // not the parent itself, nor a prefab
 				{
 					go.transform.SetParent(into.transform, false);
 					if (go.GetComponents<MonoBehaviour>().Any(c => StartInactive.Contains(c.GetType().Name))) go.SetActive(true); // a manager's screen: shown with its parent
@@ -774,6 +786,12 @@ namespace Player
 			foreach (var t in Game.GetTypes())
 				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					Flow(m);
+			// the named children of a value (a field's object, a parameter) and what is read off them, its source's carry
+			void Names(object of, Src src)
+			{
+				if (s_ChildNames.TryGetValue(of, out var names))
+					foreach (var n in names.ToList()) foreach (var w in Wants(("child", of, n)).ToList()) Want(new Src { Key = ("child", src.Key, n) }, w.Key, w.Value);
+			}
 			for (int pass = 0; pass < 3; pass++) // through chains of them (a parameter kept in a field, handed on, copied)
 			{
 				foreach (var kv in s_CopyOf) // a copy (or a parameter) kept in a field: what is read off that field, its source carries
@@ -782,13 +800,15 @@ namespace Player
 						{
 							if (s_Needs.TryGetValue(kv.Key, out var list)) foreach (var w in list.ToList()) Want(src, w, 1);
 							if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
-							if (src.Key is FieldInfo sf && s_ChildNames.TryGetValue(kv.Key, out var names)) // and the named children
-								foreach (var n in names.ToList()) foreach (var w in Wants(("child", kv.Key, n)).ToList()) Want(new Src { Key = ("child", sf, n) }, w.Key, w.Value);
+							Names(kv.Key, src);
 						}
 					}
 				foreach (var kv in s_Handed) // a value handed to a method carries what the method reads off its parameter
-					if (s_Wants.TryGetValue(kv.Key, out var wants))
-						foreach (var src in kv.Value) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
+					foreach (var src in kv.Value)
+					{
+						if (s_Wants.TryGetValue(kv.Key, out var wants)) foreach (var w in wants.ToList()) Want(src, w.Key, w.Value);
+						Names(kv.Key, src);
+					}
 				foreach (var kv in s_Handed) // and its children (an array element's)
 					if (kv.Key is ValueTuple<MethodInfo, int> pk && s_ParamChildren.TryGetValue(pk, out int kids))
 						foreach (var src in kv.Value) if (src.Key is ValueTuple<string, FieldInfo> e && e.Item1 == "elem") s_ElemChildren[e.Item2] = Math.Max(kids, s_ElemChildren.TryGetValue(e.Item2, out int had) ? had : 0);
@@ -812,7 +832,7 @@ namespace Player
 		}
 		// ---- the flow scan: a small stack walk over each method's IL that follows where a value read from a field goes ----
 		// Src: a field's object (Key the FieldInfo), an element of an array field (Key ("elem", field)), a named child of a
-		// field's object (Key ("child", field, name)), a method's parameter (Key (method, index)), with Copy when it is an
+		// value (Key ("child", the value's key, name)), a method's parameter (Key (method, index)), with Copy when it is an
 		// Instantiate'd copy, Many when it is a GetComponents<T>() array (of that source), Const an int constant.
 		sealed class Src { public object Key; public bool Copy; public Type Many; public int Const = -1; public string Str; }
 		static readonly Dictionary<object, Dictionary<Type, int>> s_Wants = new Dictionary<object, Dictionary<Type, int>>();
@@ -823,7 +843,7 @@ namespace Player
 		static readonly Dictionary<FieldInfo, int> s_ElemChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.GetChild(n)
 		static readonly Dictionary<ValueTuple<MethodInfo, int>, int> s_ParamChildren = new Dictionary<ValueTuple<MethodInfo, int>, int>(); // parameter.transform.GetChild(n)
 		static readonly Dictionary<FieldInfo, int> s_HolderChildren = new Dictionary<FieldInfo, int>(); // arrayField[i].transform.parent.GetChild(n)
-		static readonly Dictionary<FieldInfo, List<string>> s_ChildNames = new Dictionary<FieldInfo, List<string>>(); // field.transform.Find(name)
+		static readonly Dictionary<object, List<string>> s_ChildNames = new Dictionary<object, List<string>>(); // value.transform.Find(name) (a field's, a parameter's, ...)
 		static Dictionary<short, System.Reflection.Emit.OpCode> s_Ops;
 
 		static readonly Dictionary<Type, bool> s_ReadsParent = new Dictionary<Type, bool>();
@@ -846,7 +866,7 @@ namespace Player
 		{
 			if (s?.Key == null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract || typeof(Transform).IsAssignableFrom(t)) return;
 			if (s.Key is FieldInfo f && count <= 1) Need(f, t);
-			if (s.Key is ValueTuple<string, FieldInfo, string> c)
+			if (s.Key is ValueTuple<string, object, string> c)
 			{
 				if (!s_ChildNames.TryGetValue(c.Item2, out var names)) s_ChildNames[c.Item2] = names = new List<string>();
 				if (!names.Contains(c.Item3)) names.Add(c.Item3);
@@ -869,6 +889,7 @@ namespace Player
 			}
 			var stack = new List<Src>();
 			var locals = new Dictionary<int, Src>();
+			var hoisted = new Dictionary<FieldInfo, Src>(); // an iterator's locals, kept in fields of its own (`<effect>5__1`)
 			Src Pop() { if (stack.Count == 0) return null; var v = stack[stack.Count - 1]; stack.RemoveAt(stack.Count - 1); return v; }
 			for (int i = 0; i < il.Length;)
 			{
@@ -897,12 +918,14 @@ namespace Player
 				else if (name == "ldfld" || name == "ldsfld")
 				{
 					if (name == "ldfld") Pop();
-					stack.Add(new Src { Key = Member(m, il, at) as FieldInfo });
+					var field = Member(m, il, at) as FieldInfo;
+					stack.Add(field != null && hoisted.TryGetValue(field, out var local) ? local : new Src { Key = field });
 				}
 				else if (name == "stfld" || name == "stsfld")
 				{
 					var v = Pop();
 					if (name == "stfld") Pop();
+					if (Member(m, il, at) is FieldInfo hf && hf.Name.Contains(">5__")) hoisted[hf] = v;
 					if (v?.Key != null && (v.Copy || v.Key is ValueTuple<MethodInfo, int>) && Member(m, il, at) is FieldInfo kept)
 					{
 						if (!s_CopyOf.TryGetValue(kept, out var l)) s_CopyOf[kept] = l = new List<Src>();
@@ -979,7 +1002,7 @@ namespace Player
 							break;
 						case "GetComponentInChildren": // a part under the object when its code reads its own `transform.parent` (an effect)
 							if (mi != null && mi.IsGenericMethod && target?.Key is FieldInfo cf && ReadsOwnParent(mi.GetGenericArguments()[0]))
-								Want(new Src { Key = ("child", cf, mi.GetGenericArguments()[0].Name) }, mi.GetGenericArguments()[0], 1);
+								Want(new Src { Key = ("child", (object)cf, mi.GetGenericArguments()[0].Name) }, mi.GetGenericArguments()[0], 1);
 							else if (mi != null && mi.IsGenericMethod) Want(target, mi.GetGenericArguments()[0], 1);
 							break;
 						case "GetComponent": case "GetOrAddComponent": // a part of the same object
@@ -989,7 +1012,7 @@ namespace Player
 							if (mi != null && mi.IsGenericMethod && target != null) result = new Src { Key = target.Key, Many = mi.GetGenericArguments()[0] };
 							break;
 						case "Find": case "FindChild":
-							if (self?.Key is FieldInfo pf && args.Length == 1 && args[0]?.Str != null) result = new Src { Key = ("child", pf, args[0].Str) };
+							if (self?.Key != null && args.Length == 1 && args[0]?.Str != null) result = new Src { Key = ("child", self.Key, args[0].Str) };
 							break;
 						case "Instantiate":
 							if (args.Length > 0 && args[0]?.Key != null) result = new Src { Key = args[0].Key, Copy = true };
@@ -1002,7 +1025,7 @@ namespace Player
 					}
 					if (callee.DeclaringType?.Assembly == Game)
 						for (int k = 0; k < args.Length; k++)
-							if (args[k]?.Key != null && !(args[k].Key is ValueTuple<MethodInfo, int>))
+							if (args[k]?.Key != null) // a value, or a parameter handed on
 							{
 								var key = ((MethodInfo)null, 0);
 								if (callee is MethodInfo cm) key = (cm, k);
@@ -1059,11 +1082,14 @@ namespace Player
 			return false;
 		}
 		static bool IsTemplate(FieldInfo f) { ScanCode(); return s_Templates.Contains(f); }
-		// A widget (BImage, ...), or a game type that several fields of one zone (its nested structs too) read off their objects
-		// (the coach's sprite and prompt box, each sliding with its SmoothLerp): each field holds an object of its own, not the
+		// A widget (BImage, ...), or a game type that several fields of one zone (its nested structs too, their elements and named
+		// children) read off their objects (the coach's sprite and prompt box, each sliding with its SmoothLerp; an M2G node's
+		// cracker and its played matches' ticks, each a ParticleEffectController): each field holds an object of its own, not the
 		// scene's one instance.
 		static Type Outer(Type t) { while (t.DeclaringType != null) t = t.DeclaringType; return t; }
-		static bool OwnEach(FieldInfo f, Type t) => Widget(t) || s_Needs.Any(kv => kv.Key != f && Outer(kv.Key.DeclaringType) == Outer(f.DeclaringType) && kv.Value.Contains(t));
+		static FieldInfo FieldOf(object key) => key as FieldInfo ?? (key is ValueTuple<string, FieldInfo> e ? e.Item2 : key is ValueTuple<string, object, string> c ? FieldOf(c.Item2) : null);
+		static bool OwnEach(FieldInfo f, Type t) => Widget(t) || s_Needs.Any(kv => kv.Key != f && Outer(kv.Key.DeclaringType) == Outer(f.DeclaringType) && kv.Value.Contains(t))
+			|| s_Wants.Any(kv => FieldOf(kv.Key) is FieldInfo g && g != f && kv.Value.ContainsKey(t) && Outer(g.DeclaringType) == Outer(f.DeclaringType));
 		static bool OwnParent(FieldInfo f) { ScanCode(); return s_OwnParent.Contains(f); }
 		static int Children(FieldInfo f) { ScanCode(); return s_Children.TryGetValue(f, out int n) ? n : 0; }
 		// What the scan cannot follow (the copy handed to another method before GetComponent; the shot ball's parts, which
@@ -1123,9 +1149,9 @@ namespace Player
 				go.transform.SetParent(holder.transform, false); // the element is its holder's first child
 				for (int n = 1; n < around; n++) Provide(Child(holder, go.name + "Part" + n, go.transform.position, Vector3.one), Wants(("holder", eh.Item2, n)));
 			}
-			if (key is FieldInfo f && s_ChildNames.TryGetValue(f, out var names))
+			if (s_ChildNames.TryGetValue(key, out var names))
 				foreach (var n in names)
-					Provide(go.transform.Find(n)?.gameObject ?? Child(go, n, go.transform.position, Vector3.one), Wants(("child", f, n)));
+					Provide(go.transform.Find(n)?.gameObject ?? Child(go, n, go.transform.position, Vector3.one), Wants(("child", key, n)));
 		}
 
 		static Object SlotObject(Type et, string name, GameObject owner)

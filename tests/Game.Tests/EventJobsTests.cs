@@ -128,14 +128,17 @@ namespace Game.Tests
 			using (var game = Game.StartReturning(stats => { stats["xp"] = 1400; stats["selectedUniversityId"] = "UNIV3"; stats["shootMode"] = "0"; stats["m2GMatchesWon"] = "44"; }))
 			{
 				game.Server.BotWaitSeconds = 0.5; // the hub gives a bot
+				var nodeErrors = new List<string>(); // a won match's tick on its node (M2GUnivPrefabManager.PlayTickEffect)
+				UnityEngine.Application.logMessageReceived += (message, stack, type) => { if (stack.Contains("M2GUnivPrefabManager")) nodeErrors.Add(message); };
 				game.Run(2); // the home screen fades in (with the avatar the match moves)
 				Commands.Call("M2GButtonController", "onClickM2GloryButton");
 				// the one node left: its third match, its fee and bonus
 				Assert.True(game.RunUntil(() => Commands.Texts().Count(t => t.Key.EndsWith("/matchesWon") && t.Value == "3") == 14));
 				string node = Commands.Texts().Single(t => t.Key.Contains("allNodesArray") && t.Key.EndsWith("/matchesWon") && t.Value == "2").Key.Replace("/matchesWon", "");
 				Commands.Call(node + ":M2GUnivPrefabManager", "onClickListener");
-				Assert.True(game.RunUntil(() => Game.Text("specialRewardMatch/entryFee") == "250"));
-				Assert.Equal("500", Game.Text("specialRewardMatch/bonusAmount"));
+				Assert.True(game.RunUntil(() => Game.Text("matchInfoObj/entryFee") == "250"));
+				Assert.Equal("500", Game.Text("matchInfoObj/bonusAmount"));
+				Assert.Null(Game.Text("defeatedUniv")); // the reward's panel waits for the node's end
 				Commands.Call("Canvas/m2gInfoPopup(Clone):M2GMatchInfoManager", "onPlayClicked");
 				Assert.True(game.RunUntil(() => Game.Text("findRivalManager/searching")?.StartsWith("SEARCHING") == true));
 				// the match: its clock runs a minute on this court; swipes until the result
@@ -156,8 +159,9 @@ namespace Game.Tests
 				Assert.True(Commands.Click("Canvas/TournamentManager/divisionGameEndContinueBtn"));
 				game.Run(3);
 				Assert.True(Commands.Click("Canvas/TournamentManager/leaguegameEndOKbutton"));
-				Assert.True(game.RunUntil(() => Game.Text("specialRewardMatch/defeatedUniv")?.StartsWith("YOU HAVE DEFEATED") == true));
-				Assert.True(Commands.Click("Canvas/m2gInfoPopup(Clone)/specialRewardMatch/claimBtn"));
+				Assert.True(game.RunUntil(() => Game.Text("rewardInfoObj/defeatedUniv")?.StartsWith("YOU HAVE DEFEATED") == true));
+				Assert.Null(Game.Text("matchInfoObj/entryFee"));
+				Assert.True(Commands.Click("Canvas/m2gInfoPopup(Clone)/specialRewardMatch/mObj/rewardInfoObj/claimBtn"));
 				// its bag opens and is stored; no reward is left pending
 				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)"))));
 				Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("M2G_REWARD_PENDING_NODE"));
@@ -172,6 +176,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Game.Text("m2gBracketManager/Level1Nodes0/univName") == "University 3"));
 				Assert.Equal(Game.Text("m2gBracketManager/Level1Nodes1/univName"), Game.Text("m2gBracketManager/Stadium0/name"));
 				Assert.Equal("0", Game.Text("m2gBracketManager/Stadium0/matchesWon"));
+				Assert.Empty(nodeErrors);
 			}
 		}
 

@@ -83,10 +83,12 @@ namespace Game.Tests
 				var rowErrors = new List<string>();
 				Application.logMessageReceived += (message, stack, type) => { if (stack.Contains("TournamentPrefabManager")) rowErrors.Add(message); };
 				Assert.True(game.ReachHome());
+				game.Run(2);
+				Assert.Null(Game.Text("NotPartOfText")); // the board's texts only on its screen
 				Commands.Call("UIManager", "onM2GLeaderboardBtnClicked");
 				Assert.True(game.RunUntil(() => Commands.Panels().Any(p => p.EndsWith("M2GLeaderboardManager/TournamentScreen"))));
 				game.Run(2);
-				Assert.Equal("You are not part of this LEADERBOARD", Game.Text("M2GLeaderboardManager/NotPartOfText"));
+				Assert.Equal("You are not part of this LEADERBOARD", Game.Text("TournamentScreen/NotPartOfText"));
 				Assert.Empty(rowErrors);
 
 				// entering the map (below level 5, through the locked popup) puts the player on this week's board, behind a
@@ -103,7 +105,7 @@ namespace Game.Tests
 				Assert.True(game.ReachHome());
 				Commands.Call("UIManager", "onM2GLeaderboardBtnClicked");
 				Assert.True(game.RunUntil(() => Commands.Texts().Count(t => t.Key.EndsWith("profilePrefab(Clone)/Rank")) == 2));
-				var rows = Commands.Texts().Where(t => t.Key.StartsWith("Canvas/M2GLeaderboardManager/contentParent/")).Select(t => t.Value).ToList();
+				var rows = Commands.Texts().Where(t => t.Key.StartsWith("Canvas/M2GLeaderboardManager/TournamentScreen/contentParent/")).Select(t => t.Value).ToList();
 				Assert.Equal(new[] { "RIVAL", "#1", Game.Text("Game/playerName"), "#2" }, rows.Where(v => v == "RIVAL" || v.StartsWith("#") || v.StartsWith("ROOKIE")));
 			}
 		}
