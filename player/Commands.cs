@@ -98,11 +98,11 @@ namespace Player
 			run(1f);
 		}
 
-		// Taps the Button at that object path (as a touch does: only an active, interactable button answers).
+		// Taps the Button or Toggle at that object path (as a touch does: only an active, interactable one answers).
 		public static bool Click(string path)
 		{
 			var go = GameObject.Find(path);
-			var button = go != null ? go.GetComponent<Button>() : null;
+			var button = go != null ? (IPointerClickHandler)go.GetComponent<Button>() ?? go.GetComponent<Toggle>() : null;
 			if (button == null) return false;
 			button.OnPointerClick(new PointerEventData(EventSystem.current) { pointerPress = go });
 			return true;

@@ -105,6 +105,8 @@ namespace Player
 			new[] { "ProfileZone", "profile.mobj", "ProfileManager" },
 			new[] { "TutorialZone", "tutorialPanel", "TutorialManager" },
 			new[] { "ChatZone", "scrollContent", "ScrollParent" }, // the chat's pages are read where its code puts them
+			// the court screen Play shows (GameManager.onSelectArena), which Home hides as the play panel's ArenaSelection
+			new[] { "GameZone", "bucketchallenge.arenaSelectionScreen", "ArenaManager" },
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -216,8 +218,8 @@ namespace Player
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
 		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
 		// (`x.*`: every object of x, `*`: the zone's own, but the parent and prefabs), parent (not an object of the zone: a new
-		// object named so) [, the parent's zone: the home screen's loader inside the loading screen, the court carousel inside the
-		// court selection screen] (parent "": the zone's own object; a manager's screen moved so is shown with its parent).
+		// object named so) [, the parent's zone: the home screen's loader inside the loading screen] (parent "": the zone's own
+		// object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
 		{
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "GameUIZone", "loader.*", "loadingScreen", "UIZone" },
@@ -226,7 +228,6 @@ namespace Player
 			new[] { "CoachMsgZone", "recruiter.description", "recruiterPromptBox" }, new[] { "CoachMsgZone", "coach.description", "coachPromptBox" },
 			new[] { "CoachMsgZone", "ftueToast.description", "ftueToast.mObj" },
 			new[] { "TutorialZone", "BottomText1", "BottomBanner" }, new[] { "TutorialZone", "BottomText2", "BottomBanner" },
-			new[] { "UIManager", "arenaManager", "bucketchallenge.arenaSelectionScreen", "GameZone" },
 			new[] { "GameEndZone", "gameEndScreen", "" }, // in the game end manager's own object, which the code shows as its parent
 			new[] { "SlotZone", "readySlotBag", "readySlot" }, new[] { "SlotZone", "claimSlotBag", "claimedSlot" },
 			new[] { "SlotZone", "claimSlotTimer", "claimedSlot" }, new[] { "SlotZone", "claimSlotDiamond", "claimedSlot" },
@@ -262,15 +263,21 @@ namespace Player
 			new[] { "HomeScreenDisplayZone", "fadingSpeed", "0.05" }, new[] { "CoachMsgZone", "fadingSpeed", "0.05" }, // the coach's backdrop too
 			new[] { "EffectManager", "objCount", "10" }, new[] { "EffectManager", "timeToReachTarget", "1" },
 		};
-		// Buttons the scene wires to a handler (persistent calls, copied with a popup made from them): zone, button, component (on
-		// the zone's object, else the scene's), method.
+		// Buttons (and toggles, whose handler takes their value) the scene wires to a handler (persistent calls, copied with a popup
+		// made from them): zone, button, component (on the zone's object, else the scene's), method. The bottom bar's home, stash
+		// and shop toggles: the code turns them on to go there (GameUIManager.quitGame, OnCredClick_TopPanel) and reads which is on.
 		static readonly string[][] Wired =
 		{
+			new[] { "BottomZone", "home", "GameUIManager", "switchToHome" }, new[] { "BottomZone", "stash", "GameUIManager", "onStashBtnClick" },
+			new[] { "BottomZone", "shop", "GameUIManager", "onShopBtnClick" },
 			new[] { "FBPWFChallengeUIZone", "play", "FBPWFChallengeUIManager", "OnChallengeAccepted" },
 			new[] { "FBPWFChallengeUIZone", "notNow", "FBPWFChallengeUIManager", "OnChallengeDeclined" },
 			new[] { "FbLoginPopupController", "OkButton", "FbLoginPopupController", "OkButtonClicked" },
 			new[] { "TournamentZone", "viewDivisionsBtn", "TournamentManager", "onViewAllDivisionsBtnClicked" }, // the code presses it itself
 		};
+		// Toggles in one group on their zone's object, all off between screens (the bottom bar's tabs: one on at a time, the code
+		// reads which; BottomZone.reset turns them all off): zone, toggles.
+		static readonly string[][] Groups = { new[] { "BottomZone", "home", "stash", "shop" } };
 		static GameObject Path(string[] path, object target)
 		{
 			foreach (var f in path) target = Get(target, f);
@@ -288,6 +295,7 @@ namespace Player
 			new[] { "TournamentZone", "TournamentRewardIcons", "5" },
 			new[] { "ShopZone", "credsImages.BaseImages", "4" }, new[] { "ShopZone", "diamondsImages.BaseImages", "4" },
 			new[] { "ShopZone", "bagsImages.BaseImages", "6" }, // BagManager.bagIndexFromString: special bags up to 5 (silver)
+			new[] { "ShopZone", "scrollController.cells", "4" }, // the shop's sections its scroll goes to (ShopManager: bags 1, creds 3, diamonds 4)
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" }, new[] { "SevenDayRetentionZone", "sevenDayObjects", "7" },
 			new[] { "ShopCardZone", "BagTextures", "16" }, new[] { "ShopCardZone", "PackTextures", "16" },
@@ -385,7 +393,15 @@ namespace Player
 				{
 					var b = Get(zone, w[1]);
 					var button = b as UnityEngine.UI.Button ?? (b is GameObject go ? go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>() : null);
-					button?.onClick.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
+					var calls = b is UnityEngine.UI.Toggle toggle ? toggle.onValueChanged : (UnityEngine.Events.UnityEventBase)button?.onClick;
+					calls?.AddPersistentListener(zone.GetComponent(Type(w[2])) ?? Comp(w[2]), w[3]);
+				}
+			foreach (var g in Groups)
+				foreach (var zone in EngineHost.GameObjects.Select(o => o.GetComponent(Type(g[0]))).Where(c => c != null).ToList())
+				{
+					var group = zone.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+					group.allowSwitchOff = true;
+					foreach (var toggle in g.Skip(1)) ((UnityEngine.UI.Toggle)Get(zone, toggle)).group = group;
 				}
 			// an input field shows what is typed in the Text on its object (the university search reads it there)
 			foreach (var go in EngineHost.GameObjects)

@@ -28,10 +28,11 @@ namespace UnityEngine.Events
 		[Serializable] class PersistentCall { public Object m_Target; public string m_MethodName; }
 		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 		public void AddPersistentListener(Object target, string methodName) => m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName });
-		protected void InvokePersistent()
+		// A call to a method taking the event's arguments gets them (a toggle's handler its value), as Unity's dynamic calls.
+		protected void InvokePersistent(Type[] types = null, object[] args = null)
 		{
 			foreach (var c in m_PersistentCalls.ToArray())
-				try { if (c.m_Target != null) c.m_Target.GetType().GetMethod(c.m_MethodName, Type.EmptyTypes)?.Invoke(c.m_Target, null); }
+				try { if (c.m_Target != null) c.m_Target.GetType().GetMethod(c.m_MethodName, types ?? Type.EmptyTypes)?.Invoke(c.m_Target, args); }
 				catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		}
 	}
@@ -47,7 +48,7 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) => Add(call);
-		public void Invoke(T0 a) { foreach (UnityAction<T0> c in Snapshot()) c(a); }
+		public void Invoke(T0 a) { InvokePersistent(new[] { typeof(T0) }, new object[] { a }); foreach (UnityAction<T0> c in Snapshot()) c(a); }
 	}
 
 	[Serializable]

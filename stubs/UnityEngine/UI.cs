@@ -124,6 +124,7 @@ namespace UnityEngine.UI
 		public Graphic graphic;
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		public bool isOn { get => m_IsOn; set => Set(value, true); }
+		public ToggleGroup group { get => m_Group; set => SetToggleGroup(value, true); }
 		void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
 		{
 			var old = m_Group;

@@ -19,7 +19,7 @@ namespace Game.Tests
 		static void OpenShop(Game game)
 		{
 			Assert.True(game.ReachHome());
-			Commands.Call("GameUIManager", "onShopBtnClick", "true");
+			Commands.Call("GameUIManager", "OnCredClick_TopPanel", "true"); // the top bar's creds: the shop's toggle on, at its creds
 			game.Run(1);
 		}
 

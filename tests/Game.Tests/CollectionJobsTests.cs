@@ -345,7 +345,7 @@ namespace Game.Tests
 				Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
 				Commands.Call("UIManager", "onSelectArena");
 				game.Run(1);
-				const string card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
+				const string card = "UIManager/arenaManager/ScrollParent/arena_preafab_0";
 				Assert.Equal("5/5", Game.Text("arena_preafab_0/Progress_Fraction"));
 				Assert.Equal("5", Game.Text("arena_preafab_0/rewardDiamondText"));
 				Commands.Call(card + ":ArenaPrefabManager", "OnArenaSelected"); // the diamonds fly to the top bar; no match starts

@@ -117,10 +117,10 @@ namespace Game.Tests
 				Assert.Null(GameObject.Find("Canvas/Game/quitButton"));
 				Commands.Call("GameUIManager", "onPauseClick", "true");
 				Assert.NotNull(GameObject.Find("Canvas/Game/quitButton"));
-				Commands.Call("GameUIManager", "quitGame");
-				string clock = Game.Text("hudManager/timer");
+				Commands.Call("GameUIManager", "quitGame"); // it turns the home toggle on: the home screen, the HUD gone
 				game.Run(2);
-				Assert.Equal(clock, Game.Text("hudManager/timer"));
+				Assert.Null(Game.Text("hudManager/timer"));
+				Assert.Contains("Canvas/HomeScreenDisplayManager/shadowHomeScreen", Commands.Panels());
 			}
 		}
 
@@ -206,7 +206,7 @@ namespace Game.Tests
 		// (userStatsData.ENABLED_SHOOT_MODE: swipe or flick), and in flick mode a swipe only steers.
 		static void Swiper(JObject stats) { stats["selectedUniversityId"] = "UNIV1"; stats["shootMode"] = "0"; }
 
-		internal const string Card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
+		internal const string Card = "UIManager/arenaManager/ScrollParent/arena_preafab_0";
 
 		// Home, Play, the court carousel, the street court's card; then the hub's rival and the curtain, until the clock runs.
 		static void StartMatch(Game game, int seed = 0)
