@@ -76,10 +76,18 @@ namespace Player
 			return sb.ToString();
 		}
 
-		// Types text into the active InputField at that object path.
+		// "path#n": the n-th (from 1) of the active objects at that path (a list's rows), counted as `show` lists them.
+		static GameObject Nth(string path)
+		{
+			int hash = path.LastIndexOf('#');
+			if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out int n) || n < 1) return null;
+			return EngineHost.GameObjects.Where(g => g.activeInHierarchy && PathOf(g) == path.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
+		}
+
+		// Types text into the active InputField at that object path ("path#n": the n-th there).
 		public static bool Type(string path, string text)
 		{
-			var go = EngineHost.GameObjects.FirstOrDefault(g => g.activeInHierarchy && PathOf(g) == path);
+			var go = Nth(path) ?? EngineHost.GameObjects.FirstOrDefault(g => g.activeInHierarchy && PathOf(g) == path);
 			var field = go != null ? go.GetComponent<InputField>() : null;
 			if (field == null) return false;
 			field.text = text;
@@ -98,10 +106,11 @@ namespace Player
 			run(1f);
 		}
 
-		// Taps the Button or Toggle at that object path (as a touch does: only an active, interactable one answers).
+		// Taps the Button or Toggle at that object path (as a touch does: only an active, interactable one answers); "path#n": the
+		// n-th there.
 		public static bool Click(string path)
 		{
-			var go = GameObject.Find(path);
+			var go = Nth(path) ?? GameObject.Find(path);
 			var button = go != null ? (IPointerClickHandler)go.GetComponent<Button>() ?? go.GetComponent<Toggle>() : null;
 			if (button == null) return false;
 			button.OnPointerClick(new PointerEventData(EventSystem.current) { pointerPress = go });
@@ -111,8 +120,9 @@ namespace Player
 		// Calls Component.method with the arguments converted to its parameter types (what a button wired to that handler
 		// does) on the live component: the first active one, else the Singleton<T> instance (made on first use), else an
 		// inactive one in the scene (not a template under "Prefabs"). "path:Component" takes the one on the object at that
-		// path (e.g. a popup copy "Canvas/Game/x(Clone):GenericPopUpZone"). An IEnumerator result is started as a coroutine
-		// on the component. Returns the method's result; an exception keeps the stack trace of where it was thrown.
+		// path (e.g. a popup copy "Canvas/Game/x(Clone):GenericPopUpZone"; "path#n:Component": the n-th there). An IEnumerator
+		// result is started as a coroutine on the component. Returns the method's result; an exception keeps the stack trace of
+		// where it was thrown.
 		public static object Call(string componentType, string method, params string[] args)
 		{
 			string path = null;
@@ -139,6 +149,7 @@ namespace Player
 
 		static Component Live(Type t, string path)
 		{
+			if (path != null && Nth(path) is GameObject nth) return nth.GetComponent(t);
 			var found = EngineHost.GameObjects.Where(g => path == null ? !IsTemplate(g) : PathOf(g) == path)
 				.OrderByDescending(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(t)).ToList();
 			if (path != null) return found.LastOrDefault(c => c.gameObject.activeInHierarchy) ?? found.FirstOrDefault();

@@ -270,9 +270,15 @@ namespace Game.Tests
 			}
 		}
 
-		// A card of the stash as the player taps it (every card's button lies at the same path).
-		static void Tap(Func<com.quavovel.bball.ui.BallCellZone, bool> card) => EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.BallCellZone>())
-			.Single(c => c != null && c.gameObject.activeInHierarchy && card(c)).cardBtn.onClick.Invoke();
+		// A card of the stash as the player taps it: every card's button lies at the same path, this one the n-th there.
+		static void Tap(Func<com.quavovel.bball.ui.BallCellZone, bool> card)
+		{
+			var button = EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.BallCellZone>())
+				.Single(c => c != null && c.gameObject.activeInHierarchy && card(c)).cardBtn.gameObject;
+			string path = Commands.PathOf(button);
+			int n = EngineHost.GameObjects.Where(g => g.activeInHierarchy && Commands.PathOf(g) == path).ToList().IndexOf(button) + 1;
+			Assert.True(Commands.Click(path + "#" + n));
+		}
 
 		[Fact]
 		public void TheStashUpgradesEquipsAndComparesBallsEquipsGearAndChoosesTheAvatarAllKept() // J33
