@@ -274,9 +274,15 @@ namespace Game.Tests
 			}
 		}
 
-		// A card of the stash as the player taps it (every card's button lies at the same path).
-		static void Tap(Func<com.quavovel.bball.ui.BallCellZone, bool> card) => EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.BallCellZone>())
-			.Single(c => c != null && c.gameObject.activeInHierarchy && card(c)).cardBtn.onClick.Invoke();
+		// A card of the stash as the player taps it: every card's button lies at the same path, this one the n-th there.
+		static void Tap(Func<com.quavovel.bball.ui.BallCellZone, bool> card)
+		{
+			var button = EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.BallCellZone>())
+				.Single(c => c != null && c.gameObject.activeInHierarchy && card(c)).cardBtn.gameObject;
+			string path = Commands.PathOf(button);
+			int n = EngineHost.GameObjects.Where(g => g.activeInHierarchy && Commands.PathOf(g) == path).ToList().IndexOf(button) + 1;
+			Assert.True(Commands.Click(path + "#" + n));
+		}
 
 		[Fact]
 		public void TheStashUpgradesEquipsAndComparesBallsEquipsGearAndChoosesTheAvatarAllKept() // J33
@@ -349,7 +355,7 @@ namespace Game.Tests
 				Commands.Call("HomeScreenDisplayManager", "onPlayBtnClick");
 				Commands.Call("UIManager", "onSelectArena");
 				game.Run(1);
-				const string card = "GameManager/arenaSelectionScreen/arenaManager/ScrollParent/arena_preafab_0";
+				const string card = "UIManager/arenaManager/ScrollParent/arena_preafab_0";
 				Assert.Equal("5/5", Game.Text("arena_preafab_0/Progress_Fraction"));
 				Assert.Equal("5", Game.Text("arena_preafab_0/rewardDiamondText"));
 				Commands.Call(card + ":ArenaPrefabManager", "OnArenaSelected"); // the diamonds fly to the top bar; no match starts
