@@ -24,7 +24,7 @@ namespace Game.Tests
 		}
 
 		// the bag screen: each tap on it shows the next card (the last tap closes the card haul)
-		static void TapThroughBag(Game game)
+		internal static void TapThroughBag(Game game)
 		{
 			for (int i = 0; i < 12 && Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)")); i++)
 			{

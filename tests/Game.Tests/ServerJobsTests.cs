@@ -29,7 +29,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AFifthPlaceInTheLeagueLastWeekIsPromotedAndClaimsItsReward()
+		public void AFifthPlaceInTheLeagueLastWeekIsPromotedAndClaimsItsRewards()
 		{
 			using (var game = Game.Start())
 			{
@@ -45,6 +45,7 @@ namespace Game.Tests
 				}
 				me["tour"]["weekNo"] = week - 1;
 				me["tour"]["score"] = 100;
+				me["tour"]["schoolID"] = "UNIV1";
 				me["seenWeek"] = week - 1;
 				game.Server.Store.Save(me);
 
@@ -72,6 +73,17 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == (creds + 200).ToString()));
 				Assert.True(game.RunUntil(() => !me["rewards"]["pending"].Any(r => (string)r["rewardType"] == "division")));
 				Assert.Equal(2, me["rewards"]["pending"].Count());
+				// then the conference's diamonds and the school's bag (the player is alone at its school): its last card ends the rewards
+				const string rewards = "UIManager/tournamentRewards/tournamentRewardPrefab(Clone)";
+				Assert.True(game.RunUntil(() => Game.Text(rewards + "conference/CredCount") == "+20 DIAMOND"));
+				game.Run(2);
+				Assert.True(Commands.Click(rewards + "conference/ClaimButton"));
+				Assert.True(game.RunUntil(() => Game.Text(rewards + "school/bagName_N_Count") == "1x PLATINUM BAG"));
+				Assert.True(Commands.Click(rewards + "school/ClaimButton"));
+				game.Run(1);
+				BagJobsTests.TapThroughBag(game);
+				Assert.Null(Game.Text(rewards + "school/desctiption"));
+				Assert.True(game.RunUntil(() => !me["rewards"]["pending"].Any()));
 			}
 		}
 

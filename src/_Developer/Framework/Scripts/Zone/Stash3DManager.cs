@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using com.quavovel.util;
 using com.quavovel.bball.ui;
@@ -91,7 +92,8 @@ namespace com.quavovel.bball.manager
                 bagScreen.startGeneratingCard(cardFamily(prize), prize.cardType, prize.Count.ToString(), prize, bagID, prizeLeft, prize.Texture);
                 return;
             }
-            if (bagScreen != null)
+            bool bagOpened = bagScreen != null;
+            if (bagOpened)
             {
                 bagScreen.StartCoroutine(bagScreen.DestroySelf(bagScreen.gameObject));
                 bagScreen = null;
@@ -99,6 +101,11 @@ namespace com.quavovel.bball.manager
             sZone.stashBagAnimator.SetTrigger(HashId.bagDoneTrigger);
             sZone.setBtnsActive(true);
             Singleton<AllListeners>.Instance.bagAnimationEventsListener.ForEach(x => x.stashBagClaimAnimationEnded());
+            if (bagOpened)
+            {
+                // the bag's last card is claimed: its claimers go on (they may leave the list meanwhile)
+                new List<IShopCard>(Singleton<AllListeners>.Instance.shopCardListener).ForEach(x => x.OnCardClaimFinish());
+            }
         }
 
         // A ball has come out of the bag: it stays at its place in the locker.
