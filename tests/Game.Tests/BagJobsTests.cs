@@ -147,21 +147,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheCredBoostPaysAVideoAndItsTimedClaimOnlyCloses()
+		public void TheCredBoostPaysItsTimedClaimOnceADayAndAVideo()
 		{
-			using (var game = Game.Start())
+			// a returning player whose cred boost was last claimed 26 hours ago (its maximum is 24)
+			using (var game = Game.StartReturning(stats => stats["credBoostLastOpenedTime"] = DateTime.UtcNow.AddHours(-26).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)))
 			{
-				Assert.True(game.ReachHome());
-				// the code's timed claim (OnOKOrClaimClick) credits nothing (handleCredsMaxOut is empty): it closes the panel
-				Commands.Call("CredBoostManager", "OnCredBoostClick");
-				game.Run(1);
-				Commands.Call("CredBoostManager", "OnOKOrClaimClick");
-				game.Run(1);
-				Assert.Equal("500", Game.Text("Game/totalCreds"));
+				// the timed claim pays the title's daily 100 creds; claimed again, the timer has started anew: it only closes
+				for (int claim = 0; claim < 2; claim++)
+				{
+					Commands.Call("CredBoostManager", "OnCredBoostClick");
+					game.Run(1);
+					Commands.Call("CredBoostManager", "OnOKOrClaimClick");
+					game.Run(2);
+					Assert.Equal("600", Game.Text("Game/totalCreds"));
+				}
 				// the video ad (3 s) pays its 50 creds through the cred burst
 				Commands.Call("CredBoostManager", "OnCredBoostClick");
 				Commands.Call("CredBoostManager", "watchVideoClicked");
-				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "550", 10));
+				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "650", 10));
+				Commands.Leave(game.Run);
+				// the claim's time is kept: the next start counts from it
+				string claimed = (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["credBoostLastOpenedTime"];
+				Assert.InRange(DateTime.UtcNow - DateTime.ParseExact(claimed, "MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.Zero, TimeSpan.FromMinutes(1));
 			}
 		}
 

@@ -431,6 +431,7 @@ namespace com.quavovel.bball.manager
         }
         void handleCredsMaxOut()
         {
+            isCredBoostMaxedOut = true;
         }
         void updateCredVisual()
         {
@@ -652,6 +653,9 @@ namespace com.quavovel.bball.manager
             Singleton<UIManager>.Instance.gameUIManager.mZone.bZone.setBottom(ToggleBottom.Home);
             
             Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats.CredBoostClaimCount += 1;
+            Singleton<CurrencyManager>.Instance.addCurrency(CurrencySourceType.CREDBOOST, CurrencyType.SOFT, currencyReceivable);
+            isCredBoostMaxedOut = false;
+            saveLastOpenedTime();
             if (Claim_Effect)
             {
                 CredClaimZone claimEffectHolder = Claim_Effect.GetComponent<CredClaimZone>();
