@@ -431,7 +431,7 @@ namespace com.quavovel.bball.manager
         }
         void handleCredsMaxOut()
         {
-            isCredBoostMaxedOut = true;
+            isCredBoostMaxedOut = myTimer >= hoursMaxMultiplierInSecond;
         }
         void updateCredVisual()
         {
