@@ -80,8 +80,6 @@ namespace Player
 			new[] { "Canvas/FBPWFuiManager", "FBPWFuiManager" },
 			new[] { "Canvas/LevelUpManager", "LevelUpManager" },
 			new[] { "Canvas/UIStashBallManager", "UIStashBallManager" },
-			new[] { "Canvas/Game/openLockerEarlyPopUp", "OpenLockerEarlyManager" },
-			new[] { "Canvas/Game/newLockerAvailablePopUp", "NewLockerAvailableManager" },
 			new[] { "Canvas/SevenDayRetentionManager", "SevenDayRetentionManager" },
 			new[] { "Canvas/Game/Chat", "ChatManager" },
 			new[] { "GameManager", "GameManager", "GameZone", "LiveEventTimeController" },
@@ -215,7 +213,7 @@ namespace Player
 		// recruiter's texts in their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's and the
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
 		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
-		// (`x.*`: every object of x), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
+		// (`x.*`: every object of x, or of the array x), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
 		// screen's loader inside the loading screen, the court carousel inside the court selection screen] (parent "": the
 		// zone's own object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
@@ -235,16 +233,19 @@ namespace Player
 			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
+			new[] { "DailyRewardZone", "Lockers.*", "stashShopLocker", "EnvironmentZone" }, // the daily lockers: in the stash's locker room
 		};
-		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
+		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker and open-locker-early popups): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
-			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
+			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" },
+			new[] { "DailyRewardManager", "openLockerEarlyPopUp", "OpenLockerEarlyManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
-		// congratulations and its continue button, shown between rounds to a player of the ended round): zone, field path.
+		// congratulations and its continue button, shown between rounds to a player of the ended round; the stash's locker room,
+		// shown with the stash): zone, field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
-			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" } };
+			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "EnvironmentZone", "stashShopLocker" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -270,7 +271,7 @@ namespace Player
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
 		// 3 bags and the special bags' images after them (MVP 2, free 3, swish 4, silver 5: BagManager.bagIndexFromString),
-		// 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days;
+		// 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days; the daily lockers' 5 bags;
 		// a bag texture for each bag and pack of ItemsData, 16 at most).
 		static readonly string[][] DataSlots =
 		{
@@ -280,6 +281,7 @@ namespace Player
 			new[] { "ShopZone", "bagsImages.BaseImages", "6" }, // BagManager.bagIndexFromString: special bags up to 5 (silver)
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" }, new[] { "SevenDayRetentionZone", "sevenDayObjects", "7" },
+			new[] { "DailyRewardZone", "Lockers", "5" },
 			new[] { "ShopCardZone", "BagTextures", "16" }, new[] { "ShopCardZone", "PackTextures", "16" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },
 			new[] { "ThreePCRuleManager", "arrayOfThreePointerShotPositions", "5" },
@@ -361,7 +363,7 @@ namespace Player
 				var into = inside[2].Length == 0 ? zone.gameObject : Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
-				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
+				var objects = from[from.Length - 1] != "*" ? new[] { Get(of, from[from.Length - 1]) } : of is Array many ? many.Cast<object>() : of?.GetType().GetFields().Select(f => f.GetValue(of));
 				foreach (var go in (objects ?? new object[0]).Select(o => o as GameObject ?? (o as Component)?.gameObject).Where(o => o != null))
 				{
 					go.transform.SetParent(into.transform, false);

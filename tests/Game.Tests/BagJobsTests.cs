@@ -286,23 +286,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheDailyLockerOpensEarlyForDiamondsAndTheNewLockerLeadsToTheStash()
+		public void TheDaysLockerOpensInTheStashWithItsBagAndTheNextOpensEarlyForDiamonds()
 		{
 			using (var game = Game.StartReturning(stats => stats["hardCurrency"] = "25"))
 			{
-				// the first locker opens now for 10 diamonds: spent, and the next locker is the active one
+				// the next day the first locker is the day's: the new-locker popup's claim opens it in the stash with its bag's claim popup
+				game.Server.ClockOffset = TimeSpan.FromDays(1);
+				game.Launch();
+				Assert.True(game.RunUntil(() => Game.Text("Game/playerName") != null && UnityEngine.Time.timeScale == 1f));
+				Assert.NotNull(UnityEngine.GameObject.Find("Canvas/Game/newLockerAvailable(Clone)"));
+				Commands.Call("NewLockerAvailableManager", "claimInTheStash");
+				game.Run(1);
+				Assert.True(ClaimAndGetCreds(game, "BagClaimPopUpManager", "claimBag") > 0);
+				// the next locker's day has not come: a tap on it offers to open it now for its 20 diamonds, then its bag
+				Commands.Call("EnvironmentManager/stashShopLocker/Lockers1:Receive3DTouch", "On3DTouch");
+				game.Run(1);
+				Assert.Equal("OPEN FOR 20", Game.Text("openLockerEarlyPopUp(Clone)/cost"));
 				Commands.Call("OpenLockerEarlyManager", "OnClickBuy");
 				game.Run(1);
-				Assert.Equal("15", Game.Text("Game/totalDiamonds"));
-				Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(PrefsConsts.LAST_DAILY_REWARD_LOCKER_OPENED));
-				// a new locker's popup (its own script on it) sends the player to the stash
-				Commands.Call("GameUIManager", "showNewLockerAvailable");
-				game.Run(1);
-				Commands.Call("Canvas/Game/newLockerAvailable(Clone):NewLockerAvailableManager", "claimInTheStash");
-				game.Run(1);
-				Assert.Null(UnityEngine.GameObject.Find("Canvas/Game/newLockerAvailable(Clone)"));
+				Assert.Equal("5", Game.Text("Game/totalDiamonds"));
+				Assert.Contains("Canvas/BagClaimPopUp(Clone)", Commands.Panels());
 				Commands.Leave(game.Run);
-				Assert.Equal("15", (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["hardCurrency"]);
+				Assert.Equal("5", (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["hardCurrency"]);
 			}
 		}
 	}

@@ -618,6 +618,7 @@ public class InAppConst: BMonoBehaviour {
 public class PrefsConsts
 {
 	public static readonly string LAST_DAILY_REWARD_LOCKER_OPENED = "LDRLO";
+	public static readonly string DAILY_REWARD_LOCKER_OPENED_DAY = "LDRLOD";
 	public static readonly string FIRST_LAUNCH = "FIRST_LAUNCH_1";
 	public static readonly string ACHIEVEMENT = "Achievement_Prefs";
 	public static readonly string assetBundleListUrlVersion = "AbInfoVersion";

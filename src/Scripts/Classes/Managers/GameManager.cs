@@ -549,6 +549,7 @@ namespace com.quavovel.bball.manager
                 Invoke("showFadeInEffect", 0.03f);
             }
             SevenDayRetentionManager.Instance.startEngine();
+            EnvironmentManager.Instance.mZone.dailyRewMgr.startEngine();
         }
 
         void showFadeInEffect()

@@ -27,6 +27,7 @@ namespace com.quavovel.bball.manager
         void OnEnable()
         {
             Touch3DManager.Instance.check3DTouch = false;
+            id = Singleton<EnvironmentManager>.Instance.mZone.dailyRewMgr.getActiveLockerIndex();
             mZone.cost.text = "OPEN FOR " + Singleton<UIManager>.Instance.getInGameBagData<BagPack>(ingameBagDataRetType.dailyLockerBagInfoData, id).priceInfo.count;
         }
 

@@ -48,13 +48,13 @@ namespace com.quavovel.bball.manager
         }
 
         // The bag claim popup's answers: take the bag out of the locker now, or leave it in.
-        // The message names the kind of bag (GameManager.bagType): the daily locker's bag or the last level-up bag.
+        // The message names the kind of bag (GameManager.bagType): the opened daily locker's bag or the last level-up bag.
         void onMessage(string msgIdentifier, string msg)
         {
             if (msgIdentifier == GameConstants.MSG_CLAIM_REWARD)
             {
                 string bagString = msg == BagType.D.ToString()
-                    ? Singleton<BagManager>.Instance.createBagSaveString(BagType.D, Singleton<EnvironmentManager>.Instance.mZone.dailyRewMgr.getActiveLockerIndex())
+                    ? Singleton<BagManager>.Instance.createBagSaveString(BagType.D, Singleton<EnvironmentManager>.Instance.mZone.dailyRewMgr.getOpenedLockerIndex())
                     : Singleton<BagManager>.Instance.createBagSaveString(BagType.L, Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats.Level - 1);
                 Singleton<UIManager>.Instance.gameUIManager.shopManager.claimBag(bagString);
             }
@@ -158,7 +158,14 @@ namespace com.quavovel.bball.manager
         }
 
         public void openLocker(bool status) {}
-        public void openMiniGame() {}
+
+        // The day's locker (the new-locker popup's claim, a tap on it): it opens, and its bag is offered (DailyRewardManager).
+        public void openMiniGame()
+        {
+            int opened = Singleton<EnvironmentManager>.Instance.mZone.dailyRewMgr.incrementActiveLockerIndex();
+            sZone.stashAnimator.SetTrigger(HashId.openLocker[opened - 1]);
+        }
+
         public void showItem(GearItemType type) {}
         public void showBalls() {}
         public void showGear() {}
