@@ -241,12 +241,14 @@ namespace GameServerStub
 			string email = S(r, "emailID"), password = S(r, "password");
 			bool facebook = S(r, "Registrar") == "Facebook" || S(r, "loginType") == "FB";
 			JObject u;
+			bool firstFacebook = false;
 			if (facebook)
 			{
 				if (email.Length == 0) return Fail("Facebook id missing");
 				u = store.Find("fb", email);
 				if (u == null)
 				{
+					firstFacebook = true;
 					// a guest signing in with Facebook keeps the progress of the guest profile
 					u = store.Find("user", S(r, "userID")) ?? store.Find("device", device);
 					if (u == null || u["identities"]["fb"] != null) u = NewUser(device);
@@ -274,7 +276,9 @@ namespace GameServerStub
 			AddPromotions(u);
 			u["lastLogin"] = DateText(server.UtcNow);
 			store.Save(u);
-			return Dashboard(u, weekReset);
+			JObject d = Dashboard(u, weekReset);
+			if (firstFacebook) d["isOldFBuser"] = false; // the account's first Facebook log-in
+			return d;
 		}
 
 		/// <summary>Gives the user each promotion the game's data names that the user does not hold yet, unseen and unclaimed.</summary>

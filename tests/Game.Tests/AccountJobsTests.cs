@@ -68,6 +68,16 @@ namespace Game.Tests
 					// the gift is tracked (u/track)
 					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single()["currencyTrack"] is JArray track
 						&& track.Any(t => (string)t["activity"] == "PROMOTIONS" && (string)t["rewardType"] == "DIAMOND" && (string)t["quantity"] == "10")));
+
+					// the same account signed in on another phone is an old Facebook user: no gift there
+					game.Launch("second");
+					Assert.True(game.ReachHome());
+					Commands.Call("SettingsManager", "fbButtonPressed");
+					Assert.True(game.RunUntil(() => PlayerPrefs.GetString("Login_Type") == "FB"));
+					game.Launch("second");
+					Assert.True(game.RunUntil(() => Game.Text("Game/playerName") == "ANN" && Time.timeScale == 1f));
+					game.Run(3);
+					Assert.Null(Game.Text("/Title"));
 				}
 			}
 			finally { Environment.SetEnvironmentVariable("FB_USER", null); }

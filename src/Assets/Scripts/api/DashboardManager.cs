@@ -303,7 +303,7 @@ namespace com.quavovel.bball.api
                                 }
                                 else
                                 {
-                                    if (!dashboardInfo.isOldFBuser) PlayerPrefs.SetInt(APIPrefsKey.FB_LOGIN_SUCCESS_GIFT, 1);
+                                    if (!dInfo.isOldFBuser) PlayerPrefs.SetInt(APIPrefsKey.FB_LOGIN_SUCCESS_GIFT, 1);
                                     PlayerPrefs.SetString("Login_Type", LoginType.FB.ToString());
                                     onComplete.Invoke(result, true);
                                 }
