@@ -265,7 +265,7 @@ namespace GameServerStub
 			}
 			else
 			{
-				u = store.Find("device", device) ?? store.Find("user", S(r, "userID")) ?? store.Find("ac", S(r, "AC")) ?? NewUser(device);
+				u = store.Find("user", S(r, "userID")) ?? store.Find("device", device) ?? store.Find("ac", S(r, "AC")) ?? NewUser(device);
 			}
 			// a player with a match played (the synced wins and losses: the client's TOTAL_MATCHES) is past the tutorial
 			if (u["profile"]["UserGameData"] is JObject games && I(games["wins"]) + I(games["losses"]) > 0) Stats(u)["ftue"] = "0";

@@ -38,6 +38,9 @@ namespace Game.Tests
 				Fill("quavovelLogIn", "ann@example.com", "secret1");
 				Commands.Call("LogInManager", "onQuavovelLogIn");
 				Assert.True(game.RunUntil(() => DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.NickName == "ANNIE"));
+				// that phone starts next time as Ann
+				game.Launch("second");
+				Assert.True(game.RunUntil(() => Game.Text("Game/playerName") == "ANNIE"));
 			}
 		}
 
