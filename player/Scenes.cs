@@ -86,12 +86,12 @@ namespace Player
 		};
 
 
-		// Screens that show and hide their own object (gameObject.SetActive in their code): they start hidden.
+		// Screens that show and hide their own object (gameObject.SetActive in their code, or through a field: SameObject): they start hidden.
 		static readonly string[] StartInactive =
 		{
 			"GameUIManager", "TournamentManager", "M2GMapManager", "ProfileManager", "StashManager", "GameEndManager",
 			"LevelUpManager", "SettingsManager", "TutorialManager", "FBPWFuiManager", "ArenaManager", "M2GBracketManager",
-			"FindTheRivalManager", "ThreePCScoreHudManager",
+			"FindTheRivalManager", "ThreePCScoreHudManager", "SlotRewardedBagManager",
 		};
 
 		// GameObject fields that are a manager's own object (the code shows the panel through the field): zone, field path, manager
@@ -103,6 +103,7 @@ namespace Player
 			new[] { "ProfileZone", "profile.mobj", "ProfileManager" },
 			new[] { "TutorialZone", "tutorialPanel", "TutorialManager" },
 			new[] { "ChatZone", "scrollContent", "ScrollParent" }, // the chat's pages are read where its code puts them
+			new[] { "HomeScreenDisplayZone", "bagSlotContainer.mObj", "SlotRewardedBagManager" }, // the home bag slots' holder (shown after the log-in)
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.

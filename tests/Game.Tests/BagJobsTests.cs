@@ -221,9 +221,11 @@ namespace Game.Tests
 		[Fact]
 		public void AWonBagWaitsInAHomeSlotAndOpensEarlyForDiamonds()
 		{
-			using (var game = Game.StartReturning())
+			// a returning player whose cred boost (the game's clock at launch) last opened an hour ago
+			using (var game = Game.StartReturning(stats => stats["credBoostLastOpenedTime"] = DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)))
 			{
-				// a win puts a silver bag (3 hours) in the first slot; the home screen shows its slots again
+				// after the home screen's fade-in (its slots show then), a win puts a silver bag (3 hours) in the first slot; the home screen shows its slots again
+				game.Run(2);
 				Commands.Call("BagManager", "AddRewardInSlot");
 				Commands.Call("SlotRewardedBagManager", "ShowRewardedSlots");
 				const string slot = "Canvas/HomeScreenDisplayManager/slotRewardedBagManager/slots0/";
@@ -235,6 +237,11 @@ namespace Game.Tests
 				game.Run(2);
 				Assert.StartsWith("2H 59M", Game.Text("slots0/claimedSlot/claimSlotTimer"));
 				Assert.Contains("SILVER BAG is ready to open", Commands.Show());
+				// the next start shows the same time left
+				Commands.Leave(game.Run);
+				game.Launch();
+				Assert.True(game.RunUntil(() => Game.Text("slots0/claimedSlot/claimSlotTimer") != null));
+				Assert.StartsWith("2H 5", Game.Text("slots0/claimedSlot/claimSlotTimer"));
 				// opening it now costs the diamonds the slot shows, and the bag opens
 				Assert.Equal("18", Game.Text("slots0/claimedSlot/claimSlotDiamond"));
 				Assert.True(Commands.Click(slot + "claimedSlot"));
