@@ -60,7 +60,8 @@ namespace Game.Tests
 				{
 					Assert.True(game.ReachHome());
 					Commands.Call("SettingsManager", "fbButtonPressed");
-					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single().SelectTokens("$..loginType").Any(t => (string)t == "FB")));
+					Assert.True(game.RunUntil(() => PlayerPrefs.GetInt(APIPrefsKey.FB_LOGIN_SUCCESS_GIFT) == 1)); // the answer: a first Facebook log-in
+					Assert.Contains(game.Server.Store.Users.Single().SelectTokens("$..loginType"), t => (string)t == "FB");
 					Assert.Null(Game.Text("/Title"));
 
 					game.Launch();
@@ -73,10 +74,11 @@ namespace Game.Tests
 						&& track.Any(t => (string)t["activity"] == "PROMOTIONS" && (string)t["rewardType"] == "DIAMOND" && (string)t["quantity"] == "10")));
 
 					// the same account signed in on another phone is an old Facebook user: no gift there
+					string ann = (string)game.Server.Store.Users.Single()["userID"];
 					game.Launch("second");
 					Assert.True(game.ReachHome());
 					Commands.Call("SettingsManager", "fbButtonPressed");
-					Assert.True(game.RunUntil(() => PlayerPrefs.GetString("Login_Type") == "FB"));
+					Assert.True(game.RunUntil(() => DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.userID == ann));
 					game.Launch("second");
 					Assert.True(game.RunUntil(() => Game.Text("Game/playerName") == "ANN" && Time.timeScale == 1f));
 					game.Run(3);
