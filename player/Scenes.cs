@@ -80,20 +80,18 @@ namespace Player
 			new[] { "Canvas/FBPWFuiManager", "FBPWFuiManager" },
 			new[] { "Canvas/LevelUpManager", "LevelUpManager" },
 			new[] { "Canvas/UIStashBallManager", "UIStashBallManager" },
-			new[] { "Canvas/Game/openLockerEarlyPopUp", "OpenLockerEarlyManager" },
-			new[] { "Canvas/Game/newLockerAvailablePopUp", "NewLockerAvailableManager" },
 			new[] { "Canvas/SevenDayRetentionManager", "SevenDayRetentionManager" },
 			new[] { "Canvas/Game/Chat", "ChatManager" },
 			new[] { "GameManager", "GameManager", "GameZone", "LiveEventTimeController" },
 		};
 
 
-		// Screens that show and hide their own object (gameObject.SetActive in their code): they start hidden.
+		// Screens that show and hide their own object (gameObject.SetActive in their code, or through a field: SameObject): they start hidden.
 		static readonly string[] StartInactive =
 		{
 			"GameUIManager", "TournamentManager", "M2GMapManager", "ProfileManager", "StashManager", "GameEndManager",
 			"LevelUpManager", "SettingsManager", "TutorialManager", "FBPWFuiManager", "ArenaManager", "M2GBracketManager",
-			"FindTheRivalManager", "ThreePCScoreHudManager",
+			"FindTheRivalManager", "ThreePCScoreHudManager", "SlotRewardedBagManager",
 		};
 
 		// GameObject fields that are a manager's own object (the code shows the panel through the field): zone, field path, manager
@@ -107,6 +105,7 @@ namespace Player
 			new[] { "ChatZone", "scrollContent", "ScrollParent" }, // the chat's pages are read where its code puts them
 			// the court screen Play shows (GameManager.onSelectArena), which Home hides as the play panel's ArenaSelection
 			new[] { "GameZone", "bucketchallenge.arenaSelectionScreen", "ArenaManager" },
+			new[] { "HomeScreenDisplayZone", "bagSlotContainer.mObj", "SlotRewardedBagManager" }, // the home bag slots' holder (shown after the log-in)
 		};
 
 		// Prefabs the code instantiates from Resources, with the components it reads off the copy.
@@ -223,9 +222,9 @@ namespace Player
 		// recruiter's texts in their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's and the
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
 		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
-		// (`x.*`: every object of x, `*`: the zone's own, but the parent and prefabs), parent (not an object of the zone: a new
-		// object named so) [, the parent's zone: the home screen's loader inside the loading screen] (parent "": the zone's own
-		// object; a manager's screen moved so is shown with its parent).
+		// (`x.*`: every object of x, or of the array x, `*`: the zone's own, but the parent and prefabs), parent (not an object of
+		// the zone: a new object named so) [, the parent's zone: the home screen's loader inside the loading screen] (parent "":
+		// the zone's own object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
 		{
 			new[] { "UniversityZone", "contentPanel", "UniversityScreen" }, new[] { "GameUIZone", "loader.*", "loadingScreen", "UIZone" },
@@ -252,18 +251,21 @@ namespace Player
 			new[] { "M2GLeaderboardZone", "*", "TournamentScreen" }, new[] { "M2GLeaderboardZone", "scrollPanel.*", "TournamentScreen" },
 			new[] { "M2GLeaderboardZone", "lastWeek.*", "TournamentScreen" },
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
+			new[] { "DailyRewardZone", "Lockers.*", "stashShopLocker", "EnvironmentZone" }, // the daily lockers: in the stash's locker room
 		};
-		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
+		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker and open-locker-early popups): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
-			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
+			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" },
+			new[] { "DailyRewardManager", "openLockerEarlyPopUp", "OpenLockerEarlyManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
 		// congratulations and its continue button, shown between rounds to a player of the ended round; the home screen's icons,
-		// shown as it appears, DISP_HS_ICONS; an M2G node's reward, shown when it is claimed): zone (each of the type), field path.
+		// shown as it appears, DISP_HS_ICONS; an M2G node's reward, shown when it is claimed; the stash's locker room, shown with
+		// the stash): zone (each of the type), field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
 			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "HomeScreenDisplayZone", "iconHolder.mObj" },
-			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardInfoObj" } };
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardInfoObj" }, new[] { "EnvironmentZone", "stashShopLocker" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -302,7 +304,7 @@ namespace Player
 		// Arrays the code indexes with a value from the data (a league, a product, a university, a court): zone, field path,
 		// as many slots as the data has (ItemsData: 5 leagues and 5 tournament types, 4 cred and 4 diamond products,
 		// 3 bags and the special bags' images after them (MVP 2, free 3, swish 4, silver 5: BagManager.bagIndexFromString),
-		// 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days;
+		// 16 universities; 5 courts; the special offer's 3 cards; the rewarded bags' 4 slots; the seven-day bonus's 7 days; the daily lockers' 5 bags;
 		// a bag texture for each bag and pack of ItemsData, 16 at most).
 		static readonly string[][] DataSlots =
 		{
@@ -313,6 +315,7 @@ namespace Player
 			new[] { "ShopZone", "scrollController.cells", "4" }, // the shop's sections its scroll goes to (ShopManager: bags 1, creds 3, diamonds 4)
 			new[] { "SpecialShopCardZone", "specialCards", "3" },
 			new[] { "SlotRewardedBagManager", "slots", "4" }, new[] { "SevenDayRetentionZone", "sevenDayObjects", "7" },
+			new[] { "DailyRewardZone", "Lockers", "5" },
 			new[] { "ShopCardZone", "BagTextures", "16" }, new[] { "ShopCardZone", "PackTextures", "16" },
 			new[] { "M2GMapZone", "allNodesArray", "16" },
 			new[] { "ThreePCRuleManager", "arrayOfThreePointerShotPositions", "5" },
@@ -395,7 +398,7 @@ namespace Player
 				var into = inside[2].Length == 0 ? zone.gameObject : Path(inside[2].Split('.'), inside.Length > 3 ? Comp(inside[3]) : zone) ?? Child(zone.gameObject, inside[2], zone.transform.position, Vector3.one);
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
-				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
+				var objects = from[from.Length - 1] != "*" ? new[] { Get(of, from[from.Length - 1]) } : of is Array many ? many.Cast<object>() : of?.GetType().GetFields().Select(f => f.GetValue(of));
 				foreach (var go in (objects ?? new object[0]).Select(o => o as GameObject ?? (o as Component)?.gameObject)
 					.Where(o => o != null && o != into && (!IsUnder(o, "Prefabs") || IsUnder(zone.gameObject, "Prefabs")))) // not the parent itself, nor a prefab
 				{

@@ -38,6 +38,9 @@ namespace Game.Tests
 				Fill("quavovelLogIn", "ann@example.com", "secret1");
 				Commands.Call("LogInManager", "onQuavovelLogIn");
 				Assert.True(game.RunUntil(() => DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.NickName == "ANNIE"));
+				// that phone starts next time as Ann
+				game.Launch("second");
+				Assert.True(game.RunUntil(() => Game.Text("Game/playerName") == "ANNIE"));
 			}
 		}
 
@@ -57,7 +60,8 @@ namespace Game.Tests
 				{
 					Assert.True(game.ReachHome());
 					Commands.Call("SettingsManager", "fbButtonPressed");
-					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single().SelectTokens("$..loginType").Any(t => (string)t == "FB")));
+					Assert.True(game.RunUntil(() => PlayerPrefs.GetInt(APIPrefsKey.FB_LOGIN_SUCCESS_GIFT) == 1)); // the answer: a first Facebook log-in
+					Assert.Contains(game.Server.Store.Users.Single().SelectTokens("$..loginType"), t => (string)t == "FB");
 					Assert.Null(Game.Text("/Title"));
 
 					game.Launch();
@@ -68,6 +72,17 @@ namespace Game.Tests
 					// the gift is tracked (u/track)
 					Assert.True(game.RunUntil(() => game.Server.Store.Users.Single()["currencyTrack"] is JArray track
 						&& track.Any(t => (string)t["activity"] == "PROMOTIONS" && (string)t["rewardType"] == "DIAMOND" && (string)t["quantity"] == "10")));
+
+					// the same account signed in on another phone is an old Facebook user: no gift there
+					string ann = (string)game.Server.Store.Users.Single()["userID"];
+					game.Launch("second");
+					Assert.True(game.ReachHome());
+					Commands.Call("SettingsManager", "fbButtonPressed");
+					Assert.True(game.RunUntil(() => DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.userID == ann));
+					game.Launch("second");
+					Assert.True(game.RunUntil(() => Game.Text("Game/playerName") == "ANN" && Time.timeScale == 1f));
+					game.Run(3);
+					Assert.Null(Game.Text("/Title"));
 				}
 			}
 			finally { Environment.SetEnvironmentVariable("FB_USER", null); }

@@ -24,7 +24,7 @@ namespace Game.Tests
 		}
 
 		// the bag screen: each tap on it shows the next card (the last tap closes the card haul)
-		static void TapThroughBag(Game game)
+		internal static void TapThroughBag(Game game)
 		{
 			for (int i = 0; i < 12 && Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)")); i++)
 			{
@@ -147,21 +147,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheCredBoostPaysAVideoAndItsTimedClaimOnlyCloses()
+		public void TheCredBoostPaysItsTimedClaimOnceADayAndAVideo()
 		{
-			using (var game = Game.Start())
+			// a returning player whose cred boost was last claimed 26 hours ago (its maximum is 24)
+			using (var game = Game.StartReturning(stats => stats["credBoostLastOpenedTime"] = DateTime.UtcNow.AddHours(-26).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)))
 			{
-				Assert.True(game.ReachHome());
-				// the code's timed claim (OnOKOrClaimClick) credits nothing (handleCredsMaxOut is empty): it closes the panel
-				Commands.Call("CredBoostManager", "OnCredBoostClick");
-				game.Run(1);
-				Commands.Call("CredBoostManager", "OnOKOrClaimClick");
-				game.Run(1);
-				Assert.Equal("500", Game.Text("Game/totalCreds"));
+				// the timed claim pays the title's daily 100 creds; claimed again, the timer has started anew: it only closes
+				for (int claim = 0; claim < 2; claim++)
+				{
+					Commands.Call("CredBoostManager", "OnCredBoostClick");
+					game.Run(1);
+					Commands.Call("CredBoostManager", "OnOKOrClaimClick");
+					game.Run(2);
+					Assert.Equal("600", Game.Text("Game/totalCreds"));
+				}
 				// the video ad (3 s) pays its 50 creds through the cred burst
 				Commands.Call("CredBoostManager", "OnCredBoostClick");
 				Commands.Call("CredBoostManager", "watchVideoClicked");
-				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "550", 10));
+				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "650", 10));
+				Commands.Leave(game.Run);
+				// the claim's time is kept: the next start counts from it
+				string claimed = (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["credBoostLastOpenedTime"];
+				Assert.InRange(DateTime.UtcNow - DateTime.ParseExact(claimed, "MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.Zero, TimeSpan.FromMinutes(1));
 			}
 		}
 
@@ -215,9 +222,11 @@ namespace Game.Tests
 		[Fact]
 		public void AWonBagWaitsInAHomeSlotAndOpensEarlyForDiamonds()
 		{
-			using (var game = Game.StartReturning())
+			// a returning player whose cred boost (the game's clock at launch) last opened an hour ago
+			using (var game = Game.StartReturning(stats => stats["credBoostLastOpenedTime"] = DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)))
 			{
-				// a win puts a silver bag (3 hours) in the first slot; the home screen shows its slots again
+				// after the home screen's fade-in (its slots show then), a win puts a silver bag (3 hours) in the first slot; the home screen shows its slots again
+				game.Run(2);
 				Commands.Call("BagManager", "AddRewardInSlot");
 				Commands.Call("SlotRewardedBagManager", "ShowRewardedSlots");
 				const string slot = "Canvas/HomeScreenDisplayManager/slotRewardedBagManager/slots0/";
@@ -229,6 +238,11 @@ namespace Game.Tests
 				game.Run(2);
 				Assert.StartsWith("2H 59M", Game.Text("slots0/claimedSlot/claimSlotTimer"));
 				Assert.Contains("SILVER BAG is ready to open", Commands.Show());
+				// the next start shows the same time left
+				Commands.Leave(game.Run);
+				game.Launch();
+				Assert.True(game.RunUntil(() => Game.Text("slots0/claimedSlot/claimSlotTimer") != null));
+				Assert.StartsWith("2H 5", Game.Text("slots0/claimedSlot/claimSlotTimer"));
 				// opening it now costs the diamonds the slot shows, and the bag opens
 				Assert.Equal("18", Game.Text("slots0/claimedSlot/claimSlotDiamond"));
 				Assert.True(Commands.Click(slot + "claimedSlot"));
@@ -280,23 +294,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheDailyLockerOpensEarlyForDiamondsAndTheNewLockerLeadsToTheStash()
+		public void TheDaysLockerOpensInTheStashWithItsBagAndTheNextOpensEarlyForDiamonds()
 		{
 			using (var game = Game.StartReturning(stats => stats["hardCurrency"] = "25"))
 			{
-				// the first locker opens now for 10 diamonds: spent, and the next locker is the active one
+				// the next day the first locker is the day's: the new-locker popup's claim opens it in the stash with its bag's claim popup
+				game.Server.ClockOffset = TimeSpan.FromDays(1);
+				game.Launch();
+				Assert.True(game.RunUntil(() => Game.Text("Game/playerName") != null && UnityEngine.Time.timeScale == 1f));
+				Assert.NotNull(UnityEngine.GameObject.Find("Canvas/Game/newLockerAvailable(Clone)"));
+				Commands.Call("NewLockerAvailableManager", "claimInTheStash");
+				game.Run(1);
+				Assert.True(ClaimAndGetCreds(game, "BagClaimPopUpManager", "claimBag") > 0);
+				// the next locker's day has not come: a tap on it offers to open it now for its 20 diamonds, then its bag
+				Commands.Call("EnvironmentManager/stashShopLocker/Lockers1:Receive3DTouch", "On3DTouch");
+				game.Run(1);
+				Assert.Equal("OPEN FOR 20", Game.Text("openLockerEarlyPopUp(Clone)/cost"));
 				Commands.Call("OpenLockerEarlyManager", "OnClickBuy");
 				game.Run(1);
-				Assert.Equal("15", Game.Text("Game/totalDiamonds"));
-				Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(PrefsConsts.LAST_DAILY_REWARD_LOCKER_OPENED));
-				// a new locker's popup (its own script on it) sends the player to the stash
-				Commands.Call("GameUIManager", "showNewLockerAvailable");
-				game.Run(1);
-				Commands.Call("Canvas/Game/newLockerAvailable(Clone):NewLockerAvailableManager", "claimInTheStash");
-				game.Run(1);
-				Assert.Null(UnityEngine.GameObject.Find("Canvas/Game/newLockerAvailable(Clone)"));
+				Assert.Equal("5", Game.Text("Game/totalDiamonds"));
+				Assert.Contains("Canvas/BagClaimPopUp(Clone)", Commands.Panels());
 				Commands.Leave(game.Run);
-				Assert.Equal("15", (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["hardCurrency"]);
+				Assert.Equal("5", (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["hardCurrency"]);
 			}
 		}
 	}
