@@ -166,9 +166,9 @@ namespace Game.Tests
 				Commands.Call("CredBoostManager", "watchVideoClicked");
 				Assert.True(game.RunUntil(() => Game.Text("Game/totalCreds") == "650", 10));
 				Commands.Leave(game.Run);
-				// the claim's time is kept: the next start counts from it
+				// the claim's time is kept (the game's clock, which the test's frames run ahead of the wall's): the next start counts from it
 				string claimed = (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["credBoostLastOpenedTime"];
-				Assert.InRange(DateTime.UtcNow - DateTime.ParseExact(claimed, "MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.Zero, TimeSpan.FromMinutes(1));
+				Assert.InRange(DateTime.UtcNow - DateTime.ParseExact(claimed, "MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.FromMinutes(-1), TimeSpan.FromMinutes(1));
 			}
 		}
 
