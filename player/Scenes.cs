@@ -215,7 +215,7 @@ namespace Player
 		// recruiter's texts in their prompt boxes, the tutorial's swipe hint in its banner; the log-in form's and the
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
 		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
-		// (`x.*`: every object of x), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
+		// (`x.*`: every object of x but the parent), parent (not an object of the zone: a new object named so) [, the parent's zone: the home
 		// screen's loader inside the loading screen, the court carousel inside the court selection screen] (parent "": the
 		// zone's own object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
@@ -235,16 +235,18 @@ namespace Player
 			new[] { "SwishBagZone", "ProgressText", "ProgressObj" }, new[] { "SwishBagZone", "FG", "ProgressObj" },
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
+			new[] { "HudZone", "practicePlayerInfo.*", "practicePlayerInfo.practiceHUD" }, // the practice score and name in the practice HUD
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
-		// congratulations and its continue button, shown between rounds to a player of the ended round): zone, field path.
+		// congratulations and its continue button, shown between rounds to a player of the ended round; the practice HUD, shown in
+		// practice): zone, field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
-			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" } };
+			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "HudZone", "practicePlayerInfo.practiceHUD" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -362,7 +364,7 @@ namespace Player
 				var from = inside[1].Split('.');
 				object of = from.Take(from.Length - 1).Aggregate((object)zone, Get);
 				var objects = from[from.Length - 1] == "*" ? of?.GetType().GetFields().Select(f => f.GetValue(of)) : new[] { Get(of, from[from.Length - 1]) };
-				foreach (var go in (objects ?? new object[0]).Select(o => o as GameObject ?? (o as Component)?.gameObject).Where(o => o != null))
+				foreach (var go in (objects ?? new object[0]).Select(o => o as GameObject ?? (o as Component)?.gameObject).Where(o => o != null && o != into))
 				{
 					go.transform.SetParent(into.transform, false);
 					if (go.GetComponents<MonoBehaviour>().Any(c => StartInactive.Contains(c.GetType().Name))) go.SetActive(true); // a manager's screen: shown with its parent
@@ -386,7 +388,7 @@ namespace Player
 		}
 
 
-		// ---- a court scene: the court's scripts, and the hoop's colliders tagged as ShotBallController reads them ----
+		// ---- a court scene: the court's scripts and its floor (the hoop is the main scene's, SharedHoop) ----
 		static readonly Vector3 Hoop = new Vector3(0.0087f, 3.089f, 18.0972f); // GameConstants.HOOP_POSITION
 		// The rim's radius: wide enough for the ball (0.12) on the code's perfect shot (PlayerShotCalculator: 0.045 s a metre
 		// + 0.7 s to the hoop shot target, so it comes in at about 30 degrees) to pass clean.
@@ -401,20 +403,7 @@ namespace Player
 			floor.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 			Add(floor, "FloorBonusTriggerManager");
 
-			Vector3 hoop = Hoop;
-			const float r = Rim, t = 0.02f;
 			Box(court, "Ground", "Collider-Ground", new Vector3(0f, -0.5f, 14f), new Vector3(30f, 1f, 30f), false);
-			Box(court, "Backboard", "Collider-Backboard", hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
-			// the board takes most of a shot's pace (and its friction the sideways pace), so a bank shot (PlayerShotCalculator aims
-			// long, past the board) drops into the hoop
-			court.transform.Find("Backboard").GetComponent<Collider>().material = new PhysicMaterial("Backboard") { bounciness = 0.3f, dynamicFriction = 0.6f };
-			Box(court, "RimLeft", "Collider-Rim", hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
-			Box(court, "RimRight", "Collider-Rim", hoop + new Vector3(r, 0f, 0f), new Vector3(t, t, 2 * r), false);
-			Box(court, "RimFront", "Collider-Rim", hoop + new Vector3(0f, 0f, -r), new Vector3(2 * r, t, t), false);
-			Box(court, "RimBack", "Collider-Rim", hoop + new Vector3(0f, 0f, r), new Vector3(2 * r, t, t), false);
-			Box(court, "NetTop", "Collider-NetTop", hoop + new Vector3(0f, -0.05f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
-			Box(court, "NetSlower", "Collider-NetSlower", hoop + new Vector3(0f, -0.25f, 0f), new Vector3(2 * r - t, 0.1f, 2 * r - t), true);
-			Box(court, "NetBottom", "Collider-NetBottom", hoop + new Vector3(0f, -0.45f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
 
 			WireAll();
 		}
@@ -521,8 +510,10 @@ namespace Player
 			field.SetValue(rules, courts);
 		}
 
-		// The hoop every court shares (EnvironmentZone.sharedHoopGameObject): its first child the hoop's physics (the rim-impact
-		// animator), whose first child the net (the cloth the pause menu stills; tagged Net, where shots hang their colliders).
+		// The hoop every court shares (EnvironmentZone.sharedHoopGameObject, which the code shows for play even where the court
+		// stays hidden, as practice on the court already loaded): its first child the hoop's physics (the rim-impact animator),
+		// whose first child the net (the cloth the pause menu stills; tagged Net, where shots hang their colliders); the board's,
+		// rim's and net's colliders tagged as ShotBallController reads them.
 		static void SharedHoop(GameObject hoop)
 		{
 			hoop.transform.position = Hoop;
@@ -533,6 +524,19 @@ namespace Player
 			net.tag = "Net";
 			net.AddComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[4];
 			net.AddComponent(Type("NetColliderController"));
+
+			const float r = Rim, t = 0.02f;
+			Box(hoop, "Backboard", "Collider-Backboard", Hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
+			// the board takes most of a shot's pace (and its friction the sideways pace), so a bank shot (PlayerShotCalculator aims
+			// long, past the board) drops into the hoop
+			hoop.transform.Find("Backboard").GetComponent<Collider>().material = new PhysicMaterial("Backboard") { bounciness = 0.3f, dynamicFriction = 0.6f };
+			Box(hoop, "RimLeft", "Collider-Rim", Hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
+			Box(hoop, "RimRight", "Collider-Rim", Hoop + new Vector3(r, 0f, 0f), new Vector3(t, t, 2 * r), false);
+			Box(hoop, "RimFront", "Collider-Rim", Hoop + new Vector3(0f, 0f, -r), new Vector3(2 * r, t, t), false);
+			Box(hoop, "RimBack", "Collider-Rim", Hoop + new Vector3(0f, 0f, r), new Vector3(2 * r, t, t), false);
+			Box(hoop, "NetTop", "Collider-NetTop", Hoop + new Vector3(0f, -0.05f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
+			Box(hoop, "NetSlower", "Collider-NetSlower", Hoop + new Vector3(0f, -0.25f, 0f), new Vector3(2 * r - t, 0.1f, 2 * r - t), true);
+			Box(hoop, "NetBottom", "Collider-NetBottom", Hoop + new Vector3(0f, -0.45f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
 		}
 
 		// The avatar's animator controller: what its clips held. Locomotion (first: the default state) is a blend tree over

@@ -3,7 +3,8 @@
 // DontDestroyOnLoad ones) happens at the start of the next frame as in Unity; LoadSceneAsync loads as on a device: one
 // load at a time, taking EngineHost.SceneLoadSeconds of unscaled time (progress rising to 0.9, held there while
 // allowSceneActivation is false), then activates; a LoadScene queued behind it makes it finish at once, as Unity does.
-// UnloadScene destroys the scene's objects at once.
+// A scene being loaded is in the scene list from the load call on (GetSceneAt, GetSceneByName), not yet loaded, as Unity
+// counts it (SceneManager.sceneCount includes the scenes that are loading). UnloadScene destroys the scene's objects at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -134,7 +135,9 @@ namespace UnityEngine.SceneManagement
 		{
 			if (r == null) return null;
 			var op = new AsyncOperation();
-			s_Queue.Add(new Pending { Op = op, Run = () => LoadNow(r, mode), Async = async, Sync = !async });
+			var data = new SceneData { m_Name = r.Name, m_Path = r.Name, m_BuildIndex = r.BuildIndex };
+			s_Loaded.Add(data); // in the list while loading
+			s_Queue.Add(new Pending { Op = op, Run = () => LoadNow(r, mode, data), Async = async, Sync = !async });
 			return async ? op : null;
 		}
 		internal static void ProcessQueue()
@@ -159,15 +162,15 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		internal static Scene LoadNow(Registered r, LoadSceneMode mode)
+		internal static Scene LoadNow(Registered r, LoadSceneMode mode, SceneData data = null)
 		{
 			if (mode == LoadSceneMode.Single)
 			{
 				foreach (var s in s_Loaded.ToArray()) Unload(s, true);
 				Time.levelLoadTime = Time.time;
 			}
-			var data = new SceneData { m_Name = r.Name, m_Path = r.Name, m_BuildIndex = r.BuildIndex, m_Loaded = true };
-			s_Loaded.Add(data);
+			if (data == null) s_Loaded.Add(data = new SceneData { m_Name = r.Name, m_Path = r.Name, m_BuildIndex = r.BuildIndex });
+			data.m_Loaded = true;
 			if (mode == LoadSceneMode.Single || s_Active == null || !s_Active.m_Loaded) s_Active = data;
 			EngineHost.RunBuild(data, r.Build);
 			sceneLoaded?.Invoke(new Scene(data), mode);
@@ -183,7 +186,7 @@ namespace UnityEngine.SceneManagement
 			s.m_Roots.Clear();
 			s.m_Loaded = false;
 			s_Loaded.Remove(s);
-			if (s_Active == s) s_Active = s_Loaded.Count > 0 ? s_Loaded[0] : null;
+			if (s_Active == s) s_Active = s_Loaded.Find(x => x.m_Loaded);
 			sceneUnloaded?.Invoke(new Scene(s));
 			return true;
 		}
