@@ -81,14 +81,15 @@ namespace Game.Tests
 		}
 
 		// J6a: the court's backboard bonuses light up one after another (drawn when the court is chosen: here +3 points at 6 s);
-		// a swipe angled right from the centre spot banks the ball off the board into the hoop and claims it (the tile's 4, +3).
+		// the README's swipe angled right from the centre spot banks the ball off the board into the hoop and claims it (the
+		// tile's 4, +3).
 		[Fact]
 		public void ABankShotOffTheLitBackboardScoresItsBonus()
 		{
 			using (var game = Game.StartReturning(Swiper))
 			{
 				ToTheFirstBonus(game, 19);
-				Swipe(game, 560f, 200f);
+				Swipe(game, 560f, 110f, 300f);
 				Assert.True(game.RunUntil(() => Commands.Texts().Any(t => t.Value == "+7"), 4));
 				Assert.Equal("9", Game.Text("hudManager/playerScore"));
 				Assert.True(game.RunUntil(() => (string)Stats(game)["UserGameData"]["bankShots"] == "1", 60));
@@ -105,7 +106,7 @@ namespace Game.Tests
 			{
 				ToTheFirstBonus(game, 1);
 				Assert.Null(GameObject.Find(Boost));
-				Swipe(game, 560f, 200f);
+				Swipe(game, 560f, 110f, 300f);
 				Assert.True(game.RunUntil(() => GameObject.Find(Boost) != null, 4));
 				game.Run(1.5f); // the avatar takes the next spot
 				int before = int.Parse(Game.Text("hudManager/playerScore"));
@@ -220,11 +221,12 @@ namespace Game.Tests
 			Assert.True(game.RunUntil(() => Game.Text("hudManager/timer") == "0:36", 60));
 		}
 
-		// A straight swipe up that scores from the court's shot spots (6.1 m from the hoop).
-		static void Swipe(Game game, float pixels = 560f, float right = 0f)
+		// A straight swipe up that scores from the court's shot spots (6.1 m from the hoop), at the player's 60 frames a second:
+		// the shot's angle is read three touch samples before the finger lifts (UserInput.handleSwipeGestureLength).
+		static void Swipe(Game game, float pixels = 560f, float right = 0f, float ms = 200f)
 		{
-			var swipe = new Commands.Swipe(540, 300, 540 + right, 300 + pixels, 200);
-			game.RunUntil(() => !swipe.Frame(1f / 30f), 2);
+			var swipe = new Commands.Swipe(540, 300, 540 + right, 300 + pixels, ms);
+			while (swipe.Frame(1f / 60f)) EngineHost.Step(1f / 60f);
 		}
 
 		static System.Collections.Generic.List<string> GameEnd(string name) => Commands.Texts()
