@@ -223,7 +223,7 @@ namespace Player
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
 		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
 		// (`x.*`: every object of x, or of the array x, `*`: the zone's own, but the parent and prefabs), parent (not an object of
-		// the zone: a new object named so) [, the parent's zone: the home screen's loader inside the loading screen] (parent "":
+		// the zone: a new object named so) [, the parent's zone: the home screen's loader inside the loading screen, the court carousel inside the court selection screen] (parent "":
 		// the zone's own object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
 		{
@@ -252,6 +252,7 @@ namespace Player
 			new[] { "M2GLeaderboardZone", "lastWeek.*", "TournamentScreen" },
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 			new[] { "DailyRewardZone", "Lockers.*", "stashShopLocker", "EnvironmentZone" }, // the daily lockers: in the stash's locker room
+			new[] { "HudZone", "practicePlayerInfo.*", "practicePlayerInfo.practiceHUD" }, // the practice score and name in the practice HUD
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker and open-locker-early popups): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
@@ -261,11 +262,12 @@ namespace Player
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
 		// congratulations and its continue button, shown between rounds to a player of the ended round; the home screen's icons,
 		// shown as it appears, DISP_HS_ICONS; an M2G node's reward, shown when it is claimed; the stash's locker room, shown with
-		// the stash): zone (each of the type), field path.
+		// the stash; the practice HUD, shown in practice): zone (each of the type), field path.
 		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
 			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "HomeScreenDisplayZone", "iconHolder.mObj" },
-			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardInfoObj" }, new[] { "EnvironmentZone", "stashShopLocker" } };
+			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardInfoObj" }, new[] { "EnvironmentZone", "stashShopLocker" },
+			new[] { "HudZone", "practicePlayerInfo.practiceHUD" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
 		// a currency burst: 10 images that reach the counter in 1 s).
 		static readonly string[][] Values =
@@ -435,7 +437,7 @@ namespace Player
 		}
 
 
-		// ---- a court scene: the court's scripts, and the hoop's colliders tagged as ShotBallController reads them ----
+		// ---- a court scene: the court's scripts and its floor (the hoop is the main scene's, SharedHoop) ----
 		static readonly Vector3 Hoop = new Vector3(0.0087f, 3.089f, 18.0972f); // GameConstants.HOOP_POSITION
 		// The rim's radius: wide enough for the ball (0.12) on the code's perfect shot (PlayerShotCalculator: 0.045 s a metre
 		// + 0.7 s to the hoop shot target, so it comes in at about 30 degrees) to pass clean.
@@ -450,20 +452,7 @@ namespace Player
 			floor.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 			Add(floor, "FloorBonusTriggerManager");
 
-			Vector3 hoop = Hoop;
-			const float r = Rim, t = 0.02f;
 			Box(court, "Ground", "Collider-Ground", new Vector3(0f, -0.5f, 14f), new Vector3(30f, 1f, 30f), false);
-			Box(court, "Backboard", "Collider-Backboard", hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
-			// the board takes most of a shot's pace (and its friction the sideways pace), so a bank shot (PlayerShotCalculator aims
-			// long, past the board) drops into the hoop
-			court.transform.Find("Backboard").GetComponent<Collider>().material = new PhysicMaterial("Backboard") { bounciness = 0.3f, dynamicFriction = 0.6f };
-			Box(court, "RimLeft", "Collider-Rim", hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
-			Box(court, "RimRight", "Collider-Rim", hoop + new Vector3(r, 0f, 0f), new Vector3(t, t, 2 * r), false);
-			Box(court, "RimFront", "Collider-Rim", hoop + new Vector3(0f, 0f, -r), new Vector3(2 * r, t, t), false);
-			Box(court, "RimBack", "Collider-Rim", hoop + new Vector3(0f, 0f, r), new Vector3(2 * r, t, t), false);
-			Box(court, "NetTop", "Collider-NetTop", hoop + new Vector3(0f, -0.05f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
-			Box(court, "NetSlower", "Collider-NetSlower", hoop + new Vector3(0f, -0.25f, 0f), new Vector3(2 * r - t, 0.1f, 2 * r - t), true);
-			Box(court, "NetBottom", "Collider-NetBottom", hoop + new Vector3(0f, -0.45f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
 
 			WireAll();
 		}
@@ -570,8 +559,10 @@ namespace Player
 			field.SetValue(rules, courts);
 		}
 
-		// The hoop every court shares (EnvironmentZone.sharedHoopGameObject): its first child the hoop's physics (the rim-impact
-		// animator), whose first child the net (the cloth the pause menu stills; tagged Net, where shots hang their colliders).
+		// The hoop every court shares (EnvironmentZone.sharedHoopGameObject, which the code shows for play even where the court
+		// stays hidden, as practice on the court already loaded): its first child the hoop's physics (the rim-impact animator),
+		// whose first child the net (the cloth the pause menu stills; tagged Net, where shots hang their colliders); the board's,
+		// rim's and net's colliders tagged as ShotBallController reads them.
 		static void SharedHoop(GameObject hoop)
 		{
 			hoop.transform.position = Hoop;
@@ -582,6 +573,19 @@ namespace Player
 			net.tag = "Net";
 			net.AddComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[4];
 			net.AddComponent(Type("NetColliderController"));
+
+			const float r = Rim, t = 0.02f;
+			Box(hoop, "Backboard", "Collider-Backboard", Hoop + new Vector3(0f, 0.35f, r + 0.15f), new Vector3(1.8f, 1.05f, 0.05f), false);
+			// the board takes most of a shot's pace (and its friction the sideways pace), so a bank shot (PlayerShotCalculator aims
+			// long, past the board) drops into the hoop
+			hoop.transform.Find("Backboard").GetComponent<Collider>().material = new PhysicMaterial("Backboard") { bounciness = 0.3f, dynamicFriction = 0.6f };
+			Box(hoop, "RimLeft", "Collider-Rim", Hoop + new Vector3(-r, 0f, 0f), new Vector3(t, t, 2 * r), false);
+			Box(hoop, "RimRight", "Collider-Rim", Hoop + new Vector3(r, 0f, 0f), new Vector3(t, t, 2 * r), false);
+			Box(hoop, "RimFront", "Collider-Rim", Hoop + new Vector3(0f, 0f, -r), new Vector3(2 * r, t, t), false);
+			Box(hoop, "RimBack", "Collider-Rim", Hoop + new Vector3(0f, 0f, r), new Vector3(2 * r, t, t), false);
+			Box(hoop, "NetTop", "Collider-NetTop", Hoop + new Vector3(0f, -0.05f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
+			Box(hoop, "NetSlower", "Collider-NetSlower", Hoop + new Vector3(0f, -0.25f, 0f), new Vector3(2 * r - t, 0.1f, 2 * r - t), true);
+			Box(hoop, "NetBottom", "Collider-NetBottom", Hoop + new Vector3(0f, -0.45f, 0f), new Vector3(2 * r - t, 0.06f, 2 * r - t), true);
 		}
 
 		// The avatar's animator controller: what its clips held. Locomotion (first: the default state) is a blend tree over
