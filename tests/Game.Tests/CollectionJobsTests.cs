@@ -360,14 +360,19 @@ namespace Game.Tests
 		[Fact]
 		public void AfterTwoLossesTheCoachAdvisesOnTheBallAndOpensTheStash() // J37
 		{
-			using (var game = Game.Start())
+			using (var game = Game.StartReturning(s => { s["selectedUniversityId"] = "UNIV1"; s["xp"] = "1050"; }))
 			{
+				var me = game.Server.Store.Users.Single(); // five matches played, the offers of the match's end taken
+				me["profile"]["UserGameData"]["losses"] = "5";
+				foreach (var offer in me["profile"]["PromotionsInfo"]) offer["hasClaimed"] = "1";
+				game.Server.Store.Save(me);
+				game.Launch();
 				Assert.True(game.ReachHome());
-				// the last two matches, at the street court, were losses; then the match end's step
-				Stats.LastPlayedArena = 0;
-				PlayerPrefs.SetInt(PrefsConsts.currentLooseStreak, 2);
-				Commands.Call("GameEndManager", "checkAndShowCourtBallPopup", "false", "6");
-				Assert.True(game.RunUntil(() => Game.Text("CoachMsgManager/description")?.StartsWith("I THINK YOU'VE GRADUATED FROM THAT") == true));
+				PlayerPrefs.SetInt(PrefsConsts.currentLooseStreak, 1); // the last one lost on this phone
+				game.Server.BotWaitSeconds = 0.5;
+				Courts(game, "arena_preafab_0/Title");
+				Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected"); // vs the bot at the street court, no shot: a second loss
+				Assert.True(game.RunUntil(() => Game.Text("CoachMsgManager/description")?.StartsWith("I THINK YOU'VE GRADUATED FROM THAT") == true, 150));
 				Assert.Contains("FAST BREAK", Game.Text("CoachMsgManager/description"));
 				Commands.Call("CoachMsgManager", "onStashClicked");
 				game.Run(1);

@@ -423,6 +423,7 @@ public class GameEndManager : BMonoBehaviour ,IGameResultStatus, ILevelChangeLis
 					purchaseFirstBagTriggered = PromotionsManager.Instance.triggerPromotion(PromotionsConst.L_MATCH_END_SCREEN);
 					popupShown = purchaseFirstBagTriggered;
 				}
+				checkAndShowCourtBallPopup(popupShown, totalmatches);
 			}
 			showHomeBtnPanel(true);
 		}
