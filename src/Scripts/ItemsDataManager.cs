@@ -2091,6 +2091,10 @@ namespace com.quavovel.bball.data
           }
 
         }
+        else
+        {
+          returnType = (T)Convert.ChangeType(new BagItemWeightage.gearInfo[0], typeof(T));
+        }
 
         return returnType;
       }

@@ -311,9 +311,12 @@ namespace Game.Tests
 				Assert.True(Commands.Click(menu + "infoBtn"));
 				Assert.Equal("COMPARE BALLS", Game.Text(popup + "heading"));
 				Assert.Equal(new[] { "MONEY BALL", "FAST BREAK" }, Commands.Texts().Where(t => t.Key.EndsWith(popup + "cardName")).Select(t => t.Value));
+				var gearErrors = new System.Collections.Generic.List<string>();
+				Application.logMessageReceived += (message, stack, type) => { if (stack.Contains("GearManager")) gearErrors.Add(message); };
 				Commands.Call("StashManager", "onGearBtnClick", "true");
 				Commands.Call("StashManager", "showJersey");
 				game.Run(1);
+				Assert.Empty(gearErrors); // each kind of card, one with no gear too
 				Tap(c => c.gInfo?.gearId == "1C" && c.gInfo.gearItemtype == GearItemType.JERSEY);
 				Assert.True(Commands.Click(menu + "useBtn"));
 				Commands.Call("StashManager", "onPlayerBtnClick", "true");
