@@ -259,16 +259,23 @@ namespace Game.Tests
 				Commands.Call("CurrencyManager", "subtractCurrency", "HARD", "50"); // what a 50-diamond purchase spends
 				Commands.Call("GameUIManager", "onAchievementsClick", "false");
 				game.Run(1);
-				var spend = EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager>())
-					.Single(m => m != null && m.gameObject.activeInHierarchy && m.mZone.Description.text == "SPEND 50 DIAMONDS");
+				var spend = Achievement("SPEND DIAMONDS");
 				Assert.Equal("50/50", spend.mZone.Requirement.text);
 				int creds = Stats.SoftCurrency;
 				spend.ClaimRewardFromAchievement(); // its claim button
 				Assert.True(game.RunUntil(() => Stats.SoftCurrency == creds + 200));
+				Commands.Call("AchievementUIManager", "CancelButtonClicked"); // its rows go with the screen; opened again, each row shows its own
+				Assert.Null(Achievement("SPEND DIAMONDS"));
+				Commands.Call("GameUIManager", "onAchievementsClick", "false");
+				Assert.Equal("SPEND 500 DIAMONDS", Achievement("SPEND DIAMONDS").mZone.Description.text);
 				Leave(game);
 				Assert.Equal((creds + 200).ToString(), Stored(game, "softCurrency"));
 			}
 		}
+
+		static com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager Achievement(string name) => EngineHost.GameObjects
+			.Select(g => g.GetComponent<com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager>())
+			.SingleOrDefault(m => m != null && m.gameObject.activeInHierarchy && m.mZone.Name?.text == name);
 
 		// A card of the stash as the player taps it (every card's button lies at the same path).
 		static void Tap(Func<com.quavovel.bball.ui.BallCellZone, bool> card) => EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.BallCellZone>())

@@ -70,6 +70,7 @@ namespace Game.Tests
 				Swipe(game);
 				game.Run(3);
 				Assert.Equal("6", Game.Text("hudManager/playerScore"));
+				Assert.Equal(6, DashboardManager.Instance.dashboardInfo.UserProfileData.AchievementStatusData.AchievementStatus[1].Progress); // J36: POINTS IN ONE GAME
 
 				string clock = Game.Text("hudManager/timer");
 				Commands.Call("GameUIManager", "onPauseClick", "true");

@@ -54,13 +54,13 @@ namespace com.quavovel.bball.ui.achievement
             }
             else
             {
-                for (int i = mZone.Content.transform.childCount, j = index; j < i; j++)
+                for (int i = mZone.Content.transform.childCount, j = index, k = 0; j < i; j++, k++)
                 {
-                    if (Singleton<UIManager>.Instance.getAchievementData<Achievements>(achDataRetType.dataInfoContainer, j).Name.ToLower().Contains("championship"))
+                    if (Singleton<UIManager>.Instance.getAchievementData<Achievements>(achDataRetType.dataInfoContainer, k).Name.ToLower().Contains("championship"))
                     {
-                        j = j - 1;
+                        k = k + 1;
                     }
-                    InitializeValues(mZone.Content.transform.GetChild(j).gameObject, j);
+                    InitializeValues(mZone.Content.transform.GetChild(j).gameObject, k);
                 }
             }
         }

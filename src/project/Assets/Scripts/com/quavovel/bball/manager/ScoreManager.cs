@@ -142,6 +142,9 @@ namespace com.quavovel.bball.manager {
 			if(pType == PlayerType.USER && BManager<GameManager>.Instance != null && BManager<GameManager>.Instance.getGameType() == GameType.MULTIPLAYER) {
 				BManager<GameManager>.Instance.sendOtherMessage(SocketConst.OTHER_MSG_SCORE + "," + scoreInfo.score + ",SCORE");
 			}
+			if(pType == PlayerType.USER && BManager<GameManager>.Instance != null) {
+				Singleton<AllListeners>.Instance.achievementController.ForEach(x => x.handleInGameAchievements(shotType, scoreInfo.currentStreak, BManager<GameManager>.Instance.mode, scoreInfo.score));
+			}
 
 			onScoreUpdated(scoreInfo);
 		}
