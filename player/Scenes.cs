@@ -236,6 +236,8 @@ namespace Player
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 			new[] { "AchievementUIZone", "Content", "AchievementUIPanel" }, // the achievements' rows in their screen's panel
+			new[] { "FBPWFuiZone", "friendsPanel.content", "friendsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "inboxPanel.content", "inboxPanel.scrollViewParent" },
+			new[] { "FBPWFuiZone", "giftsPanel.content", "giftsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "invitePanel.content", "invitePanel.scrollViewParent" }, // each friends tab's rows in its own scroll view
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker popup): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },

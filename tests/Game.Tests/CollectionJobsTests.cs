@@ -22,6 +22,7 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("FB_USER", "1001:Ann Lee");
 			Environment.SetEnvironmentVariable("FB_FRIENDS", "1002:Bob Ray");
+			Environment.SetEnvironmentVariable("FB_INVITABLE_FRIENDS", "2001:Cy Dee,2002:Di Eck");
 			try
 			{
 				using (var game = Game.Start())
@@ -38,10 +39,20 @@ namespace Game.Tests
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
-					const string row = "Canvas/FBPWFuiManager/content/panelPrefab(Clone):FBPWFprefabManager";
+					const string row = "Canvas/FBPWFuiManager/scrollViewParent/content/panelPrefab(Clone):FBPWFprefabManager";
 					Assert.Equal("Bob Ray", Game.Text("panelPrefab(Clone)/myName"));
 					Commands.Call(row, "GiftButtonClicked");
 					Assert.True(game.RunUntil(() => game.Server.Store.Gifts.Count == 1));
+					// an invite to the friends who don't play, one of them left out
+					string invite = null;
+					Application.logMessageReceived += (message, stack, type) => { if (message.StartsWith("AppRequestCallback")) invite = message; };
+					Commands.Call("FBPWFuiManager", "InviteClicked");
+					game.Run(1);
+					Assert.Equal(new[] { "Cy Dee", "Di Eck" }, Commands.Texts().Where(t => t.Key.EndsWith("panelPrefabInvite(Clone)/myName")).Select(t => t.Value));
+					Commands.Call("Canvas/FBPWFuiManager/scrollViewParent/content/panelPrefabInvite(Clone):FBPWFprefabManager", "OnClicked");
+					Assert.True(Commands.Click("Canvas/FBPWFuiManager/okButton"));
+					Assert.Contains("\"to\":[\"2001\"]", invite);
+					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					Commands.Call(row, "PlayButtonClicked");
 					Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected");
 					Assert.True(Game.InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
@@ -55,6 +66,7 @@ namespace Game.Tests
 			{
 				Environment.SetEnvironmentVariable("FB_USER", null);
 				Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+				Environment.SetEnvironmentVariable("FB_INVITABLE_FRIENDS", null);
 			}
 		}
 
@@ -87,7 +99,7 @@ namespace Game.Tests
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
-					Commands.Call("Canvas/FBPWFuiManager/content/panelPrefab(Clone):FBPWFprefabManager", "PlayButtonClicked");
+					Commands.Call("Canvas/FBPWFuiManager/scrollViewParent/content/panelPrefab(Clone):FBPWFprefabManager", "PlayButtonClicked");
 					Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected");
 					MatchJobsTests.Tell(bob, string.Concat(Enumerable.Repeat("wait 1\nshow\n", 5)));
 					Assert.True(Game.InRealTime(() => seen.ToString().Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee"), 30));

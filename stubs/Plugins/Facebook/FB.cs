@@ -1,10 +1,10 @@
 // Stands in for the Facebook SDK for Unity 7.x (Facebook.Unity: FB, AccessToken, HttpMethod, OGActionType, the result
 // interfaces): a plain sign-in stand-in with no network.
 // The Facebook account on the device is given by the setting FB_USER="id:name" (optionally "id:name:email"; friends
-// who play in FB_FRIENDS="id:name,id:name"); a test sets them before it starts the game (read again after each
-// EngineHost.Reset). Without an account every login is cancelled and FB.IsLoggedIn stays false; with one, the game's
-// login signs it in (the token is kept in PlayerPrefs, so FB.Init restores it on the next run, as the SDK does). Graph
-// calls answer from that account.
+// who play in FB_FRIENDS="id:name,id:name", friends who don't in FB_INVITABLE_FRIENDS, alike); a test sets them before
+// it starts the game (read again after each EngineHost.Reset). Without an account every login is cancelled and
+// FB.IsLoggedIn stays false; with one, the game's login signs it in (the token is kept in PlayerPrefs, so FB.Init
+// restores it on the next run, as the SDK does). Graph calls answer from that account.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,6 +51,7 @@ namespace Facebook.Unity
 		{
 			public string id, name, email;
 			public List<KeyValuePair<string, string>> friends = new List<KeyValuePair<string, string>>();
+			public List<KeyValuePair<string, string>> invitable = new List<KeyValuePair<string, string>>();
 			public string firstName { get { int sp = name.IndexOf(' '); return sp < 0 ? name : name.Substring(0, sp); } }
 			public string lastName { get { int sp = name.IndexOf(' '); return sp < 0 ? string.Empty : name.Substring(sp + 1); } }
 		}
@@ -92,17 +93,19 @@ namespace Facebook.Unity
 						account = new Account { id = parts[0].Trim(), name = parts.Length > 1 ? parts[1].Trim() : parts[0].Trim() };
 						account.email = parts.Length > 2 ? parts[2].Trim() : account.id + "@facebook.example";
 						string friends = Environment.GetEnvironmentVariable("FB_FRIENDS");
-						if (!string.IsNullOrEmpty(friends)) foreach (string f in friends.Split(',')) AddFriend(account, f);
+						if (!string.IsNullOrEmpty(friends)) foreach (string f in friends.Split(',')) AddFriend(account.friends, f);
+						string invitable = Environment.GetEnvironmentVariable("FB_INVITABLE_FRIENDS");
+						if (!string.IsNullOrEmpty(invitable)) foreach (string f in invitable.Split(',')) AddFriend(account.invitable, f);
 					}
 				}
 				return account;
 			}
 		}
 
-		static void AddFriend(Account a, string f)
+		static void AddFriend(List<KeyValuePair<string, string>> list, string f)
 		{
 			string[] p = f.Split(new[] { ':' }, 2);
-			if (p[0].Trim().Length > 0) a.friends.Add(new KeyValuePair<string, string>(p[0].Trim(), p.Length > 1 ? p[1].Trim() : p[0].Trim()));
+			if (p[0].Trim().Length > 0) list.Add(new KeyValuePair<string, string>(p[0].Trim(), p.Length > 1 ? p[1].Trim() : p[0].Trim()));
 		}
 
 		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
@@ -225,7 +228,12 @@ namespace Facebook.Unity
 				return new Dictionary<string, object> { { "data", data }, { "summary", new Dictionary<string, object> { { "total_count", (long)data.Count } } } };
 			}
 			if (path == "me/invitable_friends" && method == HttpMethod.GET)
-				return new Dictionary<string, object> { { "data", new List<object>() } };
+			{
+				// each with its name and picture, whatever fields are asked for (the game asks "?limit=5000,fields=...")
+				List<object> data = new List<object>();
+				foreach (KeyValuePair<string, string> f in a.invitable) data.Add(Person(f.Key, f.Value, null, new List<string> { "id", "name", "picture" }));
+				return new Dictionary<string, object> { { "data", data } };
+			}
 			if (path == "me/scores" && method == HttpMethod.POST)
 			{
 				long score;
