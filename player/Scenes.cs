@@ -236,6 +236,7 @@ namespace Player
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.*", "specialRewardMatch" }, // an M2G node's popup: its reward panel apart from its match panel (both have a claimBtn)
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 			new[] { "AchievementUIZone", "Content", "AchievementUIPanel" }, // the achievements' rows in their screen's panel
+			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "infoPanel.mObj" }, // the find-the-rival screen in the info panel, whose screens going home hides
 			new[] { "FBPWFuiZone", "friendsPanel.content", "friendsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "inboxPanel.content", "inboxPanel.scrollViewParent" },
 			new[] { "FBPWFuiZone", "giftsPanel.content", "giftsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "invitePanel.content", "invitePanel.scrollViewParent" }, // each friends tab's rows in its own scroll view
 		};
@@ -244,8 +245,10 @@ namespace Player
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" } };
 		// Objects the code shows when their moment comes and a scene keeps hidden till then (the match's quit button, shown with
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
-		// congratulations and its continue button, shown between rounds to a player of the ended round): zone, field path.
-		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
+		// congratulations and its continue button, shown between rounds to a player of the ended round; the find-the-rival
+		// screen, shown when a court is chosen): zone, field path.
+		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival" },
+			new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
 			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" } };
 		// Numbers set in the inspector that the code never sets: class, field, value (the home screen's fade-in: alpha a frame;
@@ -357,7 +360,6 @@ namespace Player
 				if (go.scene == main && go.transform.parent != null && !IsUnder(go, "Prefabs") && (n.EndsWith("popup") || (empty && (n.EndsWith("panel") || n.EndsWith("screen")))))
 					go.SetActive(false);
 			}
-			foreach (var h in StartHidden) Path(h[1].Split('.'), Comp(h[0]))?.SetActive(false);
 			foreach (var inside in Inside)
 				foreach (var zone in EngineHost.GameObjects.ToList().Select(g => g.GetComponent(Type(inside[0]))).Where(z => z != null))
 			{
@@ -371,6 +373,7 @@ namespace Player
 					if (go.GetComponents<MonoBehaviour>().Any(c => StartInactive.Contains(c.GetType().Name))) go.SetActive(true); // a manager's screen: shown with its parent
 				}
 			}
+			foreach (var h in StartHidden) Path(h[1].Split('.'), Comp(h[0]))?.SetActive(false);
 			foreach (var w in Wired)
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
 				{

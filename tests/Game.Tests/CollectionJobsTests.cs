@@ -71,7 +71,8 @@ namespace Game.Tests
 		}
 
 		// J16 accepted: the challenge's buttons work outside home (FBFriendManager.pwfChalDeclineMode: AUTO once a court is chosen,
-		// NONE at home). Bob, past the tutorial, is looking for a rival when Ann's challenge comes; he accepts and they meet.
+		// NONE at home). Bob, past the tutorial, is looking for a rival when Ann's challenge comes, as the hub answers his search
+		// with a bot; he accepts over the bot's curtain, and both matches start.
 		[Fact]
 		public void AFriendLookingForARivalAcceptsTheChallengeAndBothMeetInAMatch()
 		{
@@ -83,11 +84,12 @@ namespace Game.Tests
 			{
 				using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
 				{
-					game.Server.BotWaitSeconds = 120; // no bot: Bob keeps looking
+					game.Server.BotWaitSeconds = 120; // no bot yet: Bob keeps looking
 					game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 3\nquit\n", seen).WaitForExit(60000);
 					var bobUser = game.Server.Store.Users.Single(u => (string)u["profile"]["UserStats"]["ftue"] == "1");
 					bobUser["profile"]["UserStats"]["ftue"] = "0";
 					bobUser["profile"]["UserStats"]["selectedUniversityId"] = "UNIV1";
+					bobUser["profile"]["UserStats"]["shootMode"] = "0"; // a shoot mode chosen: his search reaches the hub
 					game.Server.Store.Save(bobUser);
 					System.IO.Directory.Delete(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(game.PlayerData), "bob"), true);
 					bob = game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 10\ncall SettingsManager.fbButtonPressed\nwait 3\ncall HomeScreenDisplayManager.onPlayBtnClick\n"
@@ -99,14 +101,19 @@ namespace Game.Tests
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
+					game.Server.BotWaitSeconds = 0; // the hub answers Bob's search with a bot as Ann's challenge comes
 					Commands.Call("Canvas/FBPWFuiManager/scrollViewParent/content/panelPrefab(Clone):FBPWFprefabManager", "PlayButtonClicked");
 					Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected");
-					MatchJobsTests.Tell(bob, string.Concat(Enumerable.Repeat("wait 1\nshow\n", 5)));
-					Assert.True(Game.InRealTime(() => seen.ToString().Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee"), 30));
-					MatchJobsTests.Tell(bob, "click Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
+					int from = seen.Length;
+					MatchJobsTests.Tell(bob, "wait 6.5\nshow\nclick Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
 					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 60));
 					Assert.Equal("BOB", Game.Text("hudManager/rivalName_InGame"));
 					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: ANN"), 30));
+					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/timer: 0:3"), 30)); // Bob's clock runs too
+					string shown = seen.ToString().Substring(from);
+					shown = shown.Substring(0, shown.IndexOf("-- panels")); // Bob's screen as he tapped: the challenge over the bot's curtain
+					Assert.Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee", shown);
+					Assert.Contains("findRivalManager/Level_Text: LVL", shown);
 				}
 			}
 			finally
