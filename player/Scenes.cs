@@ -253,6 +253,10 @@ namespace Player
 			new[] { "M2GManager", "m2gBracketManager", "m2GContent", "M2GMapZone" }, // the M2G brackets: in the map's content, shown with the map, which scrolls to their stadium
 			new[] { "DailyRewardZone", "Lockers.*", "stashShopLocker", "EnvironmentZone" }, // the daily lockers: in the stash's locker room
 			new[] { "HudZone", "practicePlayerInfo.*", "practicePlayerInfo.practiceHUD" }, // the practice score and name in the practice HUD
+			new[] { "AchievementUIZone", "Content", "AchievementUIPanel" }, // the achievements' rows in their screen's panel
+			new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival", "infoPanel.mObj" }, // the find-the-rival screen in the info panel, whose screens going home hides
+			new[] { "FBPWFuiZone", "friendsPanel.content", "friendsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "inboxPanel.content", "inboxPanel.scrollViewParent" },
+			new[] { "FBPWFuiZone", "giftsPanel.content", "giftsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "invitePanel.content", "invitePanel.scrollViewParent" }, // each friends tab's rows in its own scroll view
 		};
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker and open-locker-early popups): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
@@ -262,8 +266,10 @@ namespace Player
 		// the pause menu; the backboard bonus's claim text; the boost button, shown when the streak meter is full; the 3PC round's
 		// congratulations and its continue button, shown between rounds to a player of the ended round; the home screen's icons,
 		// shown as it appears, DISP_HS_ICONS; an M2G node's reward, shown when it is claimed; the stash's locker room, shown with
-		// the stash; the practice HUD, shown in practice): zone (each of the type), field path.
-		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "BackboardVfxZone", "backboardBonusClaimText" },
+		// the stash; the practice HUD, shown in practice; the find-the-rival
+		// screen, shown when a court is chosen): zone (each of the type), field path.
+		static readonly string[][] StartHidden = { new[] { "GameUIZone", "pMPanel.quitButton" }, new[] { "GameUIZone", "infoPanel.playPanel.FindTheRival" },
+			new[] { "BackboardVfxZone", "backboardBonusClaimText" },
 			new[] { "HudZone", "streakMeter.boostBtn" }, new[] { "ThreePCInfoPopupZone", "roundInfoPanel.congratzContainer" },
 			new[] { "ThreePCInfoPopupZone", "roundInfoPanel.continueBtn" }, new[] { "HomeScreenDisplayZone", "iconHolder.mObj" },
 			new[] { "M2GMatchInfoZone", "playSpecialRewardMatch.rewardInfoObj" }, new[] { "EnvironmentZone", "stashShopLocker" },
@@ -392,8 +398,6 @@ namespace Player
 				if (go.scene == main && go.transform.parent != null && !IsUnder(go, "Prefabs") && (n.EndsWith("popup") || (empty && (n.EndsWith("panel") || n.EndsWith("screen")))))
 					go.SetActive(false);
 			}
-			foreach (var h in StartHidden)
-				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(h[0]))).Where(z => z != null).ToList()) Path(h[1].Split('.'), zone)?.SetActive(false);
 			foreach (var inside in Inside)
 				foreach (var zone in EngineHost.GameObjects.ToList().Select(g => g.GetComponent(Type(inside[0]))).Where(z => z != null))
 			{
@@ -408,6 +412,8 @@ namespace Player
 					if (go.GetComponents<MonoBehaviour>().Any(c => StartInactive.Contains(c.GetType().Name))) go.SetActive(true); // a manager's screen: shown with its parent
 				}
 			}
+			foreach (var h in StartHidden)
+				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(h[0]))).Where(z => z != null).ToList()) Path(h[1].Split('.'), zone)?.SetActive(false);
 			foreach (var w in Wired)
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(w[0]))).Where(c => c != null).ToList())
 				{

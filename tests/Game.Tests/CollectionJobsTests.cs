@@ -22,6 +22,7 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("FB_USER", "1001:Ann Lee");
 			Environment.SetEnvironmentVariable("FB_FRIENDS", "1002:Bob Ray");
+			Environment.SetEnvironmentVariable("FB_INVITABLE_FRIENDS", "2001:Cy Dee,2002:Di Eck");
 			try
 			{
 				using (var game = Game.Start())
@@ -38,10 +39,20 @@ namespace Game.Tests
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
-					const string row = "Canvas/FBPWFuiManager/content/panelPrefab(Clone):FBPWFprefabManager";
+					const string row = "Canvas/FBPWFuiManager/scrollViewParent/content/panelPrefab(Clone):FBPWFprefabManager";
 					Assert.Equal("Bob Ray", Game.Text("panelPrefab(Clone)/myName"));
 					Commands.Call(row, "GiftButtonClicked");
 					Assert.True(game.RunUntil(() => game.Server.Store.Gifts.Count == 1));
+					// an invite to the friends who don't play, one of them left out
+					string invite = null;
+					Application.logMessageReceived += (message, stack, type) => { if (message.StartsWith("AppRequestCallback")) invite = message; };
+					Commands.Call("FBPWFuiManager", "InviteClicked");
+					game.Run(1);
+					Assert.Equal(new[] { "Cy Dee", "Di Eck" }, Commands.Texts().Where(t => t.Key.EndsWith("panelPrefabInvite(Clone)/myName")).Select(t => t.Value));
+					Commands.Call("Canvas/FBPWFuiManager/scrollViewParent/content/panelPrefabInvite(Clone):FBPWFprefabManager", "OnClicked");
+					Assert.True(Commands.Click("Canvas/FBPWFuiManager/okButton"));
+					Assert.Contains("\"to\":[\"2001\"]", invite);
+					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					Commands.Call(row, "PlayButtonClicked");
 					Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected");
 					Assert.True(Game.InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
@@ -55,11 +66,13 @@ namespace Game.Tests
 			{
 				Environment.SetEnvironmentVariable("FB_USER", null);
 				Environment.SetEnvironmentVariable("FB_FRIENDS", null);
+				Environment.SetEnvironmentVariable("FB_INVITABLE_FRIENDS", null);
 			}
 		}
 
 		// J16 accepted: the challenge's buttons work outside home (FBFriendManager.pwfChalDeclineMode: AUTO once a court is chosen,
-		// NONE at home). Bob, past the tutorial, is looking for a rival when Ann's challenge comes; he accepts and they meet.
+		// NONE at home). Bob, past the tutorial, is looking for a rival when Ann's challenge comes, as the hub answers his search
+		// with a bot; he accepts over the bot's curtain, and both matches start.
 		[Fact]
 		public void AFriendLookingForARivalAcceptsTheChallengeAndBothMeetInAMatch()
 		{
@@ -71,11 +84,12 @@ namespace Game.Tests
 			{
 				using (var game = Game.StartReturning(s => s["selectedUniversityId"] = "UNIV1"))
 				{
-					game.Server.BotWaitSeconds = 120; // no bot: Bob keeps looking
+					game.Server.BotWaitSeconds = 120; // no bot yet: Bob keeps looking
 					game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 8\ncall TermsandConditonManager.OnAcceptClicked\nwait 3\nquit\n", seen).WaitForExit(60000);
 					var bobUser = game.Server.Store.Users.Single(u => (string)u["profile"]["UserStats"]["ftue"] == "1");
 					bobUser["profile"]["UserStats"]["ftue"] = "0";
 					bobUser["profile"]["UserStats"]["selectedUniversityId"] = "UNIV1";
+					bobUser["profile"]["UserStats"]["shootMode"] = "0"; // a shoot mode chosen: his search reaches the hub
 					game.Server.Store.Save(bobUser);
 					System.IO.Directory.Delete(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(game.PlayerData), "bob"), true);
 					bob = game.Phone("bob", "1002:Bob Ray", "1001:Ann Lee", "wait 10\ncall SettingsManager.fbButtonPressed\nwait 3\ncall HomeScreenDisplayManager.onPlayBtnClick\n"
@@ -87,14 +101,19 @@ namespace Game.Tests
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
-					Commands.Call("Canvas/FBPWFuiManager/content/panelPrefab(Clone):FBPWFprefabManager", "PlayButtonClicked");
+					game.Server.BotWaitSeconds = 0; // the hub answers Bob's search with a bot as Ann's challenge comes
+					Commands.Call("Canvas/FBPWFuiManager/scrollViewParent/content/panelPrefab(Clone):FBPWFprefabManager", "PlayButtonClicked");
 					Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected");
-					MatchJobsTests.Tell(bob, string.Concat(Enumerable.Repeat("wait 1\nshow\n", 5)));
-					Assert.True(Game.InRealTime(() => seen.ToString().Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee"), 30));
-					MatchJobsTests.Tell(bob, "click Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
+					int from = seen.Length;
+					MatchJobsTests.Tell(bob, "wait 6.5\nshow\nclick Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
 					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 60));
 					Assert.Equal("BOB", Game.Text("hudManager/rivalName_InGame"));
 					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: ANN"), 30));
+					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/timer: 0:3"), 30)); // Bob's clock runs too
+					string shown = seen.ToString().Substring(from);
+					shown = shown.Substring(0, shown.IndexOf("-- panels")); // Bob's screen as he tapped: the challenge over the bot's curtain
+					Assert.Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee", shown);
+					Assert.Contains("findRivalManager/Level_Text: LVL", shown);
 				}
 			}
 			finally
@@ -263,16 +282,23 @@ namespace Game.Tests
 				Commands.Call("CurrencyManager", "subtractCurrency", "HARD", "50"); // what a 50-diamond purchase spends
 				Commands.Call("GameUIManager", "onAchievementsClick", "false");
 				game.Run(1);
-				var spend = EngineHost.GameObjects.Select(g => g.GetComponent<com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager>())
-					.Single(m => m != null && m.gameObject.activeInHierarchy && m.mZone.Description.text == "SPEND 50 DIAMONDS");
+				var spend = Achievement("SPEND DIAMONDS");
 				Assert.Equal("50/50", spend.mZone.Requirement.text);
 				int creds = Stats.SoftCurrency;
 				spend.ClaimRewardFromAchievement(); // its claim button
 				Assert.True(game.RunUntil(() => Stats.SoftCurrency == creds + 200));
+				Commands.Call("AchievementUIManager", "CancelButtonClicked"); // its rows go with the screen; opened again, each row shows its own
+				Assert.Null(Achievement("SPEND DIAMONDS"));
+				Commands.Call("GameUIManager", "onAchievementsClick", "false");
+				Assert.Equal("SPEND 500 DIAMONDS", Achievement("SPEND DIAMONDS").mZone.Description.text);
 				Leave(game);
 				Assert.Equal((creds + 200).ToString(), Stored(game, "softCurrency"));
 			}
 		}
+
+		static com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager Achievement(string name) => EngineHost.GameObjects
+			.Select(g => g.GetComponent<com.quavovel.bball.ui.achievement.AchievementPanelPrefabManager>())
+			.SingleOrDefault(m => m != null && m.gameObject.activeInHierarchy && m.mZone.Name?.text == name);
 
 		// A card of the stash as the player taps it: every card's button lies at the same path, this one the n-th there.
 		static void Tap(Func<com.quavovel.bball.ui.BallCellZone, bool> card)
@@ -321,9 +347,12 @@ namespace Game.Tests
 				Assert.True(Commands.Click(menu + "infoBtn"));
 				Assert.Equal("COMPARE BALLS", Game.Text(popup + "heading"));
 				Assert.Equal(new[] { "MONEY BALL", "FAST BREAK" }, Commands.Texts().Where(t => t.Key.EndsWith(popup + "cardName")).Select(t => t.Value));
+				var gearErrors = new System.Collections.Generic.List<string>();
+				Application.logMessageReceived += (message, stack, type) => { if (stack.Contains("GearManager")) gearErrors.Add(message); };
 				Commands.Call("StashManager", "onGearBtnClick", "true");
 				Commands.Call("StashManager", "showJersey");
 				game.Run(1);
+				Assert.Empty(gearErrors); // each kind of card, one with no gear too
 				Tap(c => c.gInfo?.gearId == "1C" && c.gInfo.gearItemtype == GearItemType.JERSEY);
 				Assert.True(Commands.Click(menu + "useBtn"));
 				Commands.Call("StashManager", "onPlayerBtnClick", "true");
@@ -370,14 +399,19 @@ namespace Game.Tests
 		[Fact]
 		public void AfterTwoLossesTheCoachAdvisesOnTheBallAndOpensTheStash() // J37
 		{
-			using (var game = Game.Start())
+			using (var game = Game.StartReturning(s => { s["selectedUniversityId"] = "UNIV1"; s["xp"] = "1050"; }))
 			{
+				var me = game.Server.Store.Users.Single(); // five matches played, the offers of the match's end taken
+				me["profile"]["UserGameData"]["losses"] = "5";
+				foreach (var offer in me["profile"]["PromotionsInfo"]) offer["hasClaimed"] = "1";
+				game.Server.Store.Save(me);
+				game.Launch();
 				Assert.True(game.ReachHome());
-				// the last two matches, at the street court, were losses; then the match end's step
-				Stats.LastPlayedArena = 0;
-				PlayerPrefs.SetInt(PrefsConsts.currentLooseStreak, 2);
-				Commands.Call("GameEndManager", "checkAndShowCourtBallPopup", "false", "6");
-				Assert.True(game.RunUntil(() => Game.Text("CoachMsgManager/description")?.StartsWith("I THINK YOU'VE GRADUATED FROM THAT") == true));
+				PlayerPrefs.SetInt(PrefsConsts.currentLooseStreak, 1); // the last one lost on this phone
+				game.Server.BotWaitSeconds = 0.5;
+				Courts(game, "arena_preafab_0/Title");
+				Commands.Call(MatchJobsTests.Card + ":ArenaPrefabManager", "OnArenaSelected"); // vs the bot at the street court, no shot: a second loss
+				Assert.True(game.RunUntil(() => Game.Text("CoachMsgManager/description")?.StartsWith("I THINK YOU'VE GRADUATED FROM THAT") == true, 150));
 				Assert.Contains("FAST BREAK", Game.Text("CoachMsgManager/description"));
 				Commands.Call("CoachMsgManager", "onStashClicked");
 				game.Run(1);
