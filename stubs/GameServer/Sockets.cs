@@ -110,7 +110,9 @@ namespace GameServerStub
 			hubTimer.Dispose();
 			List<Client> all;
 			lock (sync) all = clients.ToList();
-			foreach (Client c in all) c.Ws.Abort();
+			foreach (Client c in all)
+				try { c.Ws.Abort(); }
+				catch (NullReferenceException) { } // its request already ended (Kestrel has let its context go)
 		}
 
 		/// <summary>Handles one Engine.IO packet; false ends the connection.</summary>
