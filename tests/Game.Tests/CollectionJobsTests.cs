@@ -58,8 +58,8 @@ namespace Game.Tests
 					Assert.True(Game.InRealTime(() => Game.Text("declineRequestMsg(Clone)") == "BOB DECLINED YOUR REQUEST!", 60));
 					bob.Kill(true);
 					bob.WaitForExit();
-					Assert.Contains("Canvas/fbPWFChallengeUIManager(Clone)/userName: Ann Lee", seen.ToString());
-					Assert.Contains("Canvas/fbPWFChallengeUIManager(Clone)/challengeArenaName: STREET COURT", seen.ToString());
+					Assert.Contains("Canvas/fbPWFChallengeUIManager(Clone)/userName: Ann Lee", Game.Read(seen));
+					Assert.Contains("Canvas/fbPWFChallengeUIManager(Clone)/challengeArenaName: STREET COURT", Game.Read(seen));
 				}
 			}
 			finally
@@ -97,7 +97,7 @@ namespace Game.Tests
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					game.Run(0.5f);
 					Assert.True(Commands.Click("Canvas/FbLoginPopup(Clone)/OkButton"));
-					Assert.True(Game.InRealTime(() => Singleton<FBFriendManager>.Instance.friendList_Online.Contains("1002") && seen.ToString().Contains("findRivalManager/Searching"), 60));
+					Assert.True(Game.InRealTime(() => Singleton<FBFriendManager>.Instance.friendList_Online.Contains("1002") && Game.Read(seen).Contains("findRivalManager/Searching"), 60));
 					Commands.Call("GameUIManager", "PlayWithFriendsButtonClicked");
 					Commands.Call("FBPWFuiManager", "FriendsClicked");
 					game.Run(1);
@@ -108,9 +108,9 @@ namespace Game.Tests
 					MatchJobsTests.Tell(bob, "wait 6.5\nshow\nclick Canvas/fbPWFChallengeUIManager(Clone)/play\n" + string.Concat(Enumerable.Repeat("wait 3\nshow\n", 20)));
 					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 60));
 					Assert.Equal("BOB", Game.Text("hudManager/rivalName_InGame"));
-					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: ANN"), 30));
-					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/timer: 0:3"), 30)); // Bob's clock runs too
-					string shown = seen.ToString().Substring(from);
+					Assert.True(Game.InRealTime(() => Game.Read(seen).Contains("hudManager/rivalName_InGame: ANN"), 30));
+					Assert.True(Game.InRealTime(() => Game.Read(seen).Contains("hudManager/timer: 0:3"), 30)); // Bob's clock runs too
+					string shown = Game.Read(seen).Substring(from);
 					shown = shown.Substring(0, shown.IndexOf("-- panels")); // Bob's screen as he tapped: the challenge over the bot's curtain
 					Assert.Contains("fbPWFChallengeUIManager(Clone)/userName: Ann Lee", shown);
 					Assert.Contains("findRivalManager/Level_Text: LVL", shown);

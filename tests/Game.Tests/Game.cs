@@ -76,6 +76,9 @@ namespace Game.Tests
 			return game;
 		}
 
+		// What a phone printed so far (its output is written meanwhile, under its lock).
+		public static string Read(StringBuilder output) { lock (output) return output.ToString(); }
+
 		// Another phone running the player program on the same server (its own data, device id and Facebook account),
 		// fed a script (more lines may follow on its StandardInput); what it prints is collected.
 		public Process Phone(string name, string fbUser, string fbFriends, string script, StringBuilder output)

@@ -170,12 +170,12 @@ namespace Game.Tests
 					string me = Game.Text("hudManager/playerName_InGame"), rival = Game.Text("hudManager/rivalName_InGame");
 					Assert.StartsWith("ROOKIE_", rival); // a guest, not the bot
 					Assert.NotEqual(me, rival);
-					Assert.True(Game.InRealTime(() => seen.ToString().Contains("hudManager/rivalName_InGame: " + me), 30));
+					Assert.True(Game.InRealTime(() => Game.Read(seen).Contains("hudManager/rivalName_InGame: " + me), 30));
 					Swipe(game); // a made shot: 2-0 (a 0-0 draw goes on into extra time, ScoreManager)
 					Assert.True(Game.InRealTime(() => GameEnd("score").Count == 2 && GameEnd("xpAmount").Count == 1, 60));
 					Assert.Equal(new[] { "2", "0" }, GameEnd("score"));
 					Tell(bob, string.Concat(Enumerable.Repeat("wait 3\nshow\n", 4)));
-					Assert.True(Game.InRealTime(() => seen.ToString().Contains("gameEndManager/score: 0"), 60)); // Bob's side
+					Assert.True(Game.InRealTime(() => Game.Read(seen).Contains("gameEndManager/score: 0"), 60)); // Bob's side
 					// both stored: a win for this player with the ELO its game computed, a loss for Bob, whose rating drops
 					Assert.True(Game.InRealTime(() => Users(game).All(u => (string)u["UserGameData"]["wins"] == "1" || (string)u["UserGameData"]["losses"] == "1"), 30));
 					var mine = Users(game).Single(u => (string)u["UserStats"]["nickName"] == me);
@@ -188,13 +188,13 @@ namespace Game.Tests
 					Commands.Call("ChatManager", "OnChatMessageSelected", "1");
 					int from = seen.Length;
 					Tell(bob, "wait 1\nshow\n");
-					Assert.True(Game.InRealTime(() => seen.ToString().Substring(from).Contains("Chat_PopUpText: GOOD GAME!"), 30));
+					Assert.True(Game.InRealTime(() => Game.Read(seen).Substring(from).Contains("Chat_PopUpText: GOOD GAME!"), 30));
 					Commands.Call("GameEndManager", "OnRematch");
 					from = seen.Length;
 					Tell(bob, "wait 2\nshow\ncall ChatManager.OnRematchYesClicked\nwait 8\nshow\n");
-					Assert.True(Game.InRealTime(() => seen.ToString().Substring(from).Contains("Chat_PopUpText: Rematch"), 20));
+					Assert.True(Game.InRealTime(() => Game.Read(seen).Substring(from).Contains("Chat_PopUpText: Rematch"), 20));
 					Assert.True(Game.InRealTime(() => Game.Text("hudManager/timer") == "0:36", 30));
-					Assert.True(Game.InRealTime(() => seen.ToString().Substring(from).Contains("hudManager/timer: 0:3"), 30));
+					Assert.True(Game.InRealTime(() => Game.Read(seen).Substring(from).Contains("hudManager/timer: 0:3"), 30));
 				}
 				finally
 				{
