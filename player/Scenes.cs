@@ -223,7 +223,7 @@ namespace Player
 		// registration form's fields, alike named, each in its form's object; the FB welcome panel in its popup; a
 		// home bag slot's picture and texts in each state's object, the swish bag's count in its progress bar; each zone of the type): zone, child
 		// (`x.*`: every object of x, or of the array x, `*`: the zone's own, but the parent and prefabs), parent (not an object of
-		// the zone: a new object named so) [, the parent's zone: the home screen's loader inside the loading screen, the court carousel inside the court selection screen] (parent "":
+		// the zone: a new object named so) [, the parent's zone: the home screen's loader inside the loading screen, the daily lockers inside the stash's locker room] (parent "":
 		// the zone's own object; a manager's screen moved so is shown with its parent).
 		static readonly string[][] Inside =
 		{
