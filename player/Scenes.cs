@@ -258,6 +258,11 @@ namespace Player
 			new[] { "FBPWFuiZone", "friendsPanel.content", "friendsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "inboxPanel.content", "inboxPanel.scrollViewParent" },
 			new[] { "FBPWFuiZone", "giftsPanel.content", "giftsPanel.scrollViewParent" }, new[] { "FBPWFuiZone", "invitePanel.content", "invitePanel.scrollViewParent" }, // each friends tab's rows in its own scroll view
 		};
+		// An M2G node as its prefab held it (M2GMapManager.resetM2GUINodes hides its first child and the 12 children of its second):
+		// first its line to the next node (connectLine shows it again), then its stadium: the normal and special icons, the logos
+		// and the active node's effects, which each state of the node sets again (M2GUnivPrefabManager.setStadiumIcon*).
+		static readonly string[] NodeStadium = { "normalIcon", "specialIcon", "univLogoNormal", "univLogoNormalActive", "univLogoSpecial",
+			"univLogoSpecialActive", "activeNodeVfxNormal", "activeNodeVfxSpecial" };
 		// Scripts on an object that a zone's field names (the home screen's M2G button, the new-locker and open-locker-early popups): zone, field path, component.
 		static readonly string[][] OnFieldObject = { new[] { "GameUIZone", "marchToGlory.mObj", "M2GButtonController" },
 			new[] { "GameUIZone", "infoPanel.newLockerAvailable", "NewLockerAvailableManager" },
@@ -411,6 +416,14 @@ namespace Player
 					go.transform.SetParent(into.transform, false);
 					if (go.GetComponents<MonoBehaviour>().Any(c => StartInactive.Contains(c.GetType().Name))) go.SetActive(true); // a manager's screen: shown with its parent
 				}
+			}
+			foreach (var node in EngineHost.GameObjects.Select(g => g.GetComponent(Type("M2GUnivPrefabZone"))).Where(z => z != null).ToList())
+			{
+				var stadium = Child(node.gameObject, "stadium", node.transform.position, Vector3.one);
+				foreach (var o in NodeStadium.Select(f => Get(node, f)).SelectMany(v => v is Array many ? many.Cast<object>() : new[] { v }))
+					(o as GameObject ?? ((Component)o).gameObject).transform.SetParent(stadium.transform, false);
+				((Transform)Get(node, "lineSystem")).SetSiblingIndex(0);
+				stadium.transform.SetSiblingIndex(1);
 			}
 			foreach (var h in StartHidden)
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(h[0]))).Where(z => z != null).ToList()) Path(h[1].Split('.'), zone)?.SetActive(false);

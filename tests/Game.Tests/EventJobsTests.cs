@@ -174,7 +174,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => user["purchases"] is JArray bought && bought.Any(p => (string)p["ItemName"] == "PlatinumBag" && (string)p["Category"] == "BAG"), 10));
 				// the bag's cards, a tap each; the map shows again and the brackets open: eight schools drawn with the player's first
 				// (kept on the phone), the first stadium against the second
-				for (int i = 0; i < 12 && Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)")); i++) { Commands.Call("Receive3DTouch", "On3DTouch"); game.Run(2); }
+				for (int i = 0; i < 12 && Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)")); i++) { Commands.Call("bagOpeningPrefab(Clone)/touchZone:Receive3DTouch", "On3DTouch"); game.Run(2); }
 				Assert.True(game.RunUntil(() => Game.Text("M2GGenericPopup(Clone)/desc_2") == "FINAL EIGHT"));
 				Assert.True(Commands.Click("Canvas/M2GGenericPopup(Clone)/bracketOpen"));
 				string[] eight = UnityEngine.PlayerPrefs.GetString("M2G_L1").Split(',');
@@ -183,6 +183,12 @@ namespace Game.Tests
 				Assert.Equal(Game.Text("m2gBracketManager/Level1Nodes1/univName"), Game.Text("m2gBracketManager/Stadium0/name"));
 				Assert.Equal("0", Game.Text("m2gBracketManager/Stadium0/matchesWon"));
 				Assert.Empty(nodeErrors);
+				// a new week: the map starts over at launch (M2G 0/54, 3 tickets, no brackets), stored on the server
+				game.Server.ClockOffset = System.TimeSpan.FromDays(7);
+				game.Launch();
+				Assert.True(game.RunUntil(() => (string)user["profile"]["UserStats"]["m2GMatchesWon"] == "0" && (string)user["profile"]["UserStats"]["m2GTicketCount"] == "3"));
+				Assert.Equal("0/54", Game.Text("Game/matchesWon"));
+				Assert.Equal(string.Empty, UnityEngine.PlayerPrefs.GetString("M2G_L1"));
 			}
 		}
 
