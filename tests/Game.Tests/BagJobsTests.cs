@@ -28,7 +28,7 @@ namespace Game.Tests
 		{
 			for (int i = 0; i < 12 && Commands.Panels().Any(p => p.StartsWith("bagOpeningPrefab(Clone)")); i++)
 			{
-				Commands.Call("Receive3DTouch", "On3DTouch");
+				Commands.Call("bagOpeningPrefab(Clone)/touchZone:Receive3DTouch", "On3DTouch");
 				game.Run(2);
 			}
 		}
@@ -90,7 +90,7 @@ namespace Game.Tests
 				Assert.InRange(stats.HardCurrency, 91, 92); // 120 - 30, and the bag's 1 or 2 diamonds
 				// the bag's cards, a tap each, then their haul: the creds it gave first
 				game.Run(3.5f);
-				Commands.Call("Receive3DTouch", "On3DTouch");
+				Commands.Call("bagOpeningPrefab(Clone)/touchZone:Receive3DTouch", "On3DTouch");
 				game.Run(1);
 				Assert.Equal("+" + (stats.SoftCurrency - 500), Game.Text("SoftCurrencyCard(Clone)/ValueText"));
 				TapThroughBag(game);
@@ -296,16 +296,20 @@ namespace Game.Tests
 		[Fact]
 		public void TheDaysLockerOpensInTheStashWithItsBagAndTheNextOpensEarlyForDiamonds()
 		{
-			using (var game = Game.StartReturning(stats => stats["hardCurrency"] = "25"))
+			using (var game = Game.StartReturning(stats => { stats["hardCurrency"] = "25"; stats["xp"] = "990"; }))
 			{
 				// the next day the first locker is the day's: the new-locker popup's claim opens it in the stash with its bag's claim popup
 				game.Server.ClockOffset = TimeSpan.FromDays(1);
 				game.Launch();
 				Assert.True(game.RunUntil(() => Game.Text("Game/playerName") != null && UnityEngine.Time.timeScale == 1f));
 				Assert.NotNull(UnityEngine.GameObject.Find("Canvas/Game/newLockerAvailable(Clone)"));
+				// a match's level-up first (to level 7, a gold bag); the locker's claim still opens the locker's silver bag
+				Commands.Call("GameEndManager", "updateStats", "0", "60");
+				Assert.True((bool)Commands.Call("GameEndManager", "displayLevelUpScreen"));
 				Commands.Call("NewLockerAvailableManager", "claimInTheStash");
 				game.Run(1);
 				Assert.True(ClaimAndGetCreds(game, "BagClaimPopUpManager", "claimBag") > 0);
+				Assert.Equal("BagTextures" + Singleton<BagManager>.Instance.bagIndexFromString("SilverBag"), UnityEngine.Object.FindObjectOfType<com.quavovel.bball.ui.ShopCardZone>().BagTexMaterial.mainTexture.name);
 				// the next locker's day has not come: a tap on it offers to open it now for its 20 diamonds, then its bag
 				Commands.Call("EnvironmentManager/stashShopLocker/Lockers1:Receive3DTouch", "On3DTouch");
 				game.Run(1);
