@@ -425,6 +425,10 @@ namespace Player
 				((Transform)Get(node, "lineSystem")).SetSiblingIndex(0);
 				stadium.transform.SetSiblingIndex(1);
 			}
+			// the achievements' rows scroll in the screen's own object, the one view that OnDisable reads while the screen hides
+			// (AchievementUIManager.OnDisable: GetComponentInChildren<ScrollRect>, its children inactive then)
+			var achievements = Comp("AchievementUIZone");
+			achievements.gameObject.AddComponent<UnityEngine.UI.ScrollRect>().content = ((GameObject)Get(achievements, "Content")).GetComponent<RectTransform>();
 			foreach (var h in StartHidden)
 				foreach (var zone in EngineHost.GameObjects.Select(g => g.GetComponent(Type(h[0]))).Where(z => z != null).ToList()) Path(h[1].Split('.'), zone)?.SetActive(false);
 			foreach (var w in Wired)
