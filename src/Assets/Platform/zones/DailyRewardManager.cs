@@ -5,7 +5,6 @@ using com.quavovel.util;
 using com.quavovel.bball.zone;
 using com.quavovel.bball.api;
 using com.quavovel.bball.util;
-using com.quavovel.bball.play.manager;
 
 namespace com.quavovel.bball.manager
 {
@@ -86,7 +85,7 @@ namespace com.quavovel.bball.manager
             int opened = getActiveLockerIndex() + 1;
             PlayerPrefs.SetInt(PrefsConsts.LAST_DAILY_REWARD_LOCKER_OPENED, opened % lockerCount());
             PlayerPrefs.SetString(PrefsConsts.DAILY_REWARD_LOCKER_OPENED_DAY, today());
-            BManager<GameManager>.Instance.bagType = BagType.D.ToString(); // the claim names the locker's bag (a level-up names its own)
+            GameManager.Instance.bagType = BagType.D.ToString(); // the claim names the locker's bag (a level-up names its own)
             Singleton<EnvironmentManager>.Instance.mZone.stash3D.enableBagClaimPopUp();
             return opened;
         }
