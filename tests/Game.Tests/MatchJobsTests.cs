@@ -29,7 +29,7 @@ namespace Game.Tests
 				Assert.Equal("+100", GameEnd("xpAmount").Single());
 
 				// the scripted first match is lost: the fee stays spent, XP and the ELO the code computes are stored
-				Assert.True(game.RunUntil(() => (string)Stats(game)["UserGameData"]["losses"] == "1", 10));
+				Assert.True(game.RunUntil(() => (string)Stats(game)["UserGameData"]["losses"] == "1" && (string)Stats(game)["UserStats"]["xp"] != "0", 10)); // each group is its own request
 				var stats = (JObject)Stats(game)["UserStats"];
 				Assert.Equal("100", (string)stats["xp"]);
 				Assert.Equal("475", (string)stats["softCurrency"]);
