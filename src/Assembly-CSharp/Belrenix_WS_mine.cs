@@ -97,4 +97,13 @@ public class Belrenix_WS_mine : BMonoBehaviour
 		ws.Close();
 		connected = false;
 	}
+
+	void OnDestroy()
+	{
+		connected = false;
+		if (ws != null)
+		{
+			ws.Close();
+		}
+	}
 }
