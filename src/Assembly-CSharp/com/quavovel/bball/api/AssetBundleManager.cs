@@ -268,6 +268,10 @@ namespace com.quavovel.bball.api
         {
             yield return StartCoroutine(downloadAssetbundle(url));
             var bundle = getAssetBundle(url);
+            if (bundle == null)
+            {
+                yield break;
+            }
             var names = bundle.GetAllAssetNames();
         }
 
@@ -275,6 +279,10 @@ namespace com.quavovel.bball.api
         {
             yield return base.StartCoroutine(this.downloadAssetbundle(url, false, false));
             AssetBundle bundle = this.getAssetBundle(url);
+            if (bundle == null)
+            {
+                yield break;
+            }
             string[] allAssetNames = bundle.GetAllAssetNames();
             Singleton<ItemsDataManager>.Instance.registerItemsData(this.loadAsset<ItemsData>(APIConst.ITEMSDATA_FILENAME, bundle));
         }
@@ -282,6 +290,10 @@ namespace com.quavovel.bball.api
         {
             yield return base.StartCoroutine(this.downloadAssetbundle(url, false, false));
             AssetBundle bundle = this.getAssetBundle(url);
+            if (bundle == null)
+            {
+                yield break;
+            }
             string[] allAssetNames = bundle.GetAllAssetNames();
             Singleton<PromotionsDataManager>.Instance.registerPromotionsData(this.loadAsset<PromotionsData>("PromotionsData", bundle));
         }
