@@ -153,7 +153,7 @@ namespace com.quavovel.bball.api
             var perms = new List<string> () { "public_profile", "email", "user_friends" };
             FB.LogInWithReadPermissions (perms, delegate (ILoginResult Result) {
                 Debug.Log ("fb login completed " + Result.RawResult);
-                if (Result.Cancelled) {
+                if (Result.Cancelled || !string.IsNullOrEmpty (Result.Error)) {
                     return;
                 }
                 Debug.Log ("not cancelled so login to fb");
@@ -207,6 +207,7 @@ namespace com.quavovel.bball.api
         private IEnumerator getUserProfile (UnityEngine.Events.UnityAction onComplete)
         {
             userprofile.Clear ();
+            allRequestReturned = false;
             getDataFromFacebookGraphAPI (FacebookRequestTypes.email);
             getDataFromFacebookGraphAPI (FacebookRequestTypes.first_name);
             getDataFromFacebookGraphAPI (FacebookRequestTypes.last_name);
@@ -236,8 +237,13 @@ namespace com.quavovel.bball.api
                 var requestType = request.ToString ();
                 requestCounter++;
                 FB.API ("/me?fields=" + requestType, HttpMethod.GET, delegate(IGraphResult graphResult) {
-                    if (!string.IsNullOrEmpty (graphResult.Error))
+                    if (!string.IsNullOrEmpty (graphResult.Error)) {
+                        requestCounter--;
+                        if (requestCounter == 0) {
+                            allRequestReturned = true;
+                        }
                         return;
+                    }
 
                     if (graphResult.RawResult.Contains (requestType.ToString ())) {
                         string valueToReturn = graphResult.ResultDictionary [requestType] as string;
@@ -362,7 +368,7 @@ namespace com.quavovel.bball.api
          */
         public void GetFriendList_NonAppUsers ()
         {
-			FB.API ("/me/invitable_friends?limit=5000,fields=id,name,picture", HttpMethod.GET, delegate (IGraphResult result) {
+			FB.API ("/me/invitable_friends?limit=5000&fields=id,name,picture", HttpMethod.GET, delegate (IGraphResult result) {
 				if (result.Error != null) {
 					UnityEngine.Debug.Log(result.Error);
 					return;
