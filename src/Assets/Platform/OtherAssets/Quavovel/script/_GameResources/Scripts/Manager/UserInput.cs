@@ -271,35 +271,35 @@ public class UserInput : Singleton<UserInput> {
             }
             else if (inputX > 0 && inputY >= 0 && slope < 1 && slope >= 0)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Right);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Right);
             }
             else if (inputX > 0 && inputY <= 0 && slope > -1 && slope <= 0)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Right);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Right);
             }
             else if (inputX < 0 && inputY >= 0 && slope > -1 && slope <= 0)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Left);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Left);
             }
             else if (inputX < 0 && inputY <= 0 && slope >= 0 && slope < 1)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Left);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Left);
             }
             else if (inputX >= 0 && inputY > 0 && slope > 1)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Up);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Up);
             }
             else if (inputX <= 0 && inputY > 0 && slope < -1)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Up);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Up);
             }
             else if (inputX >= 0 && inputY < 0 && slope < -1)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Down);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Down);
             }
             else if (inputX <= 0 && inputY < 0 && slope > 1)
             {
-                SwipeController.Instance.onSwipeDetection(SwipeDirection.Down);
+                SwipeController.Instance.onSwipeDetection(sSwipeDirection = SwipeDirection.Down);
             }
     }
 
@@ -409,7 +409,7 @@ public class UserInput : Singleton<UserInput> {
     private void handleSwipeGestureLength()
     {
         CancelInvoke("handleSwipeGestureLength");
-        float angle = touchHistory.Dequeue() - touchStartPosition.x;
+        float angle = (touchHistory.Count > 0 ? touchHistory.Dequeue() : Input.mousePosition.x) - touchStartPosition.x;
         float distance = Input.mousePosition.y - touchStartPosition.y;
         angle = (((angle / Screen.dpi) * pixelToInchFactor) * angleFactor);
         angle = Mathf.Clamp(angle, -1.0f, 1.0f);
