@@ -57,6 +57,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 	void OnDestroy()
 	{
 
+		Singleton<AllListeners>.Instance.Remove<IChangeCourtTextures>(Singleton<AllListeners>.Instance.courtTexturesListener,this);
 		Singleton<AllListeners>.Instance.Remove<IArena>(Singleton<AllListeners>.Instance.arenaChangeListener,this);
 	}
 
@@ -177,6 +178,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 			}
 		}catch(System.Exception e)
 		{
+			Debug.LogException(e);
 		}
 	}
 
