@@ -108,6 +108,7 @@ namespace com.quavovel.bball.manager {
 
 		void destroyObjAfterSomeTime() {
 			mZone.blackBg.SetActive (false);
+			removeAssets ();
 			Destroy (gameObject);
 		}
 		
