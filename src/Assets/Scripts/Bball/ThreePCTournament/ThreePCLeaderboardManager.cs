@@ -65,7 +65,8 @@ public class ThreePCLeaderboardManager : com.quavovel.bball.manager.BManager, IT
         CancelInvoke("AnimateLoadingIndicator");
         mZone.circularLoader.SetActive(false);
 
-        currentTournament = newTournamentData.ThreePC;
+        if (newTournamentData != null)
+            currentTournament = newTournamentData.ThreePC;
     }
     void AnimateLoadingIndicator()
     {
@@ -292,6 +293,8 @@ public class ThreePCLeaderboardManager : com.quavovel.bball.manager.BManager, IT
         if (row < 0)
             yield break;
 
+        int userOldRank = PlayerPrefs.GetInt("threePC_Leaderboard_Rank", 30);
+
         // Wait can count specified frames //works on contentParent on Verticle layout and scroll-rect
         yield return null;
 
@@ -329,8 +332,8 @@ public class ThreePCLeaderboardManager : com.quavovel.bball.manager.BManager, IT
             yield break;
 
         // animate only if user's rank is changed from last time
-        int userOldRank = PlayerPrefs.GetInt("threePC_Leaderboard_Rank", 30);
-        if (row == (userOldRank - 1))
+        userOldRank = Mathf.Min(userOldRank, contentParent.transform.childCount);
+        if (row == (userOldRank - 1) || row >= contentParent.transform.childCount)
             yield break;
 
         Transform curUserTransform = mZone.scrollPanel.contentParent.transform.GetChild(row);
