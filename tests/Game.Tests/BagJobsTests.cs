@@ -169,6 +169,9 @@ namespace Game.Tests
 				// the claim's time is kept (the game's clock, which the test's frames run ahead of the wall's): the next start counts from it
 				string claimed = (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["credBoostLastOpenedTime"];
 				Assert.InRange(DateTime.UtcNow - DateTime.ParseExact(claimed, "MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.FromMinutes(-1), TimeSpan.FromMinutes(1));
+				// and the first video's, its time now (the ad's timer counts from it; a new profile's is "0")
+				string adClaimed = (string)game.Server.Store.Users.Single()["profile"]["UserStats"]["adLastClaimedTime"];
+				Assert.InRange(DateTime.Now - DateTime.ParseExact(adClaimed, "MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.FromMinutes(-1), TimeSpan.FromMinutes(1));
 			}
 		}
 

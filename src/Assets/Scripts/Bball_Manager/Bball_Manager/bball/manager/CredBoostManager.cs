@@ -416,6 +416,7 @@ namespace com.quavovel.bball.manager
             {
                 string s = DateTime.Now.ToString().Replace("/", "-");
                 userStats.adLastClaimedTime = s;
+                myTimer_Ad = 0;
             }
             myTimer_Ad = (int)myTimer_Ad;
 
