@@ -152,6 +152,7 @@ namespace com.quavovel.bball.tournament
 			StartCoroutine (RotateLoader ());
 			DashboardManager.Instance.GetTournamentDashboard_M2G (delegate( string returnString ) {
 				if (returnString.Equals ("Error_In_Download")) {
+					CancelInvoke ("AnimateLoadingIndicator");
 					return;
 				}
 				CancelInvoke ("AnimateLoadingIndicator");
@@ -566,7 +567,7 @@ namespace com.quavovel.bball.tournament
 				} else if (y >= (maxItemInScreen + 3) && y < lastScrollContentNo_ThisWeek) {
 					for (int j = 0; j < lastScrollContentNo_ThisWeek - y; j++) {
 						var scrollContentNo = y - (maxItemInScreen + 3) - j * -1;
-						GameObject profilePrefab = scrollContentRect_ThisWeek.transform.GetChild (blockThreshHold - 1).gameObject;
+						GameObject profilePrefab = scrollContentRect_ThisWeek.transform.GetChild (scrollContentRect_ThisWeek.transform.childCount - 1).gameObject;
 						showValues (profilePrefab, scrollContentNo);
 						profilePrefab.transform.SetAsFirstSibling ();
 						profilePrefab.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0f, (-105.0f) - eachContentWidth_ThisWeek * scrollContentNo);
@@ -722,6 +723,8 @@ namespace com.quavovel.bball.tournament
 				tempAllM2GLeaderboard = JsonUtility.FromJson<AllM2GLeaderboardData>(tournaJsonDashboard);
 			} catch (Exception) {
 			}
+			if (tempAllM2GLeaderboard == null)
+				return;
 			if (thisWeekData) {
 				allTournaments_ThisWeek = tempAllM2GLeaderboard;
 			} else {
