@@ -121,7 +121,7 @@ namespace com.quavovel.bball.ui
 				this.rarityBg.SetActive(false);
 			}else{
 				this.levelContainer.SetActive (true);
-				this.progressBarContainer.SetActive(true);
+				this.progressBarContainer.SetActive(info.level != info.maxLevel);
 				this.ball.material = null;
 				this.footerStatus.text = string.Empty;
 				this.lockedBadge.SetActive(false);
