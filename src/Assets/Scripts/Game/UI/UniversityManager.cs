@@ -143,7 +143,9 @@ public class UniversityManager : BManager, IProfile, IDownloadListener, IUIListe
 
     public void onSelectUniversity(int univId) {
         Singleton<AllListeners>.Instance.iProfileListener.ForEach(x => {
-            x.onSelectUniversity(univId);       //keep profile listener in loop so that when university is selected, respective university trophies are displayed immediately in profile
+            if(!ReferenceEquals(x, this)) {
+                x.onSelectUniversity(univId);       //keep profile listener in loop so that when university is selected, respective university trophies are displayed immediately in profile
+            }
         });
     }
 
