@@ -49,7 +49,7 @@ public class GearArchitectureController : Singleton<GearArchitectureController>
         if (cardType == CardType.COMMON)
         {
             rarityTag = "C";
-            while (!dataSet)
+            while (!dataSet && !(pStash.CommonJerseyArray.Contains(gearID) && pStash.CommonShoesArray.Contains(gearID) && pStash.CommonShortsArray.Contains(gearID)))
             {
                 if (!pStash.CommonJerseyArray.Contains(gearID) && gearRand == 0)
                 {
@@ -102,7 +102,7 @@ public class GearArchitectureController : Singleton<GearArchitectureController>
         else if (cardType == CardType.RARE)
         {
             rarityTag = "R";
-            while (!dataSet)
+            while (!dataSet && !(pStash.RareJerseyArray.Contains(gearID) && pStash.RareShoesArray.Contains(gearID) && pStash.RareShortsArray.Contains(gearID)))
             {
                 if (!pStash.RareJerseyArray.Contains(gearID) && gearRand == 0)
                 {
@@ -147,7 +147,7 @@ public class GearArchitectureController : Singleton<GearArchitectureController>
         {
             rarityTag = "E";
 
-            while (!dataSet)
+            while (!dataSet && !(pStash.EpicJerseyArray.Contains(gearID) && pStash.EpicShoesArray.Contains(gearID) && pStash.EpicShortsArray.Contains(gearID)))
             {
                 if (!pStash.EpicJerseyArray.Contains(gearID) && gearRand == 0)
                 {
