@@ -308,11 +308,11 @@ public class CameraController : MonoBehaviour
         float lerpUpDistance = 0 * distanceFromHoop - .2f;
         Vector3 previousPosition = transform.position;
         Vector3 velocity = Vector3.zero;
-        while (elapsedTime < ballTimeToReachHoop && shotBall.position.z < 17.3f)
+        while (shotBall != null && elapsedTime < ballTimeToReachHoop && shotBall.position.z < 17.3f)
         {
-            if(shotBall == null)
-                yield return null;
             yield return new WaitForFixedUpdate();
+            if(shotBall == null)
+                break;
             distanceFromHoop = Vector3.Distance(shotBall.position, hoopPosition);
             Vector3 directionToHoop = (hoopPosition - transform.position).normalized;
             
@@ -418,11 +418,11 @@ public class CameraController : MonoBehaviour
         float ballTimeToReachHoop = shotBall.GetComponent<ShotBallController>().timeToReachHoop;
 
         float elapsedTime = 0f;
-        while (elapsedTime < ballTimeToReachHoop && shotBall.position.z < 18f)
+        while (shotBall != null && elapsedTime < ballTimeToReachHoop && shotBall.position.z < 18f)
         {
-            if (shotBall == null)
-                yield return null;
             yield return new WaitForFixedUpdate();
+            if (shotBall == null)
+                break;
             elapsedTime += Time.deltaTime;
         }
 
