@@ -75,7 +75,7 @@ public class FreeBagManager : BMonoBehaviour, IDashboard
     void LoadConstantValues()
     {
         string timerStarted = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.MyStash.FreeBagTimerStarted;
-        if (timerStarted.Length > 10 && timerStarted.ToCharArray()[10] != ' ')
+        if (timerStarted.Length > 10 && timerStarted.IndexOf(' ') < 0)
         {
             timerStarted = timerStarted.Substring(0, 10) + " " + timerStarted.Substring(10);
         }
@@ -122,7 +122,8 @@ public class FreeBagManager : BMonoBehaviour, IDashboard
             }
 
             if (myTimer < 0) myTimer = 0;
-			saveTimeInBackground();
+			Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.MyStash.FreeBagTimerStarted = Convert.ToDateTime(Singleton<UIManager>.Instance.gameUIManager.credboostManager.CurrentServerTime()).AddSeconds(-myTimer).ToString().Replace("/", "-");
+			Singleton<DashboardManager>.Instance.dashboardInfo.save(false);
         }
     }
 
