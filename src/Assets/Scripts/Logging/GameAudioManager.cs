@@ -283,7 +283,6 @@ public class GameAudioManager : Singleton<GameAudioManager>, ScoreChangeListener
         //switching previous source
         AudioSource temp = mZone.bgMusicAudioSource;
         AudioSource temp2 = mZone.bgMusicAudioSource2;
-        mZone.bgMusicAudioSource2 = temp;
 
         float fadeTime = 1.5f;// This is a float that in very simple terms is the length of time to fade for.
         for (float t = 0.0f; t < fadeTime; t += Time.deltaTime) {
