@@ -192,15 +192,15 @@ namespace Game.Tests
 			}
 		}
 
-		// a stored profile: level 5 (M2G opens at 5), no energy left, these diamonds; the phone's own data cleared
-		static JObject StoredPlayer(Game game, int diamonds, int energy)
+		// a stored profile: level 5 (M2G opens at 5), this energy, its last ticket these minutes ago, these diamonds; the phone's own data cleared
+		static JObject StoredPlayer(Game game, int diamonds, int energy, int minutesSinceTicket = 0)
 		{
 			JObject user = game.Relaunch(stats =>
 			{
 				stats["xp"] = 500;
 				stats["hardCurrency"] = diamonds.ToString();
 				stats["m2GTicketCount"] = energy.ToString();
-				stats["m2GTicketLastGen"] = System.DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+				stats["m2GTicketLastGen"] = System.DateTime.UtcNow.AddMinutes(-minutesSinceTicket).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 			});
 			Assert.True(game.ReachHome());
 			return user;
@@ -212,6 +212,10 @@ namespace Game.Tests
 			using (var game = Game.Start())
 			{
 				Assert.True(game.ReachHome());
+				// energy comes back a ticket each half hour: an hour and a minute after the last, two
+				StoredPlayer(game, 0, 0, 61);
+				game.Run(5);
+				Assert.Equal(2, com.quavovel.bball.api.DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.M2GTicketCount);
 				JObject user = null;
 				for (int diamonds = 10; diamonds <= 20; diamonds += 10)
 				{

@@ -317,6 +317,7 @@ public class M2GTicketManager : BMonoBehaviour, IDashboard
     void HandleMaxOut() {
         if ((myTimer >= maxTimeToGenerateTicket_InSecond) || userProfileData.UserStats.M2GTicketCount >= m2gTicketInfo.maxTicketHoldable) {
             saveLastTicketGenTime();
+            myTimer -= maxTimeToGenerateTicket_InSecond;
             AddTickets(m2gTicketInfo.noOfTicketIncreaseEachStep);
             if (userStats.M2GTicketCount >= m2gTicketInfo.maxTicketHoldable) {
                 CancelInvoke("RunTimer");
