@@ -144,8 +144,10 @@ public class FBPWFuiManager : MonoBehaviour {
 				Transform prefab = cont.GetChild (0).transform;
 				prefab.localPosition = cont.GetChild(cont.childCount-1).transform.localPosition + new Vector3 (0, distBtwnTwoPrefab, 0);
 				prefab.SetAsLastSibling ();
-				prefab.GetComponent<FBPWFprefabManager> ().SetData(FBtabType.INVITE, Singleton<FBFriendManager>.Instance.friendList_Inviteable [i], Singleton<FBFriendManager>.Instance.nonAppFriendNames[i], false);//Bool value for not checking real time data because values change while scrolling
-				Debug.Log ("<color=green>index generated: " + i + "</color>");
+				int index = i + inviteInitialLoopNo - minStartIndex;
+				if (index < Singleton<FBFriendManager>.Instance.friendList_Inviteable.Count)
+					prefab.GetComponent<FBPWFprefabManager> ().SetData(FBtabType.INVITE, Singleton<FBFriendManager>.Instance.friendList_Inviteable [index], Singleton<FBFriendManager>.Instance.nonAppFriendNames[index], false);//Bool value for not checking real time data because values change while scrolling
+				Debug.Log ("<color=green>index generated: " + index + "</color>");
 			}
 		} else if (currentPrefab < lastPrefab) {
 			int childCount = cont.childCount;
@@ -153,8 +155,10 @@ public class FBPWFuiManager : MonoBehaviour {
 				Transform prefab = cont.GetChild (childCount - 1).transform;
 				prefab.localPosition = cont.GetChild (0).transform.localPosition - new Vector3 (0, distBtwnTwoPrefab, 0);
 				prefab.SetAsFirstSibling ();
-				prefab.GetComponent<FBPWFprefabManager> ().SetData(FBtabType.INVITE, Singleton<FBFriendManager>.Instance.friendList_Inviteable[i], Singleton<FBFriendManager>.Instance.nonAppFriendNames[i], false);
-				Debug.Log ("<color=green>index generated: " + i + "</color>");
+				int index = i - minStartIndex - 1;
+				if (index >= 0)
+					prefab.GetComponent<FBPWFprefabManager> ().SetData(FBtabType.INVITE, Singleton<FBFriendManager>.Instance.friendList_Inviteable[index], Singleton<FBFriendManager>.Instance.nonAppFriendNames[index], false);
+				Debug.Log ("<color=green>index generated: " + index + "</color>");
 			}
 		}
 		lastPrefab = currentPrefab;
