@@ -247,12 +247,12 @@ namespace com.quavovel.bball.manager
             switch (type)
             {
                 case GearItemType.JERSEY:
-                    mList = newlyAddedJerseyList;
+                    mList = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.MyStash.NewlyAddedJersies;
                     if (mList.Contains(id))
                     {
                         mList.Remove(id);
                     }
-                    newlyAddedJerseyList = mList;
+                    Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.MyStash.NewlyAddedJersies = mList;
                     break;
                 case GearItemType.SHOES:
                     mList = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.MyStash.NewlyAddedShoes;
