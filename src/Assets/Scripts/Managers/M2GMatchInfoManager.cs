@@ -357,6 +357,8 @@ namespace com.quavovel.bball.manager
 			
 			// Enable buttons in node info popup
 			Singleton<M2GManager>.Instance.m2gMapManager.mZone.backButton.interactable = true;
+			Singleton<M2GManager>.Instance.m2gMapManager.mZone.LeaderBoardButton.GetComponent<BButton>().interactable = true;
+			Singleton<M2GManager>.Instance.m2gTicketManager.mZone.ticketBtn.interactable = true;
 		}
 
 		public void onBuyMore()
