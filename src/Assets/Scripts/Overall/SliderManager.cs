@@ -367,6 +367,10 @@ public class SliderManager : BManager
     private void AriseEvent()
     {
         slowLerpFactor();
+        if (!startCompleted)
+        {
+            return;
+        }
         selectedCourt = Mathf.RoundToInt(k * (1 / ScrollSteps));
         if (selectedCourt >= LevelThumbnails.Count)
         {
