@@ -108,6 +108,7 @@ namespace com.quavovel.bball.tournament
                 }
             }
 
+            Array.Resize(ref sortedReward.Rewards, j);
             lastWeekReward = sortedReward;
         }
 
