@@ -13,7 +13,7 @@ public class Belrenix_WebSocket_Practice : BMonoBehaviour
 
 	void Start()
     {
-        CreateSocketConnection(SocketConst.MULTIPLAYER_HUB_URL.ToString());
+        CreateSocketConnection(SocketConst.MULTIPLAYER_HUB_DNS.ToString());
     }
 
 	void CreateSocketConnection(string socketType)
