@@ -295,9 +295,11 @@ namespace com.quavovel.bball.ui
 			{
 				newCurtain.rivalInfo.proPic.gameObject.SetActive (true);
 				StartCoroutine (getRivalProPic (newCurtain));
-				newCurtain.rivalInfo.Univ.text = rivalUnivData.name.ToUpper();
-				StartCoroutine (changeRivalColorInLerp (rivalUnivData.universityColor));
-				univLogo.sprite = bundle.LoadAsset<Sprite> (Singleton<RivalData>.Instance.UN);
+				if (rivalUnivData != null) {
+					newCurtain.rivalInfo.Univ.text = rivalUnivData.name.ToUpper();
+					StartCoroutine (changeRivalColorInLerp (rivalUnivData.universityColor));
+					univLogo.sprite = bundle.LoadAsset<Sprite> (Singleton<RivalData>.Instance.UN);
+				}
 				BallInfo ballInfo = Singleton<EnvironmentManager>.Instance.mZone.stashItemManager.getBallData ((Singleton<RivalData>.Instance.sbID));
 				showRarityLine (ballInfo, newCurtain.rivalBallInfo.rarityLine);
 				newCurtain.rivalBallInfo.Name.text = ballInfo.heading.ToUpper ();
