@@ -113,7 +113,7 @@ namespace com.quavovel.bball.Shop
                 courtInfo.SetActive(false);
                 bagGlow.SetActive(false);
             }
-            if ((type == ShopItemType.CREDS && fMax.ToString("#,#", CultureInfo.InvariantCulture).Equals(title.text) || (secMax.ToString("#,#", CultureInfo.InvariantCulture).Equals(title.text) || thirdMax.ToString("#,#", CultureInfo.InvariantCulture).Equals(title.text))) == false)
+            if ((type == ShopItemType.CREDS && ("x" + fMax.ToString("#,#", CultureInfo.InvariantCulture)).Equals(title.text) || (("x" + secMax.ToString("#,#", CultureInfo.InvariantCulture)).Equals(title.text) || ("x" + thirdMax.ToString("#,#", CultureInfo.InvariantCulture)).Equals(title.text))) == false)
             {
                 goldShine.SetActive(false);
                 goldCard.SetActive(false);
