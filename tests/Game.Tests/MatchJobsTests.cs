@@ -60,13 +60,14 @@ namespace Game.Tests
 		[Fact]
 		public void TheFloorTileDoublesAShotAndPausingAMatchDoesNotStopTheClock()
 		{
-			using (var game = Game.StartReturning(Swiper))
+			using (var game = Game.StartReturning(s => { Swiper(s); s.Parent.Parent["AchievementStatusData"]["AchievementStatus"][1]["progress"] = "4"; })) // best game: 4 points
 			{
 				game.Server.BotWaitSeconds = 0.5;
 				StartMatch(game);
 				Swipe(game);
 				game.Run(3);
 				Assert.Equal("2", Game.Text("hudManager/playerScore"));
+				Assert.Equal(4, DashboardManager.Instance.dashboardInfo.UserProfileData.AchievementStatusData.AchievementStatus[1].Progress); // a lower game keeps the best
 				Swipe(game);
 				game.Run(3);
 				Assert.Equal("6", Game.Text("hudManager/playerScore"));

@@ -207,7 +207,7 @@ namespace com.quavovel.bball.achievement{
                 progress = alreadyProgress + currentProgress;
             }
             else {
-                progress = currentProgress;
+                progress = Math.Max(alreadyProgress, currentProgress);
             }
 
             return progress;
