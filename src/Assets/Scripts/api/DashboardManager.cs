@@ -96,6 +96,11 @@ namespace com.quavovel.bball.api
                                                             SendNewStashRequest(dInfo.UserProfileData.MyStash,
                                                                                 delegate (string fResult)
                                                                                 {
+                                                                                    if (fResult == "Error_In_Download" || fResult == "Unauthorised request")
+                                                                                    {
+                                                                                        onComplete.Invoke(fResult);
+                                                                                        return;
+                                                                                    }
                                                                                     JsonUtility.FromJsonOverwrite(result, dInfo);//Setting UserGameData
                                                                                     JsonUtility.FromJsonOverwrite(fResult, dInfo.UserProfileData);
 
@@ -193,6 +198,11 @@ namespace com.quavovel.bball.api
                                     SendNewStashRequest(dInfo.UserProfileData.MyStash,
                                                         delegate (string fResult)
                                                         {
+                                                            if (fResult == "Error_In_Download" || fResult == "Unauthorised request")
+                                                            {
+                                                                onComplete.Invoke(fResult);
+                                                                return;
+                                                            }
                                                             JsonUtility.FromJsonOverwrite(result, dInfo);//Setting UserGameData
                                                             JsonUtility.FromJsonOverwrite(fResult, dInfo.UserProfileData);
 
@@ -281,6 +291,11 @@ namespace com.quavovel.bball.api
                                     SendNewStashRequest(dInfo.UserProfileData.MyStash,
                                                         delegate (string fResult)
                                                         {
+                                                            if (fResult == "Error_In_Download" || fResult == "Unauthorised request")
+                                                            {
+                                                                onComplete.Invoke(fResult, false);
+                                                                return;
+                                                            }
                                                             JsonUtility.FromJsonOverwrite(result, dInfo);//Setting UserGameData
                                                             JsonUtility.FromJsonOverwrite(fResult, dInfo.UserProfileData);
 
@@ -383,6 +398,7 @@ namespace com.quavovel.bball.api
 
                 int count = 0;
                 count = 0;
+                int pending = 0;
                 while (count < syncType_Count)
                 {
                     if (count == 4)
@@ -391,12 +407,13 @@ namespace com.quavovel.bball.api
                         continue;
                     }
 
+                    pending++;
                     syncEachGroupData((Sync_Type)count, email,
                         delegate (string result)
                         {
-                            count--;
+                            pending--;
 
-                            if (count == syncType_Count - 2)
+                            if (pending == 0)
                             {
                                 onComplete.Invoke(result);
                             }
@@ -467,7 +484,7 @@ namespace com.quavovel.bball.api
             }
 
             string result = null;
-            if (www != null && www.error == null)
+            if (www != null && www.isDone && www.error == null)
             {
                 result = www.text;
             }
@@ -580,7 +597,7 @@ namespace com.quavovel.bball.api
             }
 
             string result = null;
-            if (www != null && www.error == null)
+            if (www != null && www.isDone && www.error == null)
             {
                 if (www.text.Contains("Unauthorised request"))
                 {
