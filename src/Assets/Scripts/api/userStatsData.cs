@@ -99,7 +99,7 @@ public class userStatsData{
 	}
 
 	public int LiveEventRound{
-		get{  liveEventRound = "1";
+		get{
 			int temp = 0;
 			int.TryParse(liveEventRound, out temp);
 			return temp;
