@@ -1370,12 +1370,16 @@ namespace com.quavovel.bball.tournament
             {
                 tempTournaData = JsonUtility.FromJson<AllTournamentData>(tournaJsonDashboard);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                Debug.LogError("tournamentJson parse error: " + e.Message);
             }
             if (thisWeekData)
             {
+                if (tempTournaData == null)
+                {
+                    return;
+                }
                 allTournaments_ThisWeek = null;
                 allTournaments_ThisWeek = tempTournaData;
 
