@@ -419,7 +419,7 @@ namespace com.quavovel.bball.manager
 				break;
 			}
 			foreach (BallCellZone bcZone in List) {
-				if (bcZone.bInfo.id == id) {
+				if (bcZone.bInfo != null && bcZone.bInfo.id == id) {
 					return bcZone;
 				}
 			}
