@@ -176,6 +176,7 @@ public class LevelUpManager : MonoBehaviour {
 
     public string OnBagReceived(bool saveBag) {
         string receivedBag = BagManager.Instance.createBagSaveString(BagType.L, currentLevel - 1, 0);//default to zero
+        PlayerPrefs.SetString("LCU", PlayerPrefs.GetString("LCU") + "_BAG");
         checkForArenaUnlock(currentLevel);
         if (saveBag) {
             BagManager.Instance.saveBagInStash(receivedBag, true);
