@@ -158,12 +158,13 @@ namespace com.quavovel.bball.manager
             {
                 int randomNumber = UnityEngine.Random.Range(1, remainingToRead + 1);
 
-                if (randomNumber > remainingToSelect)
+                if (randomNumber <= remainingToSelect)
                 {
                     bracketList.Add(validUnivsList[i]);
-                    remainingToRead--; remainingToSelect--;
+                    remainingToSelect--;
                     if (remainingToSelect == 0) break;
                 }
+                remainingToRead--;
             }
             if (bracketList.Count < (listSize + 1))
             {
