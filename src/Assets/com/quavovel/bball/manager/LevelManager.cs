@@ -129,7 +129,7 @@ namespace com.quavovel.bball.manager {
 
 			getXPRatio (currentLevel,currentXP,out xp_CurrentProgress,out XP_Diff);
 
-			float ratio = ((float)xp_CurrentProgress / XP_Diff);
+			float ratio = XP_Diff == 0 ? 1f : ((float)xp_CurrentProgress / XP_Diff);
 			return ratio;
 		}
 
