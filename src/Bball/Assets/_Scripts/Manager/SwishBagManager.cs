@@ -48,7 +48,7 @@ public class SwishBagManager : BMonoBehaviour, IDashboard
   void LoadConstantValues()
   {
     string timerStartedDT = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.MyStash.SwishBagTimerStarted;
-    if(timerStartedDT.Length > 10 && timerStartedDT.ToCharArray()[10] !=' ')
+    if(timerStartedDT.Length > 10 && timerStartedDT.IndexOf(' ') < 0)
       timerStartedDT = timerStartedDT.Substring(0, 10)+" "+timerStartedDT.Substring(10);
     try
     {
