@@ -38,7 +38,7 @@ public class ResourcesLoadUnload : Singleton<ResourcesLoadUnload>
         if (status)
         {
             EnvironmentZone mZone = Singleton<com.quavovel.bball.manager.EnvironmentManager>.Instance.mZone;
-            ParticleSystem perfectParticleEffect = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("PerfectShotPrefab")) as ParticleSystem; ;
+            ParticleSystem perfectParticleEffect = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<ParticleSystem>("PerfectShotPrefab")); ;
             mZone.perfectParticleEffect = perfectParticleEffect;
             perfectParticleEffect.transform.SetParent(mZone.sharedHoopGameObject.transform);
         }
