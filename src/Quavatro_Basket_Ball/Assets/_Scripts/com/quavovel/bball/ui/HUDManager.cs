@@ -536,7 +536,7 @@ namespace com.quavovel.bball.ui {
 					if(bonusType == BackBoardBonusType.BOOST) {
 						if(isBoostOn) {
 							StopCoroutine(rivalDrainMeter);
-							fillSecondStreakMeter(streakMeterImage.fillAmount);
+							if(streakMeterImage != null) fillSecondStreakMeter(streakMeterImage.fillAmount);
 							scoreInfo.isDualBoostOn = true;
 							float streakDuration = ScoreManager.Instance.getBoostDuration(RivalData.Instance.sbID);
 							rivalDrainMeter = drainStreakMeter(PlayerType.RIVAL, streakDuration, scoreInfo);
@@ -561,7 +561,7 @@ namespace com.quavovel.bball.ui {
 				}
 			}
 
-			if(step > 1 && streakMeterImage.fillAmount >= 1) {
+			if(step > 1 && streakMeterImage != null && streakMeterImage.fillAmount >= 1) {
 				isStrickfull = true;
 			} else if(streakMeterVFX != null) {
 				float currentFillAmount = streakMeterImage.fillAmount;
@@ -691,10 +691,10 @@ namespace com.quavovel.bball.ui {
 					currentTime += Time.deltaTime;
 
 					float decreaseValue = currentTime / secondMeterDuration;
-					secondMeter.fillAmount = secondValue - (secondValue * decreaseValue);
+					if(pType == PlayerType.USER) secondMeter.fillAmount = secondValue - (secondValue * decreaseValue);
 					yield return null;
 				}
-				secondMeter.SetActive(false);
+				if(pType == PlayerType.USER) secondMeter.SetActive(false);
 				currentTime = 0f;
 			}
 			while(currentTime <= duration) {
@@ -704,10 +704,12 @@ namespace com.quavovel.bball.ui {
 
 				float decresePercentage = 1 - Mathf.Clamp01(decreaseValue);
 				
-				bMeter.fillAmount = decresePercentage;
+				if(pType == PlayerType.USER) {
+					bMeter.fillAmount = decresePercentage;
 
-				ParticleSystem.EmissionModule er = ps.emission;
-				er.rate = new ParticleSystem.MinMaxCurve(value * decresePercentage);
+					ParticleSystem.EmissionModule er = ps.emission;
+					er.rate = new ParticleSystem.MinMaxCurve(value * decresePercentage);
+				}
 				
 				yield return null;
 			}
@@ -716,8 +718,10 @@ namespace com.quavovel.bball.ui {
 			} else if(pType == PlayerType.RIVAL) {
 				rivalStreakBarFull = false;
 			}
-			ParticleSystem.EmissionModule e = ps.emission;
-			e.rate = new ParticleSystem.MinMaxCurve(value);
+			if(pType == PlayerType.USER) {
+				ParticleSystem.EmissionModule e = ps.emission;
+				e.rate = new ParticleSystem.MinMaxCurve(value);
+			}
 		}
 		IEnumerator emptyStreakMeter(PlayerType pType, Image streakMeterImage, HudZone.StreakMeterVFX streakMeterVFX, float amountToDecrease) {
 			if(streakMeterVFX != null) {
