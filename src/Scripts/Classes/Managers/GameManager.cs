@@ -1046,11 +1046,16 @@ namespace com.quavovel.bball.manager
             (isDone) =>
             {
             showToast();
+            if (!isDone)
+            {
                 Toast.Instance.ShowText("Registration " + (!isDone ? "Fails" : "Successfully"));
-            StartCoroutine(playAnim("ToastUp_Anim", "ToastDown_Anim"));
-
-            Toast.Instance.ShowText("Registration Done Successfully");
-            StartCoroutine(playAnim("ToastUp_Anim", "ToastDown_Anim"));
+                StartCoroutine(playAnim("ToastUp_Anim", "ToastDown_Anim"));
+            }
+            else
+            {
+                Toast.Instance.ShowText("Registration Done Successfully");
+                StartCoroutine(playAnim("ToastUp_Anim", "ToastDown_Anim"));
+            }
 
         }
             );
@@ -1563,6 +1568,7 @@ namespace com.quavovel.bball.manager
 
                 int shotPositionFromServer = 0;
 
+                strList[1] = strList[1].Replace("\"", string.Empty);
                 int.TryParse(strList[1], out shotPositionFromServer);
 
                 shotPositionIndex = shotPositionFromServer;
