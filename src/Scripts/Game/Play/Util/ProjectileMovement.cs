@@ -23,6 +23,14 @@ public class ProjectileMovement : MonoBehaviour {
 
     IEnumerator moveTowardsTargets(Vector3[] targets, float timeDuration, float pathPercison)
     {
+        float pathLength = 0f;
+        Vector3 previous = transform.position;
+        for (int j = 0; j < targets.Length; j++)
+        {
+            pathLength += Vector3.Distance(previous, targets[j]);
+            previous = targets[j];
+        }
+        float speed = pathLength / timeDuration;
 
         for (int i = 0; i < targets.Length; i++)
         {
@@ -35,7 +43,7 @@ public class ProjectileMovement : MonoBehaviour {
             while (dis > pathPercison)
             {
                 dis = Vector3.Distance(transform.position, target);
-                transform.position = Vector3.MoveTowards(transform.position, target, travelTime * Time.deltaTime);
+                transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
                 yield return null;
             }
         }
