@@ -454,17 +454,18 @@ public class BagManager : Singleton<BagManager>,IStash {
 					BagRewardsInfo reward = new BagRewardsInfo();
 					reward.RewardType = RewardTypeForBag.HardCurrency;
 					reward.GameObject = new GameObject();
+					int diamondCount = rewards [rewardIndex].diamond;
 					if (bagId.ToUpper().Contains ("DIAMONDBAG") || bagId == RewardBagType.StarterPack.ToString ()) {
-						rewards [rewardIndex].diamond = rewards [rewardIndex].diamond;
+						diamondCount = rewards [rewardIndex].diamond;
 					} else {
-						rewards [rewardIndex].diamond = (int)(rewards [rewardIndex].diamond * (1f + Random.Range (-0.2f, 0.2f)));
+						diamondCount = (int)(rewards [rewardIndex].diamond * (1f + Random.Range (-0.2f, 0.2f)));
 					}
-						reward.Count = rewards[rewardIndex].diamond;
+						reward.Count = diamondCount;
 						reward.Texture = null;
 						reward.Name = "Diamond";
-						reward.cardType = getCardType (rewards [rewardIndex].diamond, CurrencyType.HARD);
-					addCurrency(CurrencyType.HARD,rewards[rewardIndex].diamond);
-					if(rewards[rewardIndex].diamond != 0)
+						reward.cardType = getCardType (diamondCount, CurrencyType.HARD);
+					addCurrency(CurrencyType.HARD,diamondCount);
+					if(diamondCount != 0)
 					addRewardToQueue(reward,bagId);
 
 				}
@@ -744,7 +745,7 @@ public class BagManager : Singleton<BagManager>,IStash {
 						if (
 							containsGear (bagItemWeightage.gearWeightage [i].totalGears [j].gearId, gearType, cardType)
 							|| checkIfLocked (bagItemWeightage.gearWeightage [i].totalGears [j].minArenaLevel)) {
-							i = 0;
+							i = -1;
 							j = 0;
 							randomValue = Random.Range(0, totalGearWeightage-1);
 							totalProgress = 0;
@@ -753,7 +754,7 @@ public class BagManager : Singleton<BagManager>,IStash {
 								shouldBreak = true;
 								break;
 							}
-							continue;
+							break;
 						}
 						shouldBreak = true;
 						addRewardToQueue (Singleton<GearArchitectureController>.Instance.GetGear (j, gearType, cardType, gearRarityStartingIndex, gearRarityEndingIndex,
