@@ -155,7 +155,7 @@ namespace com.quavovel.bball.manager
                         arenaBgsGenerated[previouId].gameObject.SetActive(true);
                         arenaBgsGenerated[previouId].color = new Color(1, 1, 1, fadeOut);  //Fading out
                     }
-                    if (fadeOut <= 0)
+                    if (fadeOut <= 0 && previouId >= 0)
                     {
                         arenaBgsGenerated[previouId].gameObject.SetActive(false);
                     }
