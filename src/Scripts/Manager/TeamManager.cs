@@ -515,6 +515,9 @@ public class TeamManager : BManager, IStash {
                 }
             }
 
+            System.Array.Resize(ref myJersies, i_J);
+            System.Array.Resize(ref myShorts, i_P);
+            System.Array.Resize(ref myShoes, i_S);
             Texture myShoe = getShoe(myShoes);
             C.assignGearTextureToMaterial(aiPlayerZone.myRenderer.sharedMaterials, "shoes", myShoe);
 
