@@ -425,8 +425,7 @@ namespace Player
 				((Transform)Get(node, "lineSystem")).SetSiblingIndex(0);
 				stadium.transform.SetSiblingIndex(1);
 			}
-			// the achievements' rows scroll in the screen's own object, the one view that OnDisable reads while the screen hides
-			// (AchievementUIManager.OnDisable: GetComponentInChildren<ScrollRect>, its children inactive then)
+			// the achievements' rows scroll in the screen's own object, the view that AchievementUIManager.OnDisable reads as the screen hides
 			var achievements = Comp("AchievementUIZone");
 			achievements.gameObject.AddComponent<UnityEngine.UI.ScrollRect>().content = ((GameObject)Get(achievements, "Content")).GetComponent<RectTransform>();
 			foreach (var h in StartHidden)

@@ -37,7 +37,7 @@ namespace com.quavovel.bball.ui.achievement
 
         void OnDisable()
         {
-            scrollRect = GetComponentInChildren<ScrollRect>();
+            scrollRect = GetComponentInChildren<ScrollRect>(true);
             scrollRect.verticalNormalizedPosition = 1;
         }
 
