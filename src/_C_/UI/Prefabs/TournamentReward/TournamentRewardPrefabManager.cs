@@ -285,6 +285,7 @@ public class TournamentRewardPrefabManager : MonoBehaviour, IShopCard
         });
         mZone.m2GRewardPopUp.ClaimButton.onClick.AddListener(() =>
         {
+            mZone.m2GRewardPopUp.ClaimButton.onClick.RemoveAllListeners();
             ((BButton)mZone.ClaimButton.GetComponent<BButton>()).enabled = false;
             Singleton<AllListeners>.Instance.Add<IShopCard>(Singleton<AllListeners>.Instance.shopCardListener, this);
             mZone.ClaimButton.interactable = false;
@@ -650,6 +651,7 @@ public class TournamentRewardPrefabManager : MonoBehaviour, IShopCard
                 mZone.fbShare.interactable = false;
                 mZone.closeButton.interactable = false;
                 mZone.ClaimButton.onClick.RemoveAllListeners();
+                StopAllCoroutines();
                 allCardClaimed_FromThisBag = true;
                 mBagCount--;
                 StartCoroutine(ClaimBag_Now(mBag, mBagCount, com.quavovel.bball.util.ShopItemType.BAGS, false));
