@@ -24,7 +24,7 @@ namespace com.quavovel.audio.util
 
         private IEnumerator unloadSoundSfx(AudioSource source, AudioClip clip)
         {
-            var duration = source.clip.length;
+            var duration = clip.length;
             if (source.isPlaying || source.loop)
             {
                 yield return new WaitForSeconds(duration);
