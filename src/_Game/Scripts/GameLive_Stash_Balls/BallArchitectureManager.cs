@@ -7,6 +7,7 @@ using com.quavovel.bball.listener;
 using com.quavovel.util;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -128,7 +129,7 @@ namespace com.quavovel.bball.manager {
 			for (int j=0; j < NumberOfTiersInList; j++) {
 				ballPowerInDB[j]=getBallData<int>(ballDataRetType.ballPowerValues,j);  //tokens
 			}
-			while (myPower > 0) {
+			while (myPower > 0 && myPower >= ballPowerInDB[0]) {
 				GetBallTier(myPower,out myPower,powerMultiplier,ballPowerInDB);
 			}
 			GetBallTypeWithTier(minCardNumber);
@@ -474,11 +475,13 @@ out int UpgradedTier,out float tierProgression,out float UpgradedProgression) {
 			return count + "t" + tier;
 		}
 		private float decorateTypeTierString(int randomBallType,string CurrentBallTierString) {
-			return float.Parse(randomBallType + "." + getInt(CurrentBallTierString,2));
+			return float.Parse(randomBallType + "." + getInt(CurrentBallTierString,2),CultureInfo.InvariantCulture);
 		}
 		private int getInt(float myString,int index) {
 			try {
-				return int.Parse(myString.ToString().Substring(index,1));
+				if (index == 0)
+					return (int)myString;
+				return Mathf.RoundToInt((myString - (int)myString) * 10);
 			} catch (System.Exception) {
 				return 0;
 			}
@@ -977,9 +980,10 @@ out int UpgradedTier,out float tierProgression,out float UpgradedProgression) {
 						} else if (cardState == CardState.UNLOCKED_CARD_NOTFOUND)
 							isTutorailBall=true;
 
-						float speedCurrent=ballData.ballTier[ballLevel - 1].ballPropertiesInfo.Speed;
-						float accuracyCurrent=ballData.ballTier[ballLevel - 1].ballPropertiesInfo.Streak;
-						float boostCurrent=ballData.ballTier[ballLevel - 1].ballPropertiesInfo.Accuracy;
+						int adjustedlevel=UnityEngine.Mathf.Max(ballLevel,1);
+						float speedCurrent=ballData.ballTier[adjustedlevel - 1].ballPropertiesInfo.Speed;
+						float accuracyCurrent=ballData.ballTier[adjustedlevel - 1].ballPropertiesInfo.Streak;
+						float boostCurrent=ballData.ballTier[adjustedlevel - 1].ballPropertiesInfo.Accuracy;
 
 						//to set Nxt_LVL as current One
 						float speedNext;
@@ -1005,8 +1009,8 @@ out int UpgradedTier,out float tierProgression,out float UpgradedProgression) {
 						float BoostMinimum=ballData.ballTier[0].ballPropertiesInfo.Accuracy;
 
 						BallCategory ballCategory=getBallData<BallCategory>(ballDataRetType.ballCategoryItem,intType);
-						CurrencyType currencyType=ballCategory.levelsData[ballLevel - 1].currencyType;
-						int costForUpgrade=ballCategory.levelsData[ballLevel - 1].costForUpg;
+						CurrencyType currencyType=ballCategory.levelsData[adjustedlevel - 1].currencyType;
+						int costForUpgrade=ballCategory.levelsData[adjustedlevel - 1].costForUpg;
 				
 
 						BallInfo info=new BallInfo(
