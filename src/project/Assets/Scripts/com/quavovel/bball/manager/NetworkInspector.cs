@@ -21,7 +21,7 @@ namespace com.quavovel.bball.manager {
 		// "1": connected, "0": no connection
 		public void onNetworkStatusChanged(string status) {
 			bool available = status == "1";
-			if (available == isInternetAvailable) {
+			if (available == isInternetAvailable && noInternetToastShown != available) {
 				return;
 			}
 			isInternetAvailable = available;
