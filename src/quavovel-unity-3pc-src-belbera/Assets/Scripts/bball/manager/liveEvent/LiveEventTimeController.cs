@@ -215,7 +215,7 @@ namespace com.quavovel.bball.manager
 					
 					if(rTime.PlayStart.Trim().Length>0) { 
 
-						DateTime pWStart =  DateTime.Parse(rTime.PlayStart.Trim() );
+						DateTime pWStart =  serverTime.Date + DateTime.Parse(rTime.PlayStart.Trim() ).TimeOfDay;
 						
 						TimeSpan spend = serverTime - pWStart;
 
