@@ -17,6 +17,12 @@ public class SceneLoadedEvent : BMonoBehaviour, IBrandingStatus, IM2GBranding
 		Singleton<AllListeners>.Instance.Add<IM2GBranding>(Singleton<AllListeners>.Instance.m2gBrandingListener, this);
 	}
 
+	private void OnDestroy()
+	{
+		Singleton<AllListeners>.Instance.Remove<IBrandingStatus>(Singleton<AllListeners>.Instance.brandingStatusListener, this);
+		Singleton<AllListeners>.Instance.Remove<IM2GBranding>(Singleton<AllListeners>.Instance.m2gBrandingListener, this);
+	}
+
 	private IEnumerator Start()
 	{
         Singleton<EnvironmentManager>.Instance.currentEnvObj = base.gameObject;
