@@ -369,7 +369,7 @@ namespace com.quavovel.bball.manager
 
             if(initial >= 1.0f && isUserProfileDownloadComplete)
             {
-                gameUIManager.mZone.loader.progressBar.fillAmount = (float) 1.0f;
+                gameUIManager.mZone.loader.progressBar.fillAmount = 1.0f;
                 gameUIManager.mZone.loader.loadingText.text = "100%";
                 yield return new WaitForSeconds(0.3f);
                 newProfileDownloadInProgress = false;

@@ -61,7 +61,7 @@ public class CameraController : MonoBehaviour
         }
         else
         {
-            Camera.main.fieldOfView = 72;
+            Camera.main.fieldOfView = com.quavovel.bball.util.GameConstants.defaultFOV;
         }
     }
 
@@ -73,7 +73,7 @@ public class CameraController : MonoBehaviour
         }
         else
         {
-            Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, 72, Time.deltaTime * 0.01f);
+            Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, com.quavovel.bball.util.GameConstants.defaultFOV, Time.deltaTime * 0.01f);
         }
     }
 
@@ -86,7 +86,7 @@ public class CameraController : MonoBehaviour
         }
         else
         {
-            Camera.main.fieldOfView = 72f;
+            Camera.main.fieldOfView = com.quavovel.bball.util.GameConstants.defaultFOV;
         }
     }
 

@@ -230,20 +230,20 @@ namespace com.quavovel.bball.manager
 
 				
 				if(pType == PlayerType.USER){
-					if(observedForce >= -6f){
+					if(observedForce >= GameConstants.TOO_SHORT_FORCE){
 						AllListeners.Instance.coachMsgsListener.ForEach ((x) => {
 							x.onMsgEvent (CoachMsgEvents.DISP_COACH_SHORT);
 						});
 						mZone.tooShortText.SetActive(true);
 						Invoke("hideText", 1);
-					}else if(observedForce <= -12f){
+					}else if(observedForce <= GameConstants.TOO_LONG_FORCE){
 						AllListeners.Instance.coachMsgsListener.ForEach ((x) => {
 							x.onMsgEvent (CoachMsgEvents.DISP_COACH_LONG);
 						});
 						mZone.tooLongText.SetActive(true);
 						Invoke("hideText", 1);
 					}
-					else if(observedAngle <= -0.15f){
+					else if(observedAngle <= GameConstants.TOO_LEFT_ANGLE){
 						AllListeners.Instance.coachMsgsListener.ForEach ((x) => {
 							x.onMsgEvent (CoachMsgEvents.DISP_COACH_LEFT);
 						});
@@ -252,7 +252,7 @@ namespace com.quavovel.bball.manager
 							Invoke("hideText", 1);	
 						}
 					}
-					else if(observedAngle >= 0.15f){
+					else if(observedAngle >= GameConstants.TOO_RIGHT_ANGLE){
 						AllListeners.Instance.coachMsgsListener.ForEach ((x) => {
 							x.onMsgEvent (CoachMsgEvents.DISP_COACH_RIGHT);
 						});
@@ -507,7 +507,7 @@ namespace com.quavovel.bball.manager
 		void showCelebrationVfx(){
 			UIManager.Instance.coachMsgsManager.sendFTURE_Metrics(GameConstants.FTUE_TOOK1stSHOT);
 			GameObject vfx = (GameObject)GameObject.Instantiate(mZone.celebrationVFXPrefab.gameObject);
-			GameObject firecrackers = (GameObject)mZone.firecrackersVFXPrefab_Optimized.gameObject;
+			GameObject firecrackers = mZone.firecrackersVFXPrefab_Optimized.gameObject;
 			GameObject destroyFirecrackers = GameObject.Instantiate (firecrackers);
 			Destroy (destroyFirecrackers, 6);
 
