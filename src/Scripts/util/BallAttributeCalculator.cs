@@ -43,8 +43,7 @@ namespace com.quavovel.bball.util
         public float getShotCoolDownForBot(float speed, int totalBalls)
         {
             float shotDelay = 3f - (1f / totalBalls *  (speed - 1));
-            float _botShotsPerSeconds = shotDelay;
-            return _botShotsPerSeconds;
+            return shotDelay;
         }
 
         public float getShotCoolDownForBotBasedOnWinChance(BallInfo balldata)

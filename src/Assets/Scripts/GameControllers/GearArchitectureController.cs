@@ -40,7 +40,6 @@ public class GearArchitectureController : Singleton<GearArchitectureController>
         ProfileData.myStash pStash = Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.MyStash;
         bool dataSet = false;
         int gearRand = UnityEngine.Random.Range(0, 3);
-        string strtiles = index.ToString();
         int maxGearWinnnableVariations = 9;
         string rarityTag = string.Empty;
 

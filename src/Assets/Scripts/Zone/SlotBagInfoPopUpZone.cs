@@ -191,17 +191,17 @@ public class SlotBagInfoPopUpZone : BZone
 
     string formatTime(TimeSpan ts)
     {
-        string einzeitSlotTime = string.Empty;
+        string retString = string.Empty;
         if (ts.Days > 0)
         {
             if (ts.Hours > 0)
             {
-                einzeitSlotTime = ts.Days + "D " + ts.Hours + "H ";
+                retString = ts.Days + "D " + ts.Hours + "H ";
             }
             else
             {
 
-                einzeitSlotTime = ts.Days + "D";
+                retString = ts.Days + "D";
             }
 
         }
@@ -209,31 +209,31 @@ public class SlotBagInfoPopUpZone : BZone
         {
             if (ts.Minutes > 0)
             {
-                einzeitSlotTime = ts.Hours + "H " + ts.Minutes + "M ";
+                retString = ts.Hours + "H " + ts.Minutes + "M ";
             }
             else
             {
-                einzeitSlotTime = ts.Hours + "H";
+                retString = ts.Hours + "H";
             }
         }
         else if (ts.Minutes > 0)
         {
             if (ts.Seconds > 0)
             {
-                einzeitSlotTime = ts.Minutes + "M " + ts.Seconds + "S ";
+                retString = ts.Minutes + "M " + ts.Seconds + "S ";
             }
             else
             {
 
-                einzeitSlotTime = ts.Minutes + "M ";
+                retString = ts.Minutes + "M ";
             }
         }
         else if (ts.Seconds > 0)
         {
 
-            einzeitSlotTime = ts.Seconds + "S";
+            retString = ts.Seconds + "S";
         }
-        return einzeitSlotTime;
+        return retString;
     }
 
     #endregion

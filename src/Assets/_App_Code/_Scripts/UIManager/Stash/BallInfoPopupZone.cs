@@ -415,8 +415,7 @@ namespace com.quavovel.bball.ui
             }
 
             target.SetActive(ratio != 0);
-            float _imengex = 55;
-            float _startWidth = _imengex;
+            float _startWidth = 55;
             while (_startWidth < _width)
             {
 				_startWidth += 6;

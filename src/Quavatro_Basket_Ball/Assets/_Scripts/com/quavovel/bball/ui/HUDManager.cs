@@ -788,8 +788,8 @@ namespace com.quavovel.bball.ui {
 
 		#region library related
 		private void printgameend() {
-			List<IGameStatus> tarcbules = AllListeners.Instance.gameStatusListeners;
-			foreach(IGameStatus data in tarcbules) {
+			List<IGameStatus> gameStatusListeners = AllListeners.Instance.gameStatusListeners;
+			foreach(IGameStatus data in gameStatusListeners) {
 			}
 		}
 		#endregion
