@@ -92,7 +92,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 					}
 				}
 
-				//*******************************temp solution for - ticket: KTN-6409
+				//*******************************temp solution
 
 				string textureName = string.Empty;
 				int lastPlayedArena  = DashboardManager.Instance.dashboardInfo.UserProfileData.UserStats.LastPlayedArena;
@@ -105,7 +105,7 @@ public class ArenaUniversityHandler:MonoBehaviour,IChangeCourtTextures,IArena
 					textureName = universityID +"_COMMON";
 				}
 
-				//*******************************temp solution for - ticket: KTN-6409
+				//*******************************temp solution
 
 				if(BManager<ChallengeManager>.Instance.aroundTheWorldRuleManager.mode == AroundTheWorldMode.MARCH_TO_GLORY)
 				{

@@ -922,7 +922,7 @@ namespace com.quavovel.bball.api
 
         #endregion
 
-        #region FierbaseAnalytics
+        #region FirebaseAnalytics
 
         /// <summary>
         /// Sends the currency tracking request.
