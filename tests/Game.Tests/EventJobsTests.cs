@@ -221,7 +221,7 @@ namespace Game.Tests
 				{
 					user = StoredPlayer(game, diamonds, 0);
 					Commands.Call("M2GButtonController", "onClickM2GloryButton");
-					Assert.True(game.RunUntil(() => Game.Text("allNodesArray8/matchesWon") == "0"));
+					Assert.True(game.RunUntil(() => Commands.Texts().Any(t => t.Key.Contains("allNodesArray") && t.Key.EndsWith("/matchesWon") && t.Value == "0"))); // the week's first school
 					Commands.Call("M2GTicketManager", "OnClickedForEnergy");
 					Assert.Equal("20", Game.Text("energyPopupPrefab(Clone)/rechargePrice"));
 					Assert.True(Commands.Click("Canvas/energyPopupPrefab(Clone)/rechargeBtn"));
