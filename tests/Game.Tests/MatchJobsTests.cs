@@ -34,6 +34,13 @@ namespace Game.Tests
 				Assert.Equal("100", (string)stats["xp"]);
 				Assert.Equal("475", (string)stats["softCurrency"]);
 				Assert.True(int.Parse((string)stats["eloRating"]) < 1000);
+
+				// home: the first match's level-up prize, then the curtain lifts on the home screen's bottom bar
+				game.Run(3);
+				Assert.True(Commands.Click("Canvas/Game/gameEndManager/homeButton"));
+				Assert.True(game.RunUntil(() => Game.Text("levelUpPrefab(Clone)/level") != null, 10));
+				Assert.True(Commands.Click("Canvas/UIStashBallManager/popUpParent/levelUpPrefab(Clone)/ClaimNowButton"));
+				Assert.True(game.RunUntil(() => UIManager.Instance.gameUIManager.mZone.bZone.gameObject.activeInHierarchy, 5));
 			}
 		}
 

@@ -967,7 +967,7 @@ public class GameEndManager : BMonoBehaviour ,IGameResultStatus, ILevelChangeLis
 	UnityAction onComplete;
 	public void exitResultScreen(UnityAction onExit = null){
 		onComplete = onExit;
-		StartCoroutine (startCurtainExitAnimation ());
+		UIManager.Instance.StartCoroutine (startCurtainExitAnimation ());
 	}
 
 	 IEnumerator startCurtainExitAnimation(){
