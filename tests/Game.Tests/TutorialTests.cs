@@ -1,4 +1,5 @@
 using System.Linq;
+using com.quavovel.bball.manager;
 using Player;
 using Xunit;
 
@@ -38,6 +39,9 @@ namespace Game.Tests
 				game.Server.BotWaitSeconds = 0.5;
 				Commands.Call("CoachMsgManager", "onContinueClicked");
 				Assert.True(game.RunUntil(() => Mesh("hudManager/timer") == "0:39", 60));
+				// the rival's dribble is heard again: the tutorial muted both avatars' (TutorialManager.switchToHome)
+				var rivalDribble = ChallengeManager.Instance.teamManager.mZone.aiAvatar.GetComponent<PlayerAvatarZone>().dribbleBallAudioController.audioSource;
+				Assert.Equal(GameAudioManager.Instance.getDribbleVolume(), rivalDribble.volume);
 				Assert.Equal("HOOPER_MAX", Mesh("hudManager/rivalName_InGame"));
 				Assert.True(game.RunUntil(() => Commands.Texts().Count(t => t.Key == "Canvas/Game/gameEndManager/score") == 2, 60));
 				Assert.True(game.RunUntil(() => (string)game.Server.Store.Users.Single()["profile"]["UserGameData"]["losses"] == "1", 10));

@@ -711,7 +711,6 @@ namespace com.quavovel.bball.manager
 
 		public void switchToHome(){
 			ChallengeManager.Instance.teamManager.mZone.userAvatar.GetComponent<PlayerAvatarZone>().SetActive(true);
-			Invoke("setvolumeballdribble",1.1f);
 
 			CancelInvoke("showShootTutorial");
 			gameFromTutorial = true;
@@ -719,6 +718,7 @@ namespace com.quavovel.bball.manager
 			UIManager.Instance.gameUIManager.quitGame();
 			
 			resetTutorial();
+			Invoke("setvolumeballdribble",1.1f);
 
 			UIManager.Instance.gameUIManager.hudManager.hZone.practicePlayerInfo.score.text = string.Empty;
 			UIManager.Instance.gameUIManager.hudManager.hZone.playerInfo.playerScore.text = string.Empty;
