@@ -34,7 +34,7 @@ namespace com.quavovel.bball.api
 		}
 		private const string LOCAL_URL = "http://192.168.100.81/thecage/public/";
 		
-		private const string DEV_URL = "http://dev.api.example/";
+		private const string DEV_URL = "https://dev.api.example/";
 		private const string DEV_AB_URL = "https://dev-assets.example/bBall_2K_16/";
 		private static string _BASE_ASSETBUNDLE_URL = DEV_AB_URL;
 		
@@ -66,7 +66,7 @@ namespace com.quavovel.bball.api
 			}
 		}
 		
-		private const string PROD_URL = "http://api.example/";
+		private const string PROD_URL = "https://api.example/";
 		private const string PROD_AB_URL = "http://media.example/bBall_2k_16_st/";
 		private const string PROD_ITEMSDATA = "ItemsDataProd2";
 		public static string BASE_URL

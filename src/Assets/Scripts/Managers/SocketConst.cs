@@ -13,9 +13,9 @@ namespace com.quavovel.bball.api
 		public static string PUBLIC_DNS = "PublicServerSocket";
 		public const string Monitor_DNS = "MonitorDns";
 		public static string MULTIPLAYER_HUB_DNS = "MPHubSocket";
-		public static string PUBLIC_URL = "ws://203.0.113.10:3000/socket.io/?EIO=4&transport=websocket";
-	    public const string MULTIPLAYER_MONITOR_URL = "ws://monitor.example/socket.io/?EIO=4&transport=websocket";
-		public static string MULTIPLAYER_HUB_URL = "ws://hub.example/socket.io/?EIO=4&transport=websocket";
+		public static string PUBLIC_URL = "wss://203.0.113.10:3000/socket.io/?EIO=4&transport=websocket";
+	    public const string MULTIPLAYER_MONITOR_URL = "wss://monitor.example/socket.io/?EIO=4&transport=websocket";
+		public static string MULTIPLAYER_HUB_URL = "wss://hub.example/socket.io/?EIO=4&transport=websocket";
 		
 		public static string ACTION_OPEN = "open";
 		public static string ACTION_ERROR = "error";

@@ -226,7 +226,7 @@ namespace com.quavovel.bball.api {
             if (socketType.Equals(SocketConst.MULTIPLAYER_HUB_DNS)) {
                 url = SocketConst.MULTIPLAYER_HUB_URL;
             }else if(socketType.Equals("MonitorDns")){
-				url = "ws://monitor.example/socket.io/?EIO=4&transport=websocket";
+				url = "wss://monitor.example/socket.io/?EIO=4&transport=websocket";
 			}
 			else {
                 url = mpdata.DN;
