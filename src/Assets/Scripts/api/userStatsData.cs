@@ -232,10 +232,11 @@ public class userStatsData{
 			}
 	}
 	
+	private string loginPassword = string.Empty;
 	public string password{
-		get{ return PlayerPrefs.GetString("Login_Password",string.Empty);}
+		get{ return loginPassword;}
 		
-		set{ PlayerPrefs.SetString("Login_Password",value);}
+		set{ loginPassword = value;}
     }
 	
 	public int LastPlayedArena {
