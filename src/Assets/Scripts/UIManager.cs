@@ -57,6 +57,8 @@ namespace com.quavovel.bball.manager
         [HideInInspector]
         public bool ArenaBgLoaded = false;
 
+        private bool gameLoadStarted = false;
+
         /// <summary>
         /// notificationPopUp: Flag to use only for closing the boot sequence Flow
         /// </summary>
@@ -193,8 +195,9 @@ namespace com.quavovel.bball.manager
 
         public void HideLoadingScreen()
         {
-            if (PlayerLoaded && EnvLoaded && initialCourtLoaded && ArenaBgLoaded)
+            if (PlayerLoaded && EnvLoaded && initialCourtLoaded && ArenaBgLoaded && !gameLoadStarted)
             {
+                gameLoadStarted = true;
                 BManager<ChallengeManager>.Instance.teamManager.mZone.userAvatar.GetComponent<PlayerAvatarZone>().dribbleBallAudioController.muteDribbleSound();
                 BManager<ChallengeManager>.Instance.teamManager.mZone.aiAvatar.GetComponent<PlayerAvatarZone>().dribbleBallAudioController.muteDribbleSound();
                 StartCoroutine(LoadGame());
