@@ -519,7 +519,7 @@ namespace com.quavovel.bball.manager
 
             for (int i = 0; i < ballLength; i++)
             {
-                data[i] = getBallData(Singleton<DashboardManager>.Instance.dashboardInfo.UserProfileData.UserStats.SelectedBallId);
+                data[i] = getBallData(i + 1);
             }
             return data;
         }
